@@ -1,0 +1,21 @@
+using System;
+
+namespace DSS.FileOperationLib.CommandProc
+{
+    /// <summary>
+    /// Exposes a raw window handle as an IWin32Window, for APIs that take an owner window.
+    /// </summary>
+    public class WindowWrapper : System.Windows.Forms.IWin32Window
+    {
+        private IntPtr _hwnd;
+        public WindowWrapper(IntPtr handle)
+        {
+            _hwnd = handle;
+        }
+
+        public IntPtr Handle
+        {
+            get { return _hwnd; }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using SOLLATRA.Mail.Notes;
+
+namespace SOLLATRA.Mail
+{
+    public class NotesAddressConv
+    {
+        public static string ConvAddress(string addressName)
+        {
+            // Pure pass-through to the Notes implementation.
+            return SOLLATRAMailNotes.ConvAddress(addressName);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace SOLLATRA.GUIResourceLib
+{
+    public partial class GuiResources
+    {
+        /// <summary>
+        /// Empty constructor; partial class, other parts may add members.
+        /// </summary>
+        public GuiResources()
+        {
+        }
+    }
+}
