@@ -13,8 +13,8 @@ namespace TpstWnd
     /// </summary>
     static class Program
     {
-        const string cProRegPath="SOFTWARE\\Olympus\\DSSPlayerPro\\Transcription Module\\Install";
-	    const string cStandardPath="SOFTWARE\\Olympus\\DSSPlayerStandard\\Transcription Module\\Install";
+        const string cProRegPath="SOFTWARE\\Minoza\\DSSPlayerPro\\Transcription Module\\Install";
+	    const string cStandardPath="SOFTWARE\\Minoza\\DSSPlayerStandard\\Transcription Module\\Install";
         const string cAppName="TranscriptionModule.exe";
         const string cTrainingAppName="TpstWnd.exe";
         const string cTrainingCommand=" -DNSTraining";

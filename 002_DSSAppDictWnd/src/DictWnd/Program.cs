@@ -10,9 +10,9 @@ namespace DictWnd
         /// Install keys are tried in this order: professional dictation, professional
         /// transcription, then standard; the first non-empty Path value wins.
         /// </summary>
-        const string cProRegPath = @"SOFTWARE\Olympus\DSSPlayerPro\Dictation Module\Install";
-        const string cProTMRegPath = @"SOFTWARE\Olympus\DSSPlayerPro\Transcription Module\Install";
-        const string cStandardPath = @"SOFTWARE\Olympus\DSSPlayerStandard\Dictation Module\Install";
+        const string cProRegPath = @"SOFTWARE\Minoza\DSSPlayerPro\Dictation Module\Install";
+        const string cProTMRegPath = @"SOFTWARE\Minoza\DSSPlayerPro\Transcription Module\Install";
+        const string cStandardPath = @"SOFTWARE\Minoza\DSSPlayerStandard\Dictation Module\Install";
         const string cAppName = "DictationModule.exe";
         const string cTrainingAppName = "DictWnd.exe";
         const string cTrainingCommand = " -DNSTraining";

@@ -1,7 +1,7 @@
 using System;
-using SOLLATRA.GUIResourceLib.Properties;
+using DSS.GUIResourceLib.Properties;
 
-namespace SOLLATRA.GUIResourceLib
+namespace DSS.GUIResourceLib
 {
     public class Accessor
     {
@@ -11,7 +11,7 @@ namespace SOLLATRA.GUIResourceLib
         {
             // Lookup uses the culture held in Resources.Culture, so the returned text follows
             // whatever culture is set there at the time of the call.
-            Object obj = SOLLATRA.GUIResourceLib.Properties.Resources.ResourceManager.GetObject(name, SOLLATRA.GUIResourceLib.Properties.Resources.Culture);
+            Object obj = DSS.GUIResourceLib.Properties.Resources.ResourceManager.GetObject(name, DSS.GUIResourceLib.Properties.Resources.Culture);
 
             if (obj == null)
             {
@@ -33,7 +33,7 @@ namespace SOLLATRA.GUIResourceLib
         /// </summary>
         public static System.Drawing.Image GetImage(string name)
         {
-            Object obj = SOLLATRA.GUIResourceLib.Properties.Resources.ResourceManager.GetObject(name, SOLLATRA.GUIResourceLib.Properties.Resources.Culture);
+            Object obj = DSS.GUIResourceLib.Properties.Resources.ResourceManager.GetObject(name, DSS.GUIResourceLib.Properties.Resources.Culture);
             if (obj == null)
             {
                 return null;
@@ -51,7 +51,7 @@ namespace SOLLATRA.GUIResourceLib
         /// </summary>
         public static System.Drawing.Icon GetIcon(string name)
         {
-            Object obj = SOLLATRA.GUIResourceLib.Properties.Resources.ResourceManager.GetObject(name, SOLLATRA.GUIResourceLib.Properties.Resources.Culture);
+            Object obj = DSS.GUIResourceLib.Properties.Resources.ResourceManager.GetObject(name, DSS.GUIResourceLib.Properties.Resources.Culture);
             if (obj == null)
             {
                 return null;

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using SOLLATRA.GUIResourceLib.Properties;
+using DSS.GUIResourceLib.Properties;
 
-namespace SOLLATRA.GUIResourceLib
+namespace DSS.GUIResourceLib
 {
     public class Glossary
     {
-        private static GlossaryLibrary.api glossary;
+        private static GlossaryLibrary.IGlossaryApi glossary;
 
         public Glossary() { }
 
@@ -32,14 +32,14 @@ namespace SOLLATRA.GUIResourceLib
         public static GlossaryResult Initialize(string loc, string lang)
         {
             // A constructor call never yields null, so this check never returns DllReadError.
-            glossary = new GlossaryLibrary.OlyDataKeep();
+            glossary = new GlossaryLibrary.VelvodorDataKeep();
             if (glossary == null)
             {
                return GlossaryResult.DllReadError;
             }
             // The library's integer result is cast directly, so its values must keep matching the
             // GlossaryResult numbers.
-            return (GlossaryResult)glossary.OlyCreateGlossInstance(loc, lang);
+            return (GlossaryResult)glossary.VelvodorCreateGlossInstance(loc, lang);
         }
 
         public static string GetString(int id)

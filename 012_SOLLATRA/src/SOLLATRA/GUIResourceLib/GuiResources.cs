@@ -1,4 +1,4 @@
-namespace SOLLATRA.GUIResourceLib
+namespace DSS.GUIResourceLib
 {
     public partial class GuiResources
     {

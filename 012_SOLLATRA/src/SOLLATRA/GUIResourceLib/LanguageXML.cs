@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace SOLLATRA.GUIResourceLib
+namespace DSS.GUIResourceLib
 {
     /// <summary>
     /// 言語情報

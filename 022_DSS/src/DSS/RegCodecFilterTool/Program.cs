@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using DSS.RegCodecFilterTool.Diagnostics;
+using DSS.DSSLogger.Diagnosis;
 
 namespace DSS.RegCodecFilterTool
 {

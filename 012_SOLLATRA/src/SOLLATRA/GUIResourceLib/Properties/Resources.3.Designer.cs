@@ -1,4 +1,4 @@
-namespace SOLLATRA.GUIResourceLib.Properties {
+namespace DSS.GUIResourceLib.Properties {
     internal partial class Resources {
         internal static string ROCK {
             get {

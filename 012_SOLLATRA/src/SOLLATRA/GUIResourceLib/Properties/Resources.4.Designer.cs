@@ -1,4 +1,4 @@
-namespace SOLLATRA.GUIResourceLib.Properties {
+namespace DSS.GUIResourceLib.Properties {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>

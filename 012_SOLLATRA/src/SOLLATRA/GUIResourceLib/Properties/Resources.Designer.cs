@@ -1,4 +1,4 @@
-namespace SOLLATRA.GUIResourceLib.Properties
+namespace DSS.GUIResourceLib.Properties
 {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -2,19 +2,12 @@ using System;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Text;
+using DSS.DSSLogger.Diagnosis;
 
 
 
 namespace DSS.RegCodecFilterTool.Utility
 {
-    /// <summary>
-    /// Only these two hives are supported. Any other value makes the readers return null.
-    /// </summary>
-    public enum RegType
-    {
-        HKEY_CURRENT_USER = 2,
-        HKEY_LOCAL_MACHINE = 3
-    }
     class RegistryAccessor
     {
         /// <summary>
