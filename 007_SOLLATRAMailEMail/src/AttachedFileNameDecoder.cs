@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
     /// <summary>
     /// Decodes attachment file names: RFC 2231 "filename*" form first, then MIME encoded words.

@@ -1,16 +1,16 @@
 using System;
 using System.Diagnostics;
 
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
-    /// <summary>SOLLATRAMail Class</summary>
+    /// <summary>DSSMail Class</summary>
     public partial class SOLLATRAMailImap : IDSSMail
     {
 
         #region -コンストラクタ-
         private SOLLATRAMailImapApi m_api;
-        private SOLLATRA.SOLLATRALogger.ISollatraLog m_logger;
-        public SOLLATRAMailImap(SOLLATRA.SOLLATRALogger.ISollatraLog log)
+        private DSS.DSSLogger.IDssLog m_logger;
+        public SOLLATRAMailImap(DSS.DSSLogger.IDssLog log)
         {
             m_folderName = "INBOX";
             m_error = new SOLLATRAMailException();
@@ -29,16 +29,16 @@ namespace SOLLATRA.Mail.EMail
 
         public SOLLATRAMailImap()
         {
-            m_logger = SOLLATRA.SOLLATRALogger.LogManager.GetFileLogger(SOLLATRA.SOLLATRALogger.ComponentType.DsCom10);
+            m_logger = DSS.DSSLogger.LogManager.GetFileLogger(DSS.DSSLogger.ComponentType.DsCom10);
             m_logger.Warn(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), this.ToString());
         }
 
         /// <summary>サーバーに接続</summary>
-        public virtual EnumSOLLATRAMailResult Connect(EnumMailType eType, MailConnect connectparam)
+        public virtual EnumDSSMailResult Connect(EnumMailType eType, MailConnect connectparam)
         {
             // The result starts as an unknown error and is overwritten only when every step
             // succeeds.
-            EnumSOLLATRAMailResult ret = EnumSOLLATRAMailResult.FC_MAIL_UNKNOWN_ERROR;
+            EnumDSSMailResult ret = EnumDSSMailResult.FC_MAIL_UNKNOWN_ERROR;
 
             // A fresh API object is made on each connect, so a previous m_api is dropped without
             // being disposed.
@@ -47,7 +47,7 @@ namespace SOLLATRA.Mail.EMail
             {
                 if (eType != EnumMailType.FC_MAIL_IMAP)
                 {
-                    throw new SOLLATRAMailException(EnumSOLLATRAMailResult.FC_MAIL_PARAM_ERROR);
+                    throw new SOLLATRAMailException(EnumDSSMailResult.FC_MAIL_PARAM_ERROR);
                 }
 
                 m_api.ImapInitializeW();
@@ -57,7 +57,7 @@ namespace SOLLATRA.Mail.EMail
                 m_api.GetFolderList(); //接続できているかをCheck
 
 
-                ret = EnumSOLLATRAMailResult.FC_MAIL_NORMAL_END;
+                ret = EnumDSSMailResult.FC_MAIL_NORMAL_END;
 
             }
             catch (SOLLATRAMailException exdj)
@@ -90,9 +90,9 @@ namespace SOLLATRA.Mail.EMail
         }
 
         /// <summary>IDSSMail Unintialize()</summary>
-        public virtual EnumSOLLATRAMailResult Disconnect()
+        public virtual EnumDSSMailResult Disconnect()
         {
-            EnumSOLLATRAMailResult ret = EnumSOLLATRAMailResult.FC_MAIL_UNKNOWN_ERROR;
+            EnumDSSMailResult ret = EnumDSSMailResult.FC_MAIL_UNKNOWN_ERROR;
 
             try
             {
@@ -103,7 +103,7 @@ namespace SOLLATRA.Mail.EMail
                 m_api.ImapUninitialize();
 
 
-                ret = EnumSOLLATRAMailResult.FC_MAIL_NORMAL_END;
+                ret = EnumDSSMailResult.FC_MAIL_NORMAL_END;
 
             }
             catch (SOLLATRAMailException exdj)
@@ -122,20 +122,20 @@ namespace SOLLATRA.Mail.EMail
 
 
         /// <summary>IDSSMail サポートしない</summary>
-        public virtual EnumSOLLATRAMailResult Send(SendMailParams sendparam)
+        public virtual EnumDSSMailResult Send(SendMailParams sendparam)
         {
             Trace.WriteLine("サポートしていません");
             Trace.WriteLine(sendparam);
 
             // Building the exception reads the IMAP last error, so LocalError holds whatever code
             // the toolkit last reported.
-            SOLLATRAMailImapException dssex = new SOLLATRAMailImapException(EnumSOLLATRAMailResult.FC_MAIL_NO_SUPPORT);
+            SOLLATRAMailImapException dssex = new SOLLATRAMailImapException(EnumDSSMailResult.FC_MAIL_NO_SUPPORT);
             m_error = dssex;
             return dssex.ErrType;
         }
 
         /// <summary>IDSSMail サポートしない</summary>
-        public virtual EnumSOLLATRAMailResult Recvlist(string strFolder, ref RecvMailParamses raryRet, DateTime lastDate)
+        public virtual EnumDSSMailResult Recvlist(string strFolder, ref RecvMailParamses raryRet, DateTime lastDate)
         {
             Trace.WriteLine("サポートしていません");
             Trace.WriteLine(strFolder);
@@ -148,15 +148,15 @@ namespace SOLLATRA.Mail.EMail
 
 
         /// <summary>IDSSMail</summary>
-        public virtual EnumSOLLATRAMailResult SearchList(ref string[] listProfile)
+        public virtual EnumDSSMailResult SearchList(ref string[] listProfile)
         {
-            EnumSOLLATRAMailResult ret = EnumSOLLATRAMailResult.FC_MAIL_UNKNOWN_ERROR;
+            EnumDSSMailResult ret = EnumDSSMailResult.FC_MAIL_UNKNOWN_ERROR;
 
             try
             {
                 // Reports a fixed list holding only "INBOX".
                 listProfile = new string[] { "INBOX" };
-                ret = EnumSOLLATRAMailResult.FC_MAIL_NORMAL_END;
+                ret = EnumDSSMailResult.FC_MAIL_NORMAL_END;
             }
             catch (SOLLATRAMailException exdj)
             {
@@ -169,7 +169,7 @@ namespace SOLLATRA.Mail.EMail
 
 
         /// <summary>IDSSMail サポートしない</summary>
-        public virtual EnumSOLLATRAMailResult Addrlist(AddressBook selectaddressbook, ref MailAddresses addrlist)
+        public virtual EnumDSSMailResult Addrlist(AddressBook selectaddressbook, ref MailAddresses addrlist)
         {
             Trace.WriteLine("サポートしていません");
             Trace.WriteLine(selectaddressbook);
@@ -178,22 +178,22 @@ namespace SOLLATRA.Mail.EMail
         }
 
         /// <summary>IDSSMail サポートしない</summary>
-        public virtual EnumSOLLATRAMailResult Addrlist(ref MailAddresses addrlist)
+        public virtual EnumDSSMailResult Addrlist(ref MailAddresses addrlist)
         {
             Trace.WriteLine("サポートしていません");
             Trace.WriteLine(addrlist);
-            SOLLATRAMailImapException dssex = new SOLLATRAMailImapException(EnumSOLLATRAMailResult.FC_MAIL_NO_SUPPORT);
+            SOLLATRAMailImapException dssex = new SOLLATRAMailImapException(EnumDSSMailResult.FC_MAIL_NO_SUPPORT);
             m_error = dssex;
             return dssex.ErrType;
         }
 
         /// <summary>IDSSMail  サポートしない</summary>
-        public virtual EnumSOLLATRAMailResult AddrBookList(ref AddressBook[] addrList)
+        public virtual EnumDSSMailResult AddrBookList(ref AddressBook[] addrList)
         {
 
             Trace.WriteLine("サポートしていません");
             Trace.WriteLine(addrList);
-            SOLLATRAMailImapException dssex = new SOLLATRAMailImapException(EnumSOLLATRAMailResult.FC_MAIL_NO_SUPPORT);
+            SOLLATRAMailImapException dssex = new SOLLATRAMailImapException(EnumDSSMailResult.FC_MAIL_NO_SUPPORT);
             m_error = dssex;
             return dssex.ErrType;
         }

@@ -1,4 +1,4 @@
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
     /// <summary>
     /// Adds an IMAP client handle on top of the MIME message handle; 0xFFFFFFFF marks no
@@ -40,7 +40,7 @@ namespace SOLLATRA.Mail.EMail
             nResult = Module1.ImapDeleteMessage(m_hClient, (uint)nMessageID);
             if (-1 == nResult)
             {
-                throw new SOLLATRAMailImapException(EnumSOLLATRAMailResult.FC_MAIL_IMAP_REC_DELETE);
+                throw new SOLLATRAMailImapException(EnumDSSMailResult.FC_MAIL_IMAP_REC_DELETE);
             }
         }
 
@@ -50,7 +50,7 @@ namespace SOLLATRA.Mail.EMail
             uint nResult = Module1.ImapGetMessageUID(m_hClient, nMessageId);
             if (0xFFFFFFFF == nResult)
             {
-                throw new SOLLATRAMailImapException(EnumSOLLATRAMailResult.FC_MAIL_IMAP_UID_CONVERT);
+                throw new SOLLATRAMailImapException(EnumDSSMailResult.FC_MAIL_IMAP_UID_CONVERT);
             }
             return nResult;
         }
@@ -70,7 +70,7 @@ namespace SOLLATRA.Mail.EMail
                 // A UID lookup failure aborts the whole search instead of skipping that message.
                 if (0xFFFFFFFF == uid)
                 {
-                    throw new SOLLATRAMailImapException(EnumSOLLATRAMailResult.FC_MAIL_IMAP_UID_CONVERT);
+                    throw new SOLLATRAMailImapException(EnumDSSMailResult.FC_MAIL_IMAP_UID_CONVERT);
                 }
                 if (searchUID == uid)
                 {

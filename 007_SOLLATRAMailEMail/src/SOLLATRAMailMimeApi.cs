@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Text;
 
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
     /// <summary>
     /// Owns one MIME message handle; 0xFFFFFFFF means no message is held, and disposing deletes it
@@ -80,7 +80,7 @@ namespace SOLLATRA.Mail.EMail
                 m_hMessage = hmessage;
                 if (0xFFFFFFFF == hmessage)
                 {
-                    throw new SOLLATRAMailMimeException(EnumSOLLATRAMailResult.FC_MAIL_MIME_CREATE);
+                    throw new SOLLATRAMailMimeException(EnumDSSMailResult.FC_MAIL_MIME_CREATE);
                 }
             }
             finally

@@ -1,6 +1,6 @@
 using System;
 
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
     /// <summary>
     /// Carries the MIME toolkit's own last error code next to the result category passed to the
@@ -14,7 +14,7 @@ namespace SOLLATRA.Mail.EMail
         /// The error text comes from the caught exception, while the local error code is still read
         /// from the MIME toolkit.
         /// </summary>
-        public SOLLATRAMailMimeException(EnumSOLLATRAMailResult eErr, Exception ex)
+        public SOLLATRAMailMimeException(EnumDSSMailResult eErr, Exception ex)
             : base(eErr)
         {
             m_localerror = (int)GetLastError();
@@ -25,7 +25,7 @@ namespace SOLLATRA.Mail.EMail
         /// Reads the toolkit's last error right away, before any other toolkit call can overwrite
         /// it.
         /// </summary>
-        public SOLLATRAMailMimeException(EnumSOLLATRAMailResult eErr)
+        public SOLLATRAMailMimeException(EnumDSSMailResult eErr)
             : base(eErr)
         {
 

@@ -1,19 +1,19 @@
 using System;
 using System.Diagnostics;
 
-using SOLLATRA.SOLLATRALogger;
+using DSS.DSSLogger;
 
 
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
-    /// <summary>SOLLATRAMail Class</summary>
+    /// <summary>DSSMail Class</summary>
     public partial class SOLLATRAMailPop : IDSSMail
     {
 
         #region -コンストラクタ-
         private SOLLATRAMailPopApi m_api;
-        private ISollatraLog m_logger;
-        public SOLLATRAMailPop(ISollatraLog log)
+        private IDssLog m_logger;
+        public SOLLATRAMailPop(IDssLog log)
         {
             m_error = new SOLLATRAMailException();
             m_logger = log;
@@ -30,14 +30,14 @@ namespace SOLLATRA.Mail.EMail
         #endregion
         public SOLLATRAMailPop()
         {
-            m_logger = SOLLATRA.SOLLATRALogger.LogManager.GetFileLogger(SOLLATRA.SOLLATRALogger.ComponentType.DsCom10);
+            m_logger = DSS.DSSLogger.LogManager.GetFileLogger(DSS.DSSLogger.ComponentType.DsCom10);
             m_logger.Warn(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), this.ToString());
         }
 
         /// <summary>サーバーに接続</summary>
-        public virtual EnumSOLLATRAMailResult Connect(EnumMailType eType, MailConnect connectparam)
+        public virtual EnumDSSMailResult Connect(EnumMailType eType, MailConnect connectparam)
         {
-            EnumSOLLATRAMailResult ret = EnumSOLLATRAMailResult.FC_MAIL_UNKNOWN_ERROR;
+            EnumDSSMailResult ret = EnumDSSMailResult.FC_MAIL_UNKNOWN_ERROR;
 
             // A fresh API object is made on each connect; the previous one is not disposed here.
             m_api = new SOLLATRAMailPopApi();
@@ -45,13 +45,13 @@ namespace SOLLATRA.Mail.EMail
             {
                 if (eType != EnumMailType.FC_MAIL_POP)
                 {
-                    throw new SOLLATRAMailException(EnumSOLLATRAMailResult.FC_MAIL_PARAM_ERROR);
+                    throw new SOLLATRAMailException(EnumDSSMailResult.FC_MAIL_PARAM_ERROR);
                 }
                 m_api.PopInitializeW();
                 m_api.PopConnectW(connectparam.hostName, connectparam.port, connectparam.eSSL_Type);
                 m_api.PopLoginW(connectparam.userName, connectparam.password);
 
-                ret = EnumSOLLATRAMailResult.FC_MAIL_NORMAL_END;
+                ret = EnumDSSMailResult.FC_MAIL_NORMAL_END;
             }
             catch (SOLLATRAMailException exdj)
             {
@@ -78,9 +78,9 @@ namespace SOLLATRA.Mail.EMail
 
 
         /// <summary>IDSSMail Unintialize()</summary>
-        public virtual EnumSOLLATRAMailResult Disconnect()
+        public virtual EnumDSSMailResult Disconnect()
         {
-            EnumSOLLATRAMailResult ret = EnumSOLLATRAMailResult.FC_MAIL_UNKNOWN_ERROR;
+            EnumDSSMailResult ret = EnumDSSMailResult.FC_MAIL_UNKNOWN_ERROR;
 
             try
             {
@@ -89,7 +89,7 @@ namespace SOLLATRA.Mail.EMail
 
                 m_api.PopUninitialize();
 
-                ret = EnumSOLLATRAMailResult.FC_MAIL_NORMAL_END;
+                ret = EnumDSSMailResult.FC_MAIL_NORMAL_END;
             }
             catch (SOLLATRAMailException exdj)
             {
@@ -105,18 +105,18 @@ namespace SOLLATRA.Mail.EMail
         }
 
         /// <summary>IDSSMail サポートしない</summary>
-        public virtual EnumSOLLATRAMailResult Send(SendMailParams sendparam)
+        public virtual EnumDSSMailResult Send(SendMailParams sendparam)
         {
             Trace.WriteLine("サポートしていません");
             Trace.WriteLine(sendparam);
 
-            SOLLATRAMailPopException dssex = new SOLLATRAMailPopException(EnumSOLLATRAMailResult.FC_MAIL_NO_SUPPORT);
+            SOLLATRAMailPopException dssex = new SOLLATRAMailPopException(EnumDSSMailResult.FC_MAIL_NO_SUPPORT);
             m_error = dssex;
             return dssex.ErrType;
         }
 
         /// <summary>IDSSMail</summary>
-        public virtual EnumSOLLATRAMailResult Recvlist(string strFolder, ref RecvMailParamses raryRet, DateTime lastDate)
+        public virtual EnumDSSMailResult Recvlist(string strFolder, ref RecvMailParamses raryRet, DateTime lastDate)
         {
             //popはファルダー変更無し
             Trace.WriteLine(strFolder);
@@ -124,9 +124,9 @@ namespace SOLLATRA.Mail.EMail
         }
 
         /// <summary>IDSSMail　添付ファイル要求に答える</summary>
-        public virtual EnumSOLLATRAMailResult Recvfile(RecvMailParams message, RecvMailFile fileItem)
+        public virtual EnumDSSMailResult Recvfile(RecvMailParams message, RecvMailFile fileItem)
         {
-            EnumSOLLATRAMailResult ret = EnumSOLLATRAMailResult.FC_MAIL_UNKNOWN_ERROR;
+            EnumDSSMailResult ret = EnumDSSMailResult.FC_MAIL_UNKNOWN_ERROR;
 
             try
             {
@@ -137,9 +137,9 @@ namespace SOLLATRA.Mail.EMail
                 bool r = m_api.ExtractAttatchFile(fileItem.FilePath, fileItem.FileName);
                 if (!(r))
                 {
-                    throw new SOLLATRAMailException(EnumSOLLATRAMailResult.FC_MAIL_POP_FILE_SAVE);
+                    throw new SOLLATRAMailException(EnumDSSMailResult.FC_MAIL_POP_FILE_SAVE);
                 }
-                ret = EnumSOLLATRAMailResult.FC_MAIL_NORMAL_END;
+                ret = EnumDSSMailResult.FC_MAIL_NORMAL_END;
             }
             catch (SOLLATRAMailException exdj)
             {
@@ -156,13 +156,13 @@ namespace SOLLATRA.Mail.EMail
             return ret;
         }
         /// <summary>IDSSMail　メール削除を行います</summary>
-        public virtual EnumSOLLATRAMailResult Deletemail(RecvMailParams recvparam)
+        public virtual EnumDSSMailResult Deletemail(RecvMailParams recvparam)
         {
-            EnumSOLLATRAMailResult ret = EnumSOLLATRAMailResult.FC_MAIL_UNKNOWN_ERROR;
+            EnumDSSMailResult ret = EnumDSSMailResult.FC_MAIL_UNKNOWN_ERROR;
             try
             {
                 m_api.PopDeleteMessage(recvparam);
-                ret = EnumSOLLATRAMailResult.FC_MAIL_NORMAL_END;
+                ret = EnumDSSMailResult.FC_MAIL_NORMAL_END;
             }
             catch (SOLLATRAMailException exdj)
             {
@@ -175,15 +175,15 @@ namespace SOLLATRA.Mail.EMail
 
 
         /// <summary>IDSSMail 削除する受信メールのメッセージIDを取得</summary>
-        public virtual EnumSOLLATRAMailResult GetMessageId(RecvMailParams message, ref int messageId)
+        public virtual EnumDSSMailResult GetMessageId(RecvMailParams message, ref int messageId)
         {
-            EnumSOLLATRAMailResult ret = EnumSOLLATRAMailResult.FC_MAIL_UNKNOWN_ERROR;
+            EnumDSSMailResult ret = EnumDSSMailResult.FC_MAIL_UNKNOWN_ERROR;
             try
             {
                 // messageId is set to 0 when no message has the given UID.
                 messageId = m_api.PopGetMessageID(message.UID);
 
-                ret = EnumSOLLATRAMailResult.FC_MAIL_NORMAL_END;
+                ret = EnumDSSMailResult.FC_MAIL_NORMAL_END;
             }
             catch (SOLLATRAMailException exdj)
             {
@@ -196,19 +196,19 @@ namespace SOLLATRA.Mail.EMail
         }
 
         /// <summary>IDSSMail</summary>
-        public virtual EnumSOLLATRAMailResult SearchList(ref string[] listProfile)
+        public virtual EnumDSSMailResult SearchList(ref string[] listProfile)
         {
             // Fixed single lowercase "inbox", unlike the IMAP client's "INBOX".
             string[] tempSearchList = new string[] { "inbox" };
             listProfile = tempSearchList;
 
-            return EnumSOLLATRAMailResult.FC_MAIL_NORMAL_END;
+            return EnumDSSMailResult.FC_MAIL_NORMAL_END;
 
         }
 
 
         /// <summary>IDSSMail サポートしない</summary>
-        public virtual EnumSOLLATRAMailResult Addrlist(AddressBook selectaddressbook, ref MailAddresses addrlist)
+        public virtual EnumDSSMailResult Addrlist(AddressBook selectaddressbook, ref MailAddresses addrlist)
         {
             Trace.WriteLine("サポートしていません");
             Trace.WriteLine(selectaddressbook);
@@ -217,11 +217,11 @@ namespace SOLLATRA.Mail.EMail
         }
 
         /// <summary>IDSSMail  サポートしない</summary>
-        public virtual EnumSOLLATRAMailResult Addrlist(ref MailAddresses addrlist)
+        public virtual EnumDSSMailResult Addrlist(ref MailAddresses addrlist)
         {
             Trace.WriteLine("サポートしていません");
             Trace.WriteLine(addrlist);
-            SOLLATRAMailPopException dssex = new SOLLATRAMailPopException(EnumSOLLATRAMailResult.FC_MAIL_NO_SUPPORT);
+            SOLLATRAMailPopException dssex = new SOLLATRAMailPopException(EnumDSSMailResult.FC_MAIL_NO_SUPPORT);
             m_error = dssex;
             return dssex.ErrType;
         }
@@ -229,7 +229,7 @@ namespace SOLLATRA.Mail.EMail
 
 
         /// <summary>IDSSMail サポートしない</summary>
-        public virtual EnumSOLLATRAMailResult AddrBookList(ref AddressBook[] addrList)
+        public virtual EnumDSSMailResult AddrBookList(ref AddressBook[] addrList)
         {
 
             Trace.WriteLine("サポートしていません");
@@ -238,7 +238,7 @@ namespace SOLLATRA.Mail.EMail
             // is unsupported.
             addrList = new AddressBook[] { };
 
-            SOLLATRAMailPopException dssex = new SOLLATRAMailPopException(EnumSOLLATRAMailResult.FC_MAIL_NO_SUPPORT);
+            SOLLATRAMailPopException dssex = new SOLLATRAMailPopException(EnumDSSMailResult.FC_MAIL_NO_SUPPORT);
             m_error = dssex;
 
             return dssex.ErrType;

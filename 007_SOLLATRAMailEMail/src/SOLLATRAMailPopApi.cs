@@ -1,15 +1,15 @@
-using SOLLATRA.SOLLATRALogger;
+using DSS.DSSLogger;
 using System.Reflection;
 
 
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
     partial class SOLLATRAMailPopApi : SOLLATRAMailMimeApi
     {
 
         #region -フィールド--
         private uint m_hClient;
-        private ISollatraLog m_logger;
+        private IDssLog m_logger;
         #endregion
 
         #region -コンストラクタ・デストラクタ-
@@ -21,7 +21,7 @@ namespace SOLLATRA.Mail.EMail
             bool ok = false;
             try
             {
-                m_logger = SOLLATRA.SOLLATRALogger.LogManager.GetFileLogger(SOLLATRA.SOLLATRALogger.ComponentType.DsCom10);
+                m_logger = DSS.DSSLogger.LogManager.GetFileLogger(DSS.DSSLogger.ComponentType.DsCom10);
                 m_logger.Warn(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), this.ToString());
                 ok = true;
             }
@@ -63,7 +63,7 @@ namespace SOLLATRA.Mail.EMail
                 nResult = Module1.PopGetMessageCount(m_hClient);
                 if (-1 == nResult)
                 {
-                    throw new SOLLATRAMailPopException(EnumSOLLATRAMailResult.FC_MAIL_POP_GET_COUNT);
+                    throw new SOLLATRAMailPopException(EnumDSSMailResult.FC_MAIL_POP_GET_COUNT);
                 }
             }
             finally
@@ -83,7 +83,7 @@ namespace SOLLATRA.Mail.EMail
                 int nResult = Module1.PopDeleteMessage(m_hClient, (uint)nMessageID);
                 if (-1 == nResult)
                 {
-                    throw new SOLLATRAMailPopException(EnumSOLLATRAMailResult.FC_MAIL_POP_DELETE);
+                    throw new SOLLATRAMailPopException(EnumDSSMailResult.FC_MAIL_POP_DELETE);
                 }
             }
         }

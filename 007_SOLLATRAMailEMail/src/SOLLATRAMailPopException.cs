@@ -1,4 +1,4 @@
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
     /// <summary>
     /// Carries the POP toolkit's last error code with the result category.
@@ -7,7 +7,7 @@ namespace SOLLATRA.Mail.EMail
     {
         #region "コンストラクタ"
 
-        public SOLLATRAMailPopException(EnumSOLLATRAMailResult eErr)
+        public SOLLATRAMailPopException(EnumDSSMailResult eErr)
             : base(eErr)
         {
 

@@ -1,17 +1,17 @@
 using System;
 
 using Reflection = System.Reflection;
-using SOLLATRA.SOLLATRALogger;
+using DSS.DSSLogger;
 
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
 	public class SOLLATRAMailSmtp : IDSSMail
 	{
 		private SOLLATRAMailSmtpApi m_api;
 		private SOLLATRAMailException m_error;
-		private ISollatraLog m_logger;
+		private IDssLog m_logger;
 
-		public SOLLATRAMailSmtp(ISollatraLog log)
+		public SOLLATRAMailSmtp(IDssLog log)
 		{
 			m_logger = log;//ロガーの設定
 			m_error = new SOLLATRAMailException();//エラーのインスタンスを作成
@@ -32,14 +32,14 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// DLLを利用した接続
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult Connect(EnumMailType eType, MailConnect connectparam)
+		public virtual EnumDSSMailResult Connect(EnumMailType eType, MailConnect connectparam)
 		{
 			// bSsl is only a constant true compared with isSMTPAuth, so authentication runs
 			// exactly when isSMTPAuth is true. The SSL mode itself comes from eSSL_Type.
 			bool bSsl = true;
 
 			//戻り値を初期化
-			EnumSOLLATRAMailResult rtn = EnumSOLLATRAMailResult.ERR_UNKNOWN;
+			EnumDSSMailResult rtn = EnumDSSMailResult.ERR_UNKNOWN;
 
 			//DLLの作成
 			m_api = new SOLLATRAMailSmtpApi();
@@ -53,7 +53,7 @@ namespace SOLLATRA.Mail.EMail
 					// The type check sits inside the try, so a wrong type goes to the handler
 					// below. That handler disconnects and disposes the new api and returns
 					// ERR_TYPE instead of throwing.
-					throw new SOLLATRAMailException(EnumSOLLATRAMailResult.ERR_TYPE);
+					throw new SOLLATRAMailException(EnumDSSMailResult.ERR_TYPE);
 				}
 				//初期化
 				m_api.SmtpInitializeW();
@@ -69,7 +69,7 @@ namespace SOLLATRA.Mail.EMail
 						connectparam.password);
 				}
 				//処理終了の合図
-				rtn = EnumSOLLATRAMailResult.SUCCEEDED_SUCCESS;
+				rtn = EnumDSSMailResult.SUCCEEDED_SUCCESS;
 			}
 			catch(SOLLATRAMailException e)
 			{
@@ -103,10 +103,10 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// 切断
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult Disconnect()
+		public virtual EnumDSSMailResult Disconnect()
 		{
 			//戻り値を初期化
-			EnumSOLLATRAMailResult rtn = EnumSOLLATRAMailResult.ERR_UNKNOWN;
+			EnumDSSMailResult rtn = EnumDSSMailResult.ERR_UNKNOWN;
 			//処理
 			try
 			{
@@ -114,7 +114,7 @@ namespace SOLLATRA.Mail.EMail
 				// fresh api, so calling Connect again after Disconnect works.
 				m_api.SmtpDisconnect();
 				//処理終了の合図
-				rtn = EnumSOLLATRAMailResult.SUCCEEDED_SUCCESS;
+				rtn = EnumDSSMailResult.SUCCEEDED_SUCCESS;
 			}
 			catch(SOLLATRAMailException e)
 			{
@@ -142,7 +142,7 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// 受信一覧取得。フォルダ指定付き。
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult Recvlist(string strFolder,
+		public virtual EnumDSSMailResult Recvlist(string strFolder,
 			ref RecvMailParamses raryRet, DateTime lastDate)
 		{
 			System.Diagnostics.Trace.WriteLine(strFolder);
@@ -154,7 +154,7 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// 受信一覧取得。
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult Recvlist(ref RecvMailParamses recvparam, DateTime lastDate)
+		public virtual EnumDSSMailResult Recvlist(ref RecvMailParamses recvparam, DateTime lastDate)
 		{
 			//サポートしていません。
 			System.Diagnostics.Trace.WriteLine("サポートしていません");
@@ -162,7 +162,7 @@ namespace SOLLATRA.Mail.EMail
 			System.Diagnostics.Trace.WriteLine(lastDate);
 			// Unsupported operations never throw. They record NOTSUPPORT in m_error and return it,
 			// leaving the ref argument unchanged.
-			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumSOLLATRAMailResult.NOTSUPPORT);
+			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumDSSMailResult.NOTSUPPORT);
 			m_error = e;
 			//戻り値
 			return e.ErrType;
@@ -171,13 +171,13 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// メール受取(file)
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult Recvfile(RecvMailParams message, RecvMailFile fileItem)
+		public virtual EnumDSSMailResult Recvfile(RecvMailParams message, RecvMailFile fileItem)
 		{
 			//サポートしていません。
 			System.Diagnostics.Trace.WriteLine("サポートしていません");
 			System.Diagnostics.Trace.WriteLine(message);
 			System.Diagnostics.Trace.WriteLine(fileItem);
-			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumSOLLATRAMailResult.NOTSUPPORT);
+			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumDSSMailResult.NOTSUPPORT);
 			m_error = e;
 			//戻り値
 			return e.ErrType;
@@ -186,12 +186,12 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// メール削除
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult Deletemail(RecvMailParams recvparam)
+		public virtual EnumDSSMailResult Deletemail(RecvMailParams recvparam)
 		{
 			//サポートしていません。
 			System.Diagnostics.Trace.WriteLine("サポートしていません");
 			System.Diagnostics.Trace.WriteLine(recvparam);
-			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumSOLLATRAMailResult.NOTSUPPORT);
+			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumDSSMailResult.NOTSUPPORT);
 			m_error = e;
 			//戻り値
 			return e.ErrType;
@@ -200,7 +200,7 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// アドレス一覧
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult Addrlist(AddressBook selectaddressbook,
+		public virtual EnumDSSMailResult Addrlist(AddressBook selectaddressbook,
 			ref MailAddresses addrlist)
 		{
 			System.Diagnostics.Trace.WriteLine(selectaddressbook);
@@ -212,12 +212,12 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// アドレス一覧
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult Addrlist(ref MailAddresses addrlist)
+		public virtual EnumDSSMailResult Addrlist(ref MailAddresses addrlist)
 		{
 			//サポートしていません。
 			System.Diagnostics.Trace.WriteLine("サポートしていません");
 			System.Diagnostics.Trace.WriteLine(addrlist);
-			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumSOLLATRAMailResult.NOTSUPPORT);
+			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumDSSMailResult.NOTSUPPORT);
 			m_error = e;
 			//戻り値
 			return e.ErrType;
@@ -226,12 +226,12 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// プロファイル名の一覧を取得。
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult SearchList(ref string[] listProfile)
+		public virtual EnumDSSMailResult SearchList(ref string[] listProfile)
 		{
 			//サポートしていません。
 			System.Diagnostics.Trace.WriteLine("サポートしていません");
 			System.Diagnostics.Trace.WriteLine(listProfile);
-			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumSOLLATRAMailResult.NOTSUPPORT);
+			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumDSSMailResult.NOTSUPPORT);
 			m_error = e;
 			//戻り値
 			return e.ErrType;
@@ -240,12 +240,12 @@ namespace SOLLATRA.Mail.EMail
 		/// <summary>
 		/// アドレス帳をす全て取得
 		/// </summary>
-		public virtual EnumSOLLATRAMailResult AddrBookList(ref AddressBook[] addrList)
+		public virtual EnumDSSMailResult AddrBookList(ref AddressBook[] addrList)
 		{
 			//サポートしていません。
 			System.Diagnostics.Trace.WriteLine("サポートしていません");
 			System.Diagnostics.Trace.WriteLine(addrList);
-			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumSOLLATRAMailResult.NOTSUPPORT);
+			SOLLATRAMailSmtpException e = new SOLLATRAMailSmtpException(EnumDSSMailResult.NOTSUPPORT);
 			m_error = e;
 			//戻り値
 			return e.ErrType;

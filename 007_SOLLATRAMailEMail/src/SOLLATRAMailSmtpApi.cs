@@ -1,4 +1,4 @@
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
     class SOLLATRAMailSmtpApi : SOLLATRAMailMimeApi
     {

@@ -1,4 +1,4 @@
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
     /// <summary>
     /// Carries the SMTP toolkit's last error code with the result category.
@@ -6,7 +6,7 @@ namespace SOLLATRA.Mail.EMail
     sealed class SOLLATRAMailSmtpException : SOLLATRAMailException
     {
         #region "コンストラクタ"
-        public SOLLATRAMailSmtpException(EnumSOLLATRAMailResult eErr)
+        public SOLLATRAMailSmtpException(EnumDSSMailResult eErr)
             : base(eErr)
         {
 

@@ -1,4 +1,4 @@
-namespace SOLLATRA.Mail.EMail
+namespace DSS.Mail.EMail
 {
     /// <summary>
     /// Empty holder type with no members; nothing in these files refers to it.

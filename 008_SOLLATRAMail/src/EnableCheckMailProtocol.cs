@@ -1,11 +1,11 @@
 using System;
 using System.Security;
 
-using SOLLATRA.SOLLATRALogger;
+using DSS.DSSLogger;
 
-using SOLLATRA.Mail.Mapi;
+using DSS.Mail.Mapi;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
     public class EnableCheckMailProtocol
     {
@@ -16,7 +16,7 @@ namespace SOLLATRA.Mail
         public static bool IsEnableProtocol(EnumMailType eType)
         {
             bool bRes = false;
-            ISollatraLog logger = LogManager.GetFileLogger(ComponentType.MAIN_FORM);
+            IDssLog logger = LogManager.GetFileLogger(ComponentType.MAIN_FORM);
 
             logger.Info(typeof(EnableCheckMailProtocol).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, "start");
             // Any exception from the probe is logged and turned into false, so this never throws

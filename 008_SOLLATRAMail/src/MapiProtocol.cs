@@ -1,6 +1,6 @@
-using SOLLATRA.Mail.Mapi;
+using DSS.Mail.Mapi;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
     public class MapiProtocol
     {

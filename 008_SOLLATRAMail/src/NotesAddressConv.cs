@@ -1,6 +1,6 @@
-using SOLLATRA.Mail.Notes;
+using DSS.Mail.Notes;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
     public class NotesAddressConv
     {

@@ -1,19 +1,19 @@
 using System;
 using System.Net.Mail;
 
-using SOLLATRA.Mail.EMail;
-using SOLLATRA.Mail.Mapi;
-using SOLLATRA.Mail.Notes;
-using SOLLATRA.Mail.GroupWise;
-using SOLLATRA.SOLLATRALogger;
+using DSS.Mail.EMail;
+using DSS.Mail.Mapi;
+using DSS.Mail.Notes;
+using DSS.Mail.GroupWise;
+using DSS.DSSLogger;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
     /// <summary>
     /// Facade over one protocol-specific IDSSMail chosen at Connect; every public call forwards to
     /// m_mailLib and turns exceptions into EMAIL plus a stored m_myError.
     /// </summary>
-    public class SOLLATRAMail : IDSSMail
+    public class DSSMail : IDSSMail
     {
         /// <summary>
         /// Error raised by this facade itself; most calls reset it to null first, so it only
@@ -31,12 +31,12 @@ namespace SOLLATRA.Mail
         /// <summary>
         /// ロガー
         /// </summary>
-        private ISollatraLog m_logger = null;
+        private IDssLog m_logger = null;
 
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        public SOLLATRAMail()
+        public DSSMail()
         {
             m_eMailType = EnumMailType.NONE;
 
@@ -49,7 +49,7 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                m_myError = new SOLLATRAMailException(EnumSOLLATRAMailResult.EMAIL, "SOLLATRAMail Constractor Error " , e);
+                m_myError = new SOLLATRAMailException(EnumDSSMailResult.EMAIL, "DSSMail Constractor Error " , e);
             }
         }
 
@@ -58,9 +58,9 @@ namespace SOLLATRA.Mail
         /// </summary>
         /// <param name="eType">接続するメールの種類</param>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult Connect(EnumMailType eType, MailConnect connectparam)
+        public EnumDSSMailResult Connect(EnumMailType eType, MailConnect connectparam)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.FAILED;
+            EnumDSSMailResult eRes = EnumDSSMailResult.FAILED;
 
             try
             {
@@ -73,7 +73,7 @@ namespace SOLLATRA.Mail
                 eRes = Init(eType);
                 //----------------------------------
 
-                if (eRes == EnumSOLLATRAMailResult.OK)
+                if (eRes == EnumDSSMailResult.OK)
                 {
                     // Init leaves m_mailLib unchanged for an unknown type and returns BAD_TYPE, so
                     // this call is reached only after a new instance was made.
@@ -84,10 +84,10 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
+                eRes = EnumDSSMailResult.EMAIL;
                 // m_myError is not cleared at the start of Connect, so an earlier error survives a
                 // successful Connect.
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Connect Error " + m_eMailType, e);
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Connect Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -100,10 +100,10 @@ namespace SOLLATRA.Mail
         /// 切断
         /// </summary>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult Disconnect()
+        public EnumDSSMailResult Disconnect()
         {
             // Disconnect with nothing connected counts as success.
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -112,7 +112,7 @@ namespace SOLLATRA.Mail
 
                 if (m_mailLib == null)
                 {
-                    eRes = EnumSOLLATRAMailResult.OK;
+                    eRes = EnumDSSMailResult.OK;
                 }
                 else
                 {
@@ -125,8 +125,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Disconnect Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Disconnect Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -141,9 +141,9 @@ namespace SOLLATRA.Mail
         /// </summary>
         /// <param name="sendparam">送信するメールの情報</param>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult Send(SendMailParams sendparam)
+        public EnumDSSMailResult Send(SendMailParams sendparam)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -178,8 +178,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Send Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Send Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -194,9 +194,9 @@ namespace SOLLATRA.Mail
         /// </summary>
         /// <param name="listProfile">メールボックスの一覧</param>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult SearchList(ref string[] listProfile)
+        public EnumDSSMailResult SearchList(ref string[] listProfile)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -206,8 +206,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail SearchList Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail SearchList Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -222,9 +222,9 @@ namespace SOLLATRA.Mail
         /// </summary>
         /// <param name="recvparam">取得するメールの一覧</param>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult Recvlist(ref RecvMailParamses recvparam, DateTime lastTime)
+        public EnumDSSMailResult Recvlist(ref RecvMailParamses recvparam, DateTime lastTime)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -236,8 +236,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Recvlist Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Recvlist Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -253,9 +253,9 @@ namespace SOLLATRA.Mail
         /// <param name="strFolder">データフォルダ</param>
         /// <param name="recvparam">取得するメールの一覧</param>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult Recvlist(string strFolder, ref RecvMailParamses recvparam, DateTime lastTime)
+        public EnumDSSMailResult Recvlist(string strFolder, ref RecvMailParamses recvparam, DateTime lastTime)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -266,8 +266,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Recvlist Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Recvlist Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -284,9 +284,9 @@ namespace SOLLATRA.Mail
         /// <param name="message">取得するメール</param>
         /// <param name="fileItem">取得対象のファイル</param>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult Recvfile(RecvMailParams message, RecvMailFile fileItem)
+        public EnumDSSMailResult Recvfile(RecvMailParams message, RecvMailFile fileItem)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -296,8 +296,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Recvfile Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Recvfile Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -310,9 +310,9 @@ namespace SOLLATRA.Mail
         /// <summary>
         /// メッセージID取得(POP専用)
         /// </summary>
-        public EnumSOLLATRAMailResult GetMessageId(RecvMailParams recvparam, ref int messageId)
+        public EnumDSSMailResult GetMessageId(RecvMailParams recvparam, ref int messageId)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -324,10 +324,10 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
+                eRes = EnumDSSMailResult.EMAIL;
                 // The message text says Deletemail although this is GetMessageId; logs searched by
                 // method text will not find it.
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Deletemail Error " + m_eMailType, e);
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Deletemail Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -342,9 +342,9 @@ namespace SOLLATRA.Mail
         /// </summary>
         /// <param name="recvparam">削除するメール情報</param>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult Deletemail(RecvMailParams recvparam)
+        public EnumDSSMailResult Deletemail(RecvMailParams recvparam)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -354,8 +354,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Deletemail Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Deletemail Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -370,9 +370,9 @@ namespace SOLLATRA.Mail
         /// </summary>
         /// <param name="addrlist">取得したアドレスのリスト</param>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult Addrlist(ref MailAddresses addrlist)
+        public EnumDSSMailResult Addrlist(ref MailAddresses addrlist)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -382,8 +382,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Addrlist Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Addrlist Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -393,9 +393,9 @@ namespace SOLLATRA.Mail
             return eRes;
 
         }
-        public EnumSOLLATRAMailResult Addrlist(AddressBook selectaddressbook, ref MailAddresses addrlist)
+        public EnumDSSMailResult Addrlist(AddressBook selectaddressbook, ref MailAddresses addrlist)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -405,8 +405,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail Addrlist Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail Addrlist Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -422,9 +422,9 @@ namespace SOLLATRA.Mail
         /// </summary>
         /// <param name="addrList">取得したアドレス帳のリスト</param>
         /// <returns>成功すれば OKを、それ以外の時はエラーコードを返却</returns>
-        public EnumSOLLATRAMailResult AddrBookList(ref AddressBook[] addrList)
+        public EnumDSSMailResult AddrBookList(ref AddressBook[] addrList)
         {
-            EnumSOLLATRAMailResult eRes = EnumSOLLATRAMailResult.OK;
+            EnumDSSMailResult eRes = EnumDSSMailResult.OK;
 
             m_myError = null;
             try
@@ -434,8 +434,8 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                eRes = EnumSOLLATRAMailResult.EMAIL;
-                m_myError = new SOLLATRAMailException(eRes, "SOLLATRAMail AddrBookList Error " + m_eMailType, e);
+                eRes = EnumDSSMailResult.EMAIL;
+                m_myError = new SOLLATRAMailException(eRes, "DSSMail AddrBookList Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -459,7 +459,7 @@ namespace SOLLATRA.Mail
             }
             catch (Exception e)
             {
-                m_myError = new SOLLATRAMailException(EnumSOLLATRAMailResult.EMAIL, "SOLLATRAMail Lasterror Error " + m_eMailType, e);
+                m_myError = new SOLLATRAMailException(EnumDSSMailResult.EMAIL, "DSSMail Lasterror Error " + m_eMailType, e);
                 if (m_logger != null)
                 {
                     m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -483,7 +483,7 @@ namespace SOLLATRA.Mail
                 }
                 catch (Exception e)
                 {
-                    m_myError = new SOLLATRAMailException(EnumSOLLATRAMailResult.EMAIL, "SOLLATRAMail GetLatestLibErrorCode Error " + m_eMailType, e);
+                    m_myError = new SOLLATRAMailException(EnumDSSMailResult.EMAIL, "DSSMail GetLatestLibErrorCode Error " + m_eMailType, e);
                     if (m_logger != null)
                     {
                         m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -504,7 +504,7 @@ namespace SOLLATRA.Mail
                 }
                 catch (Exception e)
                 {
-                    m_myError = new SOLLATRAMailException(EnumSOLLATRAMailResult.EMAIL, "SOLLATRAMail GetLatestLibErrorText Error " + m_eMailType, e);
+                    m_myError = new SOLLATRAMailException(EnumDSSMailResult.EMAIL, "DSSMail GetLatestLibErrorText Error " + m_eMailType, e);
                     if (m_logger != null)
                     {
                         m_logger.Fatal(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), e);
@@ -535,7 +535,7 @@ namespace SOLLATRA.Mail
             {
                 // Never returns null: with no recorded error a FAILED placeholder with a blank
                 // message is returned.
-                ex = new SOLLATRAMailException(EnumSOLLATRAMailResult.FAILED, " ", new Exception());
+                ex = new SOLLATRAMailException(EnumDSSMailResult.FAILED, " ", new Exception());
             }
             return ex;
         }
@@ -547,14 +547,14 @@ namespace SOLLATRA.Mail
         /// </summary>
         /// <param name="eType">生成するメールクラスの種類</param>
         /// <returns>生成成功時は OK、それ以外はエラーコードを返却</returns>
-        private EnumSOLLATRAMailResult Init(EnumMailType eType)
+        private EnumDSSMailResult Init(EnumMailType eType)
         {
-            EnumSOLLATRAMailResult eRes;
+            EnumDSSMailResult eRes;
 
             try
             {
                 m_logger.Info(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), eType.ToString());
-                eRes = EnumSOLLATRAMailResult.OK;
+                eRes = EnumDSSMailResult.OK;
 
                 //--------------------------------
                 // クラス種類に応じて、クラスを生成
@@ -584,7 +584,7 @@ namespace SOLLATRA.Mail
                     default:
                         // m_mailLib is left as it was, yet m_eMailType below is still set to the
                         // unknown type.
-                        eRes = EnumSOLLATRAMailResult.BAD_TYPE;
+                        eRes = EnumDSSMailResult.BAD_TYPE;
                         break;
                 }
                 //-----------------------------------------
@@ -598,7 +598,7 @@ namespace SOLLATRA.Mail
                 m_mailLib = null;                   // クラス情報を Remove
                 // Any failure while constructing an implementation is reported as OUT_OF_MEMORY
                 // regardless of its real cause.
-                eRes = EnumSOLLATRAMailResult.OUT_OF_MEMORY;
+                eRes = EnumDSSMailResult.OUT_OF_MEMORY;
 
                 if (m_logger != null)
                 {

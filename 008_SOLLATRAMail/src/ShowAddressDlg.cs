@@ -1,7 +1,7 @@
-using SOLLATRA.Mail.Notes;
-using SOLLATRA.Mail.Mapi;
+using DSS.Mail.Notes;
+using DSS.Mail.Mapi;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
     /// <summary>
     /// Factory for the address-dialog implementation; only the two MAPI kinds have one.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-namespace SOLLATRA.Mail.Mapi
+namespace DSS.Mail.Mapi
 {
     internal class DSSMAPIAddrUnmanage
     {

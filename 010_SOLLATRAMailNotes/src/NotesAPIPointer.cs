@@ -9,7 +9,7 @@ using System.Security;
 
 
 
-namespace SOLLATRA.Mail.Notes
+namespace DSS.Mail.Notes
 
 {
     internal partial class NotesAPIPointer : IDisposable

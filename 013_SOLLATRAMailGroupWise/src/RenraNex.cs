@@ -2,9 +2,9 @@
 
 using System;
 
-using SOLLATRA.SOLLATRALogger;
+using DSS.DSSLogger;
 
-namespace SOLLATRA.Mail.GroupWise
+namespace DSS.Mail.GroupWise
 {
 using System.Diagnostics;
 
@@ -16,10 +16,10 @@ using System.Diagnostics;
         //for error
         private SOLLATRAMailException    m_error;
 
-        ISollatraLog m_logger;
+        IDssLog m_logger;
         RenraNexBody        m_gwBody = new RenraNexBody();
 
-        public RenraNex(ISollatraLog log)
+        public RenraNex(IDssLog log)
         {
             // The body is already created by the field initializer. This assignment replaces it
             // with a fresh instance, so each adapter owns its own body.
@@ -36,7 +36,7 @@ using System.Diagnostics;
 		{
             // This constructor picks the GroupWise file logger itself. It logs a warning each time
             // it is used, so uses of the parameterless form show up in the log.
-            m_logger = SOLLATRALogger.LogManager.GetFileLogger(ComponentType.GroupWise); 
+            m_logger = DSSLogger.LogManager.GetFileLogger(ComponentType.GroupWise); 
             m_logger.Warn(this.ToString(), System.Reflection.MethodInfo.GetCurrentMethod().ToString(), 
                 (System.Reflection.MethodInfo.GetCurrentMethod()).ToString()); 
 		}
@@ -47,10 +47,10 @@ using System.Diagnostics;
         /// </summary>
         /// <param name="recvparam">邮件信息</param>
         /// <returns>静态枚举值</returns>
-		public virtual EnumSOLLATRAMailResult Deletemail(RecvMailParams recvparam)
+		public virtual EnumDSSMailResult Deletemail(RecvMailParams recvparam)
 		{
             //finally value
-            EnumSOLLATRAMailResult rst = EnumSOLLATRAMailResult.MailOperateError;
+            EnumDSSMailResult rst = EnumDSSMailResult.MailOperateError;
 
             // Only SOLLATRAMailException is turned into a result code. Any other exception type
             // propagates to the caller. The MailOperateError default is therefore returned only if
@@ -59,7 +59,7 @@ using System.Diagnostics;
             {
                 m_gwBody.DeleteMail(recvparam);
 
-                rst = EnumSOLLATRAMailResult.MailOK;
+                rst = EnumDSSMailResult.MailOK;
             }
             catch(SOLLATRAMailException mailException)
             {
@@ -85,9 +85,9 @@ using System.Diagnostics;
         /// 断开连接
         /// </summary>
         /// <returns>静态枚举值</returns>
-        public virtual EnumSOLLATRAMailResult Disconnect()
+        public virtual EnumDSSMailResult Disconnect()
         {
-            EnumSOLLATRAMailResult rst = EnumSOLLATRAMailResult.MailOperateError;
+            EnumDSSMailResult rst = EnumDSSMailResult.MailOperateError;
 
             try
             {
@@ -96,7 +96,7 @@ using System.Diagnostics;
                 m_gwBody.DeleteSession();
 
                 // 没有异常,返回MailOK
-                rst = EnumSOLLATRAMailResult.MailOK;
+                rst = EnumDSSMailResult.MailOK;
             }
             catch (SOLLATRAMailException mailException)
             {
@@ -118,15 +118,15 @@ using System.Diagnostics;
         /// </summary>
         /// <param name="sendparam">邮件信息</param>
         /// <returns>静态枚举值</returns>
-        public virtual EnumSOLLATRAMailResult Send(SendMailParams sendparam)
+        public virtual EnumDSSMailResult Send(SendMailParams sendparam)
         {
-            EnumSOLLATRAMailResult rst = EnumSOLLATRAMailResult.MailOperateError;
+            EnumDSSMailResult rst = EnumDSSMailResult.MailOperateError;
 
             try
             {
                 m_gwBody.SendMail(sendparam);
 
-                rst = EnumSOLLATRAMailResult.MailOK;
+                rst = EnumDSSMailResult.MailOK;
             }
             catch (SOLLATRAMailException mailException)
             {
@@ -150,7 +150,7 @@ using System.Diagnostics;
         /// <param name="raryRet">邮件列表</param>
         /// <param name="lastDate">起始日期</param>
         /// <returns>静态枚举值</returns>
-        public virtual EnumSOLLATRAMailResult Recvlist(string strFolder, ref RecvMailParamses raryRet, DateTime lastDate)
+        public virtual EnumDSSMailResult Recvlist(string strFolder, ref RecvMailParamses raryRet, DateTime lastDate)
         {
             // The folder is only traced. The listing always covers all folders from lastDate. The
             // #define TRACE at the top keeps this call compiled in.
@@ -166,9 +166,9 @@ using System.Diagnostics;
         /// <param name="recvparam">邮件列表</param>
         /// <param name="lastDate">起始日期</param>
         /// <returns>静态枚举值</returns>
-        public virtual EnumSOLLATRAMailResult Recvlist(ref RecvMailParamses recvparam, DateTime lastDate)
+        public virtual EnumDSSMailResult Recvlist(ref RecvMailParamses recvparam, DateTime lastDate)
         {
-            EnumSOLLATRAMailResult rst = EnumSOLLATRAMailResult.MailOperateError;
+            EnumDSSMailResult rst = EnumDSSMailResult.MailOperateError;
 
             try
             {
@@ -178,7 +178,7 @@ using System.Diagnostics;
 
                 m_gwBody.RecvMailFromAll(ref recvparam, lastDate);
 
-                rst = EnumSOLLATRAMailResult.MailOK;
+                rst = EnumDSSMailResult.MailOK;
             }
             catch (SOLLATRAMailException mailException)
             {
@@ -201,9 +201,9 @@ using System.Diagnostics;
         /// <param name="message">邮件信息</param>
         /// <param name="fileItem">附件信息</param>
         /// <returns>静态枚举值</returns>
-        public virtual EnumSOLLATRAMailResult Recvfile(RecvMailParams message, RecvMailFile fileItem)
+        public virtual EnumDSSMailResult Recvfile(RecvMailParams message, RecvMailFile fileItem)
         {
-            EnumSOLLATRAMailResult rst = EnumSOLLATRAMailResult.MailOperateError;
+            EnumDSSMailResult rst = EnumDSSMailResult.MailOperateError;
 
             try
             {
@@ -211,7 +211,7 @@ using System.Diagnostics;
                 // existing object. If the body swaps in a new object, the caller does not see it.
                 m_gwBody.RecvMailExtractFile(message, ref fileItem);
 
-                rst = EnumSOLLATRAMailResult.MailOK;
+                rst = EnumDSSMailResult.MailOK;
             }
             catch (SOLLATRAMailException mailException)
             {
@@ -232,7 +232,7 @@ using System.Diagnostics;
         /// 获取用户email地址簿
         /// </summary>
         /// <returns>静态枚举值</returns>
-        public virtual EnumSOLLATRAMailResult Addrlist(AddressBook selectaddressbook, ref MailAddresses addrlist)
+        public virtual EnumDSSMailResult Addrlist(AddressBook selectaddressbook, ref MailAddresses addrlist)
         {
             // The selected book is only traced. The same address book is returned whichever book
             // is passed.
@@ -247,9 +247,9 @@ using System.Diagnostics;
         /// 获取用户email地址簿
         /// </summary>
         /// <returns>静态枚举值</returns>
-        public virtual EnumSOLLATRAMailResult Addrlist(ref MailAddresses addrlist)
+        public virtual EnumDSSMailResult Addrlist(ref MailAddresses addrlist)
         {
-            EnumSOLLATRAMailResult rst = EnumSOLLATRAMailResult.MailOperateError;
+            EnumDSSMailResult rst = EnumDSSMailResult.MailOperateError;
 
             try
             {
@@ -257,7 +257,7 @@ using System.Diagnostics;
                 addrlist = m_gwBody.GetAddressBook();
 
                 // 没有异常,返回MailOK
-                rst = EnumSOLLATRAMailResult.MailOK;
+                rst = EnumDSSMailResult.MailOK;
             }
             catch (SOLLATRAMailException mailException)
             {
@@ -323,26 +323,26 @@ using System.Diagnostics;
         /// <summary>
         /// Always returns MailOK with a single fixed entry and never contacts the server.
         /// </summary>
-        public virtual EnumSOLLATRAMailResult SearchList(ref string[] listProfile)
+        public virtual EnumDSSMailResult SearchList(ref string[] listProfile)
         {
             listProfile = new string[1];
             listProfile[0] = "dummy";
 
-            return EnumSOLLATRAMailResult.MailOK;
+            return EnumDSSMailResult.MailOK;
         } //SearchList
 
 
         /// <summary>
         /// 枚举用户email地址簿
         /// </summary>
-        public virtual EnumSOLLATRAMailResult AddrBookList(ref AddressBook[] addrList)
+        public virtual EnumDSSMailResult AddrBookList(ref AddressBook[] addrList)
         {
             // The address book list is always empty and the result always MailUnknowError. The
             // error is stored in m_error so the latest-error accessors have something to report
             // for this call.
             addrList = new AddressBook[0];
 
-            SOLLATRAMailGWException gwException = new SOLLATRAMailGWException(EnumSOLLATRAMailResult.MailUnknowError);
+            SOLLATRAMailGWException gwException = new SOLLATRAMailGWException(EnumDSSMailResult.MailUnknowError);
             m_error = gwException;
 
             return gwException.ErrType;

@@ -1,4 +1,4 @@
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
 	/// <summary>
 	/// メールの種類

@@ -1,11 +1,11 @@
 using System;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
 	/// <summary>
 	/// 動作結果
 	/// </summary>
-	public enum EnumSOLLATRAMailResult : uint
+	public enum EnumDSSMailResult : uint
 	{
 		/// <summary>
 		/// 正常

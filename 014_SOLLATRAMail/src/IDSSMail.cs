@@ -1,9 +1,9 @@
 using System;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
 	/// <summary>
-	/// SOLLATRA.Mail インターフェースを定義します、
+	/// DSS.Mail インターフェースを定義します、
 	/// </summary>
 	public interface IDSSMail
 	{
@@ -11,66 +11,66 @@ namespace SOLLATRA.Mail
 		///  DSSMAPIサーバー接続
 		/// @param eType 種類のアドレス帳/送受信サーバ
 		/// @param connectparam IP PortSSL のパラメータ
-		/// @retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
+		/// @retval  DSS.Mail.EnumDSSMailResult
 		///
-		EnumSOLLATRAMailResult Connect(EnumMailType eType,  MailConnect connectparam );
+		EnumDSSMailResult Connect(EnumMailType eType,  MailConnect connectparam );
 
 		///
 		///  DSSMAPIサーバー切断
-		/// @retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
+		/// @retval  DSS.Mail.EnumDSSMailResult
 		///
-		EnumSOLLATRAMailResult Disconnect();
+		EnumDSSMailResult Disconnect();
 		///
 		///　DSSMAPIサーバー送信
 		///  @param sendparam 送信パラメータ
-		/// @retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
-		EnumSOLLATRAMailResult Send(SendMailParams sendparam );
+		/// @retval  DSS.Mail.EnumDSSMailResult
+		EnumDSSMailResult Send(SendMailParams sendparam );
 		///DSSMAPIサーバー検索
 		/// \fn Recvlist(ref RecvMailParamses recvparam, System.DateTime lastDate)
 		/// \param[in ,out] recvparam 受信パラメータ
 		/// \param[in] lastDate 送信日時
-		/// \retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
-		EnumSOLLATRAMailResult Recvlist(ref RecvMailParamses recvparam, System.DateTime lastDate);
+		/// \retval  DSS.Mail.EnumDSSMailResult
+		EnumDSSMailResult Recvlist(ref RecvMailParamses recvparam, System.DateTime lastDate);
 		/// <summary>
 		/// Same as the overload above, but searching the folder named by recvFolder.
 		/// </summary>
-		EnumSOLLATRAMailResult Recvlist(string recvFolder, ref RecvMailParamses recvparam, System.DateTime lastDate);
+		EnumDSSMailResult Recvlist(string recvFolder, ref RecvMailParamses recvparam, System.DateTime lastDate);
 		///DSSMAPIサーバー検索
-		/// \fn Recvfile(RecvMailParams message, SOLLATRA.Mail.RecvMailFile file )
+		/// \fn Recvfile(RecvMailParams message, DSS.Mail.RecvMailFile file )
 		/// \param[in] message 受信メール
 		/// \param[in,out] file 添付ファイル
-		/// \retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
-		EnumSOLLATRAMailResult Recvfile(RecvMailParams message, RecvMailFile file );
+		/// \retval  DSS.Mail.EnumDSSMailResult
+		EnumDSSMailResult Recvfile(RecvMailParams message, RecvMailFile file );
 		/// DSSMAPIサーバー検索
 		/// \fn Deletemail( RecvMailParams recvparam )
 		/// \param[in] recvparam 受信メール
-		/// \retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
-		EnumSOLLATRAMailResult Deletemail( RecvMailParams recvparam );
+		/// \retval  DSS.Mail.EnumDSSMailResult
+		EnumDSSMailResult Deletemail( RecvMailParams recvparam );
 		/// DSSMAPIサーバー検索
 		/// \fn Addrlist( ref MailAddresses addrlist ) 
 		/// \param[in : ,out] addrlist アドレス帳内のアドレスリスト
-		/// \retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
-		EnumSOLLATRAMailResult Addrlist( ref MailAddresses addrlist );
+		/// \retval  DSS.Mail.EnumDSSMailResult
+		EnumDSSMailResult Addrlist( ref MailAddresses addrlist );
 		/// DSSMAPIサーバー検索
 		/// \fn Addrlist( AddressBook selectaddressbook, ref MailAddresses addrlist ) 
 		/// \param[,in] selectaddressbook 選択したアドレス帳表示名
 		/// \param[,out] addrlist アドレス帳内のアドレスリスト
-		/// \retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
-		EnumSOLLATRAMailResult Addrlist( AddressBook selectaddressbook, ref MailAddresses addrlist );
+		/// \retval  DSS.Mail.EnumDSSMailResult
+		EnumDSSMailResult Addrlist( AddressBook selectaddressbook, ref MailAddresses addrlist );
 		///DSSMAPI アドレス帳取得
 		///\fn AddrBookList( ref AddressBook[] addrList )
 		///\param[in,out] addrList アドレス帳表示名リスト
-		///\retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
-		EnumSOLLATRAMailResult AddrBookList( ref AddressBook[] addrList );
+		///\retval  DSS.Mail.EnumDSSMailResult
+		EnumDSSMailResult AddrBookList( ref AddressBook[] addrList );
 
 		/// <summary>
 		/// Fills listProfile through ref, so the array may be replaced rather than written into.
 		/// </summary>
-		EnumSOLLATRAMailResult SearchList( ref string[] listProfile);
+		EnumDSSMailResult SearchList( ref string[] listProfile);
 
 		/// <summary>
 		/// Holds the last error code of the underlying library, apart from the
-		/// EnumSOLLATRAMailResult returned by each call.
+		/// EnumDSSMailResult returned by each call.
 		/// </summary>
 		int GetLatestLibErrorCode { get; }
 
@@ -94,8 +94,8 @@ namespace SOLLATRA.Mail
 		/// @param hWnd メインハンドル
 		/// @param caption アドレス帳タイトル
 		/// @param raddrlistTo 送信先アドレス
-		/// @retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
-		EnumSOLLATRAMailResult ShowAddressBook(uint hWnd, string caption, ref MailAddresses raddrlistTo);
+		/// @retval  DSS.Mail.EnumDSSMailResult
+		EnumDSSMailResult ShowAddressBook(uint hWnd, string caption, ref MailAddresses raddrlistTo);
 		///
 		///  アドレス帳ダイアログ表示
 		/// @param hWnd メインハンドル
@@ -103,22 +103,22 @@ namespace SOLLATRA.Mail
 		/// @param raddrlistTo 送信先アドレス
 		/// @param raddrlistCc Cc送信先アドレス
 		/// @param raddrlistBcc Bcc送信先アドレス
-		/// @retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
-		EnumSOLLATRAMailResult ShowAddressBook(uint hWnd, string caption, ref MailAddresses raddrlistTo, ref MailAddresses raddrlistCc, ref MailAddresses raddrlistBcc);
+		/// @retval  DSS.Mail.EnumDSSMailResult
+		EnumDSSMailResult ShowAddressBook(uint hWnd, string caption, ref MailAddresses raddrlistTo, ref MailAddresses raddrlistCc, ref MailAddresses raddrlistBcc);
 
 		///
 		///  DSSMAPIサーバー接続
 		/// @param eType 種類のアドレス帳/送受信サーバ
 		/// @param connectparam IP PortSSL のパラメータ
-		/// @retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
+		/// @retval  DSS.Mail.EnumDSSMailResult
 		///
-		EnumSOLLATRAMailResult Connect(EnumMailType eType,  MailConnect connectparam );
+		EnumDSSMailResult Connect(EnumMailType eType,  MailConnect connectparam );
 
 		///
 		///  DSSMAPIサーバー切断
-		/// @retval  SOLLATRA.Mail.EnumSOLLATRAMailResult
+		/// @retval  DSS.Mail.EnumDSSMailResult
 		///
-		EnumSOLLATRAMailResult Disconnect();
+		EnumDSSMailResult Disconnect();
 
 	}
 }

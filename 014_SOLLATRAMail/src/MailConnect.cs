@@ -1,6 +1,6 @@
 using System;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
 	/// <summary>
 	/// MailConnect の概要の説明です。

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Text;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
 	/// <summary>
 	/// メール受信情報を保持します。
@@ -80,12 +80,12 @@ namespace SOLLATRA.Mail
 		}
 	}
 	/// <summary>
-	/// SOLLATRA.Mail.RecvMailParams　コレクション
+	/// DSS.Mail.RecvMailParams　コレクション
 	/// </summary>
 	public class RecvMailParamses : CollectionBase
 	{
 		/// <summary>
-		/// SOLLATRA.Mail.RecvMailParams　追加
+		/// DSS.Mail.RecvMailParams　追加
 		/// </summary>
 		/// <param name="mailaddrs">格納新インスタンス</param>
 		/// <returns></returns>
@@ -116,7 +116,7 @@ namespace SOLLATRA.Mail
 		}
 	}
 	/// <summary>
-	/// SOLLATRA.Mail.RecvMailFile戻るのクラスです
+	/// DSS.Mail.RecvMailFile戻るのクラスです
 	/// </summary>
 	public class RecvMailFile
 	{
@@ -331,7 +331,7 @@ namespace SOLLATRA.Mail
 		}
 	}
 	/// <summary>
-	/// SOLLATRA.Mail.AttachFileNames コレクション
+	/// DSS.Mail.AttachFileNames コレクション
 	/// </summary>
 	public class AttachFileNames : CollectionBase
 	{

@@ -1,10 +1,10 @@
 using System;
 using System.Text;
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
 	/// <summary>
-	/// SOLLATRA.Mail 名前空間の機能
+	/// DSS.Mail 名前空間の機能
 	/// </summary>
 	[Serializable()]
 	public class SOLLATRAMailException : System.Exception, System.Runtime.Serialization.ISerializable
@@ -15,7 +15,7 @@ namespace SOLLATRA.Mail
 		/// cases apart.
 		/// </summary>
 		protected int m_localerror;
-		private EnumSOLLATRAMailResult m_ErrType;
+		private EnumDSSMailResult m_ErrType;
 		protected string m_errMessage;
 		/// <summary>
 		/// クラスの新しいインスタンスを初期化します。
@@ -43,7 +43,7 @@ namespace SOLLATRA.Mail
 		/// クラスの新しいインスタンスを初期化します。
 		/// </summary>
 		/// <param name="eErr"></param>
-		public SOLLATRAMailException(EnumSOLLATRAMailResult eErr)
+		public SOLLATRAMailException(EnumDSSMailResult eErr)
 		{
 			m_localerror = 0;
 			m_ErrType = eErr;
@@ -53,7 +53,7 @@ namespace SOLLATRA.Mail
 		/// </summary>
 		/// <param name="eErr"></param>
 		/// <param name="innerException"></param>
-		public SOLLATRAMailException(EnumSOLLATRAMailResult eErr, Exception innerException) : base(eErr.ToString(), innerException)
+		public SOLLATRAMailException(EnumDSSMailResult eErr, Exception innerException) : base(eErr.ToString(), innerException)
 		{
 			m_localerror = 0;
 			m_ErrType = eErr;
@@ -64,7 +64,7 @@ namespace SOLLATRA.Mail
 		/// <param name="eErr"></param>
 		/// <param name="message"></param>
 		/// <param name="innerException"></param>
-		public SOLLATRAMailException(EnumSOLLATRAMailResult eErr, string message, Exception innerException) : base(message, innerException)
+		public SOLLATRAMailException(EnumDSSMailResult eErr, string message, Exception innerException) : base(message, innerException)
 		{
 			// -1 marks that m_errMessage holds caller text, which Message then prints in quotes
 			// before the error line.
@@ -82,7 +82,7 @@ namespace SOLLATRA.Mail
 			m_localerror = info.GetInt32("localerror");
 			// The result code travels as int; values above 0x7FFFFFFF such as 0xEF000001 go out
 			// negative and come back to the same bits through this cast.
-			m_ErrType = (EnumSOLLATRAMailResult)info.GetInt32("ErrorType");
+			m_ErrType = (EnumDSSMailResult)info.GetInt32("ErrorType");
 			m_errMessage = info.GetString("errMessage");
 		}
 	
@@ -129,7 +129,7 @@ namespace SOLLATRA.Mail
 			}
 		}
 
-		public EnumSOLLATRAMailResult ErrType 
+		public EnumDSSMailResult ErrType 
 		{
 			get 
 			{

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;  //for CollectionBase
 
-namespace SOLLATRA.Mail
+namespace DSS.Mail
 {
 	/// <summary>
 	/// メール送信情報を保持します。

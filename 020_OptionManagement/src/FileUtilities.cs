@@ -19,7 +19,7 @@ namespace OptionManagement {
             const int RETRY_COUNT = 10;
 
             IDssLog log = LogManager.GetFileLogger(
-                          ComponentType.OPTION_MANAGEMENT);
+                          ComponentType.OptionManager);
 
             // The counter runs from 10 down to 1. A failed attempt just moves on, and the method
             // returns false only after all ten have failed.
@@ -47,7 +47,7 @@ namespace OptionManagement {
         ///          失敗した場合はfalse。</returns>
         private static bool DeleteFileToRecycleBin(string targetFile) {
             IDssLog log = LogManager.GetFileLogger(
-                          ComponentType.OPTION_MANAGEMENT);
+                          ComponentType.OptionManager);
 
             try {
                 Win32Api.SHFILEOPSTRUCT lpFileOp = new Win32Api.SHFILEOPSTRUCT();

@@ -654,7 +654,7 @@ namespace OptionManagement
         /// Each instance takes its logger from LogManager at construction, using the Manager
         /// component type.
         /// </summary>
-        IDssLog iDssLog_ = LogManager.GetFileLogger(ComponentType.Manager);
+        IDssLog iDssLog_ = LogManager.GetFileLogger(ComponentType.OptionManager);
 
         /// <summary>
         /// OptionManagerクラスのコンストラクタ

@@ -45,7 +45,7 @@ namespace OptionManagement
 		private const string cstrTagFtpProfileListXPath = "/Profile/{0}/MailFtp/FTP/FTP/ProfileList";
 		private const string cstrIdInformationXPath = "/Profile/IdInformation";
 		
-		private static IDssLog iDssLog_ = LogManager.GetFileLogger(ComponentType.OptionFile);
+		private static IDssLog iDssLog_ = LogManager.GetFileLogger(ComponentType.OptionManager);
 
 		private const string cstrClassNameOptionMerge = @"OptionMerge";
 		private const string cstrMethodNameCopyOtherSuccession = @"CopyOtherSuccession";

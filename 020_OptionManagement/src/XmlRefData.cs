@@ -28,7 +28,7 @@ namespace OptionManagement
         /// <summary>
         /// ロギングオブジェクト
         /// </summary>
-        private IDssLog logging = LogManager.GetFileLogger(ComponentType.Option);
+        private IDssLog logging = LogManager.GetFileLogger(ComponentType.OptionManager);
 
         /// <summary>
         /// XML ノード

@@ -187,7 +187,7 @@ namespace OptionXML
 		#region メンバー変数
 
 		// DSSLibのロガー取得
-		private IDssLog logging = LogManager.GetFileLogger(ComponentType.SYSTEM);
+		private IDssLog logging = LogManager.GetFileLogger(ComponentType.OptionManager);
 
 		/// <summary>
 		/// XMLファイルのバックアップファイルの拡張子

@@ -11,6 +11,7 @@ using DSS.FileOperationLib.Log;
 
 namespace DSS.DictationLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// Property bag for one work item. Most members are plain fields, but the three delivery
 	/// properties are mutually exclusive, IsLocked is stored in one of two fields depending on

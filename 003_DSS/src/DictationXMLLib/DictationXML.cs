@@ -17,6 +17,7 @@ using DSS.FileOperationLib;
 
 namespace DSS.DictationXMLLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// DictationXML管理クラス
     /// </summary>

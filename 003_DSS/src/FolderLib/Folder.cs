@@ -16,6 +16,7 @@ using DSS.WorkflowLib;
 
 namespace DSS.FolderLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	[Serializable]
 	class Folder
 	{

@@ -10,6 +10,7 @@ using DSS.DictationXMLLib;
 
 namespace DSS.FolderLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// FileSystemWatcherを管理するクラス
     /// </summary>

@@ -1,5 +1,6 @@
 namespace DSS.PlayerLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// Maps the 32-bit result codes returned by the native control layer to ResultCode values.
 	/// </summary>

@@ -10,6 +10,7 @@ using DSS.UtilityLib;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     #region デリゲート
     /// <summary>
     /// UpdateConvertStatus のイベントハンドラ

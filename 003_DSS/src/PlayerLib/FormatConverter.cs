@@ -9,6 +9,7 @@ using DSS.FileOperationLib;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// 拡張子変換をコントロールするクラス
     /// </summary>

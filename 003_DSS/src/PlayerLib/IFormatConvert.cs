@@ -2,6 +2,7 @@ using System;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
   /// <summary>
   /// Uses the same numbers as ApConvertState, 0 to 3, so a native state can be cast straight to
   /// this type; keep both lists in step.

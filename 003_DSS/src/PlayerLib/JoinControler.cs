@@ -10,6 +10,7 @@ using OptionManagement;
 
 namespace DSS.PlayerLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// JoinControler の概要の説明です
 	/// </summary>

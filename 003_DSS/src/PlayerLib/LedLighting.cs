@@ -6,6 +6,7 @@ using DSS.DeviceOperation;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>LED点灯処理</summary>
     internal class LedLighting
     {

@@ -13,6 +13,7 @@ using DSS.FileOperationLib;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// ディクテーションデータ再生管理クラス(側がわの実装です)
     /// </summary>

@@ -12,6 +12,7 @@ using System.Media;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     public sealed partial class Player : IDisposable
     {
         #region マイク感度操作

@@ -12,6 +12,7 @@ using DSS.WorkflowLib;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
 	public sealed partial class Player : IDisposable
 	{
         #region "Attributes"

@@ -15,6 +15,7 @@ using OptionManagement = DSS.OptionManagement;
 
 namespace DSS.PlayerLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// 再生ライブラリのクラスです。
 	/// </summary>

@@ -14,6 +14,7 @@ using DsCommon.Def.Application.DsDevice;
 
 namespace DSS.PlayerLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	#region classPlayer
 
 	/// <summary>

@@ -18,6 +18,7 @@ using DSS.DSSException;
 
 namespace DSS.PlayerLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	public sealed partial class Player : IDisposable
 	{
         internal delegate ResultCode CloseDictationFunc(bool delayClose);

@@ -1,4 +1,5 @@
 namespace DSS.PlayerLib {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     using System;
     using System.Runtime.InteropServices;
     using System.ComponentModel;

@@ -4,6 +4,7 @@ using DSS.PlayKernel;
 
 namespace DSS.PlayerLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	internal class PlayerHeaderInfo
 	{
 		internal JobData JobData;

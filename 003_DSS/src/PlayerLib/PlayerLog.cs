@@ -5,6 +5,7 @@ using System.Reflection;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// Static logging helpers that tag each entry with the declaring type and method name of the
     /// MethodBase passed in; the logger is created on first use.

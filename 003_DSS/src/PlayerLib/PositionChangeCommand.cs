@@ -6,6 +6,7 @@ using DSS.Common;
 
 namespace DSS.PlayerLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// Carries one winding step to the ChangePosition handler; SpeedRate is only set when SetPlay
 	/// is true while playing.

@@ -25,6 +25,7 @@ using DSS.UserInterface;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>録音中止ファイル回復処理(RecordingFileRecover)クラス </summary>
     public sealed class RecordingFileRecover : System.IDisposable
     {

@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 
 namespace DSS.PlayerLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// SimplePlayer の概要の説明です。
 	/// </summary>

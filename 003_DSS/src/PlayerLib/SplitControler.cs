@@ -10,6 +10,7 @@ using DSS.AudioLib;
 
 namespace DSS.PlayerLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// 分割変換をコントロールするクラス
     /// </summary>

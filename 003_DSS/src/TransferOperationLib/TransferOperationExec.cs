@@ -22,6 +22,7 @@ using DSS.WorkflowLib;                          // DSS.WorkflowLib
 
 namespace DSS.TransferOperationLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// メール/FTPによる送受信操作を行うためのクラス
     /// </summary>

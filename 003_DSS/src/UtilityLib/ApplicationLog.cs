@@ -2,6 +2,7 @@ using System;
 
 namespace DSS.UtilityLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>アプリケーションのログ出力用クラス</summary>
     public class ApplicationLog
     {

@@ -7,6 +7,7 @@ using System.ComponentModel;
 
 namespace DSS.UtilityLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// 拡張子でICONを管理するクラス
 	/// </summary>

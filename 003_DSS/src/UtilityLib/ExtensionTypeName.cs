@@ -4,6 +4,7 @@ using System.ComponentModel;
 
 namespace DSS.UtilityLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// 拡張子からファイル名を取得クラス
     /// </summary>

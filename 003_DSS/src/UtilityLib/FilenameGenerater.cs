@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace DSS.UtilityLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// 使用可能なファイル名を作成するクラス
 	/// </summary>

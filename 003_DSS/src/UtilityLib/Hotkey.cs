@@ -6,6 +6,7 @@ using System.Threading;
 
 namespace DSS.UtilityLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// One registered hotkey; id is the value passed to RegisterHotKey, and keydown is true from
 	/// WM_HOTKEY until the timer sees release.

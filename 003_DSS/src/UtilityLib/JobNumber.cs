@@ -4,6 +4,7 @@ using System.Threading;
 
 namespace DSS.UtilityLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// ジョブ番号およびシリアル番号の採番 APIが含まれています
 	/// </summary>

@@ -19,6 +19,7 @@ using DSS.GUIResourceLib;
 
 namespace DSS.UtilityLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// Folder check related.
     /// </summary>

@@ -4,6 +4,7 @@ using System.Threading;
 
 namespace DSS.UtilityLib
   {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
   /// <summary>
   /// 録音番号
   /// </summary>

@@ -2,6 +2,7 @@ using System;
 
 namespace DSS.UtilityLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// UID更新時に呼ばれるイベント引数
 	/// </summary>

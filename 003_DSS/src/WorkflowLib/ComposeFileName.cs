@@ -13,6 +13,7 @@ using OptionManagement;
 
 namespace DSS.WorkflowLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// サブシステム内のファイル名の命名規則を行います。
     /// </summary>

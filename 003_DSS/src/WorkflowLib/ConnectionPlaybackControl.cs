@@ -15,6 +15,7 @@ using DSS.FileOperationLib.Log;
 
 namespace DSS.WorkflowLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
     /// 各ウィンドウ起動間に良好にやり取りが出来るように構成されたコントロール。
 	/// </summary>

@@ -6,6 +6,7 @@ using DSS.UtilityLib;
 
 namespace DSS.WorkflowLib
 {
+    using ResultCode = DSS.FileOperationLib.ResultCode;
 	/// <summary>
 	/// xND
 	/// </summary>

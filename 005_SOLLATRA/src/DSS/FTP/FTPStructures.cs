@@ -38,6 +38,28 @@ namespace DSS.FTP
             /// Used for failures that map to no other code in this list.
             /// </summary>
             EFTPUnknownError    　　      = 0xe20000d0,
+
+            /// <summary>
+            /// 成功の別名（TransferOperationExec の呼び方）
+            /// </summary>
+            DFTP_SUCCESS = EFTPNormal,
+
+            /// <summary>
+            /// Codes the transfer status texts (TransferOperationGuiTxtTank) name; each takes the next free step.
+            /// </summary>
+            EFTPBufferAllocFailedError = 0xe20000e0,
+            EFTPIpAddressSolve = 0xe20000f0,
+            EFTPGetFileSizeError = 0xe2000100,
+            EFTPParameterError = 0xe2000110,
+            EMFTPGetDataFileSizeError = 0xe2000120,
+            EDRemoteFileNameError = 0xe2000130,
+            EDRemoteAccessError = 0xe2000140,
+            EDlocalFileNameError = 0xe2000150,
+            EDlocalFileLocateError = 0xe2000160,
+            EUSendProgramInternalError = 0xe2000170,
+            EDGetDataFileCountError = 0xe2000180,
+            EDCreateDatabaseAccessError = 0xe2000190,
+            EDSearchDatabaseAccessError = 0xe20001a0,
         }
 
     //'******************************************************

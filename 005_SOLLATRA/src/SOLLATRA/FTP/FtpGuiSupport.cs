@@ -1,6 +1,6 @@
 using System;
 
-namespace SOLLATRA.FTP
+namespace DSS.FTP
 {
     /// <summary>
     /// Helpers for a settings screen: map the protocol combo box index to a protocol name and

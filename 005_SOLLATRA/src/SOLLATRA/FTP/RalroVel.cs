@@ -1,9 +1,9 @@
 using System;
 using System.Text;
-using SOLLATRA.SOLLATRALogger;
-using SOLLATRA.FTP.SocketTools;
+using DSS.DSSLogger;
+using DSS.FTP.SocketTools;
 
-namespace SOLLATRA.FTP
+namespace DSS.FTP
 {
     /// <summary>
     /// Connection settings, passed by value to Connect. The protocol setter keeps only the four
@@ -246,7 +246,7 @@ namespace SOLLATRA.FTP
         uint m_hClient;
         uint m_ftpTimeout;
         RalroVelException m_err;
-        ISollatraLog m_logger;
+        IDssLog m_logger;
         private FtpConnect m_connectParams;
 
         /// <summary>

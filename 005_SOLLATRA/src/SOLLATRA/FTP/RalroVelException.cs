@@ -1,7 +1,7 @@
 using System;
-using SOLLATRA.FTP.SocketTools;
+using DSS.FTP.SocketTools;
 
-namespace SOLLATRA.FTP
+namespace DSS.FTP
 {
     public class RalroVelException : Exception
     {

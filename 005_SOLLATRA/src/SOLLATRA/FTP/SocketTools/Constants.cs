@@ -1,4 +1,4 @@
-namespace SOLLATRA.FTP.SocketTools
+namespace DSS.FTP.SocketTools
 {
 	/// <summary>
 	/// Constants used by the SocketTools managed classes which wrap the v6 FTP API.
