@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using DSS.Base;
-using DSS.Base.Resource;
-using DssAPI;
 using DSS.DeviceOperation;
 using DSS.FileOperationLib;
 using OptionManagement;

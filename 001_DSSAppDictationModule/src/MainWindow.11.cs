@@ -5,48 +5,17 @@ using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
-using DssGUIBase;
-using GUIResource;
-using GUIResource.CSVAccessor;
-using GUIResource.ApplicationAccessor;
-using CommonGUI;
-using DSS.App.DictationModule.Resources;
-using DSS.App.DictationModule.Resource;
-using DSS.ElectronicParts.GUIControlLib;
 using DSS.CommonGUILib;
-using DSS.ViewDataLibrary;
-using DSS.ViewDataLibrary.ViewList;
-using DSS.ViewDataLibrary.ViewListItem;
 using DSS.GUIResourceLib;
 using DSS.GUIControlLib;
-using DSS.SystemMenu;
-using DSS.RemoteEDITION;
 using OptionManagement;
-using DSS.Common;
-using DSS.CommonLog;
 using DSS.DeviceOperation;
-using DSS.FNC70_CommandLib;
 using DSS.PlayerLib;
-using DSSDataManager.DataManager;
-using DSSDataManager.DictationManager;
-using DSSDataManager.FolderManager;
-using DSSDataManager.DssTrashBoxManager;
-using DSSDataManager.DictationBehaviorDataManager;
-using DSSDataManager.FileManager;
-using DSSDataManager.OptionDataManager;
-using DSSDataManager.Utility;
-using DSSDataManager.DSSWindowList;
-using DSSLicenseManager;
-using DSSLogger;
-using DSS.CommonLibJpn;
-using DSS.CommonMessage;
 using DSS;
 using DSS.TransferOperationLib;
 
 using System.ComponentModel;
 using System.Drawing;
-using DSS.Properties;
-using DSS.DictationModuleLib;
 
 namespace DSS.App.DictationModule
 {

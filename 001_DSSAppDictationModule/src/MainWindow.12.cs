@@ -3,16 +3,7 @@ using System.Windows.Forms;
 using DSSCmn = DSS.GUIControlLib.CommonMethods;
 using DSSAppCore = DSS.GUIControlLib.AppCoreModule;
 
-using DSS.BaseLib;
 using DSS.GUIControlLib;
-using DSS.Event;
-using DSS.MessageLib;
-using DSS.MessageManage;
-using DSS.GUIControlLib.Util;
-using DSS.Communicate;
-using DSS.Communicate.PacketUtil;
-using DSS.Logger;
-using DSS.GUIControlLib.SystemSetting;
 
 namespace DSS.App.DictationModule
 {

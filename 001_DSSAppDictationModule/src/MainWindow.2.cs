@@ -125,7 +125,7 @@ namespace DSS.App.DictationModule
             {
                 // The service is started before the license server info is merged and before
                 // LMStart. Both later steps run only for LicenseManager.
-                UtilityLib.ServiceHelper helper = new UtilityLib.ServiceHelper("UA_Service");
+                UtilityLib.ServiceHelper helper = new UtilityLib.ServiceHelper("UAService");
                 helper.StartService();
                 // The helper is disposed right after StartService. It is not disposed if
                 // StartService throws.

@@ -9,10 +9,7 @@ using System.Reflection;
 
 using DSS.GUIResourceLib;
 using DSS.GUIControlLib;
-using DSS.DeviceOperationLib;
-using DSS.DeviceOperationLib.DeviceManagement;
 using DSS.FileOperationLib;
-using DSS.FileOperationLib.Manager;
 
 using OptionManagement;
 

@@ -10,10 +10,6 @@ namespace DSS.App.DictationModule
     public partial class MainWindow : Form
     {
         /// <summary>
-        /// 表示エリア
-        /// </summary>
-        private GUIControlLib.WorkArea wkaDataField;
-        /// <summary>
         /// Wires one handler per menu action into both the file list and the information pane, so
         /// an action behaves the same whichever pane's menu is used. Keep the two blocks in step
         /// when adding or removing an action.

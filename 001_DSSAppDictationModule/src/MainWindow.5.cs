@@ -5,7 +5,6 @@ using System.Security.Permissions;
 
 using OptionManagement;
 using DSS.GUIControlLib;
-using DSS.GUIResource;
 
 
 namespace DSS.App.DictationModule

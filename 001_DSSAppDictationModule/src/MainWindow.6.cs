@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Text;
 using System.Windows.Forms;
 using OptionManagement;
-using Popup = DSS.GUIControlLib.Popup;
 using Log = DSS.GUIControlLib.Log;
 
 using DSS.GUIControlLib;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using DSS.PlayerLib;
 using DSS.GUIControlLib;
-using DSS.GUIControlLib.ToolBarInfo;
+using static DSS.GUIControlLib.ToolBarInfo;
 using DSS.GUIResourceLib;
 
 namespace DSS.App.DictationModule

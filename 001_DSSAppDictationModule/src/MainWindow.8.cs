@@ -5,14 +5,10 @@ using System.Windows.Forms;
 using DSS.GUIResourceLib;
 using DSS.GUIControlLib;
 using DSS.FileOperationLib;
-using DSS.ContentsOperationLib;
-using DSS.AppOperationLib;
 
-using DSS.AppCore;
 using DSS.DeviceOperation;
 using DSS.FolderLib;
 
-using MessageBox = DSS.GUIControlLib.DSSMessageBox;
 using DialogResult = System.Windows.Forms.DialogResult;
 using OptionManagement;
 

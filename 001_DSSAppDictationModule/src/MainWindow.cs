@@ -4,20 +4,16 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DSS.WorkflowLib;
-using DSS.DeviceOperationLib;
 using DSS.FileOperationLib;
 using DSS.CommonGUILib;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
 
-using DSS.Log;
 using OptionManagement;
 using DSS.GUIControlLib;
-using DSS.CommonLib;
 using DSS.GUIResourceLib;
 
 using DSS;
-using DSS.CommonGUILib.SF;
 
 
 namespace DSS.App.DictationModule
@@ -430,12 +426,14 @@ namespace DSS.App.DictationModule
                 errcode += "\r\nPersonal";
             }
             dir = Environment.GetFolderPath(System.Environment.SpecialFolder.System);
-            if (string.IsNullOrEmpty(dir))
+            // Mono on Linux has no System folder and returns "" for it.
+            if (string.IsNullOrEmpty(dir) && Environment.OSVersion.Platform != PlatformID.Unix)
             {
                 errcode += "\r\nSystem";
             }
             dir = Environment.GetFolderPath(System.Environment.SpecialFolder.Startup);
-            if (string.IsNullOrEmpty(dir))
+            // Mono on Linux has no Startup folder and returns "" for it.
+            if (string.IsNullOrEmpty(dir) && Environment.OSVersion.Platform != PlatformID.Unix)
             {
                 errcode += "\r\nStartup";
             }

@@ -5,24 +5,12 @@ using System.Security;
 using System.Windows.Forms;
 using System.Linq;
 
-using Personalizer;
 using DSS.GUIControlLib;
 using DSS.UtilityLib;
-using DSS.UtilityLib.Exception;
-using DSS.Common;
-using DSS.MessageOutputLib;
-using DSS.MessageOutputLib.Exception;
 using DSS.FileOperationLib;
-using DSS.FileOperationLib.Exception;
 using DSS.DeviceOperation;
-using DSS.DeviceOperation.Exception;
 using DSS.PlayerLib;
-using DSS.PlayerLib.Exception;
-using DSS.DataContainerLib;
-using DSS.DataContainerLib.Exception;
 using DSS.GUIResourceLib;
-using DSS.AssemblyInfoLib;
-using DSS.RecorderLib;
 
 namespace DSS.App.DictationModule
 {

@@ -11,7 +11,14 @@ namespace DSS.DssFormat
         Unknown,
         Olympus,
         Philips,
-        Grundig
+        Grundig,
+
+        // other spellings of the 003 callers: the suite maker's own licence id, and licence kinds numbered apart
+        MINOZA = 1,
+        Normal = 1,
+        DS1 = 101, DS2 = 102, DS3 = 103, DSS = 104,
+        DESKTOP = 111, LIGHT = 112, PRO = 113, TEST = 114,
+        LicenseFree = 120,
     }
 
     /// <summary>
@@ -21,7 +28,11 @@ namespace DSS.DssFormat
     {
         Unknown,
         Dictation,
-        VoiceMessage
+        VoiceMessage,
+
+        // other spellings of the 003 callers
+        None = Unknown,
+        A = 101,
     }
 
     /// <summary>
@@ -34,7 +45,11 @@ namespace DSS.DssFormat
         Playback,
         Transcription,
         Recognition,
-        Archive
+        Archive,
+
+        // other spellings of the 003 callers
+        Unprocessed = None, PROCESS_UNREAD = None,
+        RecorderSending = 101, Sending = 102, Erasing = 103,
     }
 
     /// <summary>
@@ -46,7 +61,11 @@ namespace DSS.DssFormat
         Pending,
         Inprogress,
         Interrupted,
-        Finished
+        Finished,
+
+        // other spellings of the 003 callers, numbered apart
+        Link = 101, ProofreadingWait = 102, ProofreadingOver = 103, ProofreadingEnd = 104,
+        WorkingFile = 105, Copied = 106, STATUS_ARRIVED_CFPROCESSED = 107,
     }
 
     /// <summary>
@@ -78,6 +97,27 @@ namespace DSS.DssFormat
         WmaSSP  = 106,
         WmaSHQ  = 107,
         WmaSXQ  = 108,
+
+        // other spellings of the 003 callers for the values above
+        Standard = SP,
+        DS2_SP   = SP,
+        DS2_LP   = LP,
+        High     = QP,
+        // further qualities the 003 callers name (DS2 and DSS Pro modes), numbered apart
+        StandardSP         = 201,
+        HighQulity_LP      = 202,
+        HighQuality_QP     = 203,
+        MonoHighQuality_LP = 204,
+        MonoHighQuality_QP = 205,
+        Chmode             = 206,
+        DSS_QP_P12         = 211,
+        DSS_QP_P21         = 212,
+        DSS_QP_P24         = 213,
+        DSS_QP_SP12        = 214,
+        DSS_QP_SP21        = 215,
+        DSS_QP_SP24        = 216,
+        DSS_PCC            = 217,
+        DSS_PCC_SP         = 218,
     }
 
     /// <summary>
@@ -86,7 +126,11 @@ namespace DSS.DssFormat
     public enum DssPriorityStatus
     {
         Normal,
-        High
+        High,
+
+        // other spellings of the 003 callers
+        NORMAL = Normal, None = Normal,
+        HIGH = High, Priority = High, URGENT = High, Before = High,
     }
 
     /// <summary>
@@ -110,6 +154,10 @@ namespace DSS.DssFormat
     {
         WriteEnable,
         ReadOnly,
+
+        // other spellings of the 003 callers
+        None = WriteEnable, Normal = WriteEnable, Unlocked = WriteEnable, UNLOCKED = WriteEnable, NoLock = WriteEnable,
+        Locked = ReadOnly, LOCKED = ReadOnly, Lock = ReadOnly, READONLY = ReadOnly, MSAttrROFlag = ReadOnly,
     }
 
     /// <summary>
@@ -119,6 +167,10 @@ namespace DSS.DssFormat
     {
         NotEncrypted,
         Encrypt,
+
+        // other spellings of the 003 callers
+        NONE = NotEncrypted, OFF = NotEncrypted,
+        Encrypted = Encrypt, ON = Encrypt,
     }
 
     /// <summary>
@@ -139,7 +191,17 @@ namespace DSS.DssFormat
         /// <summary>
         /// Audio is not a file type read from a header; it is used only for audio conversion.
         /// </summary>
-        Audio,          // for audio converting function
+        Audio,          // for audio converting function,
+
+        // other spellings of the 003 callers for the formats above
+        None = Unknown, NONE = Unknown, UNKNOWN = Unknown, NON = Unknown, NoData = Unknown,
+        DSS = Dss, SP = Dss, LP = Dss,
+        DS2 = DssPro, Ds2 = DssPro, DSS_PRO = DssPro, Pro = DssPro,
+        WMA = Wma, MP3 = Mp3, WAV = Wav, WAVE = Wav, PCM = Wav,
+        // further formats the 003 callers name, numbered apart
+        DS2_Protected = 101, PROTECTED_DS2 = DS2_Protected, DS2_SonyDPTRecorder = 102, PROTECTED_WAVE = 103,
+        WMA_EX = 104, Stereo_32 = 105, Mono_32 = 106, DS1 = 107, ITC = 108, IMBKG = 109, IMD = 110,
+        EarthWorks = 111, DCT = 112, TEXT = 113, DUP = 114,
     }
 
     /// <summary>
@@ -179,5 +241,15 @@ namespace DSS.DssFormat
         ErrorDecrypt,
         ErrorInvalidPassword,
         ErrorMemAlloc,
+
+        // other spellings of the 003 callers for the results above
+        SUCCESS = Success, E_SUCCESS = Success, OK = Success, DSS_SUCCESS = Success, E_SYNC_SUCCESS = Success, NONE = Success,
+        DSS_FAILED = ErrorFail, INVALID_PASSWORD = ErrorInvalidPassword, E_INVALID_API_USE = ErrorInvalidParam,
+        FileOpenFailed = ErrorFileOpenFailed, CannotReadWrite = ErrorFileIO, InvalidHeaderFormat = ErrorNoHeader,
+        InvalidIDLength = ErrorHeaderParam,
+        // further results the 003 callers name, numbered apart
+        ErrorProtect = 101, HandleNotCreated = 102, SetHandleFailure = 103, GetHandleFailure = 104,
+        InternalFileAccessFailure = 105, E_FAIL_BECAUSE_FINISHED_WHAT_END = 106, E_FAIL_BECAUSE_FINISHED_WHAT_AOLUS2_END = 107,
+        E_FAIL_BECAUSE_NOT_PROCESSING_WHAT_AOLUS2_END = 108, E_FAIL_BECAUSE_INVALID_INDEXMARK = 109,
     }
 }

@@ -31,5 +31,11 @@ namespace DSS.DSSLogger
 		TransferOperation,
 		TransferOperationLib,
 		UpdateManagerLibrary,
+		// mail and FTP libraries (005, 007, 008, 013)
+		MailFTP,
+		MailSmtp,
+		DsCom10,
+		MAIN_FORM,
+		GroupWise,
 	}
 }

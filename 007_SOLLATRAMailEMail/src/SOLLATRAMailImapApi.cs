@@ -4,7 +4,7 @@ namespace DSS.Mail.EMail
     /// Adds an IMAP client handle on top of the MIME message handle; 0xFFFFFFFF marks no
     /// connection.
     /// </summary>
-    class SOLLATRAMailImapApi : SOLLATRAMailMimeApi
+    partial class SOLLATRAMailImapApi : SOLLATRAMailMimeApi
     {
 
         #region -フィールド--

@@ -9,7 +9,7 @@ namespace DSS.Mail.EMail
     /// Owns one MIME message handle; 0xFFFFFFFF means no message is held, and disposing deletes it
     /// and uninitializes the MIME library.
     /// </summary>
-    class SOLLATRAMailMimeApi : IDisposable
+    partial class SOLLATRAMailMimeApi : IDisposable
     {
 
         #region -フィールド--

@@ -140,6 +140,29 @@ namespace DSS.Mail.EMail
 		}
 
 		/// <summary>
+		/// メール送信（添付ファイル付き）
+		/// </summary>
+		public virtual EnumDSSMailResult Send(SendMailParams sendparam)
+		{
+			//戻り値を初期化
+			EnumDSSMailResult rtn = EnumDSSMailResult.ERR_UNKNOWN;
+			try
+			{
+				m_api.SmtpSendMessageW(sendparam);
+				//処理終了の合図
+				rtn = EnumDSSMailResult.SUCCEEDED_SUCCESS;
+			}
+			catch(SOLLATRAMailException e)
+			{
+				rtn = e.ErrType;
+				m_error = e;
+				m_logger.Error(ToString(), Reflection.MethodBase.GetCurrentMethod().ToString(),
+					String.Format("MailFTP::{0}({1})", e.ErrType, e.LocalError), e);
+			}
+			return rtn;
+		}
+
+		/// <summary>
 		/// 受信一覧取得。フォルダ指定付き。
 		/// </summary>
 		public virtual EnumDSSMailResult Recvlist(string strFolder,

@@ -1,6 +1,6 @@
 namespace DSS.Mail.EMail
 {
-    class SOLLATRAMailSmtpApi : SOLLATRAMailMimeApi
+    partial class SOLLATRAMailSmtpApi : SOLLATRAMailMimeApi
     {
 
         #region -フィールド--

@@ -308,7 +308,7 @@ namespace DSS.Mail
         }
 
         /// <summary>
-        /// メッセージID取得(POP専用)
+        /// メッセージID取得(POP/IMAP)
         /// </summary>
         public EnumDSSMailResult GetMessageId(RecvMailParams recvparam, ref int messageId)
         {
@@ -318,9 +318,9 @@ namespace DSS.Mail
             try
             {
                 m_logger.Info(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), "GetMessageId");
-                // Only valid when connected as POP; for any other type the cast throws
+                // Only valid when connected as POP or IMAP; for any other type the cast throws
                 // InvalidCastException and EMAIL is returned.
-                eRes = ((SOLLATRAMailPop)m_mailLib).GetMessageId(recvparam, ref messageId);
+                eRes = (m_mailLib is SOLLATRAMailImap) ? ((SOLLATRAMailImap)m_mailLib).GetMessageId(recvparam, ref messageId) : ((SOLLATRAMailPop)m_mailLib).GetMessageId(recvparam, ref messageId);
             }
             catch (Exception e)
             {

@@ -43,6 +43,37 @@ using System.Diagnostics;
 
 
         /// <summary>
+        /// 连接（登录GroupWise）
+        /// </summary>
+        /// <param name="eType">邮件种类</param>
+        /// <param name="connectparam">连接信息</param>
+        /// <returns>静态枚举值</returns>
+        public virtual EnumDSSMailResult Connect(EnumMailType eType, MailConnect connectparam)
+        {
+            EnumDSSMailResult rst = EnumDSSMailResult.MailOperateError;
+
+            try
+            {
+                m_gwBody.CreateSession(connectparam);
+
+                rst = EnumDSSMailResult.MailOK;
+            }
+            catch (SOLLATRAMailException mailException)
+            {
+                rst = mailException.ErrType;
+
+                m_error = mailException;
+                m_logger.Error(this.ToString(),
+                 System.Reflection.MethodInfo.GetCurrentMethod().ToString(),
+                 string.Format("MailFTP::{0}({1})", mailException.ErrType, mailException.LocalError),
+                 mailException);
+            }
+
+            return rst;
+        } //Connect
+
+
+        /// <summary>
         /// 删除邮件
         /// </summary>
         /// <param name="recvparam">邮件信息</param>

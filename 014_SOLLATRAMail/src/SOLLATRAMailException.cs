@@ -143,5 +143,13 @@ namespace DSS.Mail
 				return m_errMessage;
 			}
 		}
+
+		/// <summary>
+		/// ライブラリのエラーコードの説明（システムのエラー文言）
+		/// </summary>
+		protected static string GetLastErrorString(uint errCode)
+		{
+			return new System.ComponentModel.Win32Exception((int)errCode).Message;
+		}
 	}
 }

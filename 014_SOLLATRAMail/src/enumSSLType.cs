@@ -12,6 +12,14 @@ namespace DSS.Mail
 		/// <summary>
 		/// SSL通信SECURE_SSL
 		/// </summary>
-		ESSL_SECURE_SSL
+		ESSL_SECURE_SSL,
+
+		/// <summary>
+		/// 各層での呼び名（同じ値の別名）
+		/// </summary>
+		SSL_DISABLE = ESSL_NoUse,
+		NONE = ESSL_NoUse,
+		SSL_STARTTLS = ESSL_SECURE_SSL,
+		REQUIRED = ESSL_SECURE_SSL,
 	}
 }

@@ -45,7 +45,70 @@ namespace DSS
         /// <summary>
         /// Delete
         /// </summary>
-        Delete
+        Delete,
+		// other spellings of the 003 callers for the values above
+		NONE = Unknown,
+		_UNDEFINED = Unknown,
+		Undefined = Unknown,
+		RECORDING = Recording,
+		Record = Recording,
+		Dictate = Recording,
+		PLAYBACK = Playback,
+		EXPORT = Export,
+		TRANSCRIPTION = Transcription,
+		Transcribe = Transcription,
+		TranscriptionProcess = Transcription,
+		BeingTyped = Transcription,
+		VOICERECOGNITION = VoiceRecognition,
+		Recognition = VoiceRecognition,
+		VR = VoiceRecognition,
+		ARCHIVING = Archiving,
+		SENDING = Sending,
+		DELETE = Delete,
+		DeleteProcess = Delete,
+		// further states the 003 callers name (numbered apart from the ones above)
+		Finished = 100,
+		Completed = Finished,
+		In = 101,
+		Ready = 102,
+		Work = 103,
+		Save = 104,
+		Error = 105,
+		Deleted = 106,
+		Sent = 107,
+		SENT_COMP = Sent,
+		Pending = 108,
+		NotStarted = Pending,
+		Edit = 109,
+		New = 110,
+		Close = 111,
+		Close_SecM = 112,
+		Stop = 113,
+		Stop_SecM = 114,
+		Check = 115,
+		DownloadWait = 116,
+		TRANSCRIBED_FOR_AWAITING_TRANSMISSION = 117,
+		DOWNLOADED_FROM_RECOGNITION = 118,
+		IN_QUEUE_ORDERED_RECOGNITION = 119,
+		SENT_FOR_RECOGNITION = 120,
+		RECOGNIZED = 121,
+		BEFORE = 122,
+		All = 123,
+		Unread = 124,
+		Transfered = 125,
+		RecycleBoxSaved = 126,
+		DSSMOTOPROCESS_READY_FOR_MAIN_DICTATION = 127,
+		BackupCompleted = 128,
+		Cancelling = 129,
+		DELETED_FROM_RECYCLE_BOX = 130,
+		RECYCLE = 131,
+		AfterImported = 132,
+		Lifting = 133,
+		Executing = 134,
+		None = 135,
+		E_None = None,
+		NotAssigned = None,
+		Empty = None,
 	};
 
 	/// <summary>
@@ -81,7 +144,79 @@ namespace DSS
         /// <summary>
         ///     failure
         /// </summary>
-        Failed
+        Failed,
+		// other spellings of the 003 callers for the values above
+		NONE = Unknown,
+		UNKNOWN = Unknown,
+		_UNDEFINED = Unknown,
+		PENDING = Pending,
+		NotStarted = Pending,
+		Unprocessed = Pending,
+		INPROGRESS = Inprogress,
+		InProgress = Inprogress,
+		Processing = Inprogress,
+		Transcribing = Inprogress,
+		WorkOnProcessing = Inprogress,
+		E_Editing = Inprogress,
+		InUse = Inprogress,
+		CheckedOut = Inprogress,
+		ExameInProgress = Inprogress,
+		INTERRUPTED = Interrupted,
+		Midway = Interrupted,
+		Aborted = Interrupted,
+		FINISHED = Finished,
+		COMPLETED = Finished,
+		COMPLETE = Finished,
+		Complete = Finished,
+		Done = Finished,
+		TranscriptionCompleted = Finished,
+		Final = Finished,
+		WAITING = Waiting,
+		Wait = Waiting,
+		Standby = Waiting,
+		FAILED = Failed,
+		ERROR = Failed,
+		// further states the 003 callers name (numbered apart from the ones above)
+		New = 100,
+		NonInspection = 101,
+		InspectionOK = 102,
+		InspectionPause = 103,
+		InTray = 104,
+		Normal = 105,
+		Sending = 106,
+		Prepared = 107,
+		RECEIVED = 108,
+		PreEdit = 109,
+		Transfered = 110,
+		RECORDED = 111,
+		Recoreded = RECORDED,
+		RecordingFile = RECORDED,
+		CommandInputted = 112,
+		SendingIntray = 113,
+		All = 114,
+		SpeechRecognized = 115,
+		Dictate = 116,
+		Secret = 117,
+		Encrypted = 118,
+		Clear = 119,
+		ClearEncrypt = 120,
+		Indicate = 121,
+		WorkingFile = 122,
+		Uploaded = 123,
+		Sent = 124,
+		ERROR_SEND = 125,
+		NotRequired = 126,
+		NotAssigned = 127,
+		Stay = 128,
+		Deleted = 129,
+		NOT_READY = 130,
+		CheckScript = 131,
+		RUNABLE = 132,
+		Check = 133,
+		RecDataInputed = 134,
+		Copied = 135,
+		Recording = 136,
+		None = 137,
     };
 #endregion // list of enum types
 
@@ -376,7 +511,11 @@ namespace DSS
     /// </summary>
     public enum LocationStatus
     {
-        LocalItem = 0, NetworkItem = 1
+        LocalItem = 0, NetworkItem = 1,
+        // other spellings of the 003 callers for the values above
+        Local = LocalItem, Network = NetworkItem, NETWORK = NetworkItem, OnNetwork = NetworkItem,
+        // further places the 003 callers name, numbered apart
+        Unknown = -1, HasFile = 2, Online = 3, ReservationOffline = 4, Server = 5, ServerExInfo = 6
     }
 
 	/// <summary>
@@ -526,6 +665,40 @@ namespace DSS
             TranscriptionistsWasChanged = 2005,
             WorktypeWasChanged = 2006,
             OptionItemWasChanged = 2007,
+
+            // other spellings of the 003 callers (DictationXML) for the kinds above
+            None = Unknown,
+            NewPriority = PriorityWasChanged,
+            NewPriorityLevel = PriorityLevelWasChanged,
+            NewProcessStatus = ProcessStatusWasChanged,
+            NewAuthorID = AuthorWasChanged,
+            NewTypistID = TranscriptionistsWasChanged,
+            NewOptionItem = OptionItemWasChanged,
+            // further kinds the 003 callers name, numbered apart
+            NewLicenseID = 3000,
+            NewVoiceRecognition = 3001,
+            To = 3100,
+            Cc = 3101,
+            Bcc = 3102,
+
+            // other spellings of the 003 FileOperationLib callers
+            JobCreated = DictationWasCreated, CreateFile = DictationWasCreated,
+            DELETE = DictationWasMovedToRecycleBox, DELETE_1 = DictationWasMovedToRecycleBox,
+            Deleted = DictationWasMovedToRecycleBox, DICTATION_DELETED = DictationWasMovedToRecycleBox,
+            MoveToTrash_OverTime = DictationWasMovedToRecycleBox,
+            RECYCLE_RESTORE = DictatoinWasRestoredFromRecycleBox,
+            ImportInWorkPC = DictationWasImported, GetFile = DictationWasDownloaded, MailReceive = DictationWasReceived,
+            Send = DictationWasSent, Transfer = DictationWasTransferred, MOVE = DictationWasTransferred,
+            TranscriptionStart = TranscriptionWasStarted, TransPaused = TranscriptionWasPended, TransCompleted = TranscriptionWasFinished,
+            Dictation_Start = VoiceRecognitionWasStarted, SpeechRecognition = VoiceRecognitionWasStarted,
+            Dictation_End = VoiceRecognitionWasFinished, AbstractingFinished = VoiceRecognitionWasFinished,
+            JobNote = CommentsWasChanged, JobPcAuthorID = AuthorWasChanged, JobPcPriorityLevel = PriorityLevelWasChanged,
+            JobPcProcessStatus = ProcessStatusWasChanged, DictationProcess = ProcessStatusWasChanged,
+            JobPriorityStatus = PriorityWasChanged, JobWorktype = WorktypeWasChanged, JobWorktypeItem = OptionItemWasChanged,
+            LockItem = WriteProtectionWasChanged,
+            // further kinds they name, numbered apart
+            Dictation_Start_Failed = 3200, DICTATION_LOCATION = 3201, New = 3202, NewAndClose = 3203, NewAndEnd = 3204,
+            EditAndClose = 3205, EditAndEnd = 3206,
         };
         #endregion
 
@@ -541,6 +714,13 @@ namespace DSS
             Unknown = 0,
             ProcessChanged = 1,
             PropertyChanged = 2,
+            None = Unknown,	// DictationXML での呼び名
+            // 003 FileOperationLib での呼び名: 項目の編集は PropertyChanged、それ以外の操作は ProcessChanged
+            Normal = PropertyChanged, Edit = PropertyChanged, EditedFile = PropertyChanged, EditingHistory = PropertyChanged,
+            Operation = ProcessChanged, ACTION = ProcessChanged, COMMAND = ProcessChanged, SYSTEM = ProcessChanged,
+            System = ProcessChanged, Delete = ProcessChanged, Dictation = ProcessChanged, Import = ProcessChanged,
+            Speech = ProcessChanged, AutoDictation = ProcessChanged, ROUTING = ProcessChanged, LINKED = ProcessChanged,
+            Other = ProcessChanged, CommitOnly = ProcessChanged,
         };
         #endregion
 
@@ -599,6 +779,16 @@ namespace DSS
 			NoUse,
 			Routing,
 			Folder,
+			NoEncrypt = NoUse,	// TransferOperationExec での呼び名
+			Invalid = NoUse,	// DictationXML での呼び名 (管理ファイルの 0/1/2)
+			Robust = Routing,
+			Secret = Folder,
+			ReplyAndBack = Routing,	// 003 FileOperationLib での呼び名
+			System = Folder,
+			User = 10,
+			WordFile = 11,
+			SAVE = 12,
+			OTHER = 13,
 		};
 		#region private
 		EncryptionPlace encryptionType;

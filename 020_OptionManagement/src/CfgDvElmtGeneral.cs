@@ -1,6 +1,5 @@
 using System.Xml;
 using System.Collections;
-using QuanoroDss.XmlUtilities;
 
 namespace OptionManagement
 {

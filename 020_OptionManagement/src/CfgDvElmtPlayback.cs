@@ -1,5 +1,4 @@
 using System.Xml;
-using QuanoroDss.XmlUtilities;
 
 namespace OptionManagement
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using System.Collections;
-using QuanoroDss.XmlUtilities;
 
 namespace OptionManagement
 {

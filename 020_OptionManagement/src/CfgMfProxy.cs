@@ -1,5 +1,5 @@
 using System.Xml;
-using DSSLogger;
+using DSS.DSSLogger;
 using System.Collections;
 
 namespace OptionManagement

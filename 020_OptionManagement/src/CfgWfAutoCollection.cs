@@ -1,4 +1,4 @@
-using DSSLogger;
+using DSS.DSSLogger;
 using System.Collections;
 using System.Xml;
 

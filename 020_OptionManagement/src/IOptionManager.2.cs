@@ -2,8 +2,6 @@ using System;
 using System.Xml;
 using System.Text;
 using System.Collections;
-using Com.Minoza.DSS.Common;
-using Com.Minoza.DSS.DSSLogger;
 
 namespace OptionManagement
 {

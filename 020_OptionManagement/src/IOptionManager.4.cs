@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
 using System.Text;
-using DSSLogger;
+using DSS.DSSLogger;
 
 namespace OptionManagement
 {

@@ -14,8 +14,6 @@ using System.Resources;
 
 using System.Xml;
 
-using DSS.Utils;
-using DSS.OptionXML;
 
 namespace OptionManagement {
 	public partial class IOptionManager {

@@ -228,7 +228,7 @@ namespace OptionManagement
             try
             {
                 // Only the strTm section is touched in this step.
-                string strExpectedPath = string.Format(strUsGeneralXPath, this.strTm);
+                string strExpectedPath = string.Format(strUsGeneralXPath, strTm);
                 string strInsertNodeXPath = strExpectedPath + "/SystemSoundSetting";
                 XmlNode nodeDefault = odDefault.getXmlNode(strInsertNodeXPath);
                 XmlNode nodeProfile = odProfile.getXmlNode(strInsertNodeXPath);

@@ -1,6 +1,6 @@
 using System;
 using System.Xml;
-using DSSLogger;
+using DSS.DSSLogger;
 using OptionManagement;
 using System.Diagnostics.CodeAnalysis;
 

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Xml;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
-using DSSLogger;
+using DSS.DSSLogger;
 
 namespace OptionManagement
 {

@@ -8,10 +8,7 @@ using System.Xml;
 //
 using OptionXML;
 //
-using H3Logger;
 //
-using Function;
-using Commons;
 
 
 namespace OptionManagement

@@ -1,7 +1,6 @@
 using System.Xml;
 using OptionXML;
-using OSS.Resource;
-using DSSLogger;
+using DSS.DSSLogger;
 
 namespace OptionManagement
 {

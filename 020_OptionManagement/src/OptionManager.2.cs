@@ -6,6 +6,8 @@ namespace OptionManagement
     using System.Xml;
     using System.Xml.Serialization;
     using OptionXML;
+    using DataType = OptionManagement.OptionManagerEventArgs.ChangeDataType;
+    using OperationType = OptionManagement.OptionManagerEventArgs.ChangeOperation;
     #endregion
 
     /// <summary>

@@ -15,11 +15,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using Microsoft.Win32;
-using Common;
-using Common.NetworkService;
-using Common.Env;
-using Common.Xml;
-using Security;
 using OptionXML;
 
 #endregion using

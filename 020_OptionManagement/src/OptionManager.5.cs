@@ -1505,7 +1505,7 @@ namespace OptionManagement
                                            RegistryValue.InstallMode_Central,
                                            RegistryValueKind.DWord);
                         regkeyOLE.Close();
-                        uiOLEModeRegValue = (uint)RegistryValue.OLEMode_RegisteredAndPort;
+                        uiOLEModeRegValue = (uint)RegistryValue.OLEType_Linked;
                     }
                     else
                     {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using OptionXML;
-using DSSLogger;
+using DSS.DSSLogger;
 
 namespace OptionManagement
 {

@@ -403,7 +403,7 @@ namespace OptionManagement
         private bool writeOpenFileSuccess;
 
         // 適用コンフィグファイル
-        private UseConfigFile _emUseConfigFile = UseConfigFile.DEFAULT;
+        private UseConfigFile _emUseConfigFile = UseConfigFile.Default;
 
         // システム情報
         private OdSystemInfo _odSystemInfo = null;
@@ -415,12 +415,6 @@ namespace OptionManagement
         private const string cstrFatalDate = "exception:convert to date";
 
         #region event
-        // データ変更通知ハンドラ定義
-        /// <summary>
-        /// データ変更通知ハンドラ
-        /// 項目別の変更通知がない一般的なイベントで変更を通知
-        /// </summary>
-        public delegate void DataChangeEventHandler();
         /// <summary>データ変更通知ハンドラ設定用フィールド</summary>
         private DataChangeEventHandler _evtDataChangeEvent;
         /// <summary>データ変更通知ハンドラ</summary>
@@ -433,6 +427,10 @@ namespace OptionManagement
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove { this._evtDataChangeEvent -= value; }
         }
+        // the raise sites' names of the same handler
+        private DataChangeEventHandler pnEvethandler { get { return this._evtDataChangeEvent; } }
+        private DataChangeEventHandler eventHandler_ { get { return this._evtDataChangeEvent; } }
+        private DataChangeEventHandler OptionManagerEvent { get { return this._evtDataChangeEvent; } }
         #endregion event
         #endregion フィールド
 

@@ -93,7 +93,18 @@ namespace OptionManagement
 		retError   = 1,
 		retErrParam   = 2,
 		retErrAccess  = 3,
-		retNoFile  = 4
+		retNoFile  = 4,
+		// the callers' spellings of success
+		RET_OK = retSuccess,
+		CN_OK = retSuccess,
+		NORMAL = retSuccess,
+		OK = retSuccess,
+		ok = retSuccess,
+		SUCCESS = retSuccess,
+		Success = retSuccess,
+		SUCCEED = retSuccess,
+		OPT_MGR_OK = retSuccess,
+		NoError = retSuccess
 	}
 
 	/// <summary>
@@ -226,7 +237,23 @@ namespace OptionManagement
 		OptionItem8                                = 16,
 		OptionItem9                                = 17,
 		OptionItem10                               = 18,
-		Comment									   = 19
+		Comment									   = 19,
+		// other spellings of 003 ComposeFileName for the items above
+		PriorityStatus                             = PriorityLevel,
+		Start                                      = CreatedDate,
+		End                                        = CompletedDate,
+		OptionItemOne                              = OptionItem1,
+		OptionItemTwo                              = OptionItem2,
+		OptionItemThree                            = OptionItem3,
+		OptionItemFour                             = OptionItem4,
+		OptionItemFive                             = OptionItem5,
+		OptionItemSix                              = OptionItem6,
+		OptionItemSeven                            = OptionItem7,
+		OptionItemEight                            = OptionItem8,
+		OptionItemNine                             = OptionItem9,
+		OptionItemTen                              = OptionItem10,
+		// the serial number ComposeFileName appends itself
+		SerialNumber                               = 20
 	}
 
 	/// <summary>

@@ -11,12 +11,20 @@ namespace OptionManagement
 			CfgMfFTPProfile=3,			// FTP PROFILE
 			CfgMfSendReceive=4,			// SEND RECEIVE
 			CfgWfGeneral=5,				// General
+			// the raise sites' and subscribers' names of the same kinds
+			folder=CfgFdFolder, email=CfgMfEmailProfile, ftp=CfgMfFTPProfile, sendReceive=CfgMfSendReceive, common=CfgWfGeneral,
+			typeCfgFdFolder=CfgFdFolder, typeCfgWfGeneral=CfgWfGeneral,
+			FolderData=CfgFdFolder, GeneralData=CfgWfGeneral,
 		}
 		public enum ChangeOperation
 		{
 			opeChange=1,				// 変更操作
 			opeAdd=2,					// 追加操作
 			opeRemove=3,				// 削除操作
+			// the raise sites' and subscribers' names of the same operations
+			change=opeChange, append=opeAdd, delete=opeRemove,
+			typeSET=opeChange, typeDEL=opeRemove,
+			EDIT=opeChange, ADD=opeAdd, REMOVE=opeRemove,
 		}
 
 		private uint _uiOperation;

@@ -2,6 +2,8 @@ using System.Xml;
 using System.Collections;
 using OptionXML;
 using System.Security.Cryptography;
+using EventType = OptionManagement.OptionManagerEventArgs.ChangeDataType;
+using EventOperation = OptionManagement.OptionManagerEventArgs.ChangeOperation;
 
 namespace OptionManagement
 {

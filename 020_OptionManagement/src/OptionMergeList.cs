@@ -4,7 +4,7 @@ using System.Text;
 using OptionXML;
 using System.Collections;
 
-using DSSLogger;
+using DSS.DSSLogger;
 
 namespace OptionManagement
 {

@@ -2,7 +2,7 @@ using System;
 using OptionXML;
 using System.Collections;
 
-using DSSLogger;
+using DSS.DSSLogger;
 
 namespace OptionManagement
 {

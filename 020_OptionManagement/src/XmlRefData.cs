@@ -33,7 +33,7 @@ namespace OptionManagement
         /// <summary>
         /// XML ノード
         /// </summary>
-        private XmlNode _xml = null;
+        protected XmlNode _xml = null;
 
         /// <summary>
         /// 情報ログフォーマット（メソッド開始）

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
-using DSSLogger;
+using DSS.DSSLogger;
 
 namespace OptionManagement
 {

@@ -1,6 +1,6 @@
 using System.Xml;
 using System.Collections;
-using DSSLogger;
+using DSS.DSSLogger;
 
 namespace OptionManagement
 {

@@ -340,8 +340,8 @@ namespace OptionXML
 						sbBuff.Append( Environment.UserName );
 						sbBuff.Append( ".xml" );
 						// The comparison is ordinal and case-sensitive, so a path that differs
-						// only in letter case or separator style does not match.
-						if (strFilePath == sbBuff.ToString()) return true;
+						// only in letter case does not match; either separator style does.
+						if (SamePath(strFilePath, sbBuff.ToString())) return true;
 						break;
 
 					case SystemManagementType.StandaloneSystemAllUser:
@@ -351,7 +351,7 @@ namespace OptionXML
 						sbBuff.Append( "\\Minoza\\DSSPlayerProR5\\" );
 						sbBuff.Append( Environment.MachineName );
 						sbBuff.Append( ".xml" );
-						if (strFilePath == sbBuff.ToString()) return true;
+						if (SamePath(strFilePath, sbBuff.ToString())) return true;
 						break;
 				}
 			}
@@ -375,13 +375,21 @@ namespace OptionXML
 		{
 			try
 			{
-				if (strFilePath == GetUserProfilePath() + "Minoza\\DSSPlayerProR5\\Preference.xml") return true;
+				if (SamePath(strFilePath, GetUserProfilePath() + "Minoza\\DSSPlayerProR5\\Preference.xml")) return true;
 			}
 			catch (Exception)
 			{
 			}
 
 			return false;
+		}
+
+		/// <summary>
+		/// 区切り文字（\ と /）の違いを無視してパスを比較する
+		/// </summary>
+		private static bool SamePath(string strPath1, string strPath2)
+		{
+			return strPath1 != null && strPath2 != null && strPath1.Replace('\\', '/') == strPath2.Replace('\\', '/');
 		}
 
 		#endregion

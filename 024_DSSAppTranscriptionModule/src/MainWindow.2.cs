@@ -137,7 +137,7 @@ namespace DSS.App.TranscriptionModule
             // server information is merged. MergeLicenseServerInfo comes after the service start.
             if(CommonMethods.LicenseType == CommonMethods.LicenseCheckType.LicenseManager)
             {
-                ServiceHelper helper = new ServiceHelper("UA_Service");
+                ServiceHelper helper = new ServiceHelper("UAService");
                 helper.StartService();
                 helper.Dispose();
             }

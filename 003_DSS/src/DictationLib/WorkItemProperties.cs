@@ -198,7 +198,7 @@ namespace DSS.DictationLib
 		protected DssAttributeFlag attributeFlag = DssAttributeFlag.Unlocked;
 		protected bool readOnly = false;
 		protected string typistID = null;
-		protected DssQualityDetail qualityDetail = null;
+		protected DssQualityDetail qualityDetail;
 		protected string notes = null;
 		protected int playbackPosition = 0;
 		protected UserInfo offlineTranscriptionist = null;

@@ -21,7 +21,7 @@ namespace DSS.DictationXMLLib
     /// <summary>
     /// DictationXML管理クラス
     /// </summary>
-    class DictationXML: IWorkItem
+    class DictationXML: IWorkItem, IDisposable
     {
         /// <summary>XMLファイルの拡張子</summary>
         internal static string MANAGE_FILE_EXT = ".xml";
@@ -1069,9 +1069,9 @@ namespace DSS.DictationXMLLib
         internal DictationXML(string targetFileName, WorkItemKind objectKind)
         {
             fileName = targetFileName;
-            // The folder is everything before the last backslash, so the path must contain one. A
-            // name without a backslash makes LastIndexOf return -1 and Substring throw.
-            folderPath = targetFileName.Substring(0, (int)targetFileName.LastIndexOf('\\'));
+            // The folder is everything before the last separator, so the path must contain one. A
+            // name without one makes LastIndexOfAny return -1 and Substring throw.
+            folderPath = targetFileName.Substring(0, (int)targetFileName.LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar }));
             myFileName = DictationXML.GetManagementFileName(targetFileName);
             this.objectKind = objectKind;
             isCheckValidate = this.CheckValidateXML();
@@ -1080,7 +1080,7 @@ namespace DSS.DictationXMLLib
         internal DictationXML(string targetFileName)
         {
             fileName = targetFileName;
-            folderPath = targetFileName.Substring(0, (int)targetFileName.LastIndexOf('\\'));
+            folderPath = targetFileName.Substring(0, (int)targetFileName.LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar }));
             myFileName = DictationXML.GetManagementFileName(targetFileName);
             isCheckValidate = this.CheckValidateXML();
         }
@@ -1088,6 +1088,14 @@ namespace DSS.DictationXMLLib
         /// ManagementFileFullPathVの取得。
         /// </summary>
         /// <param name="targetFilePath">フルパス</param>
+        /// <summary>
+        /// 読み込んだ管理ファイルの内容を手放します (using で使われる)。
+        /// </summary>
+        public void Dispose()
+        {
+            myXmlDocument = null;
+        }
+
         internal static string GetManagementFileName(string targetFilePath)
         {
             // The sidecar name is the full target name plus ".xml", so "rec.dss" gives
@@ -5488,11 +5496,11 @@ namespace DSS.DictationXMLLib
             string fileName = "";
 
             // An empty path writes empty folder and name nodes, which the getter reads back as no
-            // link. A path without a backslash makes LastIndexOf return -1 and Substring throw.
+            // link. A path without a separator makes LastIndexOfAny return -1 and Substring throw.
             if (string.IsNullOrEmpty(filePathString) == false)
             {
-                folderPath = filePathString.Substring(0, filePathString.LastIndexOf('\\'));
-                fileName = filePathString.Substring(filePathString.LastIndexOf('\\') + 1);
+                folderPath = filePathString.Substring(0, filePathString.LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar }));
+                fileName = filePathString.Substring(filePathString.LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar }) + 1);
 
                 if (string.IsNullOrEmpty(folderPath) || string.IsNullOrEmpty(fileName))
                 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DSS.FolderLib;
-using DSS.ValueLib;
 
 namespace DSS.FileOperationLib
 {

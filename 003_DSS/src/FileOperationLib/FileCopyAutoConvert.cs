@@ -10,7 +10,6 @@ using DSS.PlayerLib;
 using DSS.WorkflowLib;
 using OptionManagement;
 
-using RecMemoPlayer;
 
 using DssFileFormat = DSS.DssFormat.DssFileFormat;
 using DSS.FileOperationLib.Log;

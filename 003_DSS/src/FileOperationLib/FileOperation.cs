@@ -10,8 +10,6 @@ using DSS.TransferOperationLib;
 using DSS.WorkflowLib;
 using DSS.FileOperationLib.CommandParams;
 using DSS.FileOperationLib.Log;
-using OptionManagement = DSS.OptionManager.OptionManagement;
-using DSS.OptionManager;
 
 namespace DSS.FileOperationLib
 {
@@ -296,7 +294,7 @@ namespace DSS.FileOperationLib
         /// <returns></returns>
         public ResultCode AssociateDocument(string documentFile, FolderReference dictationFolder, DictationReference dictation, out CommandSpecification commandSpec)
         {
-            return this.Processor.AssociateDocument(documentFile, dictationFolder, dictation, out commandSpec);
+            return this.Processor.AssociateDocument(documentFile, dictationFolder, dictation, false, out commandSpec);
         }
 
 
@@ -787,14 +785,14 @@ namespace DSS.FileOperationLib
 
             // A header initialization failure is only logged and does not stop initialization or
             // change the result.
-            if (DssHeaderControl.DssHeaderInitialize() != DSS.DssFormat.ResultCode.Succeeded)
+            if (DssHeaderControl.DssHeaderInitialize() != DSS.DssFormat.DssHeaderResult.Success)
             {
                 Logging.Error(FileOperation.className, "Initialize", "DssHeaderInitialize Error");
             }
 
             // The VPN header set is initialized only in VPN mode. Terminate finalizes it under the
             // same condition, so the two stay paired.
-            if (RemoteSession.IsVpnMode && DssHeaderControl.DssHeaderInitialize_VPN() != DSS.DssFormat.ResultCode.Succeeded)
+            if (RemoteSession.IsVpnMode && DssHeaderControl.DssHeaderInitialize_VPN() != DSS.DssFormat.DssHeaderResult.Success)
             {
                 Logging.Error(FileOperation.className, "Initialize", "DssHeaderFinalize_VPN Error");
             }

@@ -41,6 +41,8 @@ namespace DSS.FileOperationLib
     {
         /// <summary>ݒ|</summary>
         Unknown,
+        // other spelling of the callers
+        NONE = Unknown,
         /// <summary>dictation.xml폜</summary>
         DeleteDictation,
         /// <summary>worktype.xml폜</summary>

@@ -1,9 +1,6 @@
 using System.Windows.Forms;
 using DSS.DictationLib;
-using DSS.OptionLib;
-using DSS.CommonLib;
 using DSS.DeviceOperation;
-using DSS.DeviceDetector;
 
 using DSS.FolderXMLLib;
 
@@ -56,7 +53,10 @@ namespace DSS.FileOperationLib
     DocumentOutBox,
     DocumentEMail,
     DocumentFTP,
-    SentItem
+    SentItem,
+    // other spellings of the callers (SOLLATRA FolderManageInfo/FolderAttribute, FolderLib)
+    InFolder = Unknown,
+    NotDefined = Unknown
   }
 
   /// <summary>
@@ -68,14 +68,19 @@ namespace DSS.FileOperationLib
     Processing,
     Completed,
     Canceled,
-    Error
+    Error,
+    // other spelling of the callers: a command that is made and not started
+    Created = Unprocessing
   }
 
   public enum FoldersTargetFile
   {
     Unknown,
     Dictation,
-    Document
+    Document,
+    // other spellings of the callers
+    Voice = Dictation,
+    Contents = Document
   }
 
   internal enum WorkItemFilterType
@@ -94,20 +99,40 @@ namespace DSS.FileOperationLib
   {
     StandaloneSystem,
     WorkgroupSystem,
-    CentralSystem
+    CentralSystem,
+    Standalone = StandaloneSystem
   }
 
   public enum LoadItemTarget
   {
     All,
     Online,
-    Offline
+    Offline,
+    // other spelling of the callers
+    Both = All
   }
 
   public enum ModuleType
   {
     DictationModule,
-    TranscriptionModule
+    TranscriptionModule,
+    // other spellings of the callers for the same two modules
+    DSSPlayerModule = DictationModule,
+    DSSPlayerPro = DictationModule,
+    DMModule = DictationModule,
+    DM_GUI = DictationModule,
+    RecordingModule = DictationModule,
+    Recorder = DictationModule,
+    Dictation4 = DictationModule,
+    DigitalScopePro = TranscriptionModule,
+    TMModule = TranscriptionModule,
+    TRANSCRIPTION = TranscriptionModule,
+    // kinds no module of this suite runs as: compared against, never set
+    DocumentModule,
+    ClientPC,
+    ServerPC,
+    SCMModule,
+    Bhv
   }
 
   /// <summary>
@@ -162,6 +187,10 @@ namespace DSS.FileOperationLib
   {
     bool Encryption { get; }
     bool Ownership { get; }
+    IFolderAttribute Clone();
+    IFolderAttribute Parent { get; set; }
+    FolderType FolderType { get; set; }
+    bool AttributeFileExist { get; set; }
   }
   /// <summary>
   /// The internal and public delegates have the same shape but are separate types, so one cannot be

@@ -7,26 +7,13 @@ using System.Runtime.Remoting;
 using System.Text;
 using System.Windows.Forms;
 
-using DSS.Constants;
-using DSS.ConfigurationManagerLib;
-using DSS.CryptographyLib;
 using DSS.DictationLib;
-using DSS.DictationUIStatus;
 using DSS.DictationXMLLib;
 using DSS.DssFormat;
-using DSS.FileManagementLib;
 using DSS.FileOperationLib.Log;
 using DSS.FolderLib;
-using DSS.FolderManagementLib;
 using DSS.GUIResourceLib;
-using DSS.JobLib;
-using DSS.LocalInstructionLib;
-using DSS.LockLib;
-using DSS.OptionValue;
-using DSS.PresentationControlLib;
-using DSS.Utilities;
 using DSS.UtilityLib;
-using DSS.VolumeOperation;
 
 using OptionManagement;
 
@@ -539,7 +526,7 @@ namespace DSS.FileOperationLib
                                         // without a header are still updated in the management XML
                                         // below.
                                         headerControl.PriorityLevel = priorityLevel;
-                                        this.SyncHeaderToInstructionComment(targetDictationRef);
+                                        SyncHeaderToInstructionComment(targetDictationRef);
                                     }
                                     headerControl.Dispose();
                                 }
@@ -647,7 +634,7 @@ namespace DSS.FileOperationLib
                                     if (headerControl.HasHeader)
                                     {
                                         headerControl.PriorityStatus = priority;
-                                        this.SyncHeaderToInstructionComment(targetDictationRef);
+                                        SyncHeaderToInstructionComment(targetDictationRef);
                                     }
                                     headerControl.Dispose();
                                 }
@@ -768,7 +755,7 @@ namespace DSS.FileOperationLib
                             resultCode = FileOperationUtilities.ChangeDictationProcessStatus(targetWorkItemProperties, process, status, true, true);
                             if (resultCode == ResultCode.SUCCESS)
                             {
-                                this.SetVoiceFolderItem(targetWorkItemProperties);
+                                SetVoiceFolderItem(targetWorkItemProperties);
                             }
                             folder.ResumeWatch();
                         }

@@ -4,17 +4,13 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 
-using DssFormat;
 using DSS;
 using DSS.DictationLib;
 using DSS.FolderLib;
-using DSS.EncryptLib;
-using DSS.WorkTimeCounter;
 using DSS.DictationXMLLib;
-using DSS.FileOperationLib.CommonUtils;
 using OptionManagement;
-using DSS.CommonGUI;
 using DSS.FileOperationLib.Log;
+using Define = DSS.FileOperationLib;
 
 namespace DSS.FileOperationLib
 {
@@ -832,9 +828,9 @@ namespace DSS.FileOperationLib
         }
 
         // 録音アプリケーション側のフォルダタイプを音声ファイルサーバ側のフォルダタイプに変換します。
-        internal uint ConvertFolderTypes(DSS.Define.FolderType targetFolderType)
+        internal uint ConvertFolderTypes(Define.FolderType targetFolderType)
         {
-            if (targetFolderType == DSS.Define.FolderType.PCRoot)
+            if (targetFolderType == Define.FolderType.PCRoot)
             {
                 return 0;
             }

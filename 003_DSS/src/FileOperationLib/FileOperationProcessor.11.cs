@@ -10,6 +10,7 @@ using DSS.FileOperationLib.Log;
 using DSS.DictationLib;
 using OptionManagement;
 using DSS.FileOperationLib.FolderAttributes;
+using Path = System.IO.Path;
 using DSS.PlayerLib;
 using DSS.WorkflowLib;
 using DSS.CFAWrapperLib;

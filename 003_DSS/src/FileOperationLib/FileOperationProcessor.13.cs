@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Windows.Forms;
-using DSS.CommonLib.FileExportLib;
-using DSS.EntityLib;
 using DSS.FolderLib;
 using DSS.GUIResourceLib;
-using DSS.AccessFacilityLib;
 using DSS.FileOperationLib.FolderAttributes;
 using OptionManagement;
 

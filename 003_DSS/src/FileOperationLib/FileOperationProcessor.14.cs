@@ -6,10 +6,8 @@ namespace DSS.FileOperationLib
     using System.IO;
     using System.Runtime.InteropServices;
 
-    using CommonGUI;
 
     using DSS.CFAWrapperLib;
-    using DSS.ConfigFileAccess;
     using DSS.DictationXMLLib;
     using DSS.FileOperationLib.Log;
     using DSS.FolderLib;
@@ -17,7 +15,6 @@ namespace DSS.FileOperationLib
 
     using OptionManagement;
 
-    using ResultCode = CommonGUI.ResultCode;
 
     /// <summary>
     /// 職責：
@@ -1019,7 +1016,7 @@ namespace DSS.FileOperationLib
                             string dirName = System.IO.Path.GetFileName(subFolderRef.TargetPath.PathIs);
                             if (dirName != subFolderRef.TargetName.NameIs)
                             {
-                                Logging.Warn(this.CLASSNAME, "MakeFolderReferenceTree", "SubFolder name diff name={0}, path={1}", subFolderRef.TargetName.NameIs, dirName);
+                                Logging.Warn(CLASSNAME, "MakeFolderReferenceTree", "SubFolder name diff name={0}, path={1}", subFolderRef.TargetName.NameIs, dirName);
                                 subFolderRef.TargetName.NameIs = dirName;
                             }
                         }

@@ -9,10 +9,6 @@ using DSS.DictationLib;
 using DSS.FolderLib;
 using DSS.GUIResourceLib;
 using DSS.FileOperationLib.Log;
-using DSS.Option.DeviceSettings;
-using DSS.Option.FileOperationSettings;
-using DSS.Option.TransferSettings;
-using DSS.OptionManagementUtility;
 using System.Media;
 using TransferOperation = DSS.TransferOperationLib;
 
@@ -1224,7 +1220,7 @@ namespace DSS.FileOperationLib
                 return null;
             }
 
-            if (DSS.FolderLib.FolderType.DictationFTP == outFolder)
+            if (FolderType.DictationFTP == outFolder)
             {
                 dv.FTP = CfgFdFolder2FTPData(FolderInfo.Folder);
                 if (null == dv.FTP)
@@ -1232,7 +1228,7 @@ namespace DSS.FileOperationLib
                     dv = null;
                 }
             }
-            else if (DSS.FolderLib.FolderType.DictationEmail == outFolder)
+            else if (FolderType.DictationEmail == outFolder)
             {
                 dv.EMail = CfgFdFolder2EMailData(FolderInfo.Folder);
                 if (null == dv.EMail)

@@ -2,12 +2,9 @@ namespace DSS.FileOperationLib
 {
     using DSS.DictationLib;
     using DSS.DictationXMLLib;
-    using DSS.DistributeRuleLib;
-    using DSS.DssCore;
     using DSS.FileOperationLib.Log;
     using DSS.FolderLib;
     using DSS.GUIResourceLib;
-    using DSS.Manage_;
     using System;
     using System.Diagnostics;
     using System.IO;

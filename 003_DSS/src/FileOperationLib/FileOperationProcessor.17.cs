@@ -8,8 +8,6 @@ using DSS.DictationLib;
 using DSS.DictationXMLLib;
 using DSS.FolderLib;
 using DSS.DssFormat;
-using DSS.ConfigLib;
-using DSS.UndoLib;
 using System.Threading;
 
 
@@ -716,9 +714,9 @@ namespace DSS.FileOperationLib
 
 				lock ( PCFolderRootSync )
 				{
-					// This takes the text before the last backslash, so newFilePath needs to hold
-					// a backslash; without one Substring gets a length of minus one and throws.
-					folder = GetFolderFromPath(newFilePath.Substring(0, newFilePath.LastIndexOf('\\')));
+					// This takes the text before the last directory separator, so newFilePath
+					// needs to hold one; without one Substring gets a length of minus one and throws.
+					folder = GetFolderFromPath(newFilePath.Substring(0, newFilePath.LastIndexOf(Path.DirectorySeparatorChar)));
 					if ( folder == null )
 					{
 						Logging.Error(CLASSNAME, "AfterMakeDictationFile", "Get folder:" + Logging.Str(newFilePath));

@@ -15,22 +15,10 @@ namespace DSS.FileOperationLib
     /// </summary>
     internal partial class FileOperationProcessor
     {
-        #region End-to-end use  ***************************************************
-        /// <summary>
-        /// 不正なフォルダ種別番号
-        /// </summary>
-        private const uint OPTIONMNG_FOLDER_TYPE_INVALID = 0xFFFFFFFF;
-
-        /// <summary>
-        /// Class name written into every log entry.
-        /// </summary>
-        private const string CLASSNAME = "FileOperationProcessor"; //ログ用
-        #endregion ***************************************************************
-
         /// <summary>
         /// 同期操作用オブジェクト
         /// </summary>
-        internal object PCFolderRootSync;
+        internal object PCFolderRootSync = new object();
 
         /// <summary>
         /// オプション管理I/F
@@ -144,7 +132,7 @@ namespace DSS.FileOperationLib
             }
 
             // フォルダオブジェクトのインスタンスを生成し管理構造に登録する
-            if (this.MakePCFolderObject(folderPath, targetType, makedFolderType, sourceFolder, extentions, true, out makeFolder) == false)
+            if (MakePCFolderObject(folderPath, targetType, makedFolderType, sourceFolder, extentions, true, out makeFolder) == false)
             {
                 Logging.Error(CLASSNAME, "RegisterNewFolder", "MakePCFolderObject");
                 return ResultCode.GetParentFolderObjectFail;
@@ -340,7 +328,7 @@ namespace DSS.FileOperationLib
 
                                 // フォルダオブジェクトを生成し、管理構造へ登録する
                                 newFolder = null;
-                                this.MakePCFolderObject(newMakeFolderPath,
+                                MakePCFolderObject(newMakeFolderPath,
                                     oldFolder.TargetType,
                                     oldFolder.MyFolderType,
                                     oldFolder.ParentFolder,

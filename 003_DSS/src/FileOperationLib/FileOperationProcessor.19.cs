@@ -14,6 +14,7 @@ using DSS.UtilityLib;
 using DSS.PlayerLib;
 using DSS.FileOperationLib.Log;
 using DSS.FileOperationLib.FolderAttributes;
+using Path = System.IO.Path;
 using DSS.CommonGUILib;
 
 
@@ -24,23 +25,6 @@ namespace DSS.FileOperationLib
     /// </summary>
     partial class FileOperationProcessor
     {
-        /// <summary>
-        /// Represents the class name.
-        /// </summary>
-        private const string CLASSNAME = "FileOperationProcessor";
-
-        /// <summary>
-        /// Option Manager object.
-        /// </summary>
-        private readonly OptionManagement.OptionManager myOptionmanager;
-
-        /// <summary>
-        /// Lock folder synchronizer.
-        /// </summary>
-        internal object PCFolderRootSync;
-
-        private FolderDesignFacade folderDesignFacade;
-
         internal ResultCode RenameFolder(FolderReference targetFolderRef, bool afterOptionSetting, out CommandSpecification commandSpec)
         {
             commandSpec = new CommandSpecification(true, AsyncCommand.Unknown);

@@ -634,7 +634,7 @@ namespace DSS.FileOperationLib
                         changed = true;
                     }
                     DSS.DssFormat.DssHeaderInfo info = new DSS.DssFormat.DssHeaderInfo();
-                    if (ctl.GetHeaderInfo(ref info) == DSS.DssFormat.DssFormatResult.Success)
+                    if (ctl.GetHeaderInfo(out info) == DSS.DssFormat.DssHeaderResult.Success)
                     {
                         if (workItem.LicenseID != info.LicenseID)
                         {
@@ -730,7 +730,7 @@ namespace DSS.FileOperationLib
                         }
                     }
                     DSS.DssFormat.DssOptionalInfo info2 = new DSS.DssFormat.DssOptionalInfo();
-                    if (ctl.GetOptionalHeaderInfo(ref info2) == DSS.DssFormat.DssFormatResult.Success)
+                    if (ctl.GetOptionalHeaderInfo(out info2) == DSS.DssFormat.DssHeaderResult.Success)
                     {
                         // Notes count as equal when the stored notes begin with the header notes,
                         // so a longer record note whose start matches the header is kept. This

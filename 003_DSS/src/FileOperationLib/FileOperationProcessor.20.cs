@@ -3,23 +3,14 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 
-using DSSPlayer;
-using DSSPlayerCtrl;
 
-using TaggingLib;
 using DSS;
-using DSS.Device.DeviceUtility;
 using DSS.UtilityLib;
 using DSS.DictationXMLLib;
 using DSS.DictationLib;
-using DSS.DictationXMLLib.Transcript;
 using DSS.FolderLib;
-using DSS.FolderDesignLib;
 using Logging = DSS.FileOperationLib.Log.Logging;
 using DSS.FolderXMLLib;
-using DSS.FileUtilityLib;
-using DSS.MailIF;
-using DSS.Option;
 using System.Windows.Forms;
 using DSS.PlayerLib;
 

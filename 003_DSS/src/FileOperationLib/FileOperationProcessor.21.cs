@@ -12,14 +12,8 @@ using System.Threading;
 
 using Microsoft.Win32;
 using System.Windows.Forms;
-using DSS.XMLTraceabilityLib;
 
-using DSS.UI;
-using DSS.UI.Controls;
-using DSS.UI.Dialogs;
-using DSS.UI.KeyMapping;
 
-using DSSMailIF;
 using DSS.DeviceOperation;
 
 using DSS.FolderLib;
@@ -55,7 +49,7 @@ namespace DSS.FileOperationLib
                 return ResultCode.InvalidParameter_Null;
             }
 
-            if (DSS.FolderLib.FolderType.CustomFolder != targetFolderRef.FolderType)
+            if (FolderType.CustomFolder != targetFolderRef.FolderType)
             {
                 // DLL内部で設定した削除対象のフォルダでない
                 Logging.Error(CLASSNAME, "RemoveFolder", ResultCode.InvalidParameter.ToString());
@@ -161,7 +155,7 @@ namespace DSS.FileOperationLib
             commandSpec = new CommandSpecification(true, AsyncCommand.Unknown);
 
             string newFolderPath = "";
-            FolderType newFolderType = DSS.FolderLib.FolderType.Unknown;
+            FolderType newFolderType = FolderType.Unknown;
 
             if (null == parentFolderRef || null == folderName || null == folderPath)
             {
@@ -189,7 +183,7 @@ namespace DSS.FileOperationLib
 
                 // カスタムフォルダを生成する場合
                 newFolderPath = Path.Combine(folderPath, folderName);
-                newFolderType = DSS.FolderLib.FolderType.CustomFolder;
+                newFolderType = FolderType.CustomFolder;
 
                 //仮想フォルダから作成できない設定の場合
                 if (!folderDesignFacade.IsEnableCustomFolder(parentFolderRef.FolderType))
@@ -203,7 +197,7 @@ namespace DSS.FileOperationLib
                 // A subfolder is placed under the parent's ID path, and folderPath is ignored. For
                 // example, a parent "D:\Work" with the name "A" gives "D:\Work\A".
                 newFolderPath = Path.Combine(parentFolderRef.IDString, folderName);
-                newFolderType = DSS.FolderLib.FolderType.SubFolder;
+                newFolderType = FolderType.SubFolder;
 
                 //親フォルダからサブフォルダを作成できない設定の場合
                 if (!folderDesignFacade.IsEnableSubFolder(parentFolderRef.FolderType))
@@ -1135,7 +1129,7 @@ namespace DSS.FileOperationLib
                         manageFile.Save(destItem);
                     }
                     //ディクテーション情報の表示に反映するのに必要
-                    this.SyncHeaderToInstructionComment(destItem);
+                    SyncHeaderToInstructionComment(destItem);
                 }
 
                 // 中断状態変更
@@ -1220,7 +1214,7 @@ namespace DSS.FileOperationLib
             {
                 if (this.IsR4Compatible)
                 {
-                    this.SetVoiceFolderItem(destItem);
+                    SetVoiceFolderItem(destItem);
                 }
             }
 

@@ -2,25 +2,16 @@ using System;
 using System.Collections.Generic;
 
 
-using Common;
-using Common.Utility;
-using DeviceOperation;
 using DSS.DictationXMLLib;
 using DSS.DictationLib;
 using DSS.FolderLib;
 using DSS.DssFormat;
 using DSS.WorkflowLib;
-using DSS.FileOperationLib.Services;
-using DSS.FileOperationLib.Utilities;
 using DSS.FileOperationLib.CommandParams;
-using DSS.FileOperationLib.IO;
 using DSS.FileOperationLib.Log;
-using DSS.FileOperationLib.Native;
 using DSS.FileOperationLib.CommandProc;
 using OptionManagement;
 
-using Message = DSS.FileOperationLib.CommandProc.Message;
-using TemporaryManager = DSS.FileOperationLib.IO.TemporaryManager;
 
 using IOF = System.IO.File;
 using IOD = System.IO.Directory;

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using DeviceOperationLib.Smdt;
-using DeviceOperationLib.Uploader;
-using DSS.ConnectLib;
 using DSS.DictationLib;
 using DSS.FileOperationLib.CommandParams;
 using DSS.FileOperationLib.CommandProc;
@@ -50,7 +47,7 @@ namespace DSS.FileOperationLib
             }
 
             //デバイスフォルダーの場合は、Error
-            if (FileOperationProcessor.IsDeviceFolder(dictationList[0].FolderPath))
+            if (IsDeviceFolder(dictationList[0].FolderPath))
             {
                 Logging.Error(CLASSNAME, "SplitItems", "DeviceFile");
                 return ResultCode.INVALID_OPERATION;

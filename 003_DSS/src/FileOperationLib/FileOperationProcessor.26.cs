@@ -8,30 +8,14 @@ using System.Security.Permissions;
 using System.Threading;
 using System.Windows.Forms;
 
-using Minoza.Common;
-using Minoza.GUIResource;
-using Minoza.GUIResource.Resouces;
 
-using DSS.Constants;
-using DSS.DataAccessLib;
-using DSS.DataAccessLib.FileFullAccess;
-using DSS.DefaultValues;
-using DSS.DSSTaskLib;
 using DSS.DictationLib;
 using DSS.DictationXMLLib;
-using DSS.DocumentAssemblyCtrl;
 using DSS.FileOperationLib.CommandProc;
 using DSS.FileOperationLib.Log;
-using DSS.FileOperationLib.TaskManagement;
 using DSS.FolderLib;
 using DSS.FolderXMLLib;
-using DSS.Message;
-using DSS.OptionFacade;
-using DSS.OptionFacade.TrayMenu;
 using DSS.UtilityLib;
-using DSS.VoiceProcess;
-using DSS.VoiceProcessFacade;
-using DSS.WaveLib;
 
 namespace DSS.FileOperationLib
 {

@@ -11,9 +11,7 @@ using DSS.TransferOperationLib;
 using DSS.FolderLib;
 using DSS.DictationLib;
 using DSS.DictationXMLLib;
-using DSS.DssUtility;
 using DSS.DssFormat;
-using DSS.AttachmentsLib;
 using OptionManagement;
 
 namespace DSS.FileOperationLib

@@ -10,10 +10,7 @@ using System.Windows.Forms;
 
 using System.Timers;
 
-using Common.Utility;
 
-using DSS.Common;
-using DeviceOperation;
 using OptionManagement;
 using DSS.FileOperationLib.Log;
 using DSS.FolderLib;

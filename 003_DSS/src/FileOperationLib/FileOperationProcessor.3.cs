@@ -14,10 +14,7 @@ using DSS.DssFormat;
 using DSS.CommonGUILib;
 using DSS.GUIResourceLib;
 using OptionManagement;
-using DSS.FolderListXMLLib;
-using DSS.MailLib;
 using DSS.FolderXMLLib;
-using DSS.DeviceLib;
 
 namespace DSS.FileOperationLib
 {

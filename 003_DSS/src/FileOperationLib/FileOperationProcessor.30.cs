@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 
-using DSS.UserProfileLib;
 using DSS.UtilityLib;
 using DSS.DictationLib;	
 using DSS.DictationXMLLib;

@@ -180,7 +180,7 @@ namespace DSS.FileOperationLib
                 }
                 destFolder.SuspendWatch();
 
-                FileOperationLib.FileOperationProcessor.ResultCode result = FileOperationLib.FileOperationProcessor.ResultCode.Succeeded;
+                ResultCode result = ResultCode.Succeeded;
                 //管理用予約ファイルパス
                 System.IO.FileInfo manageFileInfo = null;
                 // 移動先フォルダと移動元フォルダが異なる場合
@@ -234,7 +234,7 @@ namespace DSS.FileOperationLib
                         string origLocation = targetDictationRef.OriginalLocation;
 
                         // ファイルセットコピー
-                        Commands.FileCopyAutoConvert cmd = new Commands.FileCopyAutoConvert(new DSS.FolderLib.FolderReference(savePath, destFolder.MyFolderType), newItem);
+                        FileCopyAutoConvert cmd = new FileCopyAutoConvert(new DSS.FolderLib.FolderReference(savePath, destFolder.MyFolderType), newItem);
                         cmd.NewName = saveFileName;
                         DSS.DictationLib.WorkItemProperties copiedItem = null;
                         DSS.DictationLib.WorkItemProperties copiedOrigItem = null;
@@ -447,10 +447,10 @@ namespace DSS.FileOperationLib
                     // 自動暗号化指定
                     if(fr.AutoEncryption != null && fr.AutoEncryption.Enabled == true && status == DictationStatus.Finished)
                     {
-                        DSS.FileOperationLib.Commands.FileCopyAutoConvert cmd = new Commands.FileCopyAutoConvert(fr, newItem);
+                        FileCopyAutoConvert cmd = new FileCopyAutoConvert(fr, newItem);
 
                         // 暗号化パスワードチェック
-                        cmd.displayEncryptDialog += new Commands.FileCopyAutoConvert.DisplayEnprypDialogEventHandler(displayEncryptDialog_forEndEditDictation);
+                        cmd.displayEncryptDialog += new FileCopyAutoConvert.DisplayEnprypDialogEventHandler(displayEncryptDialog_forEndEditDictation);
                         // OTHERS is set before the password check and before Execute.
                         cmd.ConvertFormat = OptionManagement.AudioFormat.OTHERS;
                         cmd.CheckEncryptPassword();
@@ -497,7 +497,7 @@ namespace DSS.FileOperationLib
             // point.
             syncNotify.ChangedItemNotice();
 
-            return FileOperationProcessor.ResultCode.Succeeded;
+            return ResultCode.Succeeded;
         }
 
         /// <summary>
@@ -581,7 +581,7 @@ namespace DSS.FileOperationLib
             {
                 // A missing header control, a file without a header, or a non-zero result from
                 // GetHeaderInfo all leave the file untouched, and the method still returns true.
-                if(headerControl != null && headerControl.HasHeader && (int)headerControl.GetHeaderInfo(ref headerInfo) == 0)
+                if(headerControl != null && headerControl.HasHeader && (int)headerControl.GetHeaderInfo(out headerInfo) == 0)
                 {
                     // 工程またはステータスが変わった場合のみヘッダを書き換える
                     if(newWorkItem.DictationProcess != oldWorkItem.DictationProcess || newWorkItem.DictationStatus != oldWorkItem.DictationStatus)

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DSS.FolderLib;
 using DSS.DssFormat;
 using DSS.DictationLib;
-using DSS.OMLib;
 using DSS.CommonGUILib;
 using DSS.GUIResourceLib;
 using DSS.DictationXMLLib;
@@ -42,7 +41,7 @@ namespace DSS.FileOperationLib
 				lock(_Folder.workItemSync)
 				{
 					//対象ファイルチェック
-					WorkItemProperties Item = this.GetWorkItemPropertiesFromCache(_Folder, filePath);
+					WorkItemProperties Item = GetWorkItemPropertiesFromCache(_Folder, filePath);
 					if(Item == null)
 					{
 						FileOperationLib.Log.Logging.Error(FileOperationProcessor.CLASSNAME, "DecryptDocument", "Get item:" + filePath);
@@ -564,7 +563,7 @@ namespace DSS.FileOperationLib
 
 					status = hc.LastError;
 					//識別子レベルのヘッダーにセットした値につながる情報も書き変える
-					this.SyncHeaderToInstructionComment(dictationItem);
+					SyncHeaderToInstructionComment(dictationItem);
 				}
 			}
 			// A sync success counts as success, so the XML is still saved.
@@ -575,7 +574,7 @@ namespace DSS.FileOperationLib
 				dictationXml.ValidateDictationXML("UpdateManagedFileForStartTranscription");
 				dictationXml.Save(dictationItem);
 
-				this.SetVoiceFolderItem(dictationItem);
+				SetVoiceFolderItem(dictationItem);
 			}
 
 			dictationXml.Unlock();

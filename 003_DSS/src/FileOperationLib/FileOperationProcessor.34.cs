@@ -12,13 +12,11 @@ using System.Xml.Serialization;
 // Log
 using DSS.FileOperationLib.Log;
 
-using DSS.Utility;
 
 using DSS.UtilityLib;
 
 using Option = OptionManagement.OptionManager;
-using DSS.OptionManagementLib;
-using Path2 = DSS.UtilityLib.Path2;
+using Path2 = DSS.FileOperationLib.Path2;
 using FilenameGenerater = DSS.UtilityLib.FilenameGenerater;
 
 namespace DSS.FileOperationLib

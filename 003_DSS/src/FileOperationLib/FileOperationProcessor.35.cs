@@ -11,10 +11,8 @@ using DSS.GUIResourceLib;
 using DSS.FileOperationLib.Log;
 using DSS.DeviceOperation;
 using System.Security.Cryptography;
-using DSS.ODMS;
 using System.Text;
 using System.Threading;
-using Common;
 using OptionManagement;
 
 namespace DSS.FileOperationLib

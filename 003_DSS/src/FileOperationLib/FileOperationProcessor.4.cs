@@ -429,7 +429,7 @@ namespace DSS.FileOperationLib
 					device.storageDev.odiDev.systemInfo.system3Info.GetWorkTypeList(out workTypeList);
 					if (null != workTypeList)
 					{
-						WorkTypeListEntry[] wTypeListEntry = workTypeList.workTypeListEntry;
+						var wTypeListEntry = workTypeList.workTypeListEntry;
 					}
 				}
 				else
@@ -461,7 +461,7 @@ namespace DSS.FileOperationLib
 					{
                         string folderName;
                         ResultCode res;
-                        res = device.storageDev.GetFolderName(DEVICE_FOLDER_NAME_TABLE[i].folderNo,
+                        res = (ResultCode)device.storageDev.GetFolderName(DEVICE_FOLDER_NAME_TABLE[i].folderNo,
                                                 (byte)mediaInitValue, out folderName);
                         if (res == ResultCode.Sucess && !string.IsNullOrEmpty(folderName))
                         {
@@ -513,7 +513,7 @@ namespace DSS.FileOperationLib
 					{
                         string folderName;
                         ResultCode res;
-                        res = device.storageDev.GetFolderName(DEVICE_FOLDER_NAME_TABLE[i].folderNo,
+                        res = (ResultCode)device.storageDev.GetFolderName(DEVICE_FOLDER_NAME_TABLE[i].folderNo,
                                                 (byte)mediaInitValue, out folderName);
                         if (res == ResultCode.Sucess && !string.IsNullOrEmpty(folderName))
                         {

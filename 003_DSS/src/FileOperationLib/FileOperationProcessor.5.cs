@@ -35,7 +35,7 @@ namespace DSS.FileOperationLib
 
             int capacity = 64;
             uint result = 0;
-            uint resultflags = (uint)ConnectDef.CONNECT_INTERACTIVE;
+            uint resultflags = (uint)CONNECT_INTERACTIVE;
             StringBuilder sb = new StringBuilder(capacity);
             NETRESOURCE ns = new NETRESOURCE();
             // dwType 1 asks for a disk share; the local name stays null so no drive letter is
@@ -72,7 +72,7 @@ namespace DSS.FileOperationLib
             //接続に失敗した、またはフォルダが見えない場合はログイン画面を表示して再接続する
             if ((returnValue != 0 && returnValue != ERROR_CANCELLED) || Directory.Exists(remotePath) == false)
             {
-                resultflags = ((uint)ConnectDef.CONNECT_INTERACTIVE | (uint)ConnectDef.CONNECT_PROMPT);
+                resultflags = ((uint)CONNECT_INTERACTIVE | (uint)CONNECT_PROMPT);
                 returnValue = WNetUseConnection(mainwindowHandle, ref ns, "", "", resultflags, sb, ref capacity, out result);
             }
             // Returns the Win32 code of the last attempt: 0 on success, ERROR_CANCELLED when the
@@ -209,7 +209,7 @@ namespace DSS.FileOperationLib
                 Logging.Error(CLASSNAME, "GetValidDeviceFolderPath", "drive range over");
                 return -1;
             }
-            targetPath = targetDrives[activeDriveNo].ToUpper();
+            targetPath = targetDrives[activeDriveNo];
 
             bool valid = false;
             const int RETRY_LIMIT = 5;             // リトライ回数　旧バージョンの指定値を踏襲
@@ -227,14 +227,14 @@ namespace DSS.FileOperationLib
                         // missing, drive 1 found, so 1 is returned.
                         for (uint loopCount = 0; loopCount < volumeNum; loopCount++)
                         {
-                            targetPath = targetDrives[loopCount].ToUpper();
+                            targetPath = targetDrives[loopCount];
                             // A mismatch between the uint loop counter and int activeDriveNo is
                             // compared after promotion to long, so the skip of the active drive
                             // still works.
                             if (loopCount != activeDriveNo &&
                                 (int)FolderExistForNetwork(targetPath) == (int)ResultDirectryFind.SuccessFound)
                             {
-                                targetPath = targetDrives[loopCount].ToUpper();
+                                targetPath = targetDrives[loopCount];
                                 valid = true;
                                 resultNo = (int)loopCount;
                                 break;
@@ -269,7 +269,7 @@ namespace DSS.FileOperationLib
             // 使えるドライブのオーダリングは行わない（できないし）
             for (int drvno = 0; drvno < targetDrives.Length; drvno++)
             {
-                targetPath = targetDrives[drvno].ToUpper();
+                targetPath = targetDrives[drvno];
                 //最後に\をつける
                 AddBackslash(ref targetPath);
                 Logging.Info(CLASSNAME, "GetValidDeviceFolderPath", "drive[{0}] = {1}", drvno, targetPath.ToString());
@@ -286,10 +286,10 @@ namespace DSS.FileOperationLib
         /// <param name="pathName"></param>
         internal void AddBackslash(ref string pathName)
         {
-            // Only names without a trailing '\' are changed. "E" becomes "E:\" and "E:" becomes
+            // Only names without a trailing '\' (or the system separator) are changed. "E" becomes "E:\" and "E:" becomes
             // "E:\", while a UNC name such as "\\srv\share" becomes "\\srv\share\" with no colon.
             // Calling this on an empty string throws.
-            if (pathName[pathName.Length - 1] != '\\')
+            if (pathName[pathName.Length - 1] != '\\' && pathName[pathName.Length - 1] != Path.DirectorySeparatorChar)
             {
                 if (pathName[0] != '\\' && pathName[pathName.Length - 1] != ':')
                 {
@@ -840,7 +840,7 @@ namespace DSS.FileOperationLib
             string name = null;
             // Returns false when the device gives no name, or an empty one, for the folder. The
             // lock and enable flags set above stay on the reference either way.
-            ResultCode result = strdev.GetFolderName((DeviceVoiceFolderNo)setFolderCount, ref name);
+            ResultCode result = (ResultCode)strdev.GetFolderName((DeviceVoiceFolderNo)setFolderCount, ref name);
             if (result == ResultCode.Success && String.IsNullOrEmpty(name) == false)
             {
                 deviceFolderRef.TargetName.NameIs = name;

@@ -6,8 +6,6 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
-using Common;
-using DeviceOperation;
 using OptionManagement;
 using DSS.CFAWrapperLib;
 using DSS.FolderLib;
@@ -667,7 +665,7 @@ namespace DSS.FileOperationLib
                         // The header struct is filled only when GetHeaderInfo succeeds. Otherwise
                         // the file-system fallback below is used.
                         DssHeaderInfo dssHeaderInfo = default(DssHeaderInfo);
-                        if (dss.HasHeader && dss.GetHeaderInfo(ref dssHeaderInfo) == ResultCode.SUCCESS)
+                        if (dss.HasHeader && dss.GetHeaderInfo(out dssHeaderInfo) == DSS.DssFormat.DssHeaderResult.Success)
                         {
                             // インデックスマーク付きファイルとしてファイルを取得
 
@@ -936,7 +934,7 @@ namespace DSS.FileOperationLib
                     if (dss != null)
                     {
                         DssHeaderInfo dssHeaderInfo = default(DssHeaderInfo);
-                        if (dss.HasHeader && dss.GetHeaderInfo(ref dssHeaderInfo) == ResultCode.SUCCESS)
+                        if (dss.HasHeader && dss.GetHeaderInfo(out dssHeaderInfo) == DSS.DssFormat.DssHeaderResult.Success)
                         {
                             // --- ヘッダ情報が正しい ---
 

@@ -9,22 +9,14 @@ using Microsoft.Win32;
 
 using DSS.CommonGUILib;
 using DSS.DictationLib;
-using DSS.DictationLib.Imaging;
-using DSS.DictationLib.VoiceFolderItemJudge;
 using DSS.DictationXMLLib;
 using DSS.DssFormat;
-using DSS.FileOperationLib.GUI.Document;
 using DSS.FileOperationLib.Log;
 using DSS.FolderLib;
-using DSS.Mail;
-using DSS.Mail915;
-using DSS.Player;
 using DSS.PlayerLib;
-using DSS.SecurityLib;
 using DSS.UtilityLib;
 using DSS.WorkflowLib;
 using OptionManagement;
-using FileController = DSS.DictationLib.FileController;
 
 namespace DSS.FileOperationLib
 {

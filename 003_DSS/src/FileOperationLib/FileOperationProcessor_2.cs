@@ -9,14 +9,12 @@ using DSS.DictationLib;
 using DSS.FileOperationLib.CommandParams;
 using DSS.FileOperationLib.CommandProc;
 using DSS.FileOperationLib.Log;
+using Common = DSS;
 using DSS.CommonGUILib;
 using DSS.DictationXMLLib;
 using DSS.FileOperationLib;
 using DSS.FolderLib;
 using DSS.GUIResourceLib;
-using DSS.DSSMailIF;
-using DSS.Logging;
-using DSS.OperationFrame;
 using DSS.UtilityLib;
 using System.Xml.XPath;
 using OptionManagement;
@@ -531,7 +529,7 @@ namespace DSS.FileOperationLib
 
                 // The command checks and the instruction-comment checks must both pass. A failure
                 // goes into errorList and the user is told once, after the loop.
-                ResultCode ret = CommandProc.ValidateExecuteCommand.ValidateCommnad(item, parentFolder, MainCommand.DNS, this.MyModuleType);
+                ResultCode ret = ValidateExecuteCommand.ValidateCommnad(item, parentFolder, MainCommand.DNS, this.MyModuleType);
 
                 if (ret == ResultCode.SUCCESS)
                 {
@@ -550,7 +548,7 @@ namespace DSS.FileOperationLib
                 // If the status is not normally allowed, the user may go on anyway, which first
                 // resets the item to "not started / recorded". Cancel drops the item without an
                 // error entry.
-                if (CommandProc.ValidateExecuteCommand.IsShowDialogOfUnacceptableStatus(item, parentFolder, MainCommand.DNS, this.MyModuleType))
+                if (ValidateExecuteCommand.IsShowDialogOfUnacceptableStatus(item, parentFolder, MainCommand.DNS, this.MyModuleType))
                 {
                     string fmt = Glossary.GetString(3057);
                     string str1 = String.Format(fmt, item.FileName, item.DictationStatus);
@@ -571,7 +569,7 @@ namespace DSS.FileOperationLib
 
                 // If another typist is working on the item, the user must confirm. Cancel drops it
                 // quietly.
-                if (CommandProc.ValidateExecuteCommand.IsShowDialogOfOthersTranscription(item, parentFolder, MainCommand.DNS, this.MyModuleType))
+                if (ValidateExecuteCommand.IsShowDialogOfOthersTranscription(item, parentFolder, MainCommand.DNS, this.MyModuleType))
                 {
                     string fmt = Glossary.GetString(3289);
                     string msg = String.Format(fmt, item.FileName, item.TypistID);

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Security;
-using DSS.Log;
 using DSS.UtilityLib;
 using DSS.CommonGUILib;
 using DSS.DssFormat;
@@ -15,15 +14,13 @@ using DSS.DictationXMLLib;
 using DSS.DictationLib;
 using DSS.FolderLib;
 using DSS.FolderXMLLib;
-using DSS.EMail;
 using DSS.CFAWrapperLib;
 using System.Threading;
-using EMailAddress = DSS.EMail.EMailAddress;
-using EMailAddressList = DSS.EMail.EMailAddressList;
+using EMailAddress = DSS.EMailAddress;
+using EMailAddressList = DSS.EMailAddressList;
 using CfgWfMailAddressInfo = OptionManagement.CfgWfMailAddressInfo;
-using FTPProfile = DSS.EMail.FTPProfile;
-using FTPProfileList = DSS.EMail.FTPProfileList;
-using DSS.Exception;
+using FTPProfile = DSS.FTPProfile;
+using FTPProfileList = DSS.FTPProfileList;
 
 namespace DSS.FileOperationLib
 {
@@ -70,6 +67,9 @@ namespace DSS.FileOperationLib
 			Rename,
 			Overwrite,
 			None,
+			// other spellings of the callers: the conflict was declined
+			No = Cancel,
+			Idle = Cancel,
 		}
         /// <summary>
         /// Pause taken in the finally blocks of the item copy routines before the access locks are

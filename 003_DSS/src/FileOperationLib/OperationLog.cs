@@ -7,6 +7,7 @@ using DSS.DictationXMLLib;
 using DSS.FolderLib;
 using DSS.UtilityLib;
 using OptionManagement;
+using DSSModuleTypes = DSS.FileOperationLib.ModuleType;
 
 namespace DSS.FileOperationLib
 {
@@ -183,7 +184,7 @@ namespace DSS.FileOperationLib
 				}
 
 				CfgMnLogging mnLog = null;
-				((IOptionManager)option).GetCfgMnLogging(ref mnLog);
+				((IOptionManager)option).GetCfgMnLogging(out mnLog);
 				if (mnLog != null)
 				{
 					LogSetting setting2 = new LogSetting();

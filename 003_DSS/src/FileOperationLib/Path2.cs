@@ -15,6 +15,11 @@ namespace DSS.FileOperationLib
             if (!string.IsNullOrEmpty(path))
             {
                 drive = Path.GetPathRoot(path);
+                if (drive == "/")
+                {
+                    // No drive letters here: the volume is the mount point the path lies on.
+                    drive = MountPoint(path);
+                }
                 if (drive.Length > 0)
                 {
                     string last = drive.Substring(drive.Length - 1, 1);
@@ -36,12 +41,50 @@ namespace DSS.FileOperationLib
             if (!string.IsNullOrEmpty(path))
             {
                 drive = Path.GetPathRoot(path);
+                if (drive == "/")
+                {
+                    drive = MountPoint(path);
+                }
                 if (drive.Length > 0)
                 {
                     drive = drive.TrimEnd(Path.DirectorySeparatorChar);
                 }
             }
             return drive;
+        }
+
+        /// <summary>
+        /// The longest mount point (/proc/mounts) that holds the path, for example "/media/rec"
+        /// for "/media/rec/DSS_FLDA/a.dss"; "/" when there is no other.
+        /// </summary>
+        private static string MountPoint(string path)
+        {
+            string full = path.Replace('\\', '/');
+            string best = "/";
+            try
+            {
+                foreach (string line in File.ReadAllLines("/proc/mounts"))
+                {
+                    string[] fields = line.Split(' ');
+                    if (fields.Length < 2)
+                    {
+                        continue;
+                    }
+                    string mount = fields[1].Replace("\\040", " ").TrimEnd('/');
+                    if (mount.Length > best.Length
+                        && (full == mount || full.StartsWith(mount + "/", StringComparison.Ordinal)))
+                    {
+                        best = mount;
+                    }
+                }
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
+            return best;
         }
 
         /// <summary>

@@ -201,7 +201,7 @@ namespace DSS.FileOperationLib
                             }
 
                             string subFolderName = Path.GetFileName(path);
-                            FolderReference subFolder = FileOperation.Instance.Processor.GetFolder(path);
+                            Folder subFolder = FileOperation.Instance.Processor.GetFolder(path);
                             // A folder that is already registered is skipped, and its children are
                             // not queued. Children are queued only for folders registered in this
                             // run.

@@ -8,7 +8,6 @@ using DSS.GUIResourceLib;
 using DSS.FileOperationLib.Log;
 using DSS.DeviceOperation;
 using System.Security.Cryptography;
-using DSS.ODMS;
 
 namespace DSS.FileOperationLib
 {

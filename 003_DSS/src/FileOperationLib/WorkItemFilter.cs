@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using DSS.DictationLib;
 using DSS.FolderLib;
-using DSS.ValueLib;
 using DSS.DssFormat ;
-using DSS.SoundLib;
-using DSS.Licence;
 
 namespace DSS.FileOperationLib
 {

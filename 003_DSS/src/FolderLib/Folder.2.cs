@@ -9,17 +9,10 @@ using Microsoft.Win32;
 using System.Security.Principal;
 
 using DSS.FileOperationLib;
-using DSS.FileOperationLib.OptionAttributes;
 using DSS.FileOperationLib.Log;
 using DSS.DictationLib;
-using myUtility;
 using DSS.FileOperationLib.FolderAttributes;
-using DSS.UserLib;
-using DSS.OptionLib;
-using DSS.StartOptionLib;
-using DSS.Privilege;
-using DSS.LicenseTag;
-using DSS.XmlFolderIO;
+using FolderAttributes = DSS.FileOperationLib.FolderAttributes;
 namespace DSS.FolderLib
 {
     public class FolderBase

@@ -7,8 +7,6 @@ using DSS.FileOperationLib;
 using DSS.FileOperationLib.FolderAttributes;
 using DSS.FileOperationLib.Log;
 
-using DSS.Service;
-
 using DSS.DictationLib;
 
 namespace DSS.FolderLib

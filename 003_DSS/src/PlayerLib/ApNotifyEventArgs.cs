@@ -1,4 +1,3 @@
-using DSS.Common;
 
 namespace DSS.PlayerLib
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using DSS.CommonLib;
 using DSS.DictationLib;
 
 namespace DSS.PlayerLib
@@ -44,6 +43,7 @@ namespace DSS.PlayerLib
   public enum CSParam
   {
     Off = 0,
+    LR = Off,
     Lch,
     Rch,
     Mono
@@ -60,6 +60,7 @@ namespace DSS.PlayerLib
   internal enum FileType:byte
   {
     Unknown = 0,
+    None = Unknown,
     DSS = 1,
     DS2 = 2,
     WMA_DSS = 3,
@@ -67,6 +68,13 @@ namespace DSS.PlayerLib
     WMA = 5,
     MP3 = 6,
     WAV =7,
+    WAVE_PCM = WAV,
+    DWOMergedFile = WAV,
+    Text = 8,
+    OleDct = 9,
+    Dr1 = 10,
+    Dr3 = 11,
+    Dr4 = 12,
     AUDIO = 255
   }
   /// <summary>

@@ -108,7 +108,7 @@ namespace DSS.PlayerLib
                     // Release is guarded by a catch because the COM object may already be
                     // detached; failure is only logged so the timer and container are still
                     // disposed.
-                    Marshal.ReleaseComObject(this.objConvertControl);
+                    if (Marshal.IsComObject(this.objConvertControl)) Marshal.ReleaseComObject(this.objConvertControl);
                     this.objConvertControl = null;
                 }
             }
@@ -386,7 +386,7 @@ namespace DSS.PlayerLib
                 // new control.
                 if (this.objConvertControl != null)
                 {
-                    Marshal.ReleaseComObject(this.objConvertControl);
+                    if (Marshal.IsComObject(this.objConvertControl)) Marshal.ReleaseComObject(this.objConvertControl);
                     this.objConvertControl = null;
                 }
 

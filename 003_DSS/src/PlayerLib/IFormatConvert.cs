@@ -10,6 +10,9 @@ namespace DSS.PlayerLib
   public enum ConverterStatus
   {
     Unprocessing = 0,
+    Wait = Unprocessing,
+    Ready = Unprocessing,
+    Idle = Unprocessing,
     Processing,
     Complete,
     Interruption

@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using DSS.DictationLib;
-using DSS.OptionLib;
-using DSS.CommonLib;
-using DSS.ExceptionLib;
 
 namespace DSS.PlayerLib
 {

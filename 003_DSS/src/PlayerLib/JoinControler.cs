@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using DSS.DictationLib;
 
-using DSS.PlayKernel;
 using OptionManagement;
 
 namespace DSS.PlayerLib
@@ -171,7 +170,7 @@ namespace DSS.PlayerLib
 			{
 				// This releases the join control from the previous pass, so the comment pass
 				// starts with a new one.
-				Marshal.ReleaseComObject(objConvertControl);
+				if (Marshal.IsComObject(objConvertControl)) Marshal.ReleaseComObject(objConvertControl);
 				objConvertControl = null;
 			}
 

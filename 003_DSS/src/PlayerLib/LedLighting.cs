@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 
-using DSS.Property;
 using DSS.DeviceOperation;
 
 namespace DSS.PlayerLib
@@ -110,7 +109,7 @@ namespace DSS.PlayerLib
                         if (curDev != null) {
                             using (AutoCriticalSection acs = new AutoCriticalSection (curDev,  DeviceObjectKind.AUDIO)) {
                                 if (acs.IsEnable()) {
-                                    if (curDev.audioDev != null && curDev.audioDev.SetLEDSwitchCondition(worker.Condition) == (ResultCode)ErrorCode.OK) {
+                                    if (curDev.audioDev != null && (ResultCode)curDev.audioDev.SetLEDSwitchCondition(worker.Condition) == (ResultCode)ErrorCode.OK) {
                                         if (worker.Condition != LEDSwitchCondition.NONE) {
                                             lightingDevice = curDev;
                                         }
@@ -145,10 +144,10 @@ namespace DSS.PlayerLib
                                         ResultCode ret = unchecked((ResultCode)ErrorCode.AP_ERR_OPERATION_FAILED);
                                         string devName;
                                         if (worker.Microphone) {
-                                            ret = devices[i].GetMicrophone(out devName);
+                                            ret = (ResultCode)devices[i].GetMicrophone(out devName);
                                         }
                                         else {
-                                            ret = devices[i].GetSpeaker(out devName);
+                                            ret = (ResultCode)devices[i].GetSpeaker(out devName);
                                         }
                                         if ((ret == (ResultCode)ErrorCode.OK) && (devName != null) && (devName == worker.DeviceName)) {
                                             newDev = devices[i];
@@ -172,7 +171,7 @@ namespace DSS.PlayerLib
                                 if (worker.Condition != currentCondition) {
                                     using (AutoCriticalSection acs = new AutoCriticalSection(newDev, DeviceObjectKind.AUDIO)) {
                                         if (acs.IsEnable()) {
-                                            if ((newDev.audioDev != null) && (newDev.audioDev.SetLEDSwitchCondition(worker.Condition) == (ResultCode)ErrorCode.OK)) {
+                                            if ((newDev.audioDev != null) && ((ResultCode)newDev.audioDev.SetLEDSwitchCondition(worker.Condition) == (ResultCode)ErrorCode.OK)) {
                                                 {
                                                     if (worker.Condition != LEDSwitchCondition.NONE) {
                                                         lightingDevice = newDev;
@@ -205,7 +204,7 @@ namespace DSS.PlayerLib
                                 if (newDev != null && newDev.audioDev != null) {
                                     using (AutoCriticalSection acs = new AutoCriticalSection(newDev, DeviceObjectKind.AUDIO)) {
                                         if (acs.IsEnable()) {
-                                            if (newDev.audioDev.SetLEDSwitchCondition(worker.Condition) == (ResultCode)ErrorCode.OK) {
+                                            if ((ResultCode)newDev.audioDev.SetLEDSwitchCondition(worker.Condition) == (ResultCode)ErrorCode.OK) {
                                                 lightingDevice = newDev;
                                                 currentCondition = worker.Condition;
                                             }

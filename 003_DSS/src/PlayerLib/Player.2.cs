@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using DSS.Common;
-using DSS.OptionManagement;
 using DSS.DeviceOperation;
 using DSS.DictationXMLLib;
 using DSS.FolderLib;
@@ -411,7 +409,7 @@ namespace DSS.PlayerLib
                 // The audio format ID is worked out again from the stored quality details, so
                 // fileType and audioFormat follow the dictation and not the current device
                 // setting.
-                this.audioFormat = OptionManagement.AudioFormatTable.FormatToId(audioFormatData);
+                this.audioFormat = AudioFormatTable.FormatToId(audioFormatData);
                 this.fileType = (FileType)audioFormatData.FileType;
 
                 PlayerLog.Info(method, "FileType    : {0}", this.fileType);
@@ -844,9 +842,9 @@ namespace DSS.PlayerLib
                 {
                     // 新規作成の場合
                     WorkItemProperties wip = new WorkItemProperties(WorkItemKind.Dictation);
-                    AUDIOFORMAT audioFormatData = OptionManagement.AudioFormatTable.IdToFormat(this.audioFormat);
+                    AUDIOFORMAT audioFormatData = AudioFormatTable.IdToFormat(this.audioFormat);
                     DssQualityDetail qualityDetail = new DssQualityDetail();
-                    qualityDetail.Quality = (DssQuality)audioFormatData.Quality;
+                    qualityDetail.Quality = (DssFormat.DssQuality)audioFormatData.Quality;
                     qualityDetail.Channels = audioFormatData.Channels;
                     qualityDetail.SamplesPerSec = (int)audioFormatData.SamplesPerSec;
                     qualityDetail.BitsPerSample = audioFormatData.BitsPerSample;
@@ -979,7 +977,7 @@ namespace DSS.PlayerLib
                     speakerDeviceCount = objEnum.GetCount();
                     // The COM enumerator is released by hand. An exception before this line skips
                     // the release.
-                    Marshal.ReleaseComObject(objEnum);
+                    if (Marshal.IsComObject(objEnum)) Marshal.ReleaseComObject(objEnum);
                 }
             }
             catch (System.Exception ex)
@@ -1048,7 +1046,7 @@ namespace DSS.PlayerLib
                     }
 
                     microphoneDeviceCount = objEnum.GetCount();
-                    Marshal.ReleaseComObject(objEnum);
+                    if (Marshal.IsComObject(objEnum)) Marshal.ReleaseComObject(objEnum);
                 }
             }
             catch (System.Exception ex)
@@ -1080,7 +1078,7 @@ namespace DSS.PlayerLib
                     {
                         if (acs.IsEnable())
                         {
-                            resultCode = device.GetAuthorID(ref authorId);
+                            resultCode = (ResultCode)device.GetAuthorID(ref authorId);
                         }
                     }
                 }

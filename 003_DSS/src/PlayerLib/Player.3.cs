@@ -4,10 +4,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using DSS.DeviceOperation;
 using DSS.UtilityLib;
-using DSS.COMException;
-using AudioPlayerLib;
 using OptionManagement;
-using DownLoadPage;
 using System.Media;
 
 namespace DSS.PlayerLib
@@ -45,7 +42,7 @@ namespace DSS.PlayerLib
                         // preset value.
                         if (auto.IsEnable())
                         {
-                            result = device.audioDev.GetMicSense(out sense);
+                            result = (ResultCode)device.audioDev.GetMicSense(out sense);
                         }
                     }
                 }
@@ -94,7 +91,7 @@ namespace DSS.PlayerLib
                         // the search result is returned.
                         if (auto.IsEnable())
                         {
-                            result = device.audioDev.SetMicSense(this.recSens);
+                            result = (ResultCode)device.audioDev.SetMicSense(this.recSens);
                         }
                     }
                 }
@@ -169,7 +166,7 @@ namespace DSS.PlayerLib
                         if (auto.IsEnable())
                         {
                             string value;
-                            ResultCode ret = device_list[i].GetMicrophone(out value);
+                            ResultCode ret = (ResultCode)device_list[i].GetMicrophone(out value);
                             // With matching set, only devices whose name query succeeded are
                             // compared. Without it, a value from a failed query is still used when
                             // it is not null. The first exact, case-sensitive match wins.
@@ -255,7 +252,7 @@ namespace DSS.PlayerLib
                         if (auto.IsEnable())
                         {
                             string value;
-                            ResultCode ret = device_list[i].GetSpeaker(out value);
+                            ResultCode ret = (ResultCode)device_list[i].GetSpeaker(out value);
                             // The same matching rules apply as for the microphone search, using
                             // the speaker name.
                             if (!matching || ret == ResultCode.SQL_SUCCESS)
@@ -331,7 +328,7 @@ namespace DSS.PlayerLib
                         backupStandardSpeaker = backupStd;
                     }
 
-                    Marshal.ReleaseComObject(std_audio);
+                    if (Marshal.IsComObject(std_audio)) Marshal.ReleaseComObject(std_audio);
                     std_audio = null;
                 }
             }
@@ -381,7 +378,7 @@ namespace DSS.PlayerLib
 
                     backupStandardSpeaker = null;
 
-                    Marshal.ReleaseComObject(std_audio);
+                    if (Marshal.IsComObject(std_audio)) Marshal.ReleaseComObject(std_audio);
                     std_audio = null;
                 }
             }
@@ -1343,7 +1340,7 @@ namespace DSS.PlayerLib
                                 playerState = PlayerState.Stop;
                                 timerPlay.Enabled = false;
                             }
-                            Marshal.ReleaseComObject(playState);
+                            if (Marshal.IsComObject(playState)) Marshal.ReleaseComObject(playState);
 
                             objCurrentPlayControl.GetPosition(out pos);
                         }

@@ -326,7 +326,7 @@ namespace DSS.PlayerLib
                     objAudioProcMgr.UnregisterNotification(objApNotification);
                     // The COM manager is released explicitly rather than left for the finalizer.
                     // Notification is unregistered first so no callback arrives during release.
-                    Marshal.ReleaseComObject(objAudioProcMgr);
+                    if (Marshal.IsComObject(objAudioProcMgr)) Marshal.ReleaseComObject(objAudioProcMgr);
                     objAudioProcMgr = null;
                 }
             }

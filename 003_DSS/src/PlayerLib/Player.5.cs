@@ -5,13 +5,11 @@ using System.Runtime.InteropServices;
 using System.Reflection;
 using System.Windows.Forms;
 using DSS.CFAWrapperLib;
-using DSS.DeviceIf;
 using DSS.DictationLib;
 using DSS.FileOperationLib;
 using DSS.FolderLib;
 using DSS.UtilityLib;
 using DSS.WorkflowLib;
-using OptionManagement = DSS.OptionManagement;
 
 namespace DSS.PlayerLib
 {
@@ -1232,14 +1230,14 @@ namespace DSS.PlayerLib
 					this.objCurrentPlayControl.GetState(out playState);
 					// On a failed play the player state is brought back in line with the control.
 					// A missing or stopped play state becomes Stop and listeners are told.
-					if (playState == null || playState.GetState() == PlayState.Stop)
+					if (playState == null || playState.GetState() == ApPlayState.Stop)
 					{
 						this.playerState = PlayerState.Stop;
 						this.timerPlay.Enabled = false;
 						this.PlayStateChangedProcess();
 						this.CallUpdateState();
 					}
-					Marshal.ReleaseComObject(playState);
+					if (Marshal.IsComObject(playState)) Marshal.ReleaseComObject(playState);
 
 					result = ApError.ToResultCode(temp);
 				}

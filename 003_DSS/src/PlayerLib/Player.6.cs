@@ -1,16 +1,8 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
-using DSS.Resources;
 using DSS.DssFormat;
 using Microsoft;
-using Microsoft.Samples;
-using DsCommon;
-using DsCommon.Def.Application;
-using DsCommon.Def.Application.DsPlayControl;
-using DsCommon.Def.Application.DsVoiceFile;
-using DsCommon.Def.Model;
-using DsCommon.Def.Application.DsDevice;
 
 namespace DSS.PlayerLib
 {

@@ -8,13 +8,9 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
-using DSS.Utility;
 using DSS.FileOperationLib;
-using DSS.DeviceOperationLib;
 using DSS.DictationLib;
 using DSS.UtilityLib;
-using DSS.OptionLib;
-using DSS.DSSException;
 
 namespace DSS.PlayerLib
 {
@@ -235,7 +231,7 @@ namespace DSS.PlayerLib
 					// The COM control is released and the field cleared, so a later
 					// ChangeInstructionCommentPlay builds a new comment recorder instead of
 					// reusing the released one.
-					Marshal.ReleaseComObject( objInstructionPlayControl ) ;
+					if (Marshal.IsComObject(objInstructionPlayControl)) Marshal.ReleaseComObject( objInstructionPlayControl ) ;
 					objInstructionPlayControl = null ;
 				}
 				icHistory.Clear() ;
@@ -340,7 +336,7 @@ namespace DSS.PlayerLib
 					// matches. The value stays unchanged if enumeration fails.
 					speakerDeviceCount = count ;
 
-					Marshal.ReleaseComObject( objIESD );
+					if (Marshal.IsComObject(objIESD)) Marshal.ReleaseComObject( objIESD );
 				}
 				else
 				{
@@ -621,7 +617,7 @@ namespace DSS.PlayerLib
 
 					microphoneDeviceCount = count ;
 
-					Marshal.ReleaseComObject(objIEMD) ;
+					if (Marshal.IsComObject(objIEMD)) Marshal.ReleaseComObject(objIEMD) ;
 				}
 				else
 				{

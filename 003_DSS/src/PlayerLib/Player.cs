@@ -7,18 +7,11 @@ namespace DSS.PlayerLib {
     using System.Threading;
     using System.Reflection;
     using Microsoft.Win32;
-    using DSS.Common;
-    using DSS.DSSlib;
-    using DSS.OptionManager;
-    using DSS.MailLib;
     using DSS.UtilityLib;
     using DSS.DssFormat;
     using DSS.DeviceOperation;
-    using DSS.UpdateFileOperation;
-    using DSS.FTPLib;
     using DSS.FileOperationLib;
     using DSS.DictationLib;
-    using DSS.MessageHandlerLib;
     using DSS.WorkflowLib;
 
     public sealed partial class Player : IDisposable {
@@ -151,31 +144,31 @@ namespace DSS.PlayerLib {
 
         private Control invokeControl;
 
-        private EventHandler eventHandler1;
+        private EventHandler h;
 
-        private NumericValueEventHandler numericValueHandler1;
+        private NumericValueEventHandler i;
 
-        private NumericValueEventHandler numericValueHandler2;
+        private NumericValueEventHandler j;
 
-        private NumericValueEventHandler numericValueHandler3;
+        private NumericValueEventHandler k;
 
-        private NumericValueEventHandler numericValueHandler4;
+        private NumericValueEventHandler l;
 
-        private UpdateVolumeEventHandler updateVolumeHandler1;
+        private UpdateVolumeEventHandler n;
 
-        private UpdateVolumeEventHandler updateVolumeHandler2;
+        private UpdateVolumeEventHandler o;
 
-        private UpdateLevelEventHandler updateLevelHandler;
+        private UpdateLevelEventHandler p;
 
-        private UpdateStateEventHandler updateStateHandler;
+        private UpdateStateEventHandler q;
 
-        private EventHandler eventHandler2;
+        private EventHandler r;
 
-        private EventHandler eventHandler3;
+        private EventHandler s;
 
-        private EventHandler eventHandler4;
+        private EventHandler t;
 
-        private EventHandler eventHandler5;
+        private EventHandler u;
 
         private bool bMutexError;
 
@@ -1262,7 +1255,7 @@ namespace DSS.PlayerLib {
                             // released and dropped. Later checks on objInstructionPlayControl then
                             // treat the dictation as having no comment.
                             if (objInstructionPlayControl != null) {
-                                Marshal.ReleaseComObject(objInstructionPlayControl);
+                                if (Marshal.IsComObject(objInstructionPlayControl)) Marshal.ReleaseComObject(objInstructionPlayControl);
                                 objInstructionPlayControl = null;
                             }
                         }
@@ -1370,7 +1363,7 @@ namespace DSS.PlayerLib {
                         if (ret == ResultCode.NO_ERROR) {
                             control = playControl;
                         } else {
-                            Marshal.ReleaseComObject(playControl);
+                            if (Marshal.IsComObject(playControl)) Marshal.ReleaseComObject(playControl);
                             playControl = null;
                         }
                     }
@@ -1404,7 +1397,7 @@ namespace DSS.PlayerLib {
                     recControl.SetNotification(objPlayerNotification);
 
                     if (recControl.CreateNew(ref format, path) != 0) {
-                        Marshal.ReleaseComObject(recControl);
+                        if (Marshal.IsComObject(recControl)) Marshal.ReleaseComObject(recControl);
                         recControl = null;
                     }
                 }
@@ -1428,7 +1421,7 @@ namespace DSS.PlayerLib {
 
             try {
                 foreach (object onePlayControl in delayReleaseList) {
-                    Marshal.ReleaseComObject(onePlayControl);
+                    if (Marshal.IsComObject(onePlayControl)) Marshal.ReleaseComObject(onePlayControl);
                 }
                 delayReleaseList.Clear();
             } catch (System.Exception e) {
@@ -1460,12 +1453,12 @@ namespace DSS.PlayerLib {
                 }
 
                 if (objMainPlayControl != null) {
-                    Marshal.ReleaseComObject(objMainPlayControl);
+                    if (Marshal.IsComObject(objMainPlayControl)) Marshal.ReleaseComObject(objMainPlayControl);
                     objMainPlayControl = null;
                 }
 
                 if (objInstructionPlayControl != null) {
-                    Marshal.ReleaseComObject(objInstructionPlayControl);
+                    if (Marshal.IsComObject(objInstructionPlayControl)) Marshal.ReleaseComObject(objInstructionPlayControl);
                     objInstructionPlayControl = null;
                 }
                 ret = ResultCode.NO_ERROR;

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
-using DSS.PlayKernel;
 using DSS.DssFormat;
 
 namespace DSS.PlayerLib
@@ -43,7 +42,7 @@ namespace DSS.PlayerLib
 			if (Notification != null)
 			{
 				// kind 1 means write progress; any other value is reported as read progress.
-				ApNotifyType type = (kind == 1 ? ApNotifyType.NotifyWriteProgress : ApNotifyType.NotifyReadProgress);
+				ApNotifyType type = (kind == 1 ? ApNotifyType.NotifySaveProgress : ApNotifyType.NotifyOpenProgress);
 				ApNotifyEventArgs e = new ApNotifyEventArgs(type, rate);
 				Notification(this, e);
 			}

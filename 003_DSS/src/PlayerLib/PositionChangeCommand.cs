@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using DSS.Common;
 
 namespace DSS.PlayerLib
 {

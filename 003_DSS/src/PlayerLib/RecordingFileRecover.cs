@@ -5,23 +5,10 @@ using System.Reflection;
 
 // DSSランタイム名前空間
 using DSS;
-using DSS.COMInterface;
-using DSS.ControlUtility;
 using DSS.DictationLib;
 using DSS.DssFormat;
-using DSS.DynamicLinking;
-using DSS.EncryptUtility;
-using DSS.ExclusionControl;
-using DSS.ExtendFile;
 using DSS.FileOperationLib;
-using DSS.MixedDataPack;
 using DSS.PlayerLib;
-using DSS.Property;
-using DSS.SecretData;
-using DSS.Security;
-using DSS.Service;
-using DSS.TaskMessage;
-using DSS.UserInterface;
 
 namespace DSS.PlayerLib
 {
@@ -44,7 +31,7 @@ namespace DSS.PlayerLib
                     objManager.SetTemporaryFolderPath(FileUtil.GetTempFolderPath());
                     // The manager is released at once; only objRecover is kept, and it is released
                     // in Dispose.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objManager);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(objManager)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objManager);
                     objManager = null;
                 }
                 objRecover = AudioProcWrapper.GetRecordingFileRecover();
@@ -69,7 +56,7 @@ namespace DSS.PlayerLib
         {
             try {
                 if (objRecover != null) {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objRecover);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(objRecover)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objRecover);
                     objRecover = null;
                 }
             }

@@ -123,7 +123,7 @@ namespace DSS.PlayerLib
 						objEnumSpeakerDevice.GetDeviceName(nIndex, out speakerName);
 					}
 
-					Marshal.ReleaseComObject(objEnumSpeakerDevice);
+					if (Marshal.IsComObject(objEnumSpeakerDevice)) Marshal.ReleaseComObject(objEnumSpeakerDevice);
 					objEnumSpeakerDevice = null;
 				}
 			}
@@ -158,7 +158,7 @@ namespace DSS.PlayerLib
 			{
 				for (int n = 0; n < releaseControlList.Count; n++)
 				{
-					Marshal.ReleaseComObject(releaseControlList[n]);
+					if (Marshal.IsComObject(releaseControlList[n])) Marshal.ReleaseComObject(releaseControlList[n]);
 					releaseControlList[n] = null;
 				}
 
@@ -255,7 +255,7 @@ namespace DSS.PlayerLib
 			{
 				if (objPlayControl != null)
 				{
-					Marshal.ReleaseComObject(objPlayControl);
+					if (Marshal.IsComObject(objPlayControl)) Marshal.ReleaseComObject(objPlayControl);
 					objPlayControl = null;
 				}
 			}
@@ -423,7 +423,7 @@ namespace DSS.PlayerLib
 					eRes = ResultCode.Success;
 				}
 
-				Marshal.ReleaseComObject(objEnumSpeakerDevice);
+				if (Marshal.IsComObject(objEnumSpeakerDevice)) Marshal.ReleaseComObject(objEnumSpeakerDevice);
 			}
 			else
 			{
@@ -650,7 +650,7 @@ namespace DSS.PlayerLib
 				// スピーカ数の取得
 				speakerDeviceCount = objEnumSpeakerDevice.GetCount();
 
-				Marshal.ReleaseComObject(objEnumSpeakerDevice);
+				if (Marshal.IsComObject(objEnumSpeakerDevice)) Marshal.ReleaseComObject(objEnumSpeakerDevice);
 				objEnumSpeakerDevice = null;
 			}
 			// スピーカが2個以上ある時
@@ -829,7 +829,7 @@ namespace DSS.PlayerLib
 
 						if (objState != null)
 						{
-							Marshal.ReleaseComObject(objState);
+							if (Marshal.IsComObject(objState)) Marshal.ReleaseComObject(objState);
 						}
 
 						// 音声再生後本体を閉じる
@@ -884,7 +884,7 @@ namespace DSS.PlayerLib
 				{
 					for (int n = 0; n < releaseControlList.Count; n++)
 					{
-						Marshal.ReleaseComObject(releaseControlList[n]);
+						if (Marshal.IsComObject(releaseControlList[n])) Marshal.ReleaseComObject(releaseControlList[n]);
 						releaseControlList[n] = null;
 					}
 

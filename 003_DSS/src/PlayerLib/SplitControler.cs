@@ -6,7 +6,6 @@ using System.IO;
 using DSS.DssFormat;
 using DSS.DictationLib;
 using DSS.FileOperationLib;
-using DSS.AudioLib;
 
 namespace DSS.PlayerLib
 {
@@ -69,7 +68,7 @@ namespace DSS.PlayerLib
             if (formatId == OptionManagement.AudioFormat.DS2HQ || formatId == OptionManagement.AudioFormat.SPMHQ)
             {
                 if ((source.FileFormat != DssFileFormat.DS2 && source.FileFormat != DssFileFormat.DS2_Protected)
-                    || (source.QualityDetail.Quality != DssQuality.DS2_SP && source.QualityDetail.Quality != DssQuality.DS2_LP))
+                    || (source.QualityDetail.Quality != DssFormat.DssQuality.DS2_SP && source.QualityDetail.Quality != DssFormat.DssQuality.DS2_LP))
                 {
                     PlayerLog.Warn(System.Reflection.MethodInfo.GetCurrentMethod(), ((ResultCode)ResultSubCode.Status).ToString());
                     return ResultCode.Status;
@@ -110,7 +109,7 @@ namespace DSS.PlayerLib
             ResultCode resultCode = ResultCode.Failed_Control;
             if (this.objConvertControl != null)
             {
-                Marshal.ReleaseComObject(this.objConvertControl);
+                if (Marshal.IsComObject(this.objConvertControl)) Marshal.ReleaseComObject(this.objConvertControl);
                 this.objConvertControl = null;
             }
             int tmpCurrentProcess = 0;

@@ -85,7 +85,7 @@ namespace DSS.TransferOperationLib
         private ModuleTypes typeField;
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("profile")]
+        [System.Xml.Serialization.XmlElementAttribute("server")]
         public ServerProfile[] profile
         {
             get
@@ -129,7 +129,7 @@ namespace DSS.TransferOperationLib
         private ushort portField;
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("directory")]
+        [System.Xml.Serialization.XmlElementAttribute("file")]
         public ServerDirectory[] directory
         {
             get
@@ -143,7 +143,7 @@ namespace DSS.TransferOperationLib
         }
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlAttributeAttribute()]
+        [System.Xml.Serialization.XmlAttributeAttribute("name")]
         public string server
         {
             get

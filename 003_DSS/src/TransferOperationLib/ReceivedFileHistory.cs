@@ -5,7 +5,6 @@ using System.Xml;
 using System.IO;
 
 using OptionManagement;
-using DeviceOperations;
 
 namespace DSS.TransferOperationLib
 {

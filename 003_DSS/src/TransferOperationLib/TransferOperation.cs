@@ -1,4 +1,4 @@
-using DSS.CommonGUIDefinition;
+using enumSystemType = DSS.FileOperationLib.SystemType;
 
 namespace DSS.TransferOperationLib
 {

@@ -1,6 +1,4 @@
 using System.IO;
-using DSS.OptionManagement;
-using DSS.CommonGUIDefinition;
 using DSS.DSSLogger;
 using DSS.Mail;
 

@@ -22,6 +22,8 @@ using DSS.WorkflowLib;                          // DSS.WorkflowLib
 
 namespace DSS.TransferOperationLib
 {
+    using ModuleType = OptionManagement.ModuleType;
+    using enumSystemType = DSS.FileOperationLib.SystemType;
     using ResultCode = DSS.FileOperationLib.ResultCode;
     /// <summary>
     /// メール/FTPによる送受信操作を行うためのクラス
@@ -251,7 +253,7 @@ namespace DSS.TransferOperationLib
                 e.changeProgress = sendReceiveStatusObject.GetProgress();
                 // The flags in the event come from _errStatus, which the send and receive methods
                 // fill in before each stage. Stale values remain if a stage does not set them.
-                e.IsExecAutomatic = ((OptionManagement.AutoManual.Auto == _errStatus.AutoManual) ? true : false);
+                e.IsExecAutomatic = ((TransferOperationGuiTxtTank.eAutoManual.auto == _errStatus.AutoManual) ? true : false);
                 e.eSendAndRecv = ((_errStatus.SendRecv == TransferOperationGuiTxtTank.eSendRecv.recv) ? TransferMode.Recv : TransferMode.Send);
                 e.IsMail = ((_errStatus.MailFtp == TransferOperationGuiTxtTank.eMailFtp.mail) ? true : false);
                 // This Invoke runs even when nobody subscribes; ChangeStatusbarInvoke does the
@@ -1508,16 +1510,16 @@ namespace DSS.TransferOperationLib
                 case 2:
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_SMTP;
                     break;
-                case 3:
+                case 5:
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_NOTES;
                     break;
-                case 4:
+                case 6:
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_OTHOOK;
                     break;
-                case 5:
+                case 3:
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_MAPI;
                     break;
-                case 6:
+                case 4:
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_IMAP4;
                     break;
             }
@@ -4130,16 +4132,16 @@ namespace DSS.TransferOperationLib
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_IMAP;
                     serverSave = optionEmailProfile.clsDetail.uiDeliveryServerSave;
                     break;
-                case 3:
+                case 5:
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_NOTES;
                     break;
-                case 4:
+                case 6:
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_OTHOOK;
                     break;
-                case 5:
+                case 3:
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_MAPI;
                     break;
-                case 6:
+                case 4:
                     enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_IMAP4;
                     break;
             }
@@ -4294,8 +4296,8 @@ namespace DSS.TransferOperationLib
 
 
                             //メールの最終受信日時
-                            string strDate = lastGetDateTime.ToString(StaticValues.DATETIME_FORMAT);
-                            optionEmailProfile.strLastDateTime = strDate;
+                            string strMailDate = lastGetDateTime.ToString(StaticValues.DATETIME_FORMAT);
+                            optionEmailProfile.strLastDateTime = strMailDate;
                             if (optionManagerObject.SetCfgMfEmailProfile(optionEmailProfile) != OptionManagement.Return.Success)
                             {
                                 LogObject.Error(
@@ -5099,16 +5101,16 @@ namespace DSS.TransferOperationLib
                             case 2:
                                 enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_SMTP;
                                 break;
-                            case 3:
+                            case 5:
                                 enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_NOTES;
                                 break;
-                            case 4:
+                            case 6:
                                 enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_OTHOOK;
                                 break;
-                            case 5:
+                            case 3:
                                 enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_MAPI;
                                 break;
-                            case 6:
+                            case 4:
                                 enumMailType = DSS.Mail.EnumMailType.DMAILTYPE_IMAP4;
                                 break;
                         }

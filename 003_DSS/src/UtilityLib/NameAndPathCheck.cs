@@ -20,6 +20,7 @@ using DSS.GUIResourceLib;
 namespace DSS.UtilityLib
 {
     using ResultCode = DSS.FileOperationLib.ResultCode;
+    using FolderType = DSS.FileOperationLib.FolderType;
     /// <summary>
     /// Folder check related.
     /// </summary>

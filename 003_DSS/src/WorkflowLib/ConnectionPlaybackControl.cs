@@ -148,19 +148,19 @@ namespace DSS.WorkflowLib
 							// A new area is zeroed so both slots read as free.
 							CONNECTPLAYCTRLINFO	ci	=	new CONNECTPLAYCTRLINFO();
 							Marshal.StructureToPtr(ci, ptr, false);
-							Marshal.StructureToPtr(ci, (IntPtr)((int)ptr + (int)OneDataSize), false);
+							Marshal.StructureToPtr(ci, (IntPtr)((long)ptr + (int)OneDataSize), false);
 						}
 						//	情報集めておいて
 						CONNECTPLAYCTRLINFO[]	infos	=	new CONNECTPLAYCTRLINFO[2];
 						infos[0]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure(ptr, typeof(CONNECTPLAYCTRLINFO));
-						infos[1]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure((IntPtr)((int)ptr + (int)OneDataSize), typeof(CONNECTPLAYCTRLINFO));
+						infos[1]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure((IntPtr)((long)ptr + (int)OneDataSize), typeof(CONNECTPLAYCTRLINFO));
 						//	空いている領域に自身の情報を格納
 						for	(int idx = 0; idx < 2; idx++)
 						{
 							if	(infos[idx].hWnd == IntPtr.Zero)
 							{
 								infos[idx].hWnd		=	myInfo.hWnd;
-								Marshal.StructureToPtr(infos[idx], (IntPtr)((int)ptr + (idx * OneDataSize)), false);
+								Marshal.StructureToPtr(infos[idx], (IntPtr)((long)ptr + (idx * OneDataSize)), false);
 								break;
 							}
 						}
@@ -335,7 +335,7 @@ namespace DSS.WorkflowLib
 						//	情報集めておいて
 						CONNECTPLAYCTRLINFO[]	infos	=	new CONNECTPLAYCTRLINFO[2];
 						infos[0]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure(ptr, typeof(CONNECTPLAYCTRLINFO));
-						infos[1]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure((IntPtr)((int)ptr + (int)OneDataSize), typeof(CONNECTPLAYCTRLINFO));
+						infos[1]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure((IntPtr)((long)ptr + (int)OneDataSize), typeof(CONNECTPLAYCTRLINFO));
 						//	相手を探して
 						for	(int idx = 0; idx < 2; idx++)
 						{
@@ -353,7 +353,7 @@ namespace DSS.WorkflowLib
 									infos[idx].Text		=	txet;
 								// The command must be in shared memory before SendMessage, which
 								// waits until the peer has handled it.
-								Marshal.StructureToPtr(infos[idx], (IntPtr)((int)ptr + (idx * OneDataSize)), false);
+								Marshal.StructureToPtr(infos[idx], (IntPtr)((long)ptr + (idx * OneDataSize)), false);
                                 // ウィンドウが生き残っているか確認
                                 if (!Win32.IsWindow(infos[idx].hWnd))
                                 {
@@ -400,7 +400,7 @@ namespace DSS.WorkflowLib
 						//	情報集めておいて
 						CONNECTPLAYCTRLINFO[]	infos	=	new CONNECTPLAYCTRLINFO[2];
 						infos[0]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure(ptr, typeof(CONNECTPLAYCTRLINFO));
-						infos[1]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure((IntPtr)((int)ptr + (int)OneDataSize), typeof(CONNECTPLAYCTRLINFO));
+						infos[1]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure((IntPtr)((long)ptr + (int)OneDataSize), typeof(CONNECTPLAYCTRLINFO));
 						//	自身の情報
 						for	(int idx = 0; idx < 2; idx++)
 						{
@@ -441,7 +441,7 @@ namespace DSS.WorkflowLib
 						//	情報集めておいて
 						CONNECTPLAYCTRLINFO[]	infos	=	new CONNECTPLAYCTRLINFO[2];
 						infos[0]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure(ptr, typeof(CONNECTPLAYCTRLINFO));
-						infos[1]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure((IntPtr)((int)ptr + (int)OneDataSize), typeof(CONNECTPLAYCTRLINFO));
+						infos[1]	=	(CONNECTPLAYCTRLINFO)Marshal.PtrToStructure((IntPtr)((long)ptr + (int)OneDataSize), typeof(CONNECTPLAYCTRLINFO));
 						//	自身の情報
 						for	(int idx = 0; idx < 2; idx++)
 						{
@@ -452,7 +452,7 @@ namespace DSS.WorkflowLib
 								infos[idx].hWnd		=	IntPtr.Zero;
 								infos[idx].Command	=	(ReqCommand)0;
 								infos[idx].Text		=	"";
-								Marshal.StructureToPtr(infos[idx], (IntPtr)((int)ptr + (idx * OneDataSize)), false);
+								Marshal.StructureToPtr(infos[idx], (IntPtr)((long)ptr + (idx * OneDataSize)), false);
 								rc	=	ResultCode.SUCCESS;
                                 break;
 							}

@@ -64,9 +64,12 @@ namespace DSS.WorkflowLib
                 Mutex tempMutex = new Mutex(true, name, out ret);
                 if (tempMutex != null)
                 { // 取得結果を確認する
-                    if (ret)
+                    // Mono on Unix: the named mutex does not reach other processes, the lock file does
+                    ExecuteLockFile lockFile = ret ? ExecuteLockFile.Acquire(name) : null;
+                    if (lockFile != null)
                     { // 取得成功（他に起動中のものが無い）
                         authorize = new ExecuteAuthorize(tempMutex, clientMutex);
+                        authorize.lockFile = lockFile;
                     }
                     else
                     { // 取得失敗（既に起動中）
@@ -103,6 +106,11 @@ namespace DSS.WorkflowLib
         /// Windows Terminal Serviceなどのリモートデスクトップ環境下のクライアント側Mutex
         /// </summary>
         private IntPtr clientMutex = IntPtr.Zero;
+
+        /// <summary>
+        /// プロセス間で起動の権限を保持するロックファイル
+        /// </summary>
+        private ExecuteLockFile lockFile;
 
         /// <summary>
         /// ExecuteAuthorizeの新しいインスタンスを初期化します。
@@ -143,6 +151,11 @@ namespace DSS.WorkflowLib
             {
                 mutex.Close();
                 mutex = null;
+            }
+            if (lockFile != null)
+            {
+                lockFile.Dispose();
+                lockFile = null;
             }
         }
     }

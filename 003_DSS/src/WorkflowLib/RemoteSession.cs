@@ -147,7 +147,7 @@ namespace DSS.WorkflowLib
 			// NCAggp߂̏
 			if (registerFunc)
 			{
-                ClientControlWrapper.UnregisterSessionNotifyFunc(new SessionNotifyFunc(this.SessionNotify));
+                ClientControlWrapper.UnregisterSessionNotifyFunc(callback);
 				ClientControlWrapper.Terminate();
 			}
 			callback = null;

@@ -17,7 +17,8 @@ namespace Stubs.RegSvr32
 			string file = null;
 			foreach (string a in args)
 			{
-				if (a.StartsWith("/") || a.StartsWith("-"))
+				// A switch is one letter after / or - (a Unix path also begins with /).
+				if (a.Length == 2 && (a[0] == '/' || a[0] == '-'))
 				{
 					if (!string.Equals(a.Substring(1), "s", StringComparison.OrdinalIgnoreCase)) { return Fail(silent, 1, "unknown option " + a); }
 					silent = true;

@@ -4,7 +4,6 @@ using DSS.DeviceOperation;
 using DSS.FolderLib;
 using OptionManagement;
 using System.Collections;  //ArrayList用
-using DSS.DeviceOperation.DSSSendLib;
 using ImportParam = DSS.FileOperationLib.CommandParams.ImportDictationParam;
 
 namespace DSS.FileOperationLib.CommandParams

@@ -17,6 +17,8 @@ namespace DSS.FileOperationLib.CommandProc
     {
         protected const string className = "CommandBase";
         private const bool NonVPN = false;
+        //検証中に対象アイテムが無くなった(削除された)
+        protected const ResultCode DELETE_ITEM = ResultCode.WorkItemNotFound;
         //処理中断フラグ
         protected ManualResetEvent[] waitHandles;
         //処理スレッド
@@ -1019,6 +1021,26 @@ namespace DSS.FileOperationLib.CommandProc
         /// <param name="remain"></param>
         protected void SetProgress(int progress, string from, string to, long remain)
         {
+            // 進捗はイベントでも通知する。購読者がキャンセルを求めたら中止する
+            UpdateProgressEventArgs args = new UpdateProgressEventArgs();
+            args.progress = progress;
+            args.remainingValue = remain;
+            args.waitTimeout = IsProgressWaitTimeout();
+            if (from != null)
+            {
+                args.Message.Enqueue(from);
+            }
+            if (to != null)
+            {
+                args.Message.Enqueue(to);
+            }
+            if (UpdateProgressInvoke(args) && args.Cancel)
+            {
+                endProgress = true;
+                Cancele();
+                return;
+            }
+
             if (showProgress != null)
             {
                 // A cancel pressed in the window ends the progress display and signals cancel
@@ -1036,6 +1058,42 @@ namespace DSS.FileOperationLib.CommandProc
                     showProgress.Remain = remain;
                     showProgress.UpdateWindow();
                 }
+            }
+        }
+
+        /// <summary>
+        /// コマンド種別ごとの進捗イベントを発行する (購読者がいれば true)
+        /// </summary>
+        private bool UpdateProgressInvoke(UpdateProgressEventArgs args)
+        {
+            FileOperation fileOperation = FileOperation.Instance;
+            if (fileOperation == null)
+            {
+                return false;
+            }
+            switch (CommandType)
+            {
+                case AsyncCommand.DeleteDictation: return fileOperation.UpdateProgressDeleteDictationInvoke(args);
+                case AsyncCommand.DeleteFolder: return fileOperation.UpdateProgressDeleteFolderInvoke(args);
+                case AsyncCommand.ImportFile: return fileOperation.UpdateProgressImportFileInvoke(args);
+                case AsyncCommand.ExportDictationFile: return fileOperation.UpdateProgressExportDictationFileInvoke(args);
+                case AsyncCommand.ExportDocumentFile: return fileOperation.UpdateProgressExportDocumentFileInvoke(args);
+                case AsyncCommand.PasteFile: return fileOperation.UpdateProgressPasteFileInvoke(args);
+                case AsyncCommand.FileDrop: return fileOperation.UpdateProgressFileDropInvoke(args);
+                case AsyncCommand.UploadToDevice: return fileOperation.UpdateProgressUploadToDeviceInvoke(args);
+                case AsyncCommand.DownloadFromDevice:
+                case AsyncCommand.AutoDownloadFromDevice: return fileOperation.UpdateProgressDownloadFromDeviceInvoke(args);
+                case AsyncCommand.DownloadFilesFromDevice: return fileOperation.UpdateProgressDownloadFilesFromDeviceInvoke(args);
+                case AsyncCommand.DoEncryptDictationFile: return fileOperation.UpdateProgressEncryptDictationFileInvoke(args);
+                case AsyncCommand.DoEncryptDocumentFile: return fileOperation.UpdateProgressEncryptDocumentFileInvoke(args);
+                case AsyncCommand.DoDecryptDictationFile: return fileOperation.UpdateProgressDecryptDictationFileInvoke(args);
+                case AsyncCommand.DoDecryptDocumentFile: return fileOperation.UpdateProgressDecryptDocumentFileInvoke(args);
+                case AsyncCommand.JoinDictation: return fileOperation.UpdateProgressJoinDictationInvoke(args);
+                case AsyncCommand.SplitDictation: return fileOperation.UpdateProgressSplitDictationInvoke(args);
+                case AsyncCommand.ConvertDictation: return fileOperation.UpdateProgressConvertDictationInvoke(args);
+                case AsyncCommand.StartDNS:
+                case AsyncCommand.StartDNSforTraining: return fileOperation.UpdateProgressStartDNSInvoke(args);
+                default: return false;
             }
         }
 

@@ -1,15 +1,7 @@
 using System.Windows.Forms;
 using DSS.DictationLib;
-using DSS.OptionLib;
-using DSS.CommonLib;
 using DSS.DeviceOperation;
-using DSS.DeviceDetector;
-using DSS.RALROVEL;
-using DSS.DSSMail;
-using DSS.StatusXMLLib;
-using DSS.DssFormat.CommonDefine;
 using DSS.PlayerLib;
-using DSS.Logger;
 
 namespace DSS.FileOperationLib.CommandProc {
   internal delegate void DeviceButtonEventHandler( object sender, ButtonEventArgs e);

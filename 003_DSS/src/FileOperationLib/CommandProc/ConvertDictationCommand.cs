@@ -11,11 +11,10 @@ using DSS.DictationLib;
 using DSS.DictationXMLLib;
 using DSS.DssFormat;
 using DSS.FileOperationLib.CommandParams;
-using DSS.FileOperationLib.CustomModule;
+using DeleteKind = DSS.FileOperationLib.CommandParams.DeleteKinds;
 using DSS.FileOperationLib.Log;
 using DSS.FolderLib;
 using DSS.GUIResourceLib;
-using DSS.ModuleManager;
 using DSS.PlayerLib;
 using DSS.UtilityLib;
 

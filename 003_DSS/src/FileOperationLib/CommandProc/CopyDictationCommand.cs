@@ -6,9 +6,7 @@ using System.IO;
 using System.Text;
 using System.Collections;
 using System.Threading;
-using DSS.CommonLib;
 using DSS.DictationLib;
-using DSS.DeviceOperationLib;
 using DSS.FileOperationLib;
 using DSS.FileOperationLib.CommandParams;
 using DSS.FileOperationLib.Log;
@@ -20,7 +18,6 @@ using DSS.DssFormat;
 using DSS.CommonGUILib;
 using OptionManagement;
 using DSS.GUIResourceLib;
-using DSS.CommonLib.Win32;
 using DSS.PlayerLib;
 
 namespace DSS.FileOperationLib.CommandProc

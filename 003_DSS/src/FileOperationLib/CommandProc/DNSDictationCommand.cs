@@ -346,7 +346,7 @@ namespace DSS.FileOperationLib.CommandProc
                             {	// プログレスバーのキャンセルボタン押下で止まった場合
                                 // スレッド処理に待ちを掛ける
                                 // スレッド終了を待ち合わせるイベントを生成し、呼出元で検知できるようにする
-                                waitHandles[(int)WAITER.CANCEL] = new System.Threading.ManualResetEvent(false);
+                                waitHandles[(int)WaitHandleKind.Cancel] = new System.Threading.ManualResetEvent(false);
                             }
                         }
 

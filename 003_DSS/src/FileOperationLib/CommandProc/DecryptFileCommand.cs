@@ -5,12 +5,8 @@ using System.Threading;
 using System.Windows.Forms;
 
 using Logging = DSS.FileOperationLib.Log.Logging;
-using CollectionFinally = DSS.FileOperationLib.Log.CollectionFinally;
 
-using OptionManagement = OptionManager.OptionManagement;
-using OptionValue = OptionManager.OptionValue;
 
-using DssFileType = DSS.DssFormat.DssFileType;
 using DecryptFileParam = DSS.FileOperationLib.CommandParams.DecryptFileParam;
 
 namespace DSS.FileOperationLib.CommandProc

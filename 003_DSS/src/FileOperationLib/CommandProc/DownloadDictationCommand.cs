@@ -418,7 +418,7 @@ namespace DSS.FileOperationLib.CommandProc
 				if (targetItemArray.Count != 0)
 				{
 					FileOperation.Instance.Processor.MoveDictationArrayOnStatusChanged2(
-						targetItemArray, moveSync: true
+						targetItemArray, bNotify: true
 						);
 				}
 
@@ -1005,10 +1005,10 @@ namespace DSS.FileOperationLib.CommandProc
 
 			FileOperationProcessor.MakeNewDictationProperty(new FileInfo(sourceFileName),
 				out newItem, 
-				addJobHistory:false, 
-				directSendAudioFileDownloaded:true, 
-				pickSetting:false,
-				licenseCheck: DSSLicenseIDCheck.None);
+				rwFolderXml:false, 
+				outputManageFile:true, 
+				isHeaderError:false,
+				licenseIDCheck: DSSLicenseIDCheck.None);
 
 			FileOperationUtilities.SetNewJobNumber(newItem, true, true);
 
@@ -1169,10 +1169,10 @@ namespace DSS.FileOperationLib.CommandProc
 			FileOperation.Instance.Processor.OperationLog.ItemDownloaded(workItem, destFolder);
 
 			FileOperationProcessor.MakeNewDictationProperty(new FileInfo(sourceFileName), out newItem, 
-				addJobHistory:false,
-				directSendAudioFileDownloaded: true, 
-				pickSetting:false,
-				licenseCheck: DSSLicenseIDCheck.None);
+				rwFolderXml:false,
+				outputManageFile: true, 
+				isHeaderError:false,
+				licenseIDCheck: DSSLicenseIDCheck.None);
 
 			FileOperationUtilities.SetNewJobNumber(newItem, true, true);
 

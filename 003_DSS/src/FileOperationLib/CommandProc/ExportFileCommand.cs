@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 using Log = DSS.FileOperationLib.Log;
+using DeleteKind = DSS.FileOperationLib.CommandParams.DeleteKinds;
 
 namespace DSS.FileOperationLib.CommandProc
 {

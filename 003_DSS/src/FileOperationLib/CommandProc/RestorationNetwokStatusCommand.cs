@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using Log = DSS.FileOperationLib.Log;
-using DSS.Common;
 using DSS.DictationLib;
 using DSS.FolderLib;
 using OptionManagement;
@@ -344,7 +343,7 @@ namespace DSS.FileOperationLib.CommandProc
                             // Collects items marked Local whose own FolderPath differs from the
                             // managed folder's path. LocalItem.FolderPath takes the reference's
                             // path, which is where the item is restored to.
-                            if (item.Value.Location == DSS.DictationLib.LocationStatus.Local &&
+                            if (item.Value.Location == LocationStatus.Local &&
                                 item.Value.FolderPath != folder.TargetPath)
                             {
                                 LocalItem local;
@@ -393,7 +392,7 @@ namespace DSS.FileOperationLib.CommandProc
                     {
                         foreach (KeyValuePair<string, DSS.DictationLib.WorkItemProperties> item in folder.WorkItems)
                         {
-                            if (item.Value.Location == DSS.DictationLib.LocationStatus.Online)
+                            if (item.Value.Location == LocationStatus.Online)
                             {
                                 has_netitem = true;
                                 break;

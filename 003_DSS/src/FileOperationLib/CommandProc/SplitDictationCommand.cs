@@ -11,11 +11,9 @@ using DSS.DictationLib;
 using DSS.DictationXMLLib;
 using DSS.DssFormat;
 using DSS.FileOperationLib.CommandParams;
-using DSS.FileOperationLib.CustomModule;
 using DSS.FileOperationLib.Log;
 using DSS.FolderLib;
 using DSS.GUIResourceLib;
-using DSS.ModuleManager;
 using DSS.PlayerLib;
 using DSS.UtilityLib;
 

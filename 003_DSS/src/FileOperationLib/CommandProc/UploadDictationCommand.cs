@@ -9,17 +9,9 @@ using DSS.FileOperationLib.CommandParams;
 using DSS.FileOperationLib.DiskVolumeFlush;
 using DSS.FolderLib;
 using DSS.DictationLib;
-using DSS.St601Device;
-using DSS.EarphoneDevice;
-using DSS.St600mDevice;
-using DSS.FileOperationLib.Option;
-using DSS.DeviceInfo;
 using DSS.CommonGUILib;
+using DSS.DeviceOperation;
 using DSS.FileOperationLib;
-using DSS.CStandDevice;
-using DSS.CStandDevice.TypistGroup;
-using GUIResource;
-using DSS.CStand_Dock_Device;
 
 namespace DSS.FileOperationLib.CommandProc
 {

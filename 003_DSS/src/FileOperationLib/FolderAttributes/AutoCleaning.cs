@@ -21,7 +21,10 @@ namespace DSS.FileOperationLib.FolderAttributes
             /// <summary>
             /// The Complete deletion.
             /// </summary>
-            Completedeletion
+            Completedeletion,
+            // other spellings of the callers
+            Move = MoveToRecycleBox,
+            Delete = Completedeletion
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
-using OptionManagement = OptionManager.OptionManagement;
 
-namespace SOLLATRA.FileOperationLib
+namespace DSS.FileOperationLib
 {
 	/// <summary>拡張フォルダ情報を格納するクラスを提供します。</summary>
 	internal class ExtendedFolderInfo

@@ -1,9 +1,9 @@
-using SOLLATRA.FileOperationLib.Log;
+using DSS.FileOperationLib.Log;
 using System;
 using System.IO;
-using SOLLATRA.CFAWrapperLib;
+using DSS.CFAWrapperLib;
 
-namespace SOLLATRA.FileOperationLib
+namespace DSS.FileOperationLib
 {
     /// <summary>
     /// コピー進捗管理クラス

@@ -1,4 +1,4 @@
-namespace SOLLATRA.FileOperationLib
+namespace DSS.FileOperationLib
 {
     class FolderAttribute : IFolderAttribute
     {

@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using OptionManagement = OptionManager.OptionManagement;
 
-namespace SOLLATRA.FileOperationLib
+namespace DSS.FileOperationLib
 {
     /// <summary>フォルダ管理情報を格納するクラスを提供します。</summary>
     class FolderManageInfo
     {
-        private FolderType innerType = SOLLATRA.FileOperationLib.FolderType.InFolder;
+        private FolderType innerType = DSS.FileOperationLib.FolderType.InFolder;
 
         private OptionManagement.CfgFdFolder cfgFolder = null;
         private ExtendedFolderInfo extendedFolder = null;
@@ -133,7 +132,7 @@ namespace SOLLATRA.FileOperationLib
 	            {
                     name = fixedName;
 	            }
-                else if (cfgFolder != null && innerType != SOLLATRA.FileOperationLib.FolderType.SubFolder)
+                else if (cfgFolder != null && innerType != DSS.FileOperationLib.FolderType.SubFolder)
                 {
                     name = cfgFolder.strName;
                 }

@@ -2,15 +2,15 @@ using System;
 using System.Text;
 using System.Collections;
 
-using GUIResourceLib = SOLLATRA.GUIResourceLib;
+using GUIResourceLib = DSS.GUIResourceLib;
 
-using Logger = SOLLATRA.SOLLATRALogger.LogManager;
-using ComponentType = SOLLATRA.SOLLATRALogger.ComponentType;
+using Logger = DSS.DSSLogger.LogManager;
+using ComponentType = DSS.DSSLogger.ComponentType;
 using MethodBase = System.Reflection.MethodBase;
-using Mail = SOLLATRA.Mail;
-using FTP = SOLLATRA.FTP;
+using Mail = DSS.Mail;
+using FTP = DSS.FTP;
 
-namespace SOLLATRA.TransferOperationLib
+namespace DSS.TransferOperationLib
 {
     /// <summary>
     /// 通信処理エラーメッセージの作成クラス
@@ -73,11 +73,11 @@ namespace SOLLATRA.TransferOperationLib
 
             // 内容不正を除く
             // 内容不正の場合、再取得でエラーにならないが、最終ステータスがエラーだといまいちのので出さない
-            if (r5errorcode != null && (EnumSOLLATRATransfer)r5errorcode == EnumSOLLATRATransfer.ETraFailedXMLCaution)
+            if (r5errorcode != null && (EnumDSSTransfer)r5errorcode == EnumDSSTransfer.ETraFailedXMLCaution)
             {
                 // The caution code skips the header and the code lines entirely and returns only
                 // the looked-up message, because a re-fetch does not fail in this case and a final
-                // error status would mislead. The cast to EnumSOLLATRATransfer throws if
+                // error status would mislead. The cast to EnumDSSTransfer throws if
                 // r5errorcode is boxed as a different enum or integer type.
                 return GetR5TransferErrorMessage(r5errorcode);// R5TransferFTPエラーメッセージ
             }
@@ -180,7 +180,7 @@ namespace SOLLATRA.TransferOperationLib
 
                 // r5errorcode.ToString() throws if r5errorcode is null, which would escape from
                 // the catch; the caller only reaches this with non-null codes.
-                Logger.GetFileLogger(ComponentType.Transfer).Error(ToString(), MethodBase.GetCurrentMethod().ToString(), "未定義のエラー:" + r5errorcode.ToString(), ex);
+                Logger.GetFileLogger(ComponentType.TransferOperation).Error(ToString(), MethodBase.GetCurrentMethod().ToString(), "未定義のエラー:" + r5errorcode.ToString(), ex);
 
             }
 
@@ -200,16 +200,16 @@ namespace SOLLATRA.TransferOperationLib
         private void InitTable()
         {
             _R5TransferErrorMessage = new Hashtable();
-            _R5TransferErrorMessage.Add(EnumSOLLATRATransfer.ETraOptionmanagerAccessError, GUIResourceLib.Message.OptionManagerFailureMessage);          //OptionManager処理に失敗
-            _R5TransferErrorMessage.Add(EnumSOLLATRATransfer.ETraTemporaryFolderAccessError, GUIResourceLib.Message.TemporaryFolderFailureMessage);      //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(EnumSOLLATRATransfer.ETraExceptionError, GUIResourceLib.Message.TemporaryFolderFailureMessage);      //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(EnumSOLLATRATransfer.ETraUserCansel, GUIResourceLib.Message.EnumCancelMessage);                         //キャンセルした
-            _R5TransferErrorMessage.Add(EnumSOLLATRATransfer.ETraRoutingAccessError, GUIResourceLib.Message.OptionManagerFailureMessage);        //ルーティングに失敗
-            _R5TransferErrorMessage.Add(EnumSOLLATRATransfer.ETraAnalyzeFileFormatError, GUIResourceLib.Message.TemporaryFolderFailureMessage);  //ファイルフォーマット解析失敗
-            _R5TransferErrorMessage.Add(EnumSOLLATRATransfer.ETraAttachOverSizeError, GUIResourceLib.Message.MessageTooBig);  //送信ファイルの制限サイズ オーバー
+            _R5TransferErrorMessage.Add(EnumDSSTransfer.ETraOptionmanagerAccessError, GUIResourceLib.Message.OptionManagerFailureMessage);          //OptionManager処理に失敗
+            _R5TransferErrorMessage.Add(EnumDSSTransfer.ETraTemporaryFolderAccessError, GUIResourceLib.Message.TemporaryFolderFailureMessage);      //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(EnumDSSTransfer.ETraExceptionError, GUIResourceLib.Message.TemporaryFolderFailureMessage);      //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(EnumDSSTransfer.ETraUserCansel, GUIResourceLib.Message.EnumCancelMessage);                         //キャンセルした
+            _R5TransferErrorMessage.Add(EnumDSSTransfer.ETraRoutingAccessError, GUIResourceLib.Message.OptionManagerFailureMessage);        //ルーティングに失敗
+            _R5TransferErrorMessage.Add(EnumDSSTransfer.ETraAnalyzeFileFormatError, GUIResourceLib.Message.TemporaryFolderFailureMessage);  //ファイルフォーマット解析失敗
+            _R5TransferErrorMessage.Add(EnumDSSTransfer.ETraAttachOverSizeError, GUIResourceLib.Message.MessageTooBig);  //送信ファイルの制限サイズ オーバー
             // This entry must stay, because the early return in GetR5TransferErrorText shows only
             // this message for the caution code.
-            _R5TransferErrorMessage.Add(EnumSOLLATRATransfer.ETraFailedXMLCaution, GUIResourceLib.Message.R5TransferFailedXMLCaution);  //240　通常は登録内容に不備が有るが指定したフォルダの直下に配置する場合がある
+            _R5TransferErrorMessage.Add(EnumDSSTransfer.ETraFailedXMLCaution, GUIResourceLib.Message.R5TransferFailedXMLCaution);  //240　通常は登録内容に不備が有るが指定したフォルダの直下に配置する場合がある
             _R5TransferErrorMessage.Add(FTP.EnumRALROVELResult.EFTPBufferAllocFailedError, GUIResourceLib.Message.TemporaryFolderFailureMessage);//特定のエラー以外はまとめて作業用フォルダアクセス失敗
             _R5TransferErrorMessage.Add(FTP.EnumRALROVELResult.EFTPIpAddressSolve, GUIResourceLib.Message.IpAddressSolve);                           //IPアドレスの解決に失敗した
             _R5TransferErrorMessage.Add(FTP.EnumRALROVELResult.EFTPGetFileSizeError, GUIResourceLib.Message.GetFileSizeFailureMessage);               //ファイルサイズ取得に失敗
@@ -227,163 +227,163 @@ namespace SOLLATRA.TransferOperationLib
             _R5TransferErrorMessage.Add(FTP.EnumRALROVELResult.EDSearchDatabaseAccessError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
 
 
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EInfoFileMerge, GUIResourceLib.Message.TemporaryFolderFailureMessage);               //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EToFoldMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EGzipEncode, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EFileCut, GUIResourceLib.Message.TemporaryFolderFailureMessage);                     //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMessageMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EFileMerge, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPackMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPasswordEnc, GUIResourceLib.Message.IpAddressSolve);                               //IPアドレスの解決に失敗した
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPasswordEncMemory, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPackParse, GUIResourceLib.Message.TemporaryFolderFailureMessage);                   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ECarryUse, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESendAndParse, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EParseCut, GUIResourceLib.Message.TemporaryFolderFailureMessage);                     //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EClearFile, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ECollectMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ECollectMove, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ECollectMerge, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EGzipDecode, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ECollectMov, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPackMod, GUIResourceLib.Message.TemporaryFolderFailureMessage);                      //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPackMov, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ECompFileDel, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPasswordDec, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ERecordParse, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EInfoZeroFile, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMessageParse, GUIResourceLib.Message.TemporaryFolderFailureMessage);                 //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMessageCut, GUIResourceLib.Message.TemporaryFolderFailureMessage);                   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EAttachMove, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EAttachMerge, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EGzipDecodeFile, GUIResourceLib.Message.TemporaryFolderFailureMessage);               //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EParseOpen, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EParseMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EAttachInfoFile, GUIResourceLib.Message.TemporaryFolderFailureMessage);               //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EInfoFileUse, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EInfoFileMerge, GUIResourceLib.Message.TemporaryFolderFailureMessage);               //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EToFoldMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EGzipEncode, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EFileCut, GUIResourceLib.Message.TemporaryFolderFailureMessage);                     //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMessageMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EFileMerge, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPackMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPasswordEnc, GUIResourceLib.Message.IpAddressSolve);                               //IPアドレスの解決に失敗した
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPasswordEncMemory, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPackParse, GUIResourceLib.Message.TemporaryFolderFailureMessage);                   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ECarryUse, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESendAndParse, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EParseCut, GUIResourceLib.Message.TemporaryFolderFailureMessage);                     //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EClearFile, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ECollectMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ECollectMove, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ECollectMerge, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EGzipDecode, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ECollectMov, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPackMod, GUIResourceLib.Message.TemporaryFolderFailureMessage);                      //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPackMov, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ECompFileDel, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPasswordDec, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ERecordParse, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EInfoZeroFile, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMessageParse, GUIResourceLib.Message.TemporaryFolderFailureMessage);                 //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMessageCut, GUIResourceLib.Message.TemporaryFolderFailureMessage);                   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EAttachMove, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EAttachMerge, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EGzipDecodeFile, GUIResourceLib.Message.TemporaryFolderFailureMessage);               //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EParseOpen, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EParseMake, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EAttachInfoFile, GUIResourceLib.Message.TemporaryFolderFailureMessage);               //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EInfoFileUse, GUIResourceLib.Message.TemporaryFolderFailureMessage);                  //作業用フォルダアクセス失敗
 
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPackMake2, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPackMove, GUIResourceLib.Message.GetFileSizeFailureMessage);                        //ファイルサイズ取得に失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMessageCenterDelete, GUIResourceLib.Message.IpAddressSolve);                        //IPアドレスの解決に失敗した
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EParseDelete, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPropertyNull, GUIResourceLib.Message.TemporaryFolderFailureMessage);                 //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPropertyNum, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPropertyPath, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EPropertyOpen, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EAttachMake, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalMove, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EParseMove, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalPack, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalMerge, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalMov, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EParseDel, GUIResourceLib.Message.TemporaryFolderFailureMessage);                     //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalPack2, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalMov2, GUIResourceLib.Message.IpAddressSolve);                                //IPアドレスの解決に失敗した
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalSend, GUIResourceLib.Message.GetFileSizeFailureMessage);                     //ファイルサイズ取得に失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EFileMove, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiToVolAreaParam, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiToVolAreaBufSize, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiToVolAreaAllocation, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiToVolAreaPackCreate, GUIResourceLib.Message.TemporaryFolderFailureMessage);      //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiForVolAreaParam, GUIResourceLib.Message.IpAddressSolve);                         //IPアドレスの解決に失敗した
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiForVolAreaBufSize, GUIResourceLib.Message.GetFileSizeFailureMessage);            //ファイルサイズ取得に失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiForVolAreaAllocation, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiForInfoDec, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiForArrCreate, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMaiForArrUncomp, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EFileName, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPackMake2, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPackMove, GUIResourceLib.Message.GetFileSizeFailureMessage);                        //ファイルサイズ取得に失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMessageCenterDelete, GUIResourceLib.Message.IpAddressSolve);                        //IPアドレスの解決に失敗した
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EParseDelete, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPropertyNull, GUIResourceLib.Message.TemporaryFolderFailureMessage);                 //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPropertyNum, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPropertyPath, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EPropertyOpen, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EAttachMake, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalMove, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EParseMove, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalPack, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalMerge, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalMov, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EParseDel, GUIResourceLib.Message.TemporaryFolderFailureMessage);                     //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalPack2, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalMov2, GUIResourceLib.Message.IpAddressSolve);                                //IPアドレスの解決に失敗した
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalSend, GUIResourceLib.Message.GetFileSizeFailureMessage);                     //ファイルサイズ取得に失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EFileMove, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiToVolAreaParam, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiToVolAreaBufSize, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiToVolAreaAllocation, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiToVolAreaPackCreate, GUIResourceLib.Message.TemporaryFolderFailureMessage);      //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiForVolAreaParam, GUIResourceLib.Message.IpAddressSolve);                         //IPアドレスの解決に失敗した
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiForVolAreaBufSize, GUIResourceLib.Message.GetFileSizeFailureMessage);            //ファイルサイズ取得に失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiForVolAreaAllocation, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiForInfoDec, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiForArrCreate, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMaiForArrUncomp, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EFileName, 3389);
 
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EMemory, GUIResourceLib.Message.TemporaryFolderFailureMessage);                      //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EFileOpen, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EOutFolderClear, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalFileOpen, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalFmtRead, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalFmtCreate, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalFolderCreate, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EOutFolderClear2, GUIResourceLib.Message.TemporaryFolderFailureMessage);            //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ERecipientInput, GUIResourceLib.Message.TemporaryFolderFailureMessage);             //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalPackClose, GUIResourceLib.Message.TemporaryFolderFailureMessage);           //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalInfoDec, GUIResourceLib.Message.TemporaryFolderFailureMessage);             //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalArrCreate, GUIResourceLib.Message.TemporaryFolderFailureMessage);           //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalArrUncomp, GUIResourceLib.Message.TemporaryFolderFailureMessage);           //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EArrivalClear, GUIResourceLib.Message.IpAddressSolve);                              //IPアドレスの解決に失敗した
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SPasswordOut, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESMappingPackClose, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESMappingArc, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESMappingArcUnnecessary, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESMappingPackOpen, GUIResourceLib.Message.TemporaryFolderFailureMessage);         //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESComposingPackOpen, GUIResourceLib.Message.TemporaryFolderFailureMessage);       //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESComposingArcUnnecessary, GUIResourceLib.Message.TemporaryFolderFailureMessage); //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESComposingArcCreate, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESDecompositionPackOpen, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESDecompositionLoad, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESDecompositionMake, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESDecompositionMerge, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ESDecompositionMov, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SDeleteCompositionFile, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SExInfoCompositionFile, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SExInfoArcCreate, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SExInfoArcUnnecessary, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SExInfoNonzipUnnecessary, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SExInfoArcDecoding, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SExInfoArcAbnormal, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.InfoFileMergeError, GUIResourceLib.Message.TemporaryFolderFailureMessage); //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ToFoldMakeError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.AttachFileNumberError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.MailAccessError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileNameError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FilenumberError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EMemory, GUIResourceLib.Message.TemporaryFolderFailureMessage);                      //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EFileOpen, GUIResourceLib.Message.TemporaryFolderFailureMessage);                    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EOutFolderClear, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalFileOpen, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalFmtRead, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalFmtCreate, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalFolderCreate, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EOutFolderClear2, GUIResourceLib.Message.TemporaryFolderFailureMessage);            //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ERecipientInput, GUIResourceLib.Message.TemporaryFolderFailureMessage);             //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalPackClose, GUIResourceLib.Message.TemporaryFolderFailureMessage);           //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalInfoDec, GUIResourceLib.Message.TemporaryFolderFailureMessage);             //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalArrCreate, GUIResourceLib.Message.TemporaryFolderFailureMessage);           //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalArrUncomp, GUIResourceLib.Message.TemporaryFolderFailureMessage);           //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EArrivalClear, GUIResourceLib.Message.IpAddressSolve);                              //IPアドレスの解決に失敗した
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SPasswordOut, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESMappingPackClose, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESMappingArc, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESMappingArcUnnecessary, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESMappingPackOpen, GUIResourceLib.Message.TemporaryFolderFailureMessage);         //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESComposingPackOpen, GUIResourceLib.Message.TemporaryFolderFailureMessage);       //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESComposingArcUnnecessary, GUIResourceLib.Message.TemporaryFolderFailureMessage); //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESComposingArcCreate, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESDecompositionPackOpen, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESDecompositionLoad, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESDecompositionMake, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESDecompositionMerge, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ESDecompositionMov, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SDeleteCompositionFile, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SExInfoCompositionFile, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SExInfoArcCreate, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SExInfoArcUnnecessary, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SExInfoNonzipUnnecessary, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SExInfoArcDecoding, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SExInfoArcAbnormal, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.InfoFileMergeError, GUIResourceLib.Message.TemporaryFolderFailureMessage); //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ToFoldMakeError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.AttachFileNumberError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.MailAccessError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileNameError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FilenumberError, 3389);
 
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.MemoryError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileCreateError, GUIResourceLib.Message.GetFileSizeFailureMessage);  //ファイルサイズ取得に失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SendTimeError, GUIResourceLib.Message.TemporaryFolderFailureMessage);    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.SendSizeSmallError, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileOpenError, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.WriteSizeSmallError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.MappingError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ParseFileNullError, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PropertyNullError, GUIResourceLib.Message.TemporaryFolderFailureMessage);    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ExecuteModuleCountError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.DuplicateExecuteModuleError, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileNameExecuteError, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PropertyOpenError, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.AttachFileMakeError, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ReceiptCreateError, 3388);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileNameCreateError, 3335);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EnterFilePasswordError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PackFileParseError, GUIResourceLib.Message.TemporaryFolderFailureMessage);    //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileCreateOpenError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileDeleteError, GUIResourceLib.Message.TemporaryFolderFailureMessage);  //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EnterReceiptPasswordError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ParseFileNameError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ParseFileDeleteError, GUIResourceLib.Message.TemporaryFolderFailureMessage); //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.AttachFileNameError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.AttachMoveError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.MailBodyNameError, GUIResourceLib.Message.TemporaryFolderFailureMessage); //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PropertyFileError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileNameMoveError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileMoveError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PackFileMakeError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PackFileMoveError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ExistArrivalError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ArrivalDeleteError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.MailArrivalError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.DateToReceiptError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PasswordError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ArrivalDateMoveError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PropertyFormatError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.MailArrivalMoveError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ArrivalDateAttachError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.FileNameInsertError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ParseCreateError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ArrivalFileMoveError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PackFileCreateError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.ArrivalFileMergeError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.PassToArchiveError, 3389);
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.CharCodeToArchiveError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.MemoryError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileCreateError, GUIResourceLib.Message.GetFileSizeFailureMessage);  //ファイルサイズ取得に失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SendTimeError, GUIResourceLib.Message.TemporaryFolderFailureMessage);    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.SendSizeSmallError, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileOpenError, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.WriteSizeSmallError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.MappingError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ParseFileNullError, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PropertyNullError, GUIResourceLib.Message.TemporaryFolderFailureMessage);    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ExecuteModuleCountError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.DuplicateExecuteModuleError, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileNameExecuteError, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PropertyOpenError, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.AttachFileMakeError, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ReceiptCreateError, 3388);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileNameCreateError, 3335);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EnterFilePasswordError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PackFileParseError, GUIResourceLib.Message.TemporaryFolderFailureMessage);    //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileCreateOpenError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileDeleteError, GUIResourceLib.Message.TemporaryFolderFailureMessage);  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EnterReceiptPasswordError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ParseFileNameError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ParseFileDeleteError, GUIResourceLib.Message.TemporaryFolderFailureMessage); //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.AttachFileNameError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.AttachMoveError, GUIResourceLib.Message.TemporaryFolderFailureMessage);   //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.MailBodyNameError, GUIResourceLib.Message.TemporaryFolderFailureMessage); //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PropertyFileError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileNameMoveError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileMoveError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PackFileMakeError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PackFileMoveError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ExistArrivalError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ArrivalDeleteError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.MailArrivalError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.DateToReceiptError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PasswordError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ArrivalDateMoveError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PropertyFormatError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.MailArrivalMoveError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ArrivalDateAttachError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.FileNameInsertError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ParseCreateError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ArrivalFileMoveError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PackFileCreateError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.ArrivalFileMergeError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.PassToArchiveError, 3389);
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.CharCodeToArchiveError, 3389);
 
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EInfoFileLDMerge, GUIResourceLib.Message.TemporaryFolderFailureMessage);  //作業用フォルダアクセス失敗
-            _R5TransferErrorMessage.Add(Mail.EnumSOLLATRAMailResult.EInfoFileLDParse, GUIResourceLib.Message.TemporaryFolderFailureMessage);  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EInfoFileLDMerge, GUIResourceLib.Message.TemporaryFolderFailureMessage);  //作業用フォルダアクセス失敗
+            _R5TransferErrorMessage.Add(Mail.EnumDSSMailResult.EInfoFileLDParse, GUIResourceLib.Message.TemporaryFolderFailureMessage);  //作業用フォルダアクセス失敗
 
         }
 

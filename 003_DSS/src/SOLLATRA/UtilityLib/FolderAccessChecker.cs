@@ -5,11 +5,11 @@ using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
-using SOLLATRA.FileOperationLib;
-using SOLLATRA.FileOperationLib.Log;
-using SOLLATRA.WorkflowLib;
+using DSS.FileOperationLib;
+using DSS.FileOperationLib.Log;
+using DSS.WorkflowLib;
 
-namespace SOLLATRA.UtilityLib
+namespace DSS.UtilityLib
 {
     /// <summary>フォルダの状態情報をチェックするクラスを提供します。</summary>
     public class FolderAccessChecker : IDisposable

@@ -1,7 +1,7 @@
 using System;
 
 
-namespace SOLLATRA.UtilityLib
+namespace DSS.UtilityLib
 {
     /// <summary>
     /// FolderAccess用イベント引数

@@ -27,7 +27,20 @@ namespace DSS.GUIResourceLib
             /// <summary>EN_US LOC が存在しない</summary>
             EnuLocNotFound = 4,
             /// <summary>KeepDLL  ファイルなし/読込み エラー</summary>
-            DllReadError = 5
+            DllReadError = 5,
+            /// <summary>glossaryの整合性確認失敗</summary>
+            ProtectionError = 6
+        }
+
+        /// <summary>
+        /// 名前で参照する glossary ID
+        /// </summary>
+        public enum ID
+        {
+            /// <summary>アプリケーション名</summary>
+            ApplicationName = 1038,
+            /// <summary>ロックされたファイルの削除確認 ({0}: ファイル名)</summary>
+            CanDeleteUnsaved = 3620
         }
         public static GlossaryResult Initialize(string loc, string lang)
         {

@@ -41,7 +41,7 @@ namespace DSS.RegCodecFilterTool.Logger
         {
             string fileName = "RegCodecFilterTool.log";
 
-            string dirName = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\DSSPlayer\\Log";
+            string dirName = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "DSSPlayer", "Log");
             try
             {
                 // If the folder cannot be created, the path is still returned, and later writes
@@ -51,7 +51,7 @@ namespace DSS.RegCodecFilterTool.Logger
             catch (Exception)
             {
             }
-            string retName = dirName + "\\" + fileName;
+            string retName = Path.Combine(dirName, fileName);
 
             return retName;
         }

@@ -59,7 +59,7 @@ namespace DSS.RegCodecFilterTool.Register
 
             try
             {
-                string filter = path + @"\" + filterName;
+                string filter = Path.Combine(path, filterName);
                 // A missing DLL counts as a failure and regsvr32 is not run for it.
                 if (!File.Exists(filter))
                 {

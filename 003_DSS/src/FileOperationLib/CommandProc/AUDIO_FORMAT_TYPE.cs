@@ -1,0 +1,13 @@
+using OptionManagement;
+
+namespace DSS.FileOperationLib.CommandProc
+{
+	/// <summary>
+	/// 自動変換の音声形式 (AudioFormat の値)
+	/// </summary>
+	internal static class AUDIO_FORMAT_TYPE
+	{
+		/// <summary>形式の指定なし</summary>
+		internal const AudioFormat AFMT_UNKNOWN = AudioFormat.Unknown;
+	}
+}

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using DSS.DictationLib;
+using DSS.FileOperationLib;
+using DSS.FolderLib;
+using DSS.GUIResourceLib;
+
+namespace DSS.GUIControlLib
+{
+	/// <summary>
+	/// 操作グループの共通部分: 作業領域の選択(フォルダ・ディクテーション)と FileOperation、非同期完了の受け口。
+	/// </summary>
+	public class EventOperation
+	{
+		public delegate void HotkeyRefreshEvent(uint name, uint stroke);
+
+		protected readonly WorkArea workArea;
+		private ControlPanel controlPanel;
+
+		public EventOperation(WorkArea workArea)
+		{
+			this.workArea = workArea;
+		}
+
+		public ContentsListPane ContentList
+		{
+			get { return this.workArea.ContentsListsGridlines; }
+		}
+
+		public ControlPanel ControlPanel
+		{
+			get { return this.controlPanel; }
+			set { this.controlPanel = value; }
+		}
+
+		protected FileOperation FileOp
+		{
+			get { return AppCoreModule.GetFileOperation(); }
+		}
+
+		protected FolderReference Folder
+		{
+			get { return this.workArea.CurrentFolder; }
+		}
+
+		protected List<DictationReference> Selected
+		{
+			get { return this.workArea.SelectedDictations; }
+		}
+
+		protected bool HasSelection
+		{
+			get { return this.FileOp != null && this.Folder != null && this.Selected.Count > 0; }
+		}
+
+		protected bool HasOneSelection
+		{
+			get { return this.FileOp != null && this.Folder != null && this.Selected.Count == 1; }
+		}
+
+		protected IWin32Window Owner
+		{
+			get { return this.workArea.ParentFormMain ?? (IWin32Window)this.workArea; }
+		}
+
+		/// <summary>非同期のファイル操作が終わったら一覧を読み直す。</summary>
+		public void ComandSpecEvent(object sender, AsyncCommandCompletedEventArgs e)
+		{
+			if (this.workArea.IsHandleCreated && this.workArea.InvokeRequired)
+			{
+				this.workArea.BeginInvoke(new MethodInvoker(this.workArea.RefreshList));
+			}
+			else
+			{
+				this.workArea.RefreshList();
+			}
+		}
+
+		/// <summary>失敗した結果を記録し、一覧を読み直す。成功なら true。</summary>
+		protected bool Done(ResultCode result, string operation)
+		{
+			Log.Output(result == ResultCode.Sucess ? Log.LogType.INFO : Log.LogType.WARNING, GetType().Name, operation, result.ToString());
+			this.workArea.RefreshList();
+			return result == ResultCode.Sucess;
+		}
+
+		/// <summary>PC のフォルダを一つ選ばせる(取り消しなら null)。</summary>
+		protected FolderReference SelectFolder(string title)
+		{
+			using (Form dialog = new Form())
+			{
+				dialog.Text = title;
+				dialog.StartPosition = FormStartPosition.CenterParent;
+				dialog.Size = new System.Drawing.Size(320, 360);
+				dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+				ListBox list = new ListBox();
+				list.Dock = DockStyle.Fill;
+				foreach (FolderReference folder in this.workArea.DictationTreeObj.AllFolders)
+				{
+					if (folder.FolderType != FolderType.PCRoot)
+					{
+						list.Items.Add(new FolderItem(folder));
+					}
+				}
+				Button ok = new Button();
+				ok.Text = "OK";
+				ok.Dock = DockStyle.Bottom;
+				ok.DialogResult = DialogResult.OK;
+				dialog.Controls.Add(list);
+				dialog.Controls.Add(ok);
+				dialog.AcceptButton = ok;
+				list.DoubleClick += delegate { dialog.DialogResult = DialogResult.OK; };
+				if (list.Items.Count > 0)
+				{
+					list.SelectedIndex = 0;
+				}
+				FolderSelectorDelegate selector = this.workArea.FolderSelector;
+				if (selector != null)
+				{
+					return selector(title, this.workArea.DictationTreeObj.AllFolders);
+				}
+				if (dialog.ShowDialog(this.Owner) != DialogResult.OK || list.SelectedItem == null)
+				{
+					return null;
+				}
+				return ((FolderItem)list.SelectedItem).Folder;
+			}
+		}
+
+		/// <summary>フォルダ選択を画面の代わりに答える(試験や自動操作から)。</summary>
+		public delegate FolderReference FolderSelectorDelegate(string title, List<FolderReference> folders);
+
+		private sealed class FolderItem
+		{
+			public readonly FolderReference Folder;
+
+			public FolderItem(FolderReference folder)
+			{
+				this.Folder = folder;
+			}
+
+			public override string ToString()
+			{
+				return DictationTreeView.NameOf(this.Folder);
+			}
+		}
+
+		protected FolderReference GetFolder(FolderType type)
+		{
+			FolderReference folder = null;
+			if (this.FileOp != null)
+			{
+				this.FileOp.GetFolder(out folder, type);
+			}
+			return folder;
+		}
+
+		protected static List<string> Paths(List<DictationReference> dictations)
+		{
+			List<string> paths = new List<string>();
+			foreach (DictationReference d in dictations)
+			{
+				paths.Add(d.FilePath);
+			}
+			return paths;
+		}
+	}
+}

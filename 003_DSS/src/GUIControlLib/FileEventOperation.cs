@@ -1,0 +1,337 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using DSS.DictationLib;
+using DSS.FileOperationLib;
+using DSS.FolderLib;
+using DSS.GUIResourceLib;
+
+namespace DSS.GUIControlLib
+{
+	/// <summary>
+	/// ファイルメニュー: 新規口述(録音)・編集・変換・インポート/エクスポート・分割/結合・暗号化・文書・ジョブデータ・状態・終了。
+	/// </summary>
+	public class FileEventOperation : EventOperation
+	{
+		public delegate void EnableCheck(bool enable);
+		public delegate void closeDelegate();
+
+		private readonly int mainWindowActiveID;
+
+		public event EventHandler SelectSpeaekerEvent;
+		public event EnableCheck DragonNaturaly;
+		public event EnableCheck DragonNaturalyForTraining;
+		public event closeDelegate CloseEvent;
+
+		public FileEventOperation(WorkArea workArea)
+			: base(workArea)
+		{
+			this.mainWindowActiveID = (int)OptionDialog.Win32Api.RegisterWindowMessage("DSS_MAINWINDOW_ACTIVE");
+		}
+
+		/// <summary>メイン画面を前に出すよう頼むメッセージ番号。</summary>
+		public int MainWindowActiveID
+		{
+			get { return this.mainWindowActiveID; }
+		}
+
+		#region 新規口述
+		/// <summary>新規口述の保存先: 選んだ PC のフォルダ(口述トレイ・フォルダ A-G)、それ以外なら口述トレイ。</summary>
+		private FolderReference RecordingFolder()
+		{
+			FolderReference folder = this.workArea.DictationTreeObj.SelectedFolder;
+			if (folder != null && (folder.FolderType == FolderType.DictationTray || folder.FolderType == FolderType.RecordingTray
+				|| (folder.FolderType >= FolderType.FolderA && folder.FolderType <= FolderType.FolderG)))
+			{
+				return folder;
+			}
+			return GetFolder(FolderType.DictationTray) ?? GetFolder(FolderType.RecordingTray);
+		}
+
+		public void NewDictation()
+		{
+			NewDictation(false);
+		}
+
+		/// <summary>新しいディクテーションの録音を始める(録音中なら止めて保存する)。始められたら true。</summary>
+		public bool NewDictation(bool directRecording)
+		{
+			PlayEventOperation play = this.workArea.PlayEvent;
+			if (play.IsRecording)
+			{
+				play.StopRecording();
+				return true;
+			}
+			FolderReference folder = RecordingFolder();
+			if (folder == null)
+			{
+				return false;
+			}
+			return play.StartRecording(folder);
+		}
+
+		public bool NewDictationCheck()
+		{
+			return this.FileOp != null && (this.workArea.PlayEvent.IsRecording || RecordingFolder() != null);
+		}
+
+		/// <summary>新規口述ができるか。録音に使う録音機があれば device に返す。</summary>
+		public bool NewDictationCheck(bool directRecording, out DSS.DeviceOperation.Device device)
+		{
+			device = null;
+			DSS.DeviceOperation.Device[] devices;
+			if (DSS.DeviceOperation.DeviceController.GetInstance().GetDeviceList(out devices) == DSS.DeviceOperation.DeviceResult.Success && devices.Length > 0)
+			{
+				device = devices[0];
+			}
+			return NewDictationCheck();
+		}
+		#endregion
+
+		#region 編集・変換・音声認識
+		public void EditDictation()
+		{
+			if (!HasOneSelection) return;
+			DictationReference dictation = this.Selected[0];
+			this.workArea.PlayEvent.Open(dictation);
+		}
+
+		public bool EditDictationCheck() { return HasOneSelection && !this.workArea.PlayEvent.IsRecording; }
+
+		public void ConvertDictation()
+		{
+			if (!HasSelection) return;
+			FolderReference folder = this.Folder;
+			CommandSpecification spec;
+			Done(this.FileOp.ConvertDictation(folder, folder.TargetPath.PathIs, this.Selected, this.workArea.PlayEvent.GetPlayer().NewRecordingAudioFormat, false, DSS.FileOperationLib.CommandParams.DeleteKinds.MoveToRecycleBox, out spec), "ConvertDictation");
+		}
+
+		public bool ConvertDictationCheck() { return HasSelection; }
+
+		public void StartVoiceRecognition()
+		{
+			if (!HasSelection) return;
+			CommandSpecification spec;
+			Done(this.FileOp.StartDNS(this.Folder, this.Selected, out spec), "StartVoiceRecognition");
+		}
+
+		public bool StartVoiceRecognitionCheck() { return HasSelection; }
+		#endregion
+
+		#region インポート・エクスポート
+		public void ImportDictation(IntPtr owner)
+		{
+			FolderReference folder = this.Folder;
+			if (this.FileOp == null || folder == null) return;
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				dialog.Multiselect = true;
+				if (dialog.ShowDialog(this.Owner) != DialogResult.OK) return;
+				CommandSpecification spec;
+				Done(this.FileOp.ImportFile(new List<string>(dialog.FileNames), folder, false, out spec), "ImportDictation");
+			}
+		}
+
+		public bool ImportDictationCheck() { return this.FileOp != null && this.Folder != null; }
+
+		public void ExportDictation()
+		{
+			if (!HasSelection) return;
+			using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+			{
+				if (dialog.ShowDialog(this.Owner) != DialogResult.OK) return;
+				CommandSpecification spec;
+				Done(this.FileOp.ExportFile(this.Folder, this.Selected, dialog.SelectedPath, false, DSS.FileOperationLib.CommandParams.DeleteKinds.MoveToRecycleBox, out spec), "ExportDictation");
+			}
+		}
+
+		public bool ExportDictationCheck() { return HasSelection; }
+		#endregion
+
+		#region 分割・結合
+		/// <summary>
+		/// 選んだディクテーションを二つに分ける。分ける位置は、そのディクテーションを開いていれば再生位置、
+		/// そうでなければ尋ねる(秒)。
+		/// </summary>
+		public void Split()
+		{
+			if (!HasOneSelection) return;
+			DictationReference dictation = this.Selected[0];
+			PlayEventOperation play = this.workArea.PlayEvent;
+			int position;
+			if (play.Player != null && string.Equals(play.OpenedPath, dictation.FilePath, StringComparison.OrdinalIgnoreCase) && play.Player.Position > 0)
+			{
+				position = play.Player.Position;
+				play.Stop();
+				play.Close();
+			}
+			else
+			{
+				position = this.workArea.SplitPositionProvider != null ? this.workArea.SplitPositionProvider(dictation) : AskSplitPosition(dictation);
+				if (position <= 0) return;
+			}
+			string name = Path.GetFileNameWithoutExtension(dictation.FileName);
+			Queue<string> names = new Queue<string>();
+			names.Enqueue(name + "_1");
+			names.Enqueue(name + "_2");
+			CommandSpecification spec;
+			Done(this.FileOp.SplitDictation(this.Folder, dictation, names, position, play.GetPlayer().NewRecordingAudioFormat, out spec), "Split");
+		}
+
+		private int AskSplitPosition(DictationReference dictation)
+		{
+			using (Form dialog = new Form())
+			{
+				dialog.Text = Glossary.GetString(1309);
+				dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+				dialog.StartPosition = FormStartPosition.CenterParent;
+				dialog.Size = new System.Drawing.Size(300, 120);
+				Label label = new Label();
+				label.Text = Glossary.GetString(8011);
+				label.Dock = DockStyle.Top;
+				NumericUpDown seconds = new NumericUpDown();
+				seconds.Dock = DockStyle.Top;
+				seconds.Maximum = Math.Max(1, dictation.RecordingTime / 1000);
+				seconds.Value = Math.Max(1, dictation.RecordingTime / 2000);
+				Button ok = new Button();
+				ok.Text = "OK";
+				ok.Dock = DockStyle.Bottom;
+				ok.DialogResult = DialogResult.OK;
+				dialog.Controls.Add(seconds);
+				dialog.Controls.Add(label);
+				dialog.Controls.Add(ok);
+				dialog.AcceptButton = ok;
+				return dialog.ShowDialog(this.Owner) == DialogResult.OK ? (int)seconds.Value * 1000 : 0;
+			}
+		}
+
+		public bool SplitCheck() { return HasOneSelection && !this.workArea.PlayEvent.IsRecording; }
+
+		public void Join()
+		{
+			if (this.Selected.Count < 2 || this.FileOp == null) return;
+			List<DictationReference> list = this.Selected;
+			CommandSpecification spec;
+			Done(this.FileOp.JoinDictation(this.Folder, list, Path.GetFileNameWithoutExtension(list[0].FileName) + "_join",
+				this.workArea.PlayEvent.GetPlayer().NewRecordingAudioFormat, out spec), "Join");
+		}
+
+		public bool joinCheck() { return this.FileOp != null && this.Folder != null && this.Selected.Count >= 2; }
+		#endregion
+
+		#region 暗号化
+		public void Encrypt()
+		{
+			if (!HasSelection) return;
+			CommandSpecification spec;
+			Done(this.FileOp.DoEncryptFile(this.Folder, this.Selected, out spec), "Encrypt");
+		}
+
+		public bool EncryptCheck() { return HasSelection; }
+
+		public void Decrypt()
+		{
+			if (!HasSelection) return;
+			CommandSpecification spec;
+			Done(this.FileOp.DoDecryptFile(this.Folder, this.Selected, out spec), "Decrypt");
+		}
+
+		public bool DecryptCheck()
+		{
+			if (!HasSelection) return false;
+			foreach (DictationReference d in this.Selected)
+			{
+				if (d.IsEncrypted) return true;
+			}
+			return false;
+		}
+		#endregion
+
+		#region 文書
+		public void OpenDocument()
+		{
+			if (!HasOneSelection) return;
+			CommandSpecification spec;
+			Done(this.FileOp.OpenDocument(this.Folder, this.Selected[0], out spec), "OpenDocument");
+		}
+
+		public bool OpenDocumentCheck() { return HasOneSelection && !string.IsNullOrEmpty(this.Selected[0].LinkFilePath); }
+
+		public void AssociateWithDocument()
+		{
+			if (!HasOneSelection) return;
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				if (dialog.ShowDialog(this.Owner) != DialogResult.OK) return;
+				CommandSpecification spec;
+				Done(this.FileOp.AssociateDocument(dialog.FileName, this.Folder, this.Selected[0], out spec), "AssociateWithDocument");
+			}
+		}
+
+		public bool AssociateWithDocumentCheck(bool menu) { return HasOneSelection; }
+
+		public void RemoveAssociationWithDocument()
+		{
+			if (!HasOneSelection) return;
+			CommandSpecification spec;
+			Done(this.FileOp.RemoveAssociateDocument(this.Folder, this.Selected[0], out spec), "RemoveAssociationWithDocument");
+		}
+
+		public bool RemoveAssociationWithDocumentCheck(bool menu) { return OpenDocumentCheck(); }
+		#endregion
+
+		#region ジョブデータ・状態
+		/// <summary>選んだディクテーションのジョブデータを編集する(FileOperation がジョブデータ画面を出す)。</summary>
+		public void EditJobData()
+		{
+			if (!HasOneSelection) return;
+			CommandSpecification spec;
+			Done(this.FileOp.EditDictation(this.Selected[0], out spec, false, true), "EditJobData");
+		}
+
+		public bool EditJobDataCheck() { return HasOneSelection && !this.workArea.PlayEvent.IsRecording; }
+
+		public void ChangeStatus()
+		{
+			if (!HasOneSelection) return;
+			CommandSpecification spec;
+			Done(this.FileOp.EditDictation(this.Selected[0], out spec, true), "ChangeStatus");
+		}
+
+		public bool ChangeStatusCheck() { return HasOneSelection; }
+		#endregion
+
+		#region 終了
+		/// <summary>終了前: 録音中なら保存し、プレーヤを閉じる。</summary>
+		public void Exit()
+		{
+			this.workArea.PlayEvent.Close();
+			if (this.CloseEvent != null)
+			{
+				this.CloseEvent();
+			}
+		}
+
+		public bool ExitCheck() { return true; }
+		#endregion
+
+		/// <summary>同期のファイル操作が失敗したとき、失敗したファイルを知らせる。</summary>
+		public void SyncComandErrorEvent(object sender, SyncCommandErrorEventArgs e)
+		{
+			Log.Output(Log.LogType.WARNING, "FileEventOperation", "SyncComandErrorEvent", e == null ? string.Empty : e.ToString());
+			this.workArea.RefreshList();
+		}
+
+		internal void RaiseSelectSpeaker()
+		{
+			if (this.SelectSpeaekerEvent != null) this.SelectSpeaekerEvent(this, EventArgs.Empty);
+		}
+
+		internal void RaiseDragon(bool enable)
+		{
+			if (this.DragonNaturaly != null) this.DragonNaturaly(enable);
+			if (this.DragonNaturalyForTraining != null) this.DragonNaturalyForTraining(enable);
+		}
+	}
+}

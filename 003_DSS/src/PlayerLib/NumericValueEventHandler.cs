@@ -1,0 +1,4 @@
+namespace DSS.PlayerLib
+{
+	public delegate void NumericValueEventHandler(object sender, NumericValueEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace DSS.PlayerLib
+{
+	internal delegate void PositionChangeEventHandler(object sender, PositionChangeEventArgs e);
+}

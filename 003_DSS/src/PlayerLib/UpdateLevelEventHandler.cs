@@ -1,0 +1,4 @@
+namespace DSS.PlayerLib
+{
+	public delegate void UpdateLevelEventHandler(object sender, UpdateLevelEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace DSS.PlayerLib
+{
+	public delegate void UpdateStateEventHandler(object sender, UpdateStateEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace DSS.PlayerLib
+{
+	public delegate void UpdateVolumeEventHandler(object sender, UpdateVolumeEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace DSS.UtilityLib
+{
+	/// <summary>
+	/// UID更新イベントのハンドラ
+	/// </summary>
+	public delegate void UpdateUIdEventHandler(object sender, UpdateUIdEventArgs e);
+}
