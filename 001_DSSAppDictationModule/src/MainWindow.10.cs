@@ -5,9 +5,13 @@ using DSS.DeviceOperation;
 using DSS.FileOperationLib;
 using OptionManagement;
 using DSS.GUIControlLib;
+using FolderType = DSS.FileOperationLib.FolderType;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
     public partial class MainWindow : System.Windows.Forms.Form
     {
         /// <summary>
@@ -18,28 +22,28 @@ namespace DSS.App.DictationModule
         {
             Log.Output(Log.LogType.INFORMATION, "DictationModule.MainWindow", "DownloadFolderDMenuitem_Click", "DownloadFolderD処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderDMenuItem_Click", "コールされた");
-            wkaDataField.DeviceEvent.DownloadFolder(FolderType.DSS_FOLDER_D);
+            wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderD);
         }
 
         private void downloadFolderEMenuItem_Click(object sender, System.EventArgs e)
         {
             Log.Output(Log.LogType.INFORMATION, "DictationModule.MainWindow", "DownloadFolderEMenuitem_Click", "DownloadFolderE処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderEMenuItem_Click", "コールされた");
-            wkaDataField.DeviceEvent.DownloadFolder(FolderType.DSS_FOLDER_E);
+            wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderE);
         }
 
         private void downloadFolderFMenuItem_Click(object sender, System.EventArgs e)
         {
             Log.Output(Log.LogType.INFORMATION, "DictationModule.MainWindow", "DownloadFolderFMenuitem_Click", "DownloadFolderF処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderFMenuItem_Click", "コールされた");
-            wkaDataField.DeviceEvent.DownloadFolder(FolderType.DSS_FOLDER_F);
+            wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderF);
         }
 
         private void downloadFolderGMenuItem_Click(object sender, System.EventArgs e)
         {
             Log.Output(Log.LogType.INFORMATION, "DictationModule.MainWindow", "DownloadFolderGMenuitem_Click", "DownloadFolderG処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderGMenuItem_Click", "コールされた");
-            wkaDataField.DeviceEvent.DownloadFolder(FolderType.DSS_FOLDER_G);
+            wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderG);
         }
         
         /// <summary>

@@ -19,6 +19,9 @@ using System.Drawing;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
     /// <summary>
     /// メインウィンドウクラス
     /// </summary>
@@ -286,7 +289,7 @@ namespace DSS.App.DictationModule
             Device device = null;
             // Direct recording is started only when the start option asks for it and a new
             // dictation is possible. The window starts minimized, and Shown then begins recording.
-            if ((cfgDirectReceing.uiStartOption == (uint)FileOperation.StartOptionType.CliRec)
+            if ((cfgDirectReceing.uiStartOption == (uint)DSS.FileOperationLib.FileOperation.StartOptionType.CliRec)
                 && wkaDataField.FileEvent.NewDictationCheck(true, out device))
             {
                 // 起動オプションが直接録音OPだったら口述直接に録音待機画面を開かせる
@@ -303,9 +306,9 @@ namespace DSS.App.DictationModule
         /// <param name="e"></param>
         private void MainWindow_Shown(object sender, EventArgs e)
         {
-            // Message 0x4400 is posted so it is handled after Shown returns, once the window is
+            // Message 0x4400 is queued (BeginInvoke: Mono has no PostMessage) so it is handled after Shown returns, once the window is
             // visible.
-            PostMessage(this.Handle, 0x4400, 0, 0);
+            this.BeginInvoke((MethodInvoker)delegate { System.Windows.Forms.Message m = System.Windows.Forms.Message.Create(this.Handle, 0x4400, IntPtr.Zero, IntPtr.Zero); this.WndProc(ref m); });
 
             //実起動でなければ、ここで終了
             if (CommonMethods.ShowMainWindow == false)
@@ -409,7 +412,7 @@ namespace DSS.App.DictationModule
                 WindowState = initWindowState;
                 startRecordingWindow = false;
             }
-            PostMessage(this.Handle, (uint)wkaDataField.FileEvent.MainWindowActiveID, 0, 0);
+            this.BeginInvoke((MethodInvoker)delegate { System.Windows.Forms.Message m = System.Windows.Forms.Message.Create(this.Handle, wkaDataField.FileEvent.MainWindowActiveID, IntPtr.Zero, IntPtr.Zero); this.WndProc(ref m); });
         }
 
         /// <summary>
@@ -819,7 +822,7 @@ namespace DSS.App.DictationModule
         /// 自分用のコンポーネント以外はすべて下回りに送る
         /// </summary>
         /// <param name="m">Formから流れてくるメッセージ</param>
-        protected override void WndProc(ref Message m)
+        protected override void WndProc(ref System.Windows.Forms.Message m)
         {
             // Messages can arrive before wkaDataField exists. These go straight to the base class.
             if (wkaDataField == null)
@@ -998,7 +1001,7 @@ namespace DSS.App.DictationModule
         /// <param name="msg">ウインドウメッセージ</param>
         /// <param name="keyData">入力キー</param>
         /// <returns>処理済みの場合は、true　未処理の場合は、falseを返却</returns>
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
         {
             // All four handlers are evaluated before their results are checked. Each one tests its
             // own key, so at most one of them acts. Returning true stops the key from reaching the

@@ -4,6 +4,9 @@ using System;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
     /// <summary>
     /// ÉÅÉCÉìï“é∏âÊñ ÇÃ
     /// </summary>
@@ -157,6 +160,8 @@ namespace DSS.App.DictationModule
             }
 
             OptionManager opManager = DSS.GUIControlLib.UtilDataManager.GetInstance().OptionManager;
+            // RestoreOptionManagerData reads the optionManager field before SetMailProfile would set it.
+            this.optionManager = opManager;
 
             if (opManager != null)
             {

@@ -15,6 +15,9 @@ using OptionManagement;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
 	public partial class MainWindow : Form
 	{
 		private void OutputLog(Log.LogType type, System.Reflection.MethodBase method, string message)

@@ -3,6 +3,9 @@ using System.Windows.Forms;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
     /// <summary>
     /// MainWindow 
     /// フォーム画面の起動、画面アクションのコントロールを行う

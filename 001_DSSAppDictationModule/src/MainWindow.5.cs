@@ -9,6 +9,9 @@ using DSS.GUIControlLib;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
 		/// <summary>

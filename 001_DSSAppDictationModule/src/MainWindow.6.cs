@@ -18,6 +18,9 @@ using System.IO;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
 	partial class MainWindow
     {
 		private void RestoreOptionManagerData()
@@ -174,7 +177,7 @@ namespace DSS.App.DictationModule
 			windowNormalSize = setSize;
 			#endregion
 
-			UsrWcPlaybackControl playbackControl = UtilDataManager.GetInstance().UsrPlaybackControlWindow;
+			UsrWcPlaybackControlWindow playbackControl = UtilDataManager.GetInstance().UsrPlaybackControlWindow;
 
 			// Toolbars are laid out again only when some saved toolbar coordinate is non-zero.
 			// When all are zero, the designer layout in the top panel stays as it is.

@@ -11,14 +11,22 @@ using DSS.FolderLib;
 
 using DialogResult = System.Windows.Forms.DialogResult;
 using OptionManagement;
+using FolderType = DSS.FileOperationLib.FolderType;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
 	/// <summary>
 	/// DictationModuleのMainのWindowクラスです。
 	/// </summary>
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
+		// ログ出力のクラス名 (Log / UnitDebug)
+		private const string LOGMYNAME = "DictationModule.MainWindow";
+		private const string LOGNAME = "DMMainWindow";
+
 		#region メニュー処理
 
 		#region Editメニュー
@@ -566,23 +574,14 @@ namespace DSS.App.DictationModule
 				if( item == null)
 					continue;
 
-				// Column 0 is shown only for network folders and the device or external folder
-				// types listed below. For every other folder it is left out, whatever its
+				// Column 0 is shown only for network folders and the folders of a connected device
+				// (recorder or external storage). For every other folder it is left out, whatever its
 				// uiEnabled value.
 				if( i == 0)
 				{
 					if(	
 						folder.IsNetworkFolder					|| 
-						folder.FolderType == FolderType.PHONE	||
-						folder.FolderType == FolderType.WALKMAN	||
-						folder.FolderType == FolderType.SLMPHONE||
-						folder.FolderType == FolderType.SLMAUDIO||
-						folder.FolderType == FolderType.MPAP	||
-						folder.FolderType == FolderType.MEMORYMATE||
-						folder.FolderType == FolderType.ND		||
-						folder.FolderType == FolderType.EXTDRV	||
-						folder.FolderType == FolderType.SDCARD	||
-						folder.FolderType == FolderType.MSCUSTOM	)
+						FileOperation.IsDeviceFolder(folder.TargetPath.PathIs)	)
 					{
 						//これらのフォルダでは先頭カラムを表示する
 					}

@@ -18,6 +18,9 @@ using DSS;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
     /// <summary>
     ///データ表示画面
     /// </summary>

@@ -4,10 +4,12 @@ using System.Windows.Forms;
 using DSS.DSSLogger;
 using DSS.WorkflowLib;
 using DSS.GUIControlLib;
-using DSS.UtilityLib;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
 	static class Program
 	{
 		static private ExecuteAuthorize authorize = null;
@@ -18,7 +20,7 @@ namespace DSS.App.DictationModule
 		{
 			Thread.CurrentThread.Name = "DictationModule - Main Thread";
 
-			Log.CreateInstance( ComponentType.COMPONENT_DICTATION );
+			Log.CreateInstance( ComponentType.DictationModule );
 			Thread.GetDomain().UnhandledException += new UnhandledExceptionEventHandler( Application_UnhandledException );
 
 			Application.EnableVisualStyles();
@@ -85,7 +87,7 @@ namespace DSS.App.DictationModule
 				Exception ex = e.ExceptionObject as Exception;
 				// The handler may run before or after Main has set up logging, so it creates the
 				// log instance again.
-				Log.CreateInstance( ComponentType.COMPONENT_DICTATION );
+				Log.CreateInstance( ComponentType.DictationModule );
 				if( ex != null )
 				{
 					Log.Output( Log.LogType.FATAL, "Program", "Application_UnhandledException", "予期せぬエラーによりプログラムを終了します。", ex );

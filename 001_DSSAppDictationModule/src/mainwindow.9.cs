@@ -14,6 +14,9 @@ using DSS.GUIResourceLib;
 
 namespace DSS.App.DictationModule
 {
+	// DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+	using Log = DSS.GUIControlLib.Log;
+
 	/// <summary>
 	/// ディクテーションモジュールのメインウィンドウです。
 	/// </summary>
@@ -839,25 +842,25 @@ namespace DSS.App.DictationModule
             UnitDebug.Write("DMMainWindow", "deviceMenuItem_Click", "コールされた", true, null);
 
 			//DownloadFolderA有効無効チェック
-			this.downloadFolderAMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderType_A);
+			this.downloadFolderAMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderA);
 
 			//DownloadFolderB有効無効チェック
-			this.downloadFolderBMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderType_B);
+			this.downloadFolderBMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderB);
 
 			//DownloadFolderC有効無効チェック
-			this.downloadFolderCMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderType_C);
+			this.downloadFolderCMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderC);
 
 			//DownloadFolderD有効無効チェック
-			this.downloadFolderDMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderType_D);
+			this.downloadFolderDMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderD);
 
 			//DownloadFolderE有効無効チェック
-			this.downloadFolderEMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderType_E);
+			this.downloadFolderEMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderE);
 
 			//DownloadFolderF有効無効チェック
-			this.downloadFolderFMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderType_F);
+			this.downloadFolderFMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderF);
 
 			//DownloadFolderG有効無効チェック
-			this.downloadFolderGMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderType_G);
+			this.downloadFolderGMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderG);
 
 			//DownloadSelectedFiles有効無効チェック
 			this.downloadSelectedFilesMenuItem.Enabled = wkaDataField.DeviceEvent.DownloadSelectedFilesCheck();
@@ -930,7 +933,7 @@ namespace DSS.App.DictationModule
 
 			// Null is passed as the second argument. Folder A and C use the same call with their
 			// own folder type.
-			wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderType_B, null);
+			wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderB, null);
 		}
 
 		///<summary>
@@ -943,7 +946,7 @@ namespace DSS.App.DictationModule
             Log.Output(Log.LogType.METHOD, @"DictationModule.MainWindow", @"DownloadFolderAMenuitem_Click", @"DownloadFolderA処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderAMenuItem_Click", "コールされた", true, null);
 
-			wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderType_A, null);
+			wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderA, null);
 		}
 
 		///<summary>
@@ -956,7 +959,7 @@ namespace DSS.App.DictationModule
             Log.Output(Log.LogType.METHOD, @"DictationModule.MainWindow", @"DownloadFolderCMenuitem_Click", @"DownloadFolderC処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderCMenuItem_Click", "コールされた", true, null);
 
-			wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderType_C, null);
+			wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderC, null);
 		}
 	}
 }

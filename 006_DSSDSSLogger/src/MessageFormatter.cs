@@ -82,17 +82,20 @@ namespace DSS.DSSLogger
 				list.Add(space + "[Exception:StackTrace] " + exception.StackTrace);
 
 				
+				// Mono leaves TargetSite null for some exceptions (e.g. EntryPointNotFoundException from
+				// a native call); "null" is written then instead of throwing while logging.
+				System.Reflection.MethodBase targetSite = exception.TargetSite;
 				list.Add(space + "[Exception:TargetSite.Module] " 
-					+ exception.TargetSite.Module);
+					+ (targetSite != null ? targetSite.Module.ToString() : "null"));
 
 				// A global method has no declaring type, so "null" is written for it.
-				string typeName = (exception.TargetSite.DeclaringType != null)
-					? exception.TargetSite.DeclaringType.FullName : "null";
+				string typeName = (targetSite != null && targetSite.DeclaringType != null)
+					? targetSite.DeclaringType.FullName : "null";
 				
 				list.Add(space + "[Exception:TargetSite.DeclaringType] " 
 					+ typeName);
 				list.Add(space + "[Exception:TargetSite.Name] " 
-					+ exception.TargetSite.Name);
+					+ (targetSite != null ? targetSite.Name : "null"));
 				
 				Exception innerException = exception.InnerException;
 				if(innerException != null)

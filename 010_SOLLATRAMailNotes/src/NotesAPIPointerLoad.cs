@@ -9,22 +9,11 @@ namespace DSS.Mail.Notes
         private static extern IntPtr LoadLibrary(string lpFileName);
 
         /// <summary>
-        /// nnotes.dll を読み込む（読めなければハンドルは IntPtr.Zero のまま）
+        /// nnotes.dll を読み込む（読めなければハンドルは IntPtr.Zero）
         /// </summary>
         private void LoadDll(string dllPath)
         {
-            if (string.IsNullOrEmpty(dllPath))
-            {
-                return;
-            }
-            try
-            {
-                m_hNotesDll = LoadLibrary(dllPath);
-            }
-            catch (DllNotFoundException)
-            {
-                m_hNotesDll = IntPtr.Zero;
-            }
+            m_hNotesDll = LoadLibrary(dllPath);
         }
     }
 }

@@ -535,10 +535,10 @@ namespace LogTool
 								// The delete runs only on an OFF to ON switch, against the newly
 								// saved output path, so a log that stays ON keeps growing across
 								// Set presses.
-								if ((bool)grdComponent.Rows[i].Cells[cGRIDCELLTRACE].Value == true && File.Exists(Path.Combine(this.txtOutputPath.Text.ToString(), grdComponent.Rows[i].Cells[cGRIDCELLCOMPONENT].Value + cLOGEXTENSION)))
+								if ((bool)grdComponent.Rows[i].Cells[cGRIDCELLTRACE].Value == true && File.Exists(Path.Combine(this.txtOutputPath.Text.ToString(), componentEN + ".log")))
 								{
 									//ファイルがあったら消す
-									File.Delete(Path.Combine(this.txtOutputPath.Text.ToString(), grdComponent.Rows[i].Cells[cGRIDCELLCOMPONENT].Value + cLOGEXTENSION));
+									File.Delete(Path.Combine(this.txtOutputPath.Text.ToString(), componentEN + ".log"));
 								} 
 							}
 							//PathのKey上書き

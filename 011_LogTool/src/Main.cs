@@ -1,4 +1,4 @@
-using GUIResource;
+using DSS.GUIResourceLib;
 using System.Collections;
 using System.Data.OleDb;
 using System.Reflection;

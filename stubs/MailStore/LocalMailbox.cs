@@ -24,7 +24,8 @@ namespace Stubs.MailStore
 				root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MailStandIn");
 			m_kindDir = Path.Combine(root, kind);
 			m_owner = string.IsNullOrEmpty(owner) ? "default" : owner;
-			Directory.CreateDirectory(BoxDir(m_owner));
+			// without an owner (address book or probe only) no box is made
+			Directory.CreateDirectory(string.IsNullOrEmpty(owner) ? m_kindDir : BoxDir(m_owner));
 		}
 
 		public string Owner { get { return m_owner; } }
@@ -61,6 +62,7 @@ namespace Stubs.MailStore
 		public List<RecvMailParams> List(DateTime lastDate)
 		{
 			var list = new List<RecvMailParams>();
+			if (!Directory.Exists(BoxDir(m_owner))) return list;
 			string[] dirs = Directory.GetDirectories(BoxDir(m_owner));
 			Array.Sort(dirs, StringComparer.Ordinal);
 			int n = 0;

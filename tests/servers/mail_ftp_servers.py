@@ -68,6 +68,7 @@ def ftp(state, port):
     handler = FTPHandler
     handler.authorizer = authorizer
     handler.passive_ports = range(port + 10, port + 30)
+    handler.auth_failed_timeout = 0
     FTPServer(("127.0.0.1", port), handler).serve_forever()
 
 

@@ -32,8 +32,8 @@ namespace DSS.CommonGUILib
 			textConfirm.UseSystemPasswordChar = true;
 			comboFormat.SetBounds(10, 90, 320, 20);
 			comboFormat.DropDownStyle = ComboBoxStyle.DropDownList;
-			comboFormat.Items.Add(EncryptionFormatType.XMDSS_DES);
-			comboFormat.Items.Add(EncryptionFormatType.XMDSS2_X509);
+			comboFormat.Items.Add(EncryptionFormatType.Standard);
+			comboFormat.Items.Add(EncryptionFormatType.High);
 			comboFormat.SelectedIndex = 0;
 			buttonOK.SetBounds(160, 125, 80, 25);
 			buttonOK.Text = "OK";
@@ -62,7 +62,7 @@ namespace DSS.CommonGUILib
 		/// <summary>選ばれた暗号化方式</summary>
 		public EncryptionFormatType EncryptionFormat
 		{
-			get { return comboFormat.SelectedItem == null ? EncryptionFormatType.XMDSS_DES : (EncryptionFormatType)comboFormat.SelectedItem; }
+			get { return comboFormat.SelectedItem == null ? EncryptionFormatType.Standard : (EncryptionFormatType)comboFormat.SelectedItem; }
 		}
 
 		private void buttonOK_Click(object sender, EventArgs e)

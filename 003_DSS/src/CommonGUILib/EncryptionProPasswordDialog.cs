@@ -10,7 +10,7 @@ namespace DSS.CommonGUILib
 		public EncryptionProPasswordDialog()
 		{
 			comboFormat.Items.Clear();
-			comboFormat.Items.Add(EncryptionFormatType.PRO);
+			comboFormat.Items.Add(EncryptionFormatType.High);
 			comboFormat.SelectedIndex = 0;
 			comboFormat.Enabled = false;
 		}

@@ -45,7 +45,7 @@ namespace DSS.FileOperationLib
     private string encryptPassword = null;
     private string autoEncryptPassword = null;
     private string newName = null;
-    private AudioFormat convertFormat = AudioFormat.DontChange;
+    private AudioFormat convertFormat = AudioFormat.None;
     private System.Collections.ArrayList renameFormat = null;
     private uint renameFormatSeparator = 0;
     private bool autoRename = false;
@@ -95,9 +95,9 @@ namespace DSS.FileOperationLib
         // The DS2-specific encryption format is used only when both the file and the folder are
         // DS2. Otherwise encryptionFormat keeps its default value.
         if ((this.destFolder.EncryptionFormat != null) && (this.workItem.FileFormat == DssFileFormat.DS2) &&
-           (this.destFolder.EncryptionFormat.EncryptionFormatIs == EncryptionFormatType.DS2Format))  
+           (this.destFolder.EncryptionFormat.EncryptionFormatIs == EncryptionFormatType.High))  
         {
-          encryptionFormat = EncryptionFormatType.DS2Format;
+          encryptionFormat = EncryptionFormatType.High;
         }
         if (isPermitEncryption)
         {
@@ -144,7 +144,7 @@ namespace DSS.FileOperationLib
         // setting says.
         if ((this.workItem.FileFormat != DssFileFormat.NON) && (this.destFolder.AutoConversion != null) &&
             (this.destFolder.AutoConversion.Enabled == true) &&
-            (this.destFolder.AutoConversion.Format != AudioFormat.DontChange))
+            (this.destFolder.AutoConversion.Format != AudioFormat.None))
         {
           convertFormat = this.destFolder.AutoConversion.Format;
         }
@@ -456,7 +456,7 @@ namespace DSS.FileOperationLib
     private bool IsProcessConvert()
     {
       bool b = false;
-      if (convertFormat != AudioFormat.DontChange)
+      if (convertFormat != AudioFormat.None)
       {
         // An encrypted item can be converted or re-encrypted only if it will be decrypted first,
         // which requires a decrypt password.
@@ -1624,7 +1624,7 @@ namespace DSS.FileOperationLib
           format = workItem.FileFormat;
         }
         // The target format after conversion decides the encrypted naming, not the source format.
-        if (convertFormat != AudioFormat.DontChange)
+        if (convertFormat != AudioFormat.None)
         {
           format = ToFileFormat(convertFormat);
         }
@@ -1742,29 +1742,33 @@ namespace DSS.FileOperationLib
       DSS.DssFormat.DssFileFormat f = 0;
       switch (format)
       {
-        case AudioFormat.DontChange:
+        // The stored codes of 020's AudioFormat: 15-16 are DSS, 17-19 DSS Pro (DS2), 20-28 WMA,
+        // 1-14 PCM (WAV). The code once named DSS, DSSPro, DS2SP, DS2QP, WMA_32Kbps ...
+        case AudioFormat.None:
           f = DssFileFormat.NON;
           break;
 
-        case AudioFormat.DSS:
-        case AudioFormat.DSSPro:
+        case AudioFormat.DSS63kbps8kHzMonoLP:
+        case AudioFormat.DSS137kbps12kHzMonoSP:
           f = DssFileFormat.DSS;
           break;
 
-        case AudioFormat.DSSPro_LongPlay:
-        case AudioFormat.DS2QP:
-        case AudioFormat.DS2SP:
+        case AudioFormat.DSSPro63kbps8kHzMonoLP:
+        case AudioFormat.DSSPro137kbps12kHzMonoSP:
+        case AudioFormat.DSSPro28kbps16kHzMonoQP:
           f = DssFileFormat.DS2;
           break;
 
-        case AudioFormat.WMA_32Kbps:
-        case AudioFormat.WMA_48Kbps:
-        case AudioFormat.WMA_64Kbps:
-        case AudioFormat.WMA_80Kbps:
-        case AudioFormat.WMA_86Kbps:
-        case AudioFormat.WMA_96Kbps:
-        case AudioFormat.WMA_128Kbps:
-        case AudioFormat.WMA_256Kbps:
+        case AudioFormat.WMA8kbps800kHzMonoCBR:
+        case AudioFormat.WMA16kbps2205kHzMonoCBR:
+        case AudioFormat.WMA32kbps4410kHzMonoCBR:
+        case AudioFormat.WMA48kbps4410kHzMonoCBR:
+        case AudioFormat.WMA12kbps800kHzStereoCBR:
+        case AudioFormat.WMA32kbps2250kHzStereoCBR:
+        case AudioFormat.WMA64kbps4410kHzStereoCBR:
+        case AudioFormat.WMA128kbps4410kHzStereoCBR:
+        case AudioFormat.WMA64kbps4410kHzMonoCBR:
+        case AudioFormat.WMA:
           f = DssFileFormat.WMA;
           break;
 

@@ -250,12 +250,12 @@ namespace DSS.FileOperationLib
             if (srcCfgFolder.uiEncryptionFormat == (uint)optINI.ENCRYPTION_FORMAT.ENCRIPTION_FORMAT_XMDSS2)
             {
                 // Only the one stored value maps to this format.
-                destFolder.EncryptionFormat.EncryptionFormatIs = OptionManagement.EncryptionFormatType.XMDSS2_X509;
+                destFolder.EncryptionFormat.EncryptionFormatIs = OptionManagement.EncryptionFormatType.High;
             }
             else
             {
                 // Every other stored value, including unknown ones, falls back to this format.
-                destFolder.EncryptionFormat.EncryptionFormatIs = OptionManagement.EncryptionFormatType.XMDSS_DES;
+                destFolder.EncryptionFormat.EncryptionFormatIs = OptionManagement.EncryptionFormatType.Standard;
             }
         }
         /// <summary>

@@ -344,7 +344,7 @@ namespace DSS.FileOperationLib
                     {
                         testStr = testStr.Remove(testStr.Length - 1);
                     }
-                    string subPath = testStr.Substring(testStr.LastIndexOf('\\'));
+                    string subPath = testStr.Substring(testStr.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                     string AddStr = deviceManagingID.ToString() + subPath;
                     if (!noticeFolderHelper.IsNofitiedIDString(AddStr.ToLower(), out iTunesItemID))
                     {

@@ -60,7 +60,7 @@ namespace DSS.FileOperationLib
             // The path must contain a backslash, or Substring(0, -1) throws. For example,
             // C:\Docs\a.doc gives the folder C:\Docs, which decides below whether the document is
             // inside a managed folder.
-            string documentPath = documentFile.Substring(0, documentFile.LastIndexOf('\\'));
+            string documentPath = documentFile.Substring(0, documentFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
             Folder folder = null;
             Folder folderSrc = null;
             WorkItemProperties documentWP = null;
@@ -144,11 +144,11 @@ namespace DSS.FileOperationLib
                         }
                         stBuf = new System.Text.StringBuilder(folder.TargetPath);
                         stBuf.Append("\\");
-                        stBuf.Append(documentFile.Substring(documentFile.LastIndexOf('\\') + 1));
+                        stBuf.Append(documentFile.Substring(documentFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1));
                         dstFile = stBuf.ToString();
                         if (File.Exists(dstFile))
                         {
-                            string message = string.Format(Glossary.GetString(1333), dstFile.Substring(dstFile.LastIndexOf('\\') + 1));
+                            string message = string.Format(Glossary.GetString(1333), dstFile.Substring(dstFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1));
                             DialogResult dlgresult = MessageBox.Show(message, Glossary.GetString(2804), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
                             if (dlgresult == DialogResult.No)
@@ -870,7 +870,7 @@ namespace DSS.FileOperationLib
                     }
 
                     filePath = dictationWP.LinkFilePath;
-                    string directoryPath = filePath.Substring(0, filePath.LastIndexOf('\\'));
+                    string directoryPath = filePath.Substring(0, filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
                     // 関連付けドキュメントが存在するかどうか確認
                     if (!System.IO.File.Exists(filePath))

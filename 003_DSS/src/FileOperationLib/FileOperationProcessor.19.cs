@@ -132,7 +132,7 @@ namespace DSS.FileOperationLib
                         // The new path keeps everything up to and including the last backslash of
                         // the old path and swaps only the final segment, for example C:\Data\Old
                         // with name New gives C:\Data\New.
-                        tmpStringBuilder = new StringBuilder(srcFolder.TargetPath.Substring(0, srcFolder.TargetPath.LastIndexOf('\\') + 1));
+                        tmpStringBuilder = new StringBuilder(srcFolder.TargetPath.Substring(0, srcFolder.TargetPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1));
                         tmpStringBuilder.Append(targetFolderRef.TargetName.NameIs);
                         afterPath = tmpStringBuilder.ToString();
                         beforePath = srcFolder.TargetPath;

@@ -61,7 +61,7 @@ namespace DSS.FileOperationLib
 							// If the path has no backslash, lastSepIndex is -1 and Substring(0, 0)
 							// yields "", so only the comment name is used. For "C:\d\a.dss" the
 							// index is 4 and the result is "C:\d\" plus the name.
-							lastSepIndex = newItem.SendItem.LastIndexOf('\\');
+							lastSepIndex = newItem.SendItem.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 							newItem.InstructionComment = newItem.SendItem.Substring(0, lastSepIndex + 1) + aDictation.InstructionCommentName;
 							// A missing or unreadable recognized document only leaves
 							// VoiceRecognizedDocument unset. The dictation is still queued for
@@ -106,7 +106,7 @@ namespace DSS.FileOperationLib
 							newItem.SendItem = aDictation.FilePath;
 							newItem.ManagementFile = DictationXML.GetManagementFileName(aDictation.FilePath);
 							int lastSepIndex = -1;
-							lastSepIndex = newItem.SendItem.LastIndexOf('\\');
+							lastSepIndex = newItem.SendItem.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 							newItem.InstructionComment = newItem.SendItem.Substring(0, lastSepIndex + 1) + aDictation.InstructionCommentName;
 
 							try {

@@ -621,7 +621,7 @@ namespace DSS.FileOperationLib
 
                 FileCopyAutoConvert proc = new FileCopyAutoConvert(destFolderRef, workItem);
                 proc.displayEncryptDialog += new FileCopyAutoConvert.DisplayEnprypDialogEventHandler(FileCopyAutoConvert_DisplayEncryptDialog);
-                proc.ConvertFormat = OptionManagement.AudioFormat.UNKNOWN;
+                proc.ConvertFormat = OptionManagement.AudioFormat.None;
                 proc.CheckEncryptPassword();
 
                 proc.AutoRename = autoRename;
@@ -738,7 +738,7 @@ namespace DSS.FileOperationLib
 
                         // 自動変換対応
                         if (destFolderRef.AutoConversion != null && destFolderRef.AutoConversion.Enabled
-                            && destFolderRef.AutoConversion.Format != OptionManagement.AudioFormat.UNKNOWN)
+                            && destFolderRef.AutoConversion.Format != OptionManagement.AudioFormat.None)
                         {
                             WorkItemProperties convertedItem = null;
                             CopyToManageFolder_FormatConvert(
@@ -787,7 +787,7 @@ namespace DSS.FileOperationLib
             this.CreateFolderReference(out destFolderRef, destFolder);
             if (destFolderRef == null
                 || destFolderRef.AutoConversion == null || !destFolderRef.AutoConversion.Enabled
-                || destFolderRef.AutoConversion.Format == AudioFormat.UNKNOWN)
+                || destFolderRef.AutoConversion.Format == AudioFormat.None)
             {
                 return ResultCode.INVALID_OPERATION;
             }
@@ -956,7 +956,7 @@ namespace DSS.FileOperationLib
         private bool FileCopyAutoConvert_DisplayEncryptDialog(out string passward, out OptionManagement.EncryptionFormatType encryptFormat, string name, DssFileFormat fileFormat)
         {
             passward = String.Empty;
-            encryptFormat = OptionManagement.EncryptionFormatType.PRO;
+            encryptFormat = OptionManagement.EncryptionFormatType.High;
             bool ret = false;
 
             EncryptionPasswordDialog dialog = null;

@@ -323,7 +323,9 @@ namespace DSS.FileOperationLib
                                         convertFileOpe.AutoRename = false;
                                     }
 
-                                    convertFileOpe.ConvertFormat = OptionManagement.AudioFormat.E_WMA;
+                                    // The code named E_WMA, which 020's AudioFormat does not have; the WMA stored code
+                                    // for 44.1 kHz 32 kbps mono is taken (a guess at the old value).
+                                    convertFileOpe.ConvertFormat = OptionManagement.AudioFormat.WMA32kbps4410kHzMonoCBR;
                                     WorkItemProperties workitem = null;
                                     WorkItemProperties oldItem = null;
                                     convertFileOpe.Execute(true, out workitem, out oldItem);

@@ -451,8 +451,10 @@ namespace DSS.FileOperationLib
 
                         // 暗号化パスワードチェック
                         cmd.displayEncryptDialog += new FileCopyAutoConvert.DisplayEnprypDialogEventHandler(displayEncryptDialog_forEndEditDictation);
-                        // OTHERS is set before the password check and before Execute.
-                        cmd.ConvertFormat = OptionManagement.AudioFormat.OTHERS;
+                        // No conversion is set before the password check and before Execute. (The code
+                        // named OTHERS, which 020's AudioFormat does not have; None is its "no
+                        // conversion".)
+                        cmd.ConvertFormat = OptionManagement.AudioFormat.None;
                         cmd.CheckEncryptPassword();
                         DSS.DictationLib.WorkItemProperties newItem2 = null;
                         DSS.DictationLib.WorkItemProperties wiOrig = null;

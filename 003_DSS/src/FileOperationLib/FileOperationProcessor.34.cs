@@ -295,7 +295,7 @@ namespace DSS.FileOperationLib
 		    var fileCopy = new FileCopyAutoConvert(destinationRef, itemToMove)
 		    {
 		        UpdateProgress = null,
-		        ConvertFormat = OptionManagement.AudioFormat.Unknown
+		        ConvertFormat = OptionManagement.AudioFormat.None
 		    };
 
 		    DictationLib.WorkItemProperties pDestinationItem = null;

@@ -549,7 +549,7 @@ namespace DSS.FileOperationLib
 			}
 			try
 			{
-				if (DssCryptMulti.EncryptFile(linkWorkitem.FilePath, linkWorkitem.FilePath, password, null, 0, false, EncryptionFormatType.XMDSS_DES) != DssHeaderResult.Success)
+				if (DssCryptMulti.EncryptFile(linkWorkitem.FilePath, linkWorkitem.FilePath, password, null, 0, false, EncryptionFormatType.Standard) != DssHeaderResult.Success)
 				{
 					return ResultCode.CryptoFailed;
 				}

@@ -10,6 +10,7 @@ using DSS.FolderLib;
 using DSS.DictationLib;
 using DSS.FileOperationLib;
 using DSS.GUIResourceLib;
+using DSS.CommonGUILib;
 using DSS.WorkflowLib;
 using DSS.FileOperationLib.Log;
 
@@ -144,13 +145,13 @@ namespace DSS.FileOperationLib
                         }
                         else if (result == 0x5) //Access Denied.
                         {
-                            MessageBox.Show(Glossary.GetString((uint)ResourceID.FLDOP_NODIRECTORY_NETWORK_ACCESSDENIED_MSG));
+                            MessageBox.Show(Glossary.GetString((int)ResourceID.FLDOP_NODIRECTORY_NETWORK_ACCESSDENIED_MSG));
                             Logging.Info(CLASSNAME, "FolderExistForNetwork", "Access Denied ");
                             return FileOperationProcessor.ResultDirectryFind.ErrorCertification;
                         }
                         else
                         {
-                            MessageBox.Show(Glossary.GetString((uint)ResourceID.FLDOP_CANNOT_CONNECT_NETWORK_AGAIN_TITLE));
+                            MessageBox.Show(Glossary.GetString((int)ResourceID.FLDOP_CANNOT_CONNECT_NETWORK_AGAIN_TITLE));
                         }
                     }
                 }

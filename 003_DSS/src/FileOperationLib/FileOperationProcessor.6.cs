@@ -767,7 +767,7 @@ namespace DSS.FileOperationLib
 
                     // The folder path is everything before the last backslash. For C:\Rec\a.dss it
                     // is C:\Rec.
-                    workItem.FolderPath = fileInfo.FullName.Substring(0, fileInfo.FullName.LastIndexOf('\\'));
+                    workItem.FolderPath = fileInfo.FullName.Substring(0, fileInfo.FullName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                     workItem.GUID = Guid.NewGuid();
                     workItem.InstructionCommentName = "";
                     workItem.LastSentInfo = null;

@@ -168,7 +168,7 @@ namespace DSS.FileOperationLib
                     workItem.FileSize = fileInfo.Length;
                     // Everything before the last backslash; the path must use backslashes as
                     // separators.
-                    workItem.FolderPath = fileInfo.FullName.Substring(0, fileInfo.FullName.LastIndexOf('\\'));
+                    workItem.FolderPath = fileInfo.FullName.Substring(0, fileInfo.FullName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                     // Every call makes a fresh GUID, so building twice for one file gives two
                     // different identities.
                     workItem.GUID = Guid.NewGuid();
@@ -467,7 +467,7 @@ namespace DSS.FileOperationLib
             workItem.FileName = fileInfo.Name;
             workItem.FileSize = fileInfo.Length;
             workItem.FolderPath = fileInfo.FullName;
-            workItem.FolderPath = workItem.FolderPath.Substring(0, workItem.FolderPath.LastIndexOf('\\'));
+            workItem.FolderPath = workItem.FolderPath.Substring(0, workItem.FolderPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
             // Documents get an empty GUID, unlike dictations, which always get a new one.
             workItem.GUID = Guid.Empty;
             workItem.IndexMark = null;

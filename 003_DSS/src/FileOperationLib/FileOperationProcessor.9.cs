@@ -13,6 +13,7 @@ using DSS.DictationXMLLib;
 using DSS.DssFormat;
 using DSS.FileOperationLib.Log;
 using DSS.FolderLib;
+using DSS.Mail;
 using DSS.PlayerLib;
 using DSS.UtilityLib;
 using DSS.WorkflowLib;
@@ -512,7 +513,7 @@ namespace DSS.FileOperationLib
                     senderInformation.Name = string.Empty;
                     senderInformation.addressName = targetDictationItem.ReceiveInfo.EMail.From;
                     senderInformation.profileID = targetDictationItem.ReceiveInfo.EMail.ProfileID;
-                    senderInformation.profileType = AuthorRuleSendType.MAIL;
+                    senderInformation.profileType = AuthorRuleSendType.Email;
                 }
                 else if (targetDictationItem.ReceiveInfo.FTP != null)
                 {
@@ -638,7 +639,7 @@ namespace DSS.FileOperationLib
                 {
                     // Mail senders are matched by address comparison. FTP senders are matched by
                     // profile ID.
-                    if (senderInfo.profileType == AuthorRuleSendType.MAIL && rule.clsMailSender != null && rule.uiSenderType == 1)
+                    if (senderInfo.profileType == AuthorRuleSendType.Email && rule.clsMailSender != null && rule.uiSenderType == 1)
                     {
                         bool result = IsSameMailAddressForRouting(rule.clsMailSender, senderInfo.addressName);
                         if (result == true)
@@ -655,7 +656,7 @@ namespace DSS.FileOperationLib
                                 AddressInformation addressData = new AddressInformation();
                                 addressData.Name = rule.clsMailSender.strName;
                                 addressData.addressName = rule.clsMailSender.strEmailAddress;
-                                addressData.profileType = AuthorRuleSendType.MAIL;	// 送信元はメールのみのため
+                                addressData.profileType = AuthorRuleSendType.Email;	// 送信元はメールのみのため
 
                                 uint tmpNotesID = 0; // NotesIDがBase32768に対応していないため整数型から文字列型へ変更
                                 // The Notes ID is stored as a string and parsed to uint. Text that
@@ -758,7 +759,7 @@ namespace DSS.FileOperationLib
             foreach (CfgWfAuthorRuleDetail rule in src.cntAuthorRuleList)
             {
                 bool findFlag = false;
-                if (senderInformation.profileType == AuthorRuleSendType.MAIL && rule.uiSenderType == 1 && rule.clsMailSender != null)
+                if (senderInformation.profileType == AuthorRuleSendType.Email && rule.uiSenderType == 1 && rule.clsMailSender != null)
                 {
                     findFlag = IsSameMailAddressForRouting(rule.clsMailSender, senderInformation.addressName);
                 }
@@ -807,7 +808,7 @@ namespace DSS.FileOperationLib
                         address.profileType = (AuthorRuleSendType)destination.uiProfileType;
                         address.addressType = (AddressInformation.AddressTypeNum)destination.uiAddressType;
                         address.Name = destination.strName;
-                        if (address.profileType == AuthorRuleSendType.MAIL)
+                        if (address.profileType == AuthorRuleSendType.Email)
                         {
                             address.addressName = destination.strEmailAddress;
                             address.profileID = destination.uiProfile;
@@ -867,7 +868,7 @@ namespace DSS.FileOperationLib
                 foreach (CfgWfMailAddressInfo cfgWfmail in (ArrayList)arrAdl[index])
                 {
                     AddressInformation address = new AddressInformation();
-                    address.profileType = AuthorRuleSendType.MAIL;
+                    address.profileType = AuthorRuleSendType.Email;
                     address.Name = cfgWfmail.strName;
                     string destinationAddressName = cfgWfmail.strEmailAddress;
                     CfgMfEmailProfile emailProfile = (CfgMfEmailProfile)igaigaMap[cfgWfmail.uiProfile];

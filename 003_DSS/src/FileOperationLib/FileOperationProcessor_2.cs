@@ -128,7 +128,7 @@ namespace DSS.FileOperationLib
                         new FileCopyAutoConvert(new FolderReference(destFolder.TargetPath, destFolder.MyFolderType), props);
                     // The restore keeps the original format and the original file name. AutoRename
                     // starts off and is set only when a clash is found below.
-                    formulateWorkItemCopy.ConvertFormat = AudioFormat.NONE;
+                    formulateWorkItemCopy.ConvertFormat = AudioFormat.None;
                     formulateWorkItemCopy.AutoRename = false;
                     formulateWorkItemCopy.NewName = System.IO.Path.GetFileName(props.OriginalLocation);
 
@@ -399,7 +399,7 @@ namespace DSS.FileOperationLib
                     // ファイル操作クラス
                     FileCopyAutoConvert formulateWorkItemCopy =
                         new FileCopyAutoConvert(new FolderReference(destFolder.TargetPath, destFolder.MyFolderType), props);
-                    formulateWorkItemCopy.ConvertFormat = AudioFormat.NONE;
+                    formulateWorkItemCopy.ConvertFormat = AudioFormat.None;
                     formulateWorkItemCopy.AutoRename = false;
                     formulateWorkItemCopy.NewName = System.IO.Path.GetFileName(props.OriginalLocation);
 

@@ -110,6 +110,22 @@ namespace DSS.FileOperationLib
         }
 
         /// <summary>
+        /// The file name of a path (as System.IO.Path).
+        /// </summary>
+        public static string GetFileName(string path)
+        {
+            return Path.GetFileName(path);
+        }
+
+        /// <summary>
+        /// The file name of a path without its extension (as System.IO.Path).
+        /// </summary>
+        public static string GetFileNameWithoutExtension(string path)
+        {
+            return Path.GetFileNameWithoutExtension(path);
+        }
+
+        /// <summary>
         /// Keeps a path to at most 250 characters by cutting only the file name. The directory and
         /// extension are kept. Returns true only when the path was changed.
         /// </summary>

@@ -33,7 +33,6 @@ namespace DSS.FileOperationLib
     CANCEL_PROCESS = CANCELED,
     INFO_OPERATION_CANCELLED = CANCELED,
     UserIntentionalCancelRequest = CANCELED,
-    ABORTED = CANCELED,
     Excution_Stop = CANCELED,
     INVALID_PARAMETER = 3,
     InvalidArgument = INVALID_PARAMETER,
@@ -383,5 +382,7 @@ namespace DSS.FileOperationLib
     ValidateMySelf = 130,
     WarningMutexError = 131,
     Warning_OpenProcessing = 132,
+    // a run that stopped without a user cancel (the copy's "no dialog applied"): not CANCELED
+    ABORTED = 133,
   }
 }

@@ -3,6 +3,8 @@ using DSS.FileOperationLib;
 
 namespace DSS.GUIControlLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
+
 	/// <summary>
 	/// モジュールのファイル操作(003 FileOperation)を一つ用意して渡す。
 	/// </summary>

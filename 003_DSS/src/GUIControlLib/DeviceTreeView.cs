@@ -85,7 +85,7 @@ namespace DSS.GUIControlLib
 				foreach (TreeNode node in DictationTreeView.AllNodes(this.tree.Nodes))
 				{
 					FolderReference folder = node.Tag as FolderReference;
-					if (folder != null && node.Parent != null)
+					if (folder != null && (node.Parent != null || folder.FolderType != FolderType.DeviceRoot))
 					{
 						list.Add(folder);
 					}

@@ -8,6 +8,8 @@ using DSS.GUIResourceLib;
 
 namespace DSS.GUIControlLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
+
 	/// <summary>
 	/// 操作グループの共通部分: 作業領域の選択(フォルダ・ディクテーション)と FileOperation、非同期完了の受け口。
 	/// </summary>

@@ -1,10 +1,11 @@
 using System;
 using System.Windows.Forms;
 using DSS.PlayerLib;
-using ResultCode = DSS.PlayerLib.ResultCode;
 
 namespace DSS.GUIControlLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
+
 	/// <summary>
 	/// 再生バーのボタン操作(停止・先頭/末尾・ノイズキャンセル・スピーカ)をプレーヤへ渡す。
 	/// </summary>

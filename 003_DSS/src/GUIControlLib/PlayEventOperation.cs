@@ -5,10 +5,11 @@ using DSS.DictationLib;
 using DSS.FileOperationLib;
 using DSS.FolderLib;
 using DSS.PlayerLib;
-using ResultCode = DSS.PlayerLib.ResultCode;
 
 namespace DSS.GUIControlLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
+
 	/// <summary>
 	/// 再生メニューと再生バー: 一覧で選んだディクテーションをプレーヤ(003 Player)で開いて再生し、
 	/// 新規口述の録音もここで受け持つ。
@@ -184,9 +185,9 @@ namespace DSS.GUIControlLib
 			{
 				password = null;
 			}
-			DSS.PlayerLib.ResultCode result = p.OpenDictation(dictation, password, OpenMode.Play, true);
+			DSS.FileOperationLib.ResultCode result = p.OpenDictation(dictation, password, OpenMode.Play, true);
 			Log.Output(Log.LogType.INFO, "PlayEventOperation", "Open", result.ToString());
-			if (result != DSS.PlayerLib.ResultCode.Success)
+			if (result != DSS.FileOperationLib.ResultCode.Success)
 			{
 				return false;
 			}

@@ -18,5 +18,11 @@ namespace DSS.GUIControlLib
 		{
 			get { return (ControlPanel)this.Control; }
 		}
+
+		/// <summary>再生バーは自分の大きさのまま載せる。</summary>
+		public override System.Drawing.Size GetPreferredSize(System.Drawing.Size constrainingSize)
+		{
+			return this.Size;
+		}
 	}
 }

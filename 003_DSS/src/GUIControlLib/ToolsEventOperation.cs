@@ -67,7 +67,7 @@ namespace DSS.GUIControlLib
 					OptionManager option = UtilDataManager.GetInstance().OptionManager;
 					TransferOperation transfer = new TransferOperation(option);
 					TransferOperationExec exec;
-					TransferResult result = transfer.Initialize(UtilDataManager.GetInstance().Module, enumSystemType.Standalone, option, out exec);
+					TransferResult result = transfer.Initialize(UtilDataManager.GetInstance().Module, SystemType.Standalone, option, out exec);
 					Log.Output(Log.LogType.INFO, "ToolsEventOperation", "Transfer", result.ToString());
 					this.transferOperation = transfer;
 				}
@@ -167,7 +167,7 @@ namespace DSS.GUIControlLib
 			HotkeyReadXMLData();
 		}
 
-		/// <summary>キーボード設定のホットキー割り当てを画面のメニューへ知らせる。</summary>
+		/// <summary>キーボード設定のコマンドごとの割り当て(コマンド番号, キー)を画面のメニューへ知らせる。</summary>
 		public void HotkeyReadXMLData()
 		{
 			UtilDataManager manager = UtilDataManager.GetInstance();
@@ -176,7 +176,21 @@ namespace DSS.GUIControlLib
 			{
 				manager.OptionManager.GetCfgUsKeyboard(out keyboard);
 			}
-			Log.Output(Log.LogType.DEBUG, "ToolsEventOperation", "HotkeyReadXMLData", keyboard == null ? "no keyboard settings" : "keyboard settings read");
+			if (keyboard == null)
+			{
+				return;
+			}
+			foreach (DictionaryEntry category in keyboard.cntCategory)
+			{
+				foreach (object item in (ArrayList)category.Value)
+				{
+					CfgUsKeyboardCommand command = item as CfgUsKeyboardCommand;
+					if (command != null && command.uiStorake != 0)
+					{
+						RaiseHotkeyRefresh(command.uiName, command.uiStorake);
+					}
+				}
+			}
 		}
 
 		internal void RaiseHotkeyRefresh(uint name, uint stroke)

@@ -8,6 +8,8 @@ using DSS.FolderLib;
 
 namespace DSS.GUIControlLib
 {
+	using ResultCode = DSS.FileOperationLib.ResultCode;
+
 	/// <summary>
 	/// メイン画面の作業領域: 左にフォルダツリー(PC と録音機)、右に一覧、下に情報ペイン。
 	/// 画面のメニューとボタンは各 *Event(操作グループ)を呼び、操作グループが FileOperation・Player・
@@ -44,6 +46,8 @@ namespace DSS.GUIControlLib
 		private DataGridViewCellEventHandler cellClickEvent;
 		private EventHandler selectionChangedEvent;
 		private bool initialized;
+		private bool deviceTreeSelected;
+		private readonly Dictionary<object, List<FolderReference>> deviceFolders = new Dictionary<object, List<FolderReference>>();
 		private EventOperation.FolderSelectorDelegate folderSelector;
 		private Func<DictationReference, int> splitPositionProvider;
 
@@ -111,6 +115,7 @@ namespace DSS.GUIControlLib
 			this.dictationTree.ChangeFolder += this.dictationTree_ChangeFolder;
 			this.dictationTree.Tree.AfterSelect += delegate(object sender, TreeViewEventArgs e)
 			{
+				this.deviceTreeSelected = false;
 				if (this.afterSelectEvent != null)
 				{
 					this.afterSelectEvent(sender, e);
@@ -118,6 +123,7 @@ namespace DSS.GUIControlLib
 			};
 			this.deviceTree.Tree.AfterSelect += delegate(object sender, TreeViewEventArgs e)
 			{
+				this.deviceTreeSelected = true;
 				this.dictationTree_ChangeFolder();
 			};
 			this.contentsList.CurrentView.CellClick += delegate(object sender, DataGridViewCellEventArgs e)
@@ -294,10 +300,9 @@ namespace DSS.GUIControlLib
 			fileOperation.PCFolderAdded += folderChanged;
 			fileOperation.PCFolderDeleted += folderChanged;
 			fileOperation.PCFolderChanged += folderChanged;
-			DeviceFolderStatusChangedEventHandler deviceChanged = delegate { InvokeOnUI(RefreshFolders); };
-			fileOperation.DeviceFolderAdded += deviceChanged;
-			fileOperation.DeviceFolderDeleted += deviceChanged;
-			fileOperation.DeviceFolderChanged += deviceChanged;
+			fileOperation.DeviceFolderAdded += delegate(object sender, DeviceFolderStatusChangedEventArgs e) { InvokeOnUI(delegate { SetDeviceFolders(e, true); }); };
+			fileOperation.DeviceFolderChanged += delegate(object sender, DeviceFolderStatusChangedEventArgs e) { InvokeOnUI(delegate { SetDeviceFolders(e, true); }); };
+			fileOperation.DeviceFolderDeleted += delegate(object sender, DeviceFolderStatusChangedEventArgs e) { InvokeOnUI(delegate { SetDeviceFolders(e, false); }); };
 			RefreshFolderEventHandler refreshed = delegate { InvokeOnUI(RefreshList); };
 			fileOperation.ManualRefreshFolderNotice += refreshed;
 			fileOperation.AutoRefreshFolderNotice += refreshed;
@@ -348,25 +353,33 @@ namespace DSS.GUIControlLib
 			{
 				return;
 			}
-			List<FolderReference> pc = new List<FolderReference>();
-			List<FolderReference> devices = new List<FolderReference>();
-			foreach (FolderReference folder in folders)
-			{
-				if (folder.FolderType == FolderType.DeviceManager || folder.FolderType == FolderType.DeviceRoot)
-				{
-					if (folder.FolderType == FolderType.DeviceRoot || (folder.SubFolders != null && folder.SubFolders.Count > 0))
-					{
-						devices.Add(folder);
-					}
-				}
-				else
-				{
-					pc.Add(folder);
-				}
-			}
-			this.dictationTree.SetFolders(pc);
-			this.deviceTree.SetFolders(devices);
+			this.dictationTree.SetFolders(folders);
 			RefreshList();
+		}
+
+		/// <summary>録音機のフォルダ(録音機ごとのルートとその下)を覚え直し、録音機ツリーを作り直す。</summary>
+		private void SetDeviceFolders(DeviceFolderStatusChangedEventArgs e, bool connected)
+		{
+			object key = (object)e.TargetDevice ?? this;
+			if (connected && e.TargetFolders != null)
+			{
+				this.deviceFolders[key] = new List<FolderReference>(e.TargetFolders);
+			}
+			else
+			{
+				this.deviceFolders.Remove(key);
+			}
+			List<FolderReference> all = new List<FolderReference>();
+			foreach (List<FolderReference> list in this.deviceFolders.Values)
+			{
+				all.AddRange(list);
+			}
+			this.deviceTree.SetFolders(all);
+			if (this.deviceTreeSelected)
+			{
+				this.deviceTreeSelected = this.deviceTree.SelectedFolder != null;
+				RefreshList();
+			}
 		}
 
 		/// <summary>選んだフォルダのディクテーションで一覧を作り直す。</summary>
@@ -415,7 +428,7 @@ namespace DSS.GUIControlLib
 		{
 			get
 			{
-				if (this.deviceTree.FocusedPane && this.deviceTree.SelectedFolder != null)
+				if (this.deviceTreeSelected && this.deviceTree.SelectedFolder != null)
 				{
 					return this.deviceTree.SelectedFolder;
 				}

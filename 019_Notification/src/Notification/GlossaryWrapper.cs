@@ -8,7 +8,7 @@ namespace Notification
 		/// <summary>
 		/// GlossaryLibクラスのインスタンス
 		/// </summary>
-		private static GlossaryLibrary.api instance;
+		private static GlossaryLibrary.IGlossaryApi instance;
 
 		/// <summary>
 		/// コンストラクタ(インスタンス生成を許可しない)
@@ -25,22 +25,22 @@ namespace Notification
         /// <returns>初期化可否</returns>
 		internal static bool Initialize(string loc, string lang)
 		{
-			// Any result other than the three listed cases yields false. GLOSS_OBJECT_CREATE_FAIL
-			// is also counted as success, so the caller gets true for it.
-			GlossaryLibrary.OlyDataKeep.GlossaryResult result = GlossaryLibrary.OlyDataKeep.GlossaryResult.GLOSS_NONE_ERROR;
+			// Any result other than the three listed cases yields false. DefaultLangNotFound and
+			// AddLangNotFound (ENU text loaded in place of the asked language) count as success.
+			GlossaryLibrary.VelvodorDataKeep.GlossaryResult result = GlossaryLibrary.VelvodorDataKeep.GlossaryResult.Success;
 			bool returnValue = false;
 
-			instance = new GlossaryLibrary.OlyDataKeep();
+			instance = new GlossaryLibrary.VelvodorDataKeep();
 			if (instance != null)
 			{
-				result = instance.OlyCreateGlossInstance(loc, lang);
+				result = instance.VelvodorCreateGlossInstance(loc, lang);
 			}
 
 			switch (result)
 			{
-				case GlossaryLibrary.OlyDataKeep.GlossaryResult.GLOSS_NONE_ERROR:
-				case GlossaryLibrary.OlyDataKeep.GlossaryResult.GLOSS_OBJECT_ALREADY_CREATE:
-				case GlossaryLibrary.OlyDataKeep.GlossaryResult.GLOSS_OBJECT_CREATE_FAIL:
+				case GlossaryLibrary.VelvodorDataKeep.GlossaryResult.Success:
+				case GlossaryLibrary.VelvodorDataKeep.GlossaryResult.DefaultLangNotFound:
+				case GlossaryLibrary.VelvodorDataKeep.GlossaryResult.AddLangNotFound:
 					returnValue = true;
 					break;
 			}

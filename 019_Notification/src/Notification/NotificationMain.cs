@@ -321,7 +321,7 @@ namespace Notification
                     if (File.Exists(dssPath) == false) { continue; }
 
                     DSS.DictationLib.DictationReference dictation = null;
-                    DSS.FileOperationLib.FileOperation.GetDictationFromPath(dssPath, ref dictation);
+                    DSS.FileOperationLib.FileOperation.GetDictationFromPath(dssPath, out dictation);
                     // A dictation that cannot be read or has an empty GUID is skipped without
                     // being recorded, so it is tried again on the next pass.
                     if (dictation == null || dictation.GUID == System.Guid.Empty)
@@ -339,8 +339,8 @@ namespace Notification
                         this.newNotifiedData.Add(dictation.GUID);
 
                         if (this.option.EveryTimeRecordingFinished == true &&
-                            dictation.DictationProcess == DSS.DictationProcess.Executing &&
-                            dictation.DictationStatus == DSS.DictationStatus.Recording)
+                            dictation.DictationProcess == DSS.DictationProcess.Recording &&
+                            dictation.DictationStatus == DSS.DictationStatus.Inprogress)
                         {
                         }
                         else

@@ -188,7 +188,7 @@ namespace Notification
 			// the one instance is reused for the life of the process.
 			if (logging == null)
 			{
-				logging = LogManager.GetFileLogger(ComponentType.Notification);
+				logging = LogManager.GetFileLogger(ComponentType.NotificationManager);
 			}
 		}
 	}

@@ -4,8 +4,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using SOLLATRA.GUIResourceLib;
-using SOLLATRA.UpdateManagerLibrary;
+using DSS.GUIResourceLib;
+using DSS.UpdateManagerLibrary;
 
 namespace UpdateManager
 {
@@ -248,7 +248,7 @@ namespace UpdateManager
                         case ModuleStatus.Completed:
                             notifyIcon.ShowBalloonTip(30, Glossary.GetString(20008), Glossary.GetString(20018), ToolTipIcon.Info); 
                             break;
-                        case ModuleStatus.Error:
+                        case ModuleStatus.Failed:
                             notifyIcon.ShowBalloonTip(30, Glossary.GetString(20008), Glossary.GetString(20017), ToolTipIcon.Error);
                             break;
                     }
@@ -361,20 +361,18 @@ namespace UpdateManager
             {
                 return;
             }
-            // The new status is stored before the switch, so Checking, Waiting and Executing also
-            // become current while leaving the icon unchanged.
+            // The new status is stored before the switch, so a status without an icon also
+            // becomes current while leaving the icon unchanged.
             _iconStatus = status;
 
             switch (status)
             {
-                case ModuleStatus.Checking:
-                    return;
                 case ModuleStatus.None:
                     animTimer.Stop();
                     notifyIcon.Icon = null;
                     notifyIcon.Text = string.Empty;
                     return;
-                case ModuleStatus.Pause:
+                case ModuleStatus.Suspended:
                     animTimer.Stop();
                     notifyIcon.Icon = _iconCollection.PauseIcon;
                     return;
@@ -382,7 +380,7 @@ namespace UpdateManager
                     animTimer.Stop();
                     notifyIcon.Icon = _iconCollection.SuccessIcon;
                     return;
-                case ModuleStatus.Error:
+                case ModuleStatus.Failed:
                     animTimer.Stop();
                     notifyIcon.Icon = _iconCollection.ErrorIcon;
                     return;
@@ -395,8 +393,6 @@ namespace UpdateManager
                     // “动画计时器”需要启动后才触发事件。
                     animTimer_Tick(animTimer, EventArgs.Empty);
                     return;
-                case ModuleStatus.Waiting:
-                case ModuleStatus.Executing:
                 default:
                     return;
             }
@@ -564,10 +560,10 @@ namespace UpdateManager
                 case ModuleStatus.Completed:
                     tipText = Glossary.GetString(20016);
                     break;
-                case ModuleStatus.Error:
+                case ModuleStatus.Failed:
                     tipText = Glossary.GetString(20015);
                     break;
-                case ModuleStatus.Pause:
+                case ModuleStatus.Suspended:
                     tipText = Glossary.GetString(20034);
                     break;
             }

@@ -4,8 +4,9 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using SOLLATRA.UpdateManagerLibrary;
-using SOLLATRA.GUIResourceLib;
+using DSS.UpdateManagerLibrary;
+using DSS.GUIResourceLib;
+using GUIResourceLib = DSS.GUIResourceLib;
 
 namespace UpdateManager
 {
@@ -174,8 +175,8 @@ namespace UpdateManager
 			// Update runs first so the row exists before it is selected.
 			Update(info);
 
-			if( status == ModuleStatus.Complete
-			 || status == ModuleStatus.Downloaded
+			if( status == ModuleStatus.Completed
+			 || status == ModuleStatus.Failed
 			  )
 			{
 				// ダウンロード完了またはエラーの場合には、そのモジュールを選択状態にする。
@@ -275,9 +276,9 @@ namespace UpdateManager
 			// ステータス欄 (アイコンセット)
 			switch (info.Status)
 			{
-				case ModuleStatus.Complete:		row.Cells[Status.Index].Value = MainForm.Icons.SuccessIcon; break;
+				case ModuleStatus.Completed:		row.Cells[Status.Index].Value = MainForm.Icons.SuccessIcon; break;
 				case ModuleStatus.Downloading:	row.Cells[Status.Index].Value = GetNextDownloadingAnimationIcon(); break;
-				case ModuleStatus.Downloaded:	row.Cells[Status.Index].Value = MainForm.Icons.ErrorIcon; break;
+				case ModuleStatus.Failed:	row.Cells[Status.Index].Value = MainForm.Icons.ErrorIcon; break;
 				case ModuleStatus.Suspended:	row.Cells[Status.Index].Value = MainForm.Icons.PauseIcon; break;
 			}
 
@@ -321,9 +322,9 @@ namespace UpdateManager
 		/// </summary>
 		public void UpdateButtons()
 		{
-            // With nothing selected, status stays Preparing. Resume is then visible but disabled,
+            // With nothing selected, status stays None. Resume is then visible but disabled,
             // and Execute is disabled because the status is not Complete.
-            ModuleStatus status = ModuleStatus.Preparing; 
+            ModuleStatus status = ModuleStatus.None; 
 			ModuleInformation selected = Model.GetModuleInformation(this.GetSelectedItem());
 
 			if(selected != null)
@@ -337,11 +338,11 @@ namespace UpdateManager
 			// 中断／再開の表示切り替え
 			btnSuspend.Visible	= (status == ModuleStatus.Downloading)		? true : false;	
 			// Suspend, Retry and Resume share the same location, so exactly one is visible.
-			// Downloading shows Suspend, Downloaded shows Retry, and any other status shows
+			// Downloading shows Suspend, Failed shows Retry, and any other status shows
 			// Resume.
-			btnRetry.Visible	= (status == ModuleStatus.Downloaded)	? true : false;	
+			btnRetry.Visible	= (status == ModuleStatus.Failed)	? true : false;	
 			btnResume.Visible	= (status != ModuleStatus.Downloading
-								&& status != ModuleStatus.Downloaded)
+								&& status != ModuleStatus.Failed)
 										? true
 										: false;
 
@@ -356,15 +357,15 @@ namespace UpdateManager
 
 			btnResume.Enabled	= (selected != null
 								&& status					!= ModuleStatus.Downloading
-								&& status					!= ModuleStatus.Downloaded
-								&& status					!= ModuleStatus.Complete
+								&& status					!= ModuleStatus.Failed
+								&& status					!= ModuleStatus.Completed
 								&& downloading				== false)
 										? true
 										: false;
 
-			// This needs no selection check, because the Preparing default already fails the
-			// Complete test.
-			btnExecute.Enabled	= (status						== ModuleStatus.Complete
+			// This needs no selection check, because the None default already fails the
+			// Completed test.
+			btnExecute.Enabled	= (status						== ModuleStatus.Completed
 								&& executing					== false)
 										? true
 										: false;

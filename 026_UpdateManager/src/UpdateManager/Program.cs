@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
-using SOLLATRA.GUIResourceLib;
-using SOLLATRA.UpdateManagerLibrary;
+using DSS.GUIResourceLib;
+using DSS.UpdateManagerLibrary;
 
 namespace UpdateManager
 {

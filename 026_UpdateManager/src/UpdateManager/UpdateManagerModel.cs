@@ -17,7 +17,6 @@ using DSS;
 using DSS.GUIResourceLib;
 using DSS.UpdateManagerLibrary;
 
-using com.dsstr30g8.common;
 
 
 namespace UpdateManager
@@ -467,7 +466,12 @@ namespace UpdateManager
                 try
                 {
                     // トランスクリプションモジュール用排他が取れない場合はアプリ起動中
-                    hasSessionsInUse = !(m1.WaitOne(0, false) && m2.WaitOne(0, false));
+                    bool owns1 = m1.WaitOne(0, false);
+                    bool owns2 = owns1 && m2.WaitOne(0, false);
+                    hasSessionsInUse = !(owns1 && owns2);
+                    // 確認のために取った排他はすぐ返す (DM/TM が起動できるように)
+                    if (owns2) m2.ReleaseMutex();
+                    if (owns1) m1.ReleaseMutex();
                 }
                 catch (Exception)
                 {
@@ -618,9 +622,9 @@ namespace UpdateManager
 
             ModuleInformation.NormalizeList(_list);
 
-            ModuleStatus[] statusArray = { ModuleStatus.Pending, ModuleStatus.Suspended, ModuleStatus.Downloaded, ModuleStatus.Downloading };
+            ModuleStatus[] statusArray = { ModuleStatus.Completed, ModuleStatus.Suspended, ModuleStatus.Failed, ModuleStatus.Downloading };
 
-            // イベントはPending -> Suspended -> Downloaded -> Downloadingの順に発生させる。
+            // イベントはCompleted -> Suspended -> Failed -> Downloadingの順に発生させる。
             foreach (ModuleStatus status in statusArray)
             {
                 foreach (ModuleInformation info in _list)
@@ -707,7 +711,7 @@ namespace UpdateManager
                         downloader.BeginDownload();
                         downloader.Join(-1);
 
-                        if ((downloader.Status == DownloaderStatus.Done) && _downloadConfimEventHandler != null)
+                        if ((downloader.Status == DownloaderStatus.Finished) && _downloadConfimEventHandler != null)
                         {
                             hasUpData = _downloadConfimEventHandler(info, _language, tmpFile.FullName, SheetFilePath);
                         }
@@ -1005,11 +1009,7 @@ namespace UpdateManager
             }
             finally
             {
-                if (tmpFile != null && tmpFile.Exists)
-                {
-                    tmpFile.Delete();
-                }
-
+                // The UpdateInfo file stays in the temporary folder: 027 UpdateManagerCommon.GetDownloadFilePath reads it there.
                 UpdateManagerCommon.Logger.Info("UpdateManagerModel", "FindRemoteUpdata", "leave");
             }
 

@@ -1,5 +1,5 @@
 using System.Xml;
-using SOLLATRA.UpdateManagerLibrary;
+using DSS.UpdateManagerLibrary;
 
 namespace UpdateManager
 {

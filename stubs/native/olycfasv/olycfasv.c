@@ -168,7 +168,8 @@ uint32_t FA_FileExists(const uint16_t *name)
 	return access(p, F_OK) == 0 ? FA_S_OK : FA_E_NOT_EXISTS;
 }
 
-/* ---- copy with progress; the callback returns 1 to cancel ---- */
+/* ---- copy with progress; the callback returns 1 to cancel. mode: FM_OVERWRITE (1) replaces an existing
+ * target, FM_CANCEL (0) leaves it and fails ---- */
 static uint32_t copy_file(const char *from, const char *to, uint32_t failIfExists, progress_fn progress, uint32_t param)
 {
 	char buf[65536];
@@ -190,32 +191,32 @@ static uint32_t copy_file(const char *from, const char *to, uint32_t failIfExist
 	return n < 0 ? FA_E_FILE_OPEN : FA_S_OK;
 }
 
-uint32_t FA_CopyFile(const uint16_t *from, const uint16_t *to, uint32_t failIfExists, progress_fn progress, uint32_t param)
+uint32_t FA_CopyFile(const uint16_t *from, const uint16_t *to, uint32_t mode, progress_fn progress, uint32_t param)
 {
 	char a[4096], b[4096];
 	path8(from, a); path8(to, b);
-	return copy_file(a, b, failIfExists, progress, param);
+	return copy_file(a, b, mode == 0, progress, param);
 }
 
-uint32_t FA_DownloadFile(const uint16_t *from, const uint16_t *to, uint32_t failIfExists, progress_fn progress, uint32_t param)
+uint32_t FA_DownloadFile(const uint16_t *from, const uint16_t *to, uint32_t mode, progress_fn progress, uint32_t param)
 {
-	return FA_CopyFile(from, to, failIfExists, progress, param);
+	return FA_CopyFile(from, to, mode, progress, param);
 }
 
-uint32_t FA_UploadFile(const uint16_t *from, const uint16_t *to, uint32_t failIfExists, progress_fn progress, uint32_t param)
+uint32_t FA_UploadFile(const uint16_t *from, const uint16_t *to, uint32_t mode, progress_fn progress, uint32_t param)
 {
-	return FA_CopyFile(from, to, failIfExists, progress, param);
+	return FA_CopyFile(from, to, mode, progress, param);
 }
 
-uint32_t FA_MoveFile(const uint16_t *from, const uint16_t *to, uint32_t failIfExists, progress_fn progress, uint32_t param)
+uint32_t FA_MoveFile(const uint16_t *from, const uint16_t *to, uint32_t mode, progress_fn progress, uint32_t param)
 {
 	char a[4096], b[4096];
 	uint32_t r;
 	path8(from, a); path8(to, b);
-	if (failIfExists && access(b, F_OK) == 0) return FA_E_ALREADY_EXISTS;
+	if (mode == 0 && access(b, F_OK) == 0) return FA_E_ALREADY_EXISTS;
 	if (rename(a, b) == 0) return FA_S_OK;
 	if (errno != EXDEV) return fa_error(errno);
-	if ((r = copy_file(a, b, failIfExists, progress, param)) != FA_S_OK) return r;
+	if ((r = copy_file(a, b, mode == 0, progress, param)) != FA_S_OK) return r;
 	return unlink(a) == 0 ? FA_S_OK : fa_error(errno);
 }
 

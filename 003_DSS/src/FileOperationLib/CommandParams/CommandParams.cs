@@ -378,7 +378,7 @@ namespace DSS.FileOperationLib.CommandParams
         /// Unknown is the unset state. A caller that leaves it unset has not chosen a target
         /// format.
         /// </summary>
-        private AudioFormat audioFormat = AudioFormat.Unknown;
+        private AudioFormat audioFormat = AudioFormat.None;
         /// <summary>
         /// コンバート後のフォーマット
         /// </summary>
@@ -466,7 +466,7 @@ namespace DSS.FileOperationLib.CommandParams
             set { splitPosition = value; }
         }
 
-        private AudioFormat audioFormat = AudioFormat.Unknown;
+        private AudioFormat audioFormat = AudioFormat.None;
         /// <summary>
         /// スプリットする音声ファイルのフォーマット
         /// </summary>
@@ -515,7 +515,7 @@ namespace DSS.FileOperationLib.CommandParams
             set { fileName = value; }
         }
 
-        private AudioFormat audioFormat = AudioFormat.Unknown;
+        private AudioFormat audioFormat = AudioFormat.None;
         /// <summary>
         /// 結合する音声ファイルのフォーマット
         /// </summary>

@@ -7,7 +7,7 @@ namespace DSS.FileOperationLib.CommandProc
 	/// </summary>
 	internal static class AUDIO_FORMAT_TYPE
 	{
-		/// <summary>形式の指定なし</summary>
-		internal const AudioFormat AFMT_UNKNOWN = AudioFormat.Unknown;
+		/// <summary>形式の指定なし (020's AudioFormat.None, the stored 0 meaning no conversion)</summary>
+		internal const AudioFormat AFMT_UNKNOWN = AudioFormat.None;
 	}
 }

@@ -988,7 +988,7 @@ namespace DSS.FileOperationLib.CommandProc
           string name, DssFormat.DssFileFormat fileFormat)
         {
             passward = string.Empty;
-            encryptFormat = OptionManagement.EncryptionFormatType.None;
+            encryptFormat = OptionManagement.EncryptionFormatType.Standard;
             bool isSuccess = false;
 
             CommonGUILib.EncryptionPasswordDialog dialog = null;

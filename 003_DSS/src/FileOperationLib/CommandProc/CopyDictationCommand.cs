@@ -512,7 +512,9 @@ namespace DSS.FileOperationLib.CommandProc
                 convert.displayEncryptDialog += new FileCopyAutoConvert.DisplayEnprypDialogEventHandler( this.FileCopyAutoConvert_DisplayEncryptDialog );
                 convert.UpdateProgress = new FileCopyAutoConvert.ProgressCallback( this.FileCopyProgress );
 
-                convert.ConvertFormat = AudioFormat.DSS;
+                // The code set AudioFormat.DSS here, a name 020's stored codes do not have. A copy
+                // keeps the format unless the destination folder converts: the constructor has
+                // already taken the folder's own conversion setting, so nothing is set.
                 // The password is checked before OutputPath is read. The comment beside it ties
                 // this to auto-rename for encrypted dictations, so moving it after OutputPath may
                 // change the name.
@@ -895,7 +897,9 @@ namespace DSS.FileOperationLib.CommandProc
                 // copy or convert
                 // setup autoconvert param
                 FileCopyAutoConvert convert = new FileCopyAutoConvert( copyParam.DestFolder, workItem );
-                convert.ConvertFormat = AudioFormat.DSS;
+                // The code set AudioFormat.DSS here, a name 020's stored codes do not have. A copy
+                // keeps the format unless the destination folder converts: the constructor has
+                // already taken the folder's own conversion setting, so nothing is set.
                 convert.AutoRename = false;
 
                 string dstFilePath = convert.OutputPath;
@@ -1038,7 +1042,9 @@ namespace DSS.FileOperationLib.CommandProc
                 // copy or convert
                 // setup autoconvert param
                 FileCopyAutoConvert convert = new FileCopyAutoConvert( copyParam.DestFolder, workItem );
-                convert.ConvertFormat = AudioFormat.DSS;
+                // The code set AudioFormat.DSS here, a name 020's stored codes do not have. A copy
+                // keeps the format unless the destination folder converts: the constructor has
+                // already taken the folder's own conversion setting, so nothing is set.
                 convert.AutoRename = false;
 
                 string dstFilePath = convert.OutputPath;

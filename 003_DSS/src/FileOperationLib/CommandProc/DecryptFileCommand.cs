@@ -324,7 +324,7 @@ namespace DSS.FileOperationLib.CommandProc
 
                             convert.EncryptPassword = null;
 
-                            convert.ConvertFormat = OptionManagement.AudioFormat.NOT_CONVERT;
+                            convert.ConvertFormat = OptionManagement.AudioFormat.None;
 
 
                             //解除時に_OLMENCがついていたら削除する

@@ -833,7 +833,7 @@ namespace DSS.FileOperationLib.CommandProc
 				WorkItemProperties deleteCache = null;
 
 				// 変換も暗号化も圧縮もしない場合はこれ
-				if (autoCopy.EncryptPassword == null && autoCopy.ConvertFormat == OptionManagement.AudioFormat.NONE)
+				if (autoCopy.EncryptPassword == null && autoCopy.ConvertFormat == OptionManagement.AudioFormat.None)
 				{
 					altRes = DownloadDictationItemWithoutConvert_viaTemporary(destFolderRef, destFolder, destPath, backupFolderRef, backupFolder, autoCopy, srcProperty,
 						ref deleteCache, out newItem, downloadParam);
@@ -1215,7 +1215,7 @@ namespace DSS.FileOperationLib.CommandProc
 				autoCopy.UpdateProgress = new FileCopyAutoConvert.ProgressCallback(FileCopyProgress);
 				autoCopy.AutoRename = downloadParam.AutoRename;
 				autoCopy.EncryptPassword = strEcryptPassword;
-				autoCopy.ConvertFormat = OptionManagement.AudioFormat.NONE;
+				autoCopy.ConvertFormat = OptionManagement.AudioFormat.None;
 				autoCopy.NewName = Path.GetFileName( newItem.FilePath );
 				// newItem and overwriteItem are replaced by the encrypted output; from here on
 				// newItem points into the Enc temp folder.
@@ -1283,7 +1283,7 @@ namespace DSS.FileOperationLib.CommandProc
 			// Conversion output replaces the returned item, but the unconverted file still reaches
 			// the destination unless the conversion succeeded and the original is to be deleted.
 			if (destFolderRef.AutoConversion != null && destFolderRef.AutoConversion.Enabled == true &&
-				destFolderRef.AutoConversion.Format != OptionManagement.AudioFormat.NONE)
+				destFolderRef.AutoConversion.Format != OptionManagement.AudioFormat.None)
 			{
 				result = ConvertItem( out convertItem, destFolder, newItem, strEcryptPassword, downloadParam.AutoRename, false, FileCopyProgress, true );
 				if (result == ResultCode.SUCCESS)

@@ -240,7 +240,7 @@ namespace DSS.FileOperationLib.CommandProc
                         string password = null;
 
                         OptionManagement.EncryptionFormatType encryptFormat
-                            = OptionManagement.EncryptionFormatType.V0;
+                            = OptionManagement.EncryptionFormatType.Standard;
 
                         bool disposeDialog = false;
                         bool folderPassword = false;
@@ -322,7 +322,7 @@ namespace DSS.FileOperationLib.CommandProc
 
                             convert.EncryptPassword = password;
 
-                            convert.ConvertFormat = OptionManagement.AudioFormat.NOT_CONVERT;
+                            convert.ConvertFormat = OptionManagement.AudioFormat.None;
 
                             // The format chosen in the dialog is applied only for a typed
                             // password. With the folder password, the converter's own format

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using Log = DSS.FileOperationLib.Log;
 using DeleteKind = DSS.FileOperationLib.CommandParams.DeleteKinds;
+using DSS.CommonGUILib;
 
 namespace DSS.FileOperationLib.CommandProc
 {
@@ -211,7 +212,7 @@ namespace DSS.FileOperationLib.CommandProc
                         FileCopyAutoConvert fileCopy = new FileCopyAutoConvert(new DSS.FolderLib.FolderReference(args.DestFolder, FolderType.Unknown), item);
                         fileCopy.UpdateProgress = FileCopyProgress;
                         fileCopy.EncryptPassword = null;
-                        fileCopy.ConvertFormat = OptionManagement.AudioFormat.ORIGINAL;
+                        fileCopy.ConvertFormat = OptionManagement.AudioFormat.None;
                         fileCopy.IsImportExportProcess = true;
 
                         //----------------------------------------------

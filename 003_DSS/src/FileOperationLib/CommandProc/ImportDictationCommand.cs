@@ -504,7 +504,7 @@ namespace DSS.FileOperationLib.CommandProc
 				//自動変換・自動バックアップが有効な場合はそれぞれ１としてカウントする
 				if (destinationFolderReference.AutoConversion != null &&
 					 destinationFolderReference.AutoConversion.Enabled &&
-					 destinationFolderReference.AutoConversion.Format != AudioFormat.TypeUnknown)
+					 destinationFolderReference.AutoConversion.Format != AudioFormat.None)
 				{
 					Interlocked.Increment(ref processMax);
 				}
@@ -520,7 +520,7 @@ namespace DSS.FileOperationLib.CommandProc
                 auto.UpdateProgress = new FileCopyAutoConvert.ProgressCallback(FileCopyProgress);
 
 				auto.AutoRename = false;
-				auto.ConvertFormat = AudioFormat.TypeUnknown;	// 自動変換時のフォーマット
+				auto.ConvertFormat = AudioFormat.None;	// 自動変換時のフォーマット
 				auto.RenameFormat = param.RenameFormat;
 				auto.RenameFormatSeparator = param.RenameFormatSeparator;
 				auto.IsImportExportProcess = true;
@@ -717,7 +717,7 @@ namespace DSS.FileOperationLib.CommandProc
 
 						if (destinationFolderReference.AutoConversion != null &&
 							destinationFolderReference.AutoConversion.Enabled &&
-							destinationFolderReference.AutoConversion.Format != AudioFormat.TypeUnknown)
+							destinationFolderReference.AutoConversion.Format != AudioFormat.None)
 						{
 							WorkItemProperties convertItem = null;
 

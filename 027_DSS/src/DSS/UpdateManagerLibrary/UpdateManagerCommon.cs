@@ -7,6 +7,9 @@ using System.Xml.XPath;
 using System.Collections.Generic;
 using System.Diagnostics;
 using DSS.DSSLogger;
+// Mono keeps named events and mutexes inside one process; server and client are two processes (stand-ins: stubs/Threading).
+using EventWaitHandle = Stubs.Threading.NamedEventWaitHandle;
+using Mutex = Stubs.Threading.NamedMutex;
 
 
 namespace DSS.UpdateManagerLibrary

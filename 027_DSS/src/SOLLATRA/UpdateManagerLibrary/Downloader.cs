@@ -8,17 +8,8 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Diagnostics;
 
-namespace SOLLATRA.UpdateManagerLibrary {
-    // 상태가 바뀔 때마다 핸들러 주기
-    public delegate void DownloaderStatusChangedEventHandler ( Downloader sendor, DownloaderStatus status,
-        int failCount, bool end );
-
-    // 다운로드 된 용량에 따라 핸들러 주기(sender, downloaded, total)
-    public delegate void DownloaderInProgressEventHandler ( Downloader sender, long downloadedByte,
-        long totalByte );
-
-    // 다운로드 할 수 없다고 판단되면 주기(sender, failCount, error)
-    public delegate void DownloaderErrorEventHandler ( Downloader sender, int failCount, Exception error );
+namespace DSS.UpdateManagerLibrary {
+    // The Downloader*EventHandler delegates are declared once, in EventHandlers.cs.
 
     // 파일을 다운로드하는 쓰레드
     public class Downloader: IDisposable {

@@ -6,10 +6,10 @@ using System.Threading;
 using System.Diagnostics;
 using System.Collections.Generic;
 
-using UpdateManagerCommon;
+using static DSS.UpdateManagerLibrary.UpdateManagerCommon;
 
 // ReSharper disable once CheckNamespace
-namespace SOLLATRA.UpdateManagerLibrary
+namespace DSS.UpdateManagerLibrary
 {
 	/// <summary>
     /// モジュール情報クラス

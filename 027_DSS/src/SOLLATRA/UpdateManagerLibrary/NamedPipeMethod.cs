@@ -3,7 +3,7 @@ using System.Text;
 using System.Runtime.InteropServices;
 
 // ReSharper disable once CheckNamespace
-namespace SOLLATRA.UpdateManagerLibrary
+namespace DSS.UpdateManagerLibrary
 {
 	/// <summary>
     /// 名前付きパイプ管理クラス

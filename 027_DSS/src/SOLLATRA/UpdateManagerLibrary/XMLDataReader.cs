@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using System.Text.RegularExpressions;
 
-namespace SOLLATRA.UpdateManagerLibrary
+namespace DSS.UpdateManagerLibrary
 {
 	/// <summary>
 	/// XML 파일을 다룸
