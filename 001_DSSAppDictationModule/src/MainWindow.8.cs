@@ -581,7 +581,7 @@ namespace DSS.App.DictationModule
 				{
 					if(	
 						folder.IsNetworkFolder					|| 
-						FileOperation.IsDeviceFolder(folder.TargetPath.PathIs)	)
+						(folder.TargetPath != null && FileOperation.IsDeviceFolder(folder.TargetPath.PathIs))	)
 					{
 						//これらのフォルダでは先頭カラムを表示する
 					}

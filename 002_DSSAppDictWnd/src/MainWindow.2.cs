@@ -10,14 +10,17 @@ using DSS.FileOperationLib;
 using DSS.GUIControlLib.OptionDialog;
 using OptionManagement;
 using DSS.GUIControlLib;
-using DSS.GUIControlLib.WindowsControl;
 using DSS.GUIResourceLib;
 using DSS.DeviceOperation;
 using DSS.WorkflowLib;
+using ModuleType = OptionManagement.ModuleType;
 
 #endregion
 
 namespace DSS.App.DictWnd {
+  // DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+  using Log = DSS.GUIControlLib.Log;
+
   /// <summary>
   /// メインウィンドウ
   /// </summary>
@@ -822,7 +825,7 @@ namespace DSS.App.DictWnd {
 
       // The OLE settings handler is called once at startup with null arguments to apply the
       // current settings.
-      MainWindow.OLE_Setting_ItemClick( null, null );
+      this.OLE_Setting_ItemClick( null, null );
 
       //起動時デフォルト
       this.SendAndReceiveCheckOn( );

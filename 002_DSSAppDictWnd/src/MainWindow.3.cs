@@ -3,13 +3,16 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DSS.GUIControlLib;
-using DSS.GUIControlLib.CommonMethods;
+using static DSS.GUIControlLib.CommonMethods;
 using DSS.GUIResourceLib;
 
 using LogType = DSS.GUIControlLib.Log.LogType;
 
 namespace DSS.App.DictWnd
 {
+    // DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+    using Log = DSS.GUIControlLib.Log;
+
     /// <summary>
     /// メインウィンドウクラス
     /// </summary>

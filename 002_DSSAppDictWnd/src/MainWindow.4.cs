@@ -11,10 +11,12 @@ using DSS.GUIControlLib;
 using DSS.PlayerLib;
 using DSS.FileOperationLib;
 using DSS.UtilityLib;
-using DSS.Common;
 
 namespace DSS.App.DictWnd
 {
+    // DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+    using Log = DSS.GUIControlLib.Log;
+
     /// <summary>
     /// 【クラス名】
     /// MainWindow
@@ -345,7 +347,7 @@ namespace DSS.App.DictWnd
             // スピーカー切替ボタンの設定
             if (IconSize == CommonMethods.IconSize.IconSmall)
             {
-                if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.MinozaDeviceSpeaker)
+                if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.Company)
                 {
                     // オリンパスデバイスに切り替えるためのボタン表示
                     if (SelectSperkerButton.Image != toolBarInfo.GetImage(ToolBarInfo.ToolBarType.SelectPCSpeakerToolBar, ToolBarInfo.IconSize.IconSmall))
@@ -360,7 +362,7 @@ namespace DSS.App.DictWnd
                         minozaDeviceSpeakerMenuItem.Checked = true;
                     }
                 }
-                else if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.PcSpeaker)
+                else if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.Other)
                 {
                     // ＰＣスピーカーに切り替えるためのボタン表示
                     if (SelectSperkerButton.Image != toolBarInfo.GetImage(ToolBarInfo.ToolBarType.SelectMinozaDeviceSpeakerToolBar, ToolBarInfo.IconSize.IconSmall))
@@ -378,7 +380,7 @@ namespace DSS.App.DictWnd
             }
             else if (IconSize == CommonMethods.IconSize.IconLarge)
             {
-                if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.MinozaDeviceSpeaker)
+                if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.Company)
                 {
                     // オリンパスデバイスに切り替えるためのボタン表示
                     if (SelectSperkerButton.Image != toolBarInfo.GetImage(ToolBarInfo.ToolBarType.SelectPCSpeakerToolBar, ToolBarInfo.IconSize.IconLarge))
@@ -393,7 +395,7 @@ namespace DSS.App.DictWnd
                         minozaDeviceSpeakerMenuItem.Checked = true;
                     }
                 }
-                else if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.PcSpeaker)
+                else if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.Other)
                 {
                     // ＰＣスピーカーに切り替えるためのボタン表示
                     if (SelectSperkerButton.Image != toolBarInfo.GetImage(ToolBarInfo.ToolBarType.SelectMinozaDeviceSpeakerToolBar, ToolBarInfo.IconSize.IconLarge))

@@ -7,11 +7,12 @@ using DSS.PlayerLib;
 using DSS.FolderLib;
 using OptionManagement;
 using DSS.GUIResourceLib;
-using DSS.DataManagerLib;
-using DSS.DeviceOperationLib;
 
 namespace DSS.App.DictWnd
 {
+    // DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+    using Log = DSS.GUIControlLib.Log;
+
     public partial class MainWindow : Form
     {
         /// <summary>

@@ -10,9 +10,14 @@ using DSS.UtilityLib;
 using DSS.FileOperationLib;
 using DSS.DeviceOperation;
 using OptionManagement;
+using FolderType = DSS.FileOperationLib.FolderType;
+using DSS.GUIResourceLib;
 
 namespace DSS.App.DictWnd
 {
+    // DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+    using Log = DSS.GUIControlLib.Log;
+
     public partial class MainWindow : Form
     {
         #region Toolsメニューアイテムハンドル
@@ -456,8 +461,8 @@ namespace DSS.App.DictWnd
             string[] pcSpeakerDevices = null;
             string[] minozaSpeakers = null;
 
-            this.wkaDataField.PlayEvent.PlayButtonEventOperation.GetSpeakerDevices(out pcSpeakerDevices, PlayerLib.DeviceType.PCSpeaker);
-            this.wkaDataField.PlayEvent.PlayButtonEventOperation.GetSpeakerDevices(out minozaSpeakers, PlayerLib.DeviceType.MinozaSpeaker);
+            this.wkaDataField.PlayEvent.PlayButtonEventOperation.GetSpeakerDevices(out pcSpeakerDevices, PlayerLib.DeviceType.Other);
+            this.wkaDataField.PlayEvent.PlayButtonEventOperation.GetSpeakerDevices(out minozaSpeakers, PlayerLib.DeviceType.Company);
 
             // Both Length checks need the out arrays to be non-null.
             if (pcSpeakerDevices.Length > 0)
@@ -493,11 +498,11 @@ namespace DSS.App.DictWnd
 
             if (toolItem == this.pCSpeakerMenuItem)
             {
-                this.wkaDataField.ToolsEvent.SelectSpeaker(PlayerLib.DeviceType.PCSpeaker);
+                this.wkaDataField.ToolsEvent.SelectSpeaker(PlayerLib.DeviceType.Other);
             }
             else if (toolItem == this.minozaDeviceSpeakerMenuItem)
             {
-                this.wkaDataField.ToolsEvent.SelectSpeaker(PlayerLib.DeviceType.MinozaSpeaker);
+                this.wkaDataField.ToolsEvent.SelectSpeaker(PlayerLib.DeviceType.Company);
             }
 
             ToolItem_Enable();
@@ -511,9 +516,9 @@ namespace DSS.App.DictWnd
             Log.Output(Log.LogType.ERROR, "DictationModule.MainWindow", "SelectSpeakerButton", "SelectSpearker(ボタン)切り替え処理");
             UnitDebug.Write("DMMainWindow", "SelectSpeakerButton_Click", "コールされた");
 
-            // DeviceType.None is passed instead of a specific device. Which speaker results is
+            // DeviceType.All is passed instead of a specific device. Which speaker results is
             // decided inside SelectSpeaker.
-            this.wkaDataField.ToolsEvent.SelectSpeaker(PlayerLib.DeviceType.None);
+            this.wkaDataField.ToolsEvent.SelectSpeaker(PlayerLib.DeviceType.All);
             ToolItem_Enable();
         }
 
@@ -557,25 +562,25 @@ namespace DSS.App.DictWnd
             UnitDebug.Write("DMMainWindow", "deviceMenuItem_Click", "コールされた");
 
             //DownloadフォルダA有無チェック
-            this.downloadFolderAMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.DownloadA);
+            this.downloadFolderAMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderA);
 
             //DownloadフォルダB有無チェック
-            this.downloadFolderBMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.DownloadB);
+            this.downloadFolderBMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderB);
 
             //DownloadフォルダC有無チェック
-            this.downloadFolderCMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.DownloadC);
+            this.downloadFolderCMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderC);
 
             //DownloadフォルダD有無チェック
-            this.downloadFolderDMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.DownloadD);
+            this.downloadFolderDMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderD);
 
             //DownloadフォルダE有無チェック
-            this.downloadFolderEMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.DownloadE);
+            this.downloadFolderEMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderE);
 
             //DownloadフォルダF有無チェック
-            this.downloadFolderFMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.DownloadF);
+            this.downloadFolderFMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderF);
 
             //DownloadフォルダG有無チェック
-            this.downloadFolderGMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.DownloadG);
+            this.downloadFolderGMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadFolderCheck(FolderType.FolderG);
 
             //デバイスとPC両方に同時存在するファイルが存在するかチェック
             this.downloadSelectedFilesMenuItem.Enabled = this.wkaDataField.DeviceEvent.DownloadSelectedFilesCheck();
@@ -607,7 +612,7 @@ namespace DSS.App.DictWnd
             UnitDebug.Write("DMMainWindow", "downloadFolderBMenuItem_Click", "コールされた");
 
             // All download-folder handlers pass null as the second argument in the same way.
-            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.DownloadB, null);
+            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderB, null);
         }
 
         /// <summary>
@@ -617,7 +622,7 @@ namespace DSS.App.DictWnd
         {
             Log.Output(Log.LogType.ERROR, "DictationModule.MainWindow", "DownloadFolderAMenuitem_Click", "DownloadFolderA処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderAMenuItem_Click", "コールされた");
-            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.DownloadA, null);
+            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderA, null);
         }
 
         /// <summary>
@@ -628,7 +633,7 @@ namespace DSS.App.DictWnd
             Log.Output(Log.LogType.ERROR, "DictationModule.MainWindow", "DownloadFolderCMenuitem_Click", "DownloadFolderC処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderCMenuItem_Click", "コールされた");
 
-            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.DownloadC, null);
+            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderC, null);
         }
 
         /// <summary>
@@ -639,7 +644,7 @@ namespace DSS.App.DictWnd
             Log.Output(Log.LogType.ERROR, "DictationModule.MainWindow", "DownloadFolderDMenuitem_Click", "DownloadFolderD処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderDMenuItem_Click", "コールされた");
 
-            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.DownloadD, null);
+            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderD, null);
         }
 
         /// <summary>
@@ -649,7 +654,7 @@ namespace DSS.App.DictWnd
         {
             Log.Output(Log.LogType.ERROR, "DictationModule.MainWindow", "DownloadFolderEMenuitem_Click", "DownloadFolderE処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderEMenuItem_Click", "コールされた");
-            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.DownloadE, null);
+            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderE, null);
         }
 
         /// <summary>
@@ -659,7 +664,7 @@ namespace DSS.App.DictWnd
         {
             Log.Output(Log.LogType.ERROR, "DictationModule.MainWindow", "DownloadFolderFMenuitem_Click", "DownloadFolderF処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderFMenuItem_Click", "コールされた");
-            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.DownloadF, null);
+            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderF, null);
         }
 
         /// <summary>
@@ -670,7 +675,7 @@ namespace DSS.App.DictWnd
             Log.Output(Log.LogType.ERROR, "DictationModule.MainWindow", "DownloadFolderGMenuitem_Click", "DownloadFolderG処理開始");
             UnitDebug.Write("DMMainWindow", "downloadFolderGMenuItem_Click", "コールされた");
 
-            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.DownloadG, null);
+            this.wkaDataField.DeviceEvent.DownloadFolder(FolderType.FolderG, null);
         }
 
         /// <summary>

@@ -1,30 +1,7 @@
 using System.Windows.Forms;
 
-using DSS.Data.TypistTable;
 using DSS.DSSLogger;
-using DSS.Data.FileTable;
-using DSS.Data;
-using DSS.Data.StubFileTable;
-using DSS.Data.GroupTable;
-using DSS.Data.InstructionTable;
-using DSS.Data.JobTable;
-using DSS.Data.Notification;
-using DSS.Data.TypistGroupTable;
-using DSS.Users;
-using DSS.Data.SchedulingLogTable;
-using DSS.Data.OptionTable;
-using DSS.Data.PriorityTable;
-using DSS.Data.LoginHistoryTable;
-using DSS.Data.CommentsTable;
-using DSS.Data.BookMarksTable;
-using DSS.Data.IndexWordsTable;
-using DSS.Data.VersionFilesTable;
-using DSS.Transcription.TextCommands;
-using DSS.Data.AuthLicenseTable;
 
-using DSS.Transcription;
-using DSS.Transcription.IFServer;
-using DSS.Transcription.DialogBar;
 
 
 namespace DSS.App.DictWnd

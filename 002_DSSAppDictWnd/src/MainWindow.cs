@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using System.Runtime.InteropServices;
-using DSS.DssAppCore;
 using DSS.GUIControlLib;
-using DSS.GUIResource.Dialogs;
 using Microsoft.Win32;
 using DSS.CommonGUILib;
-using DSS.DeviceOperationLib;
 using System.Threading;
-using DSSLogger;
 
 namespace DSS.App.DictWnd
 {

@@ -9,9 +9,13 @@ using DSS.WorkflowLib;
 using DSS.DSSLogger;
 using DSS.UtilityLib;
 using OptionManagement;
+using ComponentType = DSS.DSSLogger.ComponentType;
 
 namespace DSS.App.DictWnd
 {
+    // DSS.Log (a namespace of DSS.dll) would hide the GUIControlLib Log class for this namespace.
+    using Log = DSS.GUIControlLib.Log;
+
     /// <summary>
     /// DictWnd のメイン エントリ ポイントです。
     /// </summary>
@@ -109,6 +113,9 @@ namespace DSS.App.DictWnd
                 {
                     return;
                 }
+                // The module takes the same mutex when it starts, so it is released before the
+                // start; otherwise the module would find it held and quit as a second copy.
+                authorize.Dispose();
                 System.Diagnostics.Process.Start(videoModulePath);
                 return;
             }

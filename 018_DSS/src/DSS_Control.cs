@@ -104,7 +104,6 @@ namespace DSS
 		RECYCLE = 131,
 		AfterImported = 132,
 		Lifting = 133,
-		Executing = 134,
 		None = 135,
 		E_None = None,
 		NotAssigned = None,
@@ -215,7 +214,6 @@ namespace DSS
 		Check = 133,
 		RecDataInputed = 134,
 		Copied = 135,
-		Recording = 136,
 		None = 137,
     };
 #endregion // list of enum types

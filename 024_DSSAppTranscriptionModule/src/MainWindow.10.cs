@@ -1,25 +1,11 @@
 using System.Windows.Forms;
 
-using DSS.Define;
-using DSS.Utility;
 using DSS.WorkflowLib;
-using DSS.COMLib;
 using DSS.DeviceOperation;
-using DSS.DataFileLib;
 
 using DSS.GUIControlLib;
 
-using Minoza.DSS.DigitalProcessUnit;
-using Minoza.DSS.DigitalProcessUnit.HardwareFacade.DevInputOutput;
-using Minoza.DSS.DigitalProcessUnit.HardwareFacade.Log;
-using Minoza.DSS.DigitalProcessUnit.HardwareFacade.DevStorage;
-using Minoza.DSS.DigitalProcessUnit.HardwareFacade.Definition;
-using Minoza.DSS.DigitalProcessUnit.HardwareFacade.InputOutputLibrary;
-using Minoza.DSS.DigitalProcessUnit.HardwareFacade.BasicOperation;
 
-using Minoza.DSS.DigitalDevice.DRM.Library;
-using Minoza.DSS.DigitalDevice.DRM.Exception;
-using Minoza.DSS.DigitalDevice.DRM.Common.EncryptionInterface;
 
 namespace DSS.App.TranscriptionModule
 {

@@ -6,19 +6,16 @@ using System.Drawing;
 
 using DSS.GUIControlLib;
 using DSS.GUIResourceLib;
-using DSS.Globalization;
-using DSS.DeviceOperation.Utility;
 using DSS.DeviceOperation;
 using DSS.UtilityLib;
 using DSS.WorkflowLib;
-using DSS.UserAgentLib;
 using DSS.FileOperationLib;
-using DSS.GUIControlLib.ControlPanel;
-using DSS.GUIControlLib.ControlPanel.KeyConversion;
 using OptionManagement;
+using ModuleType = OptionManagement.ModuleType;
 
 namespace DSS.App.TranscriptionModule
 {
+    using Log = DSS.GUIControlLib.Log;
     /// <summary>
     /// MainWindow
     /// </summary>

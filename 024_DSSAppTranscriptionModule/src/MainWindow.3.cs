@@ -9,10 +9,10 @@ using System.Media;
 using DSS.GUIControlLib;
 using DSS.FileOperationLib;
 using OptionManagement;
-using DSS.DeviceOperationLib;
 
 namespace DSS.App.TranscriptionModule
 {
+    using Log = DSS.GUIControlLib.Log;
     public partial class MainWindow : Form
     {
         //-------------------------------

@@ -9,29 +9,16 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using DSS.CommonGUILib;
-using DSS.CommonLib;
-using DSS.DataFieldGUILib;
-using DSS.DeviceControlLib;
-using DSS.DSSModeLib;
 using DSS.FileOperationLib;
 using DSS.GUIControlLib;
 using DSS.GUIResourceLib;
 using DSS.GUIResourceLib.TranscriptionModule;
-using DSS.KernelClientLib;
-using DSS.ObjectConfigLib;
-using DSS.ObjectGlossaryLib;
-using DSS.ProfileLib;
-using DSS.ShowRuntimeToolkitLib;
 using DSS.TransferOperationLib;
-using OlyDataGridView;
 using OptionManagement;
-using PcmpOption;
-using WmcpOption;
-using Common;
-using DssAppCore.Properties;
 
 namespace DSS.App.TranscriptionModule
 {
+    using Log = DSS.GUIControlLib.Log;
     /// <summary>
     /// 文字起こし画面
     /// </summary>
@@ -843,7 +830,7 @@ namespace DSS.App.TranscriptionModule
 
             // 送受信中
             if ((sendReceiveFlg == true) && (CommonMethods.ShowMainWindow == true))
-                wkaDataField.ToolsEvent.StopTransferOperation(TransferMode.ALL);
+                wkaDataField.ToolsEvent.StopTransferOperation(TransferMode.All);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using DSS.Resource;
 namespace DSS.App.TranscriptionModule
 {
 	using System;
@@ -7,22 +6,10 @@ namespace DSS.App.TranscriptionModule
 
 
 	using DSS;
-	using DSS.App.DictationModule.Resources;
-	using DSS.App.DictationModule.Dlg;
-	using DSS.App.DictationModule.Audio;
-	using DSS.App.DictationModule.Data;
-	using DSS.App.DictationModule.ImportExport;
-	using DSS.App.DictationModule.UserManagement;
-	using GUIResource.Resources;
 
 	using DSS.GUIControlLib;
-	using DSSAppCore.Command;
 
-	using AliasName = OptionManagement.Aliasname;
 	using UsrWindowClass = OptionManagement.UsrWcMainWindow;
-	using UsrWCStyle = OptionManagement.UsrWcStyle;
-	using UserOptionClass = OptionManagement.UserOptionManager;
-	using VelvodorDataGridView = DSS.VelvodorControlsLib.VelvodorDataGridView;
 
 	public partial class MainWindow : System.Windows.Forms.Form
 	{

@@ -1,19 +1,14 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using DSS.DSSLoggerLib;
 using DSS.GUIControlLib;
 using DSS.GUIResourceLib;
-using DSS.Common;
-using DSS.Constants;
 using DSS.CommonGUILib;
-using DSS.DeviceOperationLib;
-using DSS.RegistryWrapperLib;
-using DSS.OptionManagerLib;
 using DSS.PlayerLib;
 
 namespace DSS.App.TranscriptionModule
 {
+    using Log = DSS.GUIControlLib.Log;
     public partial class MainWindow : Form
     {
         /// <summary>
@@ -87,7 +82,7 @@ namespace DSS.App.TranscriptionModule
                 ChangeStatusButton.Enabled = wkaDataField.FileEvent.ChangeStatusCheck();
             }
 
-            if (switchToPlaybackControlWindowButton.Enabled = wkaDataField.ViewEvent.SwitchToPlaybackControlWindowCheck())
+            if (switchToPlaybackControlWindowButton.Enabled != wkaDataField.ViewEvent.SwitchToPlaybackControlWindowCheck())
             {
                 switchToPlaybackControlWindowButton.Enabled = wkaDataField.ViewEvent.SwitchToPlaybackControlWindowCheck();
             }
@@ -210,7 +205,7 @@ namespace DSS.App.TranscriptionModule
                 }
                 // Only PCSpeaker and Other change anything. For any other DeviceType the speaker
                 // button image and both menu checks stay as they were.
-                if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.PCSpeaker)
+                if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.Company)
                 {
                     if (SelectSperkerButton.Image != toolBarInfo.GetImage(ToolBarInfo.ToolBarType.PCSPEAKER, ToolBarInfo.IconSize.Small))
                     {
@@ -272,7 +267,7 @@ namespace DSS.App.TranscriptionModule
                     inlineEditMenuItem.Image = Accessor.GetImage("DM_TM_Icon_InlineEditOn_22");
                     wkaDataField.ContentsListsGridlines.ContentsInline.Image = Accessor.GetImage("DM_TM_Icon_InlineEditOn_22");
                 }
-                if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.PCSpeaker)
+                if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.Company)
                 {
                     if (SelectSperkerButton.Image != toolBarInfo.GetImage(ToolBarInfo.ToolBarType.PCSPEAKER, ToolBarInfo.IconSize.Large))
                     {
@@ -339,7 +334,7 @@ namespace DSS.App.TranscriptionModule
             // Starts as false, so a speaker check result other than PCSpeaker or Other starts
             // transcription with false.
             bool wkSpeakerOPCompany = false;
-            if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.PCSpeaker)
+            if (wkaDataField.ToolsEvent.SelectSpearkerCheck() == DeviceType.Company)
             {
                 Log.Output(Log.LogType.METHOD, "Transcription.MainWindow", "startTranscriptionMenuItem_Click",
                                     "StartTranscription(Spearker Company)処理開始");

@@ -1,14 +1,15 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using DSSSeparateDialogMigration.SeparatePaneDialog;
 using DSS.FolderLib;
+using DSS.FileOperationLib;
 using DSS.GUIControlLib;
 using DSS.GUIResourceLib;
 using DSS.CommonGUILib;
 
 namespace DSS.App.TranscriptionModule
 {
+	using Log = DSS.GUIControlLib.Log;
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
 
@@ -533,7 +534,7 @@ namespace DSS.App.TranscriptionModule
 				return;
 			}
 			// フォルダタイプ
-			FolderReference.FolderDataType folderType = folder.FolderType;
+			FolderType folderType = folder.FolderType;
 			// The settings are looked up by folder type, so every folder of the same type shares
 			// one saved sort column.
 			OptionManagement.UsrWcMainWindowListView wkUsrMainWndListView =
@@ -750,19 +751,19 @@ namespace DSS.App.TranscriptionModule
 			this.rightMenuItem.Checked = false;
 			switch((DSS.PlayerLib.CSParam)this.wkaDataField.PlayEvent.PlayButtonEventOperation.Channel)
 			{
-				case DSS.PlayerLib.CSParam.CH_STEREO:
+				case DSS.PlayerLib.CSParam.Off:
 				// An unrecognised channel value shares the stereo branch, so stereo is checked for
 				// it.
 				default:
 					this.stereoMenuItem.Checked = true;
 					break;
-				case DSS.PlayerLib.CSParam.CH_MONORAL:
+				case DSS.PlayerLib.CSParam.Mono:
 					this.monoralMenuItem.Checked = true;
 					break;
-				case DSS.PlayerLib.CSParam.CH_LEFT:
+				case DSS.PlayerLib.CSParam.Lch:
 					this.leftMenuItem.Checked = true;
 					break;
-				case DSS.PlayerLib.CSParam.CH_RIGHT:
+				case DSS.PlayerLib.CSParam.Rch:
 					this.rightMenuItem.Checked = true;
 					break;
 			}

@@ -15,9 +15,11 @@ using DSS.UtilityLib;
 using Microsoft.Win32;
 
 using OptionManagement;
+using FolderType = DSS.FileOperationLib.FolderType;
 
 namespace DSS.App.TranscriptionModule
 {
+	using Log = DSS.GUIControlLib.Log;
 	/// <summary>
 	/// アプリケーションのメインフォームクラスです。
 	/// </summary>
@@ -34,7 +36,7 @@ namespace DSS.App.TranscriptionModule
 		{
 			Log.Output( Log.LogType.trace, "Transcription.MainWindow", "downloadFolderBMenuItem_Click", "DownloadFolderB 処理開始" );
 			UnitDebug.Write( "TMMainWindow", "downloadFolderBMenuItem_Click", "コールされた", true, null  );
-			wkaDataField.DeviceEvent.DownloadFolder( FolderType.downloadFolderB, null );
+			wkaDataField.DeviceEvent.DownloadFolder( FolderType.FolderB, null );
 		}
 
 		/// <summary>
@@ -46,7 +48,7 @@ namespace DSS.App.TranscriptionModule
 		{
 			Log.Output( Log.LogType.trace, "Transcription.MainWindow", "downloadFolderCMenuItem_Click", "DownloadFolderC 処理開始" );
 			UnitDebug.Write( "TMMainWindow", "downloadFolderCMenuItem_Click", "コールされた", true, null  );
-			wkaDataField.DeviceEvent.DownloadFolder( FolderType.downloadFolderC, null );
+			wkaDataField.DeviceEvent.DownloadFolder( FolderType.FolderC, null );
 		}
 
 		/// <summary>
@@ -58,7 +60,7 @@ namespace DSS.App.TranscriptionModule
 		{
 			Log.Output( Log.LogType.trace, "Transcription.MainWindow", "downloadFolderDMenuItem_Click", "DownloadFolderD 処理開始" );
 			UnitDebug.Write( "TMMainWindow", "downloadFolderDMenuItem_Click", "コールされた", true, null  );
-			wkaDataField.DeviceEvent.DownloadFolder( FolderType.downloadFolderD, null );
+			wkaDataField.DeviceEvent.DownloadFolder( FolderType.FolderD, null );
 		}
 
 		/// <summary>
@@ -70,7 +72,7 @@ namespace DSS.App.TranscriptionModule
 		{
 			Log.Output( Log.LogType.trace, "Transcription.MainWindow", "downloadFolderEMenuItem_Click", "DownloadFolderE 処理開始" );
 			UnitDebug.Write( "TMMainWindow", "downloadFolderEMenuItem_Click", "コールされた", true, null  );
-			wkaDataField.DeviceEvent.DownloadFolder( FolderType.downloadFolderE, null );
+			wkaDataField.DeviceEvent.DownloadFolder( FolderType.FolderE, null );
 		}
 
 		/// <summary>
@@ -82,7 +84,7 @@ namespace DSS.App.TranscriptionModule
 		{
 			Log.Output( Log.LogType.trace, "Transcription.MainWindow", "downloadFolderFMenuItem_Click", "DownloadFolderF 処理開始" );
 			UnitDebug.Write( "TMMainWindow", "downloadFolderFMenuItem_Click", "コールされた", true, null  );
-			wkaDataField.DeviceEvent.DownloadFolder( FolderType.downloadFolderF, null );
+			wkaDataField.DeviceEvent.DownloadFolder( FolderType.FolderF, null );
 		}
 
 		/// <summary>
@@ -94,7 +96,7 @@ namespace DSS.App.TranscriptionModule
 		{
 			Log.Output( Log.LogType.trace, "Transcription.MainWindow", "downloadFolderGMenuItem_Click", "DownloadFolderG 処理開始" );
 			UnitDebug.Write( "TMMainWindow", "downloadFolderGMenuItem_Click", "コールされた", true, null  );
-			wkaDataField.DeviceEvent.DownloadFolder( FolderType.downloadFolderG, null );
+			wkaDataField.DeviceEvent.DownloadFolder( FolderType.FolderG, null );
 		}
 		#endregion
 
@@ -797,7 +799,7 @@ namespace DSS.App.TranscriptionModule
 				if ( isUpdateLicenseManager )
 				{
 					// マルチユーザ情報が更新されていたら、LicenseManagerに反映する。
-					if ( optionManager.emUseConfigFile == UseConfigFile.Co )
+					if ( optionManager.emUseConfigFile == UseConfigFile.ComputerName )
 					{ // マルチユーザでログインしている場合のみ
 						DateTime cfgMnWorkgroupDT = cfgWorkgroup.dtLicenseServerTime;
 						DateTime registryDT = OptionManagement.DateTimeString.GetValue( utcString );

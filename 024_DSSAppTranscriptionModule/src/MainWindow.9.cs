@@ -8,16 +8,16 @@ using Microsoft.Win32;
 
 using DSS.App.TranscriptionModule;
 
-using DSS.Common;
 using DSS.DeviceOperation;
 using DSS.DSSLogger;
 using DSS.GUIControlLib;
 using DSS.GUIResourceLib;
-using DSS.OptionManager;
 using DSS.DSSLogger;
+using ComponentType = DSS.DSSLogger.ComponentType;
 
 namespace DSS.App.TranscriptionModule
 {
+	using Log = DSS.GUIControlLib.Log;
 	/// <summary>
 	/// 文字化メインー画面クラスです。
 	/// </summary>

@@ -8,10 +8,10 @@ using DSS.CommonGUILib;
 using DSS.FileOperationLib;
 using DSS.GUIControlLib;
 using DSS.WorkflowLib;
-using Log = DSS.GUIControlLib.Log;
 
 namespace DSS.App.TranscriptionModule
 {
+  using Log = DSS.GUIControlLib.Log;
   public partial class MainWindow : Form
   {
     #region
@@ -439,12 +439,14 @@ namespace DSS.App.TranscriptionModule
         errcode += "\r\nPersonal";
       }
       folderName = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System);
-      if (string.IsNullOrEmpty(folderName))
+      // Mono on Linux has no System folder and returns "" for it.
+      if (string.IsNullOrEmpty(folderName) && System.Environment.OSVersion.Platform != System.PlatformID.Unix)
       {
         errcode += "\r\nSystem";
       }
       folderName = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Startup);
-      if (string.IsNullOrEmpty(folderName))
+      // Mono on Linux has no Startup folder and returns "" for it.
+      if (string.IsNullOrEmpty(folderName) && System.Environment.OSVersion.Platform != System.PlatformID.Unix)
       {
         errcode += "\r\nStartup";
       }

@@ -2,14 +2,15 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 
-using DSS.Define;
 using DSS.GUIControlLib;
 using DSS.UtilityLib;
 using DSS.WorkflowLib;
 using DSS.DSSLogger;
+using ComponentType = DSS.DSSLogger.ComponentType;
 
 namespace DSS.App.TranscriptionModule
 {
+	using Log = DSS.GUIControlLib.Log;
 	/// <summary>
 	/// アプリケーションのメイン エントリ ポイントです。
 	/// </summary>

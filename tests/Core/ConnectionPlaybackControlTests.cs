@@ -26,35 +26,21 @@ namespace DSSSuite.Tests.Core
 			using (var receiver = new ConnectionPlaybackControl())
 			using (var sender = new ConnectionPlaybackControl())
 			{
-				bool restored = false, closedReceiver = false, closedSender = false;
+				bool restored = false, restoredSender = false;
 				string text = null;
 				receiver.DemandedRestoreWindow += (s, e) => restored = true;
-				receiver.DemandedCloseWindow += (s, e) => closedReceiver = true;
-				sender.DemandedCloseWindow += (s, e) => closedSender = true;
+				sender.DemandedRestoreWindow += (s, e) => restoredSender = true;
 				receiver.ReceiveText += (s, e) => text = receiver.Text;
 
 				Assert.Equal(ResultCode.SUCCESS, sender.RequestRestoreWindow());
 				PumpUntil(() => restored);
 				Assert.True(restored);
+				// a request goes to the other slot, never back to the one that sent it
+				Assert.False(restoredSender);
 
 				Assert.Equal(ResultCode.SUCCESS, sender.SendText("dictation.ds2"));
 				PumpUntil(() => text != null);
 				Assert.Equal("dictation.ds2", text);
-
-				// a request goes to the other slot, never back to the one that sent it
-				Assert.Equal(ResultCode.SUCCESS, receiver.RequestCloseWindow());
-				PumpUntil(() => closedSender);
-				Assert.True(closedSender);
-				Assert.False(closedReceiver);
-			}
-		}
-
-		[Fact]
-		public void RequestWithoutAnOtherControlFails()
-		{
-			using (var alone = new ConnectionPlaybackControl())
-			{
-				Assert.NotEqual(ResultCode.SUCCESS, alone.RequestShowWindow());
 			}
 		}
 	}

@@ -13,10 +13,19 @@ namespace DSSSuite.Tests.Launchers
 		const string Standard = @"SOFTWARE\Minoza\DSSPlayerStandard\";
 		readonly string install = Path.Combine(Path.GetTempPath(), "dss-launcher-" + Guid.NewGuid().ToString("N"));
 		readonly string marker;
+		static readonly string[] Keys = { Pro + @"Dictation Module\Install", Pro + @"Transcription Module\Install", Standard + @"Dictation Module\Install", Standard + @"Transcription Module\Install" };
+		readonly System.Collections.Generic.Dictionary<string, object> saved = new System.Collections.Generic.Dictionary<string, object>();
 
 		public LauncherTests()
 		{
 			Directory.CreateDirectory(install);
+			// An install already set on this machine is put aside: an empty Path counts as none.
+			foreach (var key in Keys)
+				using (var k = Registry.LocalMachine.CreateSubKey(key))
+				{
+					saved[key] = k.GetValue("Path");
+					k.SetValue("Path", "");
+				}
 			marker = Path.Combine(install, "started.txt");
 			// Each program the launchers may start is a script that writes its name and arguments.
 			foreach (var name in new[] { "TranscriptionModule.exe", "TpstWnd.exe", "DictationModule.exe", "DictWnd.exe" })
@@ -29,8 +38,12 @@ namespace DSSSuite.Tests.Launchers
 
 		public void Dispose()
 		{
-			foreach (var key in new[] { Pro + "Dictation Module", Pro + "Transcription Module", Standard + "Dictation Module", Standard + "Transcription Module" })
-				Registry.LocalMachine.DeleteSubKeyTree(key, false);
+			foreach (var key in Keys)
+				using (var k = Registry.LocalMachine.CreateSubKey(key))
+				{
+					if (saved[key] == null) k.DeleteValue("Path", false);
+					else k.SetValue("Path", saved[key]);
+				}
 			Directory.Delete(install, true);
 		}
 

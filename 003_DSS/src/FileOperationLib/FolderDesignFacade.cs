@@ -223,9 +223,41 @@ namespace DSS.FileOperationLib
 			}
 			foreach (FolderManageInfo info in folders.Values)
 			{
+				SetAttribute(info);
+			}
+			foreach (FolderManageInfo info in folders.Values)
+			{
 				FolderManageInfo baseInfo = BaseOf(info);
 				info.BaseType = baseInfo.FolderType;
 				info.BaseTypeCustom = (baseInfo.InnerType == FolderType.CustomFolder) ? baseInfo.FolderType : FOLDER_TYPE_INVALID;
+			}
+		}
+
+		/// <summary>
+		/// The folder's attribute (encryption, ownership) that CreateFolderReference lays over the option copy: a folder
+		/// of the options carries its own values (Encryption, Ownership of the options, which the attribute
+		/// changes are written back to); a folder found on disk below it has none of its own and takes its parent's.
+		/// </summary>
+		private void SetAttribute(FolderManageInfo info)
+		{
+			FolderAttribute attribute = info.Attribute as FolderAttribute;
+			if (attribute == null)
+			{
+				return;
+			}
+			attribute.FolderType = info.InnerType;
+			FolderManageInfo parent;
+			attribute.Parent = (info.ParentType != FOLDER_TYPE_INVALID && info.ParentType != info.FolderType && folders.TryGetValue(info.ParentType, out parent))
+				? parent.Attribute : null;
+			if (info.Folder != null)
+			{
+				attribute.AttributeFileExist = true;
+				attribute.Encryption = info.Folder.uiEncryption != 0;
+				attribute.Ownership = info.Folder.uiOwnership != 0;
+			}
+			else
+			{
+				attribute.AttributeFileExist = false;
 			}
 		}
 

@@ -438,6 +438,15 @@ namespace DSS.FileOperationLib
             {
                 return ValidateCommandDownloadFolderOfRecording(targetWorkItem, command, type);
             }
+            // A recorded item with no workflow process: the list reads the header's Recording word
+            // as process None with the proofreading statuses (FileOperationUtilities
+            // .ConvertDictationProcessStatus), while the tables here name it Recording with the
+            // recording statuses. In 018's joined enum the two are apart, so such an item is taken
+            // as a finished recording, open to every command as in the Recording table.
+            else if (targetWorkItem.DictationProcess == DictationProcess.None)
+            {
+                return ResultCode.OK;
+            }
             else if (targetWorkItem.DictationProcess == DictationProcess.TranscriptionProcess)
             {
                 return ValidateCommandDownloadFolderOfTranscription(targetWorkItem, command, type);

@@ -145,19 +145,15 @@ namespace DSS.GUIControlLib
 		public static int GetPointForMainWindow(OptionManagement.ModuleType module, out Point position)
 		{
 			position = Point.Empty;
-			UtilDataManager manager = UtilDataManager.GetInstance();
 			OptionManagement.UsrWcMainWindow mainWindow = null;
-			if (manager != null)
+			try
 			{
-				mainWindow = manager.UserMainWindow;
+				// モジュールのオプションは一つだけ開く(あとの CreateInstance は同じものを返す)
+				mainWindow = UtilDataManager.CreateInstance(module, true).UserMainWindow;
 			}
-			else
+			catch (InvalidOperationException ex)
 			{
-				OptionManagement.OptionManager option = new OptionManagement.OptionManager();
-				if (option.Initialize(module) != OptionManagement.Return.retSuccess || option.GetUsrWcMainWindow(out mainWindow) != OptionManagement.Return.retSuccess)
-				{
-					return ERROR_POINT_SPLUSH;
-				}
+				Log.Output(Log.LogType.ERROR, "CommonMethods", "GetPointForMainWindow", ex.Message);
 			}
 			if (mainWindow == null)
 			{

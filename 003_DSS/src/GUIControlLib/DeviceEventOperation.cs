@@ -137,14 +137,14 @@ namespace DSS.GUIControlLib
 		/// <summary>録音機のフォルダで選んだファイルをダウンロードする。</summary>
 		public void DownloadSelectedFiles()
 		{
-			if (!HasSelection || !FileOperation.IsDeviceFolder(this.Folder.TargetPath.PathIs)) return;
+			if (!DownloadSelectedFilesCheck()) return;
 			CommandSpecification spec;
 			Done(this.FileOp.DownloadFilesFromDevice(this.Folder, this.Selected, DestinationOf(this.Folder), out spec), "DownloadSelectedFiles");
 		}
 
 		public bool DownloadSelectedFilesCheck()
 		{
-			return HasSelection && FileOperation.IsDeviceFolder(this.Folder.TargetPath.PathIs);
+			return HasSelection && this.Folder.TargetPath != null && FileOperation.IsDeviceFolder(this.Folder.TargetPath.PathIs);
 		}
 
 		/// <summary>PC で選んだファイルを、選ばせた録音機のフォルダへアップロードする。</summary>
@@ -160,7 +160,7 @@ namespace DSS.GUIControlLib
 
 		public bool UploadSelectedFilesCheck(object device)
 		{
-			return HasSelection && DeviceFolders.Count > 0 && !FileOperation.IsDeviceFolder(this.Folder.TargetPath.PathIs);
+			return HasSelection && DeviceFolders.Count > 0 && (this.Folder.TargetPath == null || !FileOperation.IsDeviceFolder(this.Folder.TargetPath.PathIs));
 		}
 
 		/// <summary>録音機を読み直す(モード変更・メディア変更のあと)。</summary>

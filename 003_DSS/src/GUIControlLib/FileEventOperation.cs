@@ -37,16 +37,16 @@ namespace DSS.GUIControlLib
 		}
 
 		#region 新規口述
-		/// <summary>新規口述の保存先: 選んだ PC のフォルダ(口述トレイ・フォルダ A-G)、それ以外なら口述トレイ。</summary>
+		/// <summary>新規口述の保存先: 選んだ PC のフォルダ(フォルダ A-G・録音トレイ)、それ以外ならフォルダ A。</summary>
 		private FolderReference RecordingFolder()
 		{
 			FolderReference folder = this.workArea.DictationTreeObj.SelectedFolder;
-			if (folder != null && (folder.FolderType == FolderType.DictationTray || folder.FolderType == FolderType.RecordingTray
+			if (folder != null && folder.TargetPath != null && (folder.FolderType == FolderType.RecordingTray
 				|| (folder.FolderType >= FolderType.FolderA && folder.FolderType <= FolderType.FolderG)))
 			{
 				return folder;
 			}
-			return GetFolder(FolderType.DictationTray) ?? GetFolder(FolderType.RecordingTray);
+			return GetFolder(FolderType.FolderA);
 		}
 
 		public void NewDictation()
@@ -104,7 +104,7 @@ namespace DSS.GUIControlLib
 			if (!HasSelection) return;
 			FolderReference folder = this.Folder;
 			CommandSpecification spec;
-			Done(this.FileOp.ConvertDictation(folder, folder.TargetPath.PathIs, this.Selected, this.workArea.PlayEvent.GetPlayer().NewRecordingAudioFormat, false, DSS.FileOperationLib.CommandParams.DeleteKinds.MoveToRecycleBox, out spec), "ConvertDictation");
+			Done(this.FileOp.ConvertDictation(folder, DictationTreeView.PathOf(folder), this.Selected, this.workArea.PlayEvent.GetPlayer().NewRecordingAudioFormat, false, DSS.FileOperationLib.CommandParams.DeleteKinds.MoveToRecycleBox, out spec), "ConvertDictation");
 		}
 
 		public bool ConvertDictationCheck() { return HasSelection; }
@@ -282,12 +282,36 @@ namespace DSS.GUIControlLib
 		#endregion
 
 		#region ジョブデータ・状態
-		/// <summary>選んだディクテーションのジョブデータを編集する(FileOperation がジョブデータ画面を出す)。</summary>
+		/// <summary>
+		/// 選んだディクテーションのジョブデータ(作成者 ID・ワークタイプ ID・メモ)をジョブデータ画面で編集し、
+		/// OK ならディクテーションへ書き込む(FileOperation.EditDictation)。
+		/// </summary>
 		public void EditJobData()
 		{
 			if (!HasOneSelection) return;
+			DictationReference dictation = this.Selected[0];
+			DSS.PlayerLib.JobData jobData = new DSS.PlayerLib.JobData();
+			jobData.FilePath = dictation.FilePath;
+			jobData.FileName = dictation.FileName;
+			jobData.AuthorID = dictation.AuthorID ?? string.Empty;
+			jobData.WorkTypeID = dictation.WorkTypeID ?? string.Empty;
+			jobData.Notes = dictation.Notes ?? string.Empty;
+			UtilDataManager manager = UtilDataManager.GetInstance();
+			using (DSS.CommonGUILib.EditJobDataCommonDialog dialog = new DSS.CommonGUILib.EditJobDataCommonDialog(manager == null ? null : manager.OptionManager))
+			{
+				dialog.StartPosition = FormStartPosition.CenterParent;
+				dialog.JobDataList = new List<DSS.PlayerLib.JobData> { jobData };
+				if (dialog.ShowDialog(this.Owner) != DialogResult.OK || dialog.JobDataList.Count == 0)
+				{
+					return;
+				}
+				jobData = dialog.JobDataList[0];
+			}
+			dictation.AuthorID = jobData.AuthorID;
+			dictation.WorkTypeID = jobData.WorkTypeID;
+			dictation.Notes = jobData.Notes;
 			CommandSpecification spec;
-			Done(this.FileOp.EditDictation(this.Selected[0], out spec, false, true), "EditJobData");
+			Done(this.FileOp.EditDictation(dictation, out spec, false, true), "EditJobData");
 		}
 
 		public bool EditJobDataCheck() { return HasOneSelection && !this.workArea.PlayEvent.IsRecording; }

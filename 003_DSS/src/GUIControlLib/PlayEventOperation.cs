@@ -28,6 +28,7 @@ namespace DSS.GUIControlLib
 		private string openedPath;
 		private FolderReference recordingFolder;
 		private bool introScanFlag;
+		private bool playAfterOpen;
 
 		public event resetCommandCheck resetCheck;
 
@@ -75,6 +76,16 @@ namespace DSS.GUIControlLib
 			{
 				this.player = new Player();
 				this.player.UpdateState += delegate { OnStateChanged(); };
+				this.player.OpenProcessEnded += delegate
+				{
+					// 読み込み中に押された再生は、読み込みが終わってから始める
+					if (this.playAfterOpen)
+					{
+						this.playAfterOpen = false;
+						this.player.Play();
+					}
+					OnStateChanged();
+				};
 				this.player.UpdateInstructionCommentPlay += delegate { this.playButtonEventOperation.RaiseInstructionCommentPlay(); };
 			}
 			return this.player;
@@ -103,6 +114,12 @@ namespace DSS.GUIControlLib
 		{
 			Player p = GetPlayer();
 			CloseCurrent();
+			// 録音形式は直接録音の設定のもの
+			OptionManagement.CfgWfDirectRecording direct = UtilDataManager.GetInstance() == null ? null : UtilDataManager.GetInstance().CfgDirectRecording;
+			if (direct != null && direct.uiAudioFormat != 0 && direct.uiAudioFormat != int.MaxValue)
+			{
+				p.NewRecordingAudioFormat = (OptionManagement.AudioFormat)direct.uiAudioFormat;
+			}
 			ResultCode result = p.NewDictation(folder, null);
 			if (result == ResultCode.Success)
 			{
@@ -171,6 +188,11 @@ namespace DSS.GUIControlLib
 					return;
 				}
 			}
+			if (this.player.State == PlayerState.Loading)
+			{
+				this.playAfterOpen = true;
+				return;
+			}
 			ResultCode result = this.player.Play();
 			Log.Output(Log.LogType.INFO, "PlayEventOperation", "PlayStop", result.ToString());
 			OnStateChanged();
@@ -208,6 +230,7 @@ namespace DSS.GUIControlLib
 				this.player.CloseDictation();
 			}
 			this.openedPath = null;
+			this.playAfterOpen = false;
 		}
 
 		public void Stop()

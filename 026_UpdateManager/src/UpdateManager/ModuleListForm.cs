@@ -130,6 +130,19 @@ namespace UpdateManager
 		}
 
 		/// <summary>
+		/// The status cells hold Icons (SetRow); Mono's image cell only measures and draws Images, so they are shown as bitmaps.
+		/// </summary>
+		private void gdvModuleList_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+		{
+			Icon icon = e.Value as Icon;
+			if (icon != null)
+			{
+				e.Value = icon.ToBitmap();
+				e.FormattingApplied = true;
+			}
+		}
+
+		/// <summary>
 		/// 選択された行が変わった
 		/// </summary>
 		/// <param name="sender"></param>
@@ -720,6 +733,7 @@ namespace UpdateManager
             this.gdvModuleList.TabIndex = 2;
             this.gdvModuleList.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.gdvModuleList_RowPostPaint);
             this.gdvModuleList.SelectionChanged += new System.EventHandler(this.gdvModuleList_SelectionChanged);
+            this.gdvModuleList.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.gdvModuleList_CellFormatting);
             // 
             // Status
             // 

@@ -1,0 +1,413 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace DSSSuite.Tests.TranscriptionModule
+{
+	/// <summary>
+	/// The transcription module's main window (024) in an AppDomain of its own, with a machine registry, profile folder
+	/// and home folder of its own; each test calls the window's own menu handlers.
+	/// </summary>
+	public sealed class TranscriptionWindowFixture : IDisposable
+	{
+		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-tm-" + Guid.NewGuid().ToString("N"));
+		readonly AppDomain domain;
+		public readonly TranscriptionRunner Run;
+
+		public TranscriptionWindowFixture()
+		{
+			Directory.CreateDirectory(Path.Combine(Root, "config"));
+			Directory.CreateDirectory(Path.Combine(Root, "home"));
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+			domain = AppDomain.CreateDomain("TranscriptionModule", null, AppDomain.CurrentDomain.SetupInformation);
+			Run = (TranscriptionRunner)domain.CreateInstanceAndUnwrap(typeof(TranscriptionRunner).Assembly.FullName, typeof(TranscriptionRunner).FullName);
+			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root);
+		}
+
+		public void Dispose()
+		{
+			try { Run.Stop(); } catch (Exception) { }
+			AppDomain.Unload(domain);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+			try { Directory.Delete(Root, true); } catch (IOException) { }
+		}
+	}
+
+	public class TranscriptionModuleTests : IClassFixture<TranscriptionWindowFixture>
+	{
+		readonly TranscriptionRunner run;
+
+		public TranscriptionModuleTests(TranscriptionWindowFixture fixture)
+		{
+			run = fixture.Run;
+		}
+
+		/// <summary>Start Audio Capture records into the current folder; a second click stops and saves the dictation.</summary>
+		string Capture()
+		{
+			var before = run.Files();
+			run.Click("startAudioCapture_Click");
+			Assert.True(run.WaitFor("Recording"), run.State());
+			Thread.Sleep(1500);
+			run.Click("startAudioCapture_Click");
+			Assert.True(run.WaitFor("NotRecording"), run.State());
+			string added = null;
+			Assert.True(Wait(() => (added = run.Files().Except(before).FirstOrDefault(f => !f.EndsWith(".docx"))) != null), run.State());
+			run.Select(added);
+			return added;
+		}
+
+		static bool Wait(Func<bool> done)
+		{
+			var watch = Stopwatch.StartNew();
+			while (!done())
+			{
+				if (watch.ElapsedMilliseconds > 15000) return false;
+				Thread.Sleep(100);
+			}
+			return true;
+		}
+
+		[Fact]
+		public void Startup_OpensTheMainWindowWithListPanesMenusAndToolbars()
+		{
+			string shown = run.Describe();
+			Assert.Contains("menus=File,Folder,Edit,View,Play,Tools,Device,Help ", shown);
+			Assert.Contains("toolbars=StandardToolbar,editToolbar,MailToolbar,playbackControlPanel", shown);
+			Assert.Contains("title=", shown);
+			Assert.Contains("Transcription Module", shown);
+			Assert.Contains("list=True", shown);
+		}
+
+		[Fact]
+		public void PlayStop_PlaysTheSelectedDictation_AndStopsIt()
+		{
+			Capture();
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("Play"), run.State());
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("NotPlay"), run.State());
+		}
+
+		[Fact]
+		public void ChangeStatus_SetsTheSelectedDictationToFinished()
+		{
+			string name = Capture();
+			run.Click("changeStatusMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("Finished"));
+			Assert.True(Wait(() => run.Status(name) == "Finished"), run.Status(name));
+		}
+
+		[Fact]
+		public void StartTranscription_MakesAWordDocumentFromTheTemplate_AndPlays()
+		{
+			string name = Capture();
+			run.Click("startTranscriptionMenuItem_Click");
+			Assert.True(Wait(() => run.Document(name).EndsWith(".docx") && File.Exists(run.Document(name))), run.Document(name) + " " + run.State());
+			Assert.Equal("template", File.ReadAllText(run.Document(name)));
+			Assert.True(run.WaitFor("Play"), run.State());
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("NotPlay"), run.State());
+		}
+
+		[Fact]
+		public void SubmitForEmail_SendsTheDictationBackThroughTheOutbox()
+		{
+			string name = Capture();
+			run.Click("SubmitEMailSplitButton_ButtonClick");
+			Assert.True(Wait(() => run.OutboxFiles().Contains(name)), string.Join(",", run.OutboxFiles()));
+		}
+
+		[Fact]
+		public void ToolItemEnable_FollowsTheSwitchToPlaybackCheck_AndTheSelection()
+		{
+			Capture();
+			Assert.Equal("ChangeStatus=True StartTranscription=True", run.Buttons());
+			run.SelectNone();
+			Assert.Equal("ChangeStatus=False StartTranscription=False", run.Buttons());
+		}
+
+		[Fact]
+		public void SecondStart_IsRefusedWhileTheDictationModuleRuns()
+		{
+			using (DSS.WorkflowLib.ExecuteAuthorize dictation = DSS.WorkflowLib.ExecuteAuthorize.GetAuthorize("MINOZA-DICTATION"))
+			{
+				Assert.NotNull(dictation);
+				var start = new ProcessStartInfo("mono", "TranscriptionModule.exe") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false };
+				using (Process p = Process.Start(start))
+				{
+					bool ended = p.WaitForExit(30000);
+					if (!ended) p.Kill();
+					Assert.True(ended, "the transcription module kept running beside the dictation module");
+				}
+			}
+		}
+	}
+
+	/// <summary>Runs inside the test's AppDomain: the window on a UI thread of its own; every call goes through that thread.</summary>
+	public class TranscriptionRunner : MarshalByRefObject
+	{
+		const string Pro = @"SOFTWARE\Minoza\DSSPlayerPro\";
+		Form window;
+		Thread ui;
+		readonly ManualResetEvent ready = new ManualResetEvent(false);
+		Exception startError;
+
+		public override object InitializeLifetimeService() { return null; }
+
+		public void Start(string outDir, string root)
+		{
+			Set(Pro + "Install", "InstallMode", 0);
+			Set(Pro + "Install", "ConfigManagementMode", 0);
+			Set(Pro + @"Transcription Module\Install", "Path", outDir.TrimEnd('/'));
+			Set(Pro + @"Transcription Module\Install", "Version", "1.0.0");
+			Set(@"SOFTWARE\Microsoft\Windows\CurrentVersion", "MediaPathUnexpanded", "/usr/share/sounds");
+			Directory.SetCurrentDirectory(outDir);
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Minoza\DSSPlayerPro\Logging")) k.SetValue("OutputPath", "/tmp/tm/t1/tlogs");//DEBUG
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Minoza\DSSPlayerPro\Logging\OptionManager")) { k.SetValue("EnableLogging", 1); k.SetValue("Level", 4); }//DEBUG
+			string template = Path.Combine(root, "Letter.dotx");
+			File.WriteAllText(template, "template");
+			SeedSettings(template);
+			ui = new Thread(() =>
+			{
+				try
+				{
+					Type type = Type.GetType("DSS.App.TranscriptionModule.MainWindow, TranscriptionModule", true);
+					window = (Form)Activator.CreateInstance(type, new DSS.WorkflowLib.ConnectionPlaybackControl());
+					if (window.IsDisposed) throw new InvalidOperationException("the window closed itself while starting");
+					window.Shown += (s, e) => ready.Set();
+					Application.Run(window);
+				}
+				catch (Exception ex)
+				{
+					startError = ex;
+					ready.Set();
+				}
+			});
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.IsBackground = true;
+			ui.Start();
+			if (!ready.WaitOne(90000)) throw new TimeoutException("the window did not open");
+			if (startError != null) throw new InvalidOperationException(startError.ToString());
+			Thread.Sleep(1000);
+			Ui(() => Work.DictationTreeObj.SelectFolder(DSS.FileOperationLib.FolderType.FolderA));
+		}
+
+		public void Stop()
+		{
+			if (window != null && !window.IsDisposed) window.BeginInvoke((MethodInvoker)window.Close);
+			ui.Join(10000);
+		}
+
+		/// <summary>
+		/// A returning user's window (the shipped profile has a 0 x 0 window and no bars), captures as PCM, and
+		/// transcription opening a document made from a Word template.
+		/// </summary>
+		static void SeedSettings(string template)
+		{
+			var options = DSS.GUIControlLib.UtilDataManager.CreateInstance(OptionManagement.ModuleType.TranscriptionModule, true);
+			OptionManagement.UsrWcMainWindow main = options.UserMainWindow;
+			main.uiSizeWidth = 1100;
+			main.uiSizeHeight = 750;
+			main.uiStatusBar = 1;
+			main.uiPlaybackControlBar = 1;
+			main.clsTbStandard.uiEnabled = 1;
+			main.clsTbEdit.uiEnabled = 1;
+			main.clsTbEmailFtp.uiEnabled = 1;
+			main.clsTbStandard.uiStartTranscription = 1;
+			main.clsTbStandard.uiChangeStatus = 1;
+			options.WriteOptionData();
+			OptionManagement.CfgWfDirectRecording direct = options.CfgDirectRecording;
+			direct.uiAudioFormat = (uint)OptionManagement.AudioFormat.PCM800kHz16bitMono;
+			options.OptionManager.SetCfgWfDirectRecording(direct);
+			OptionManagement.CfgWfTransctiption transcription;
+			options.OptionManager.GetCfgWfTransctiption(out transcription);
+			transcription.uiOpenWordProcessor = (uint)OptionManagement.CfgWfOpenWordProcessor.OPEN;
+			transcription.uiOpenWordProcessorValue = (uint)OptionManagement.CfgWfOpenWordProcessorValue.TEMPLATE;
+			transcription.strOpenWordProcessorDefaultTemplate = template;
+			options.OptionManager.SetCfgWfTransctiption(transcription);
+			DSS.GUIControlLib.UtilDataManager.DestoryInstance();
+		}
+
+		static void Set(string key, string name, object value)
+		{
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key)) k.SetValue(name, value);
+		}
+
+		T Ui<T>(Func<T> f) { return (T)window.Invoke(f); }
+		void Ui(Action a) { window.Invoke(a); }
+		object Field(string name) { return window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window); }
+		DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Field("wkaDataField"); } }
+
+		/// <summary>Clicks a handler of the window (queued, so a dialog it opens does not block the test).</summary>
+		public void Click(string handler)
+		{
+			MethodInfo m = window.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(EventArgs) }, null);
+			window.BeginInvoke((MethodInvoker)(() => m.Invoke(window, new object[] { null, EventArgs.Empty })));
+		}
+
+		string PathOf(DSS.FileOperationLib.FolderType type)
+		{
+			return Ui(() => Work.DictationTreeObj.AllFolders.First(f => f.FolderType == type).TargetPath.PathIs);
+		}
+
+		static string[] FilesIn(string path)
+		{
+			return Directory.Exists(path) ? Directory.GetFiles(path).Select(Path.GetFileName).Where(f => !f.StartsWith(".") && !f.EndsWith(".xml", StringComparison.OrdinalIgnoreCase)).ToArray() : new string[0];
+		}
+
+		public string[] Files() { return FilesIn(PathOf(DSS.FileOperationLib.FolderType.FolderA)); }
+
+		public string[] OutboxFiles()
+		{
+			return Ui(() => Work.DictationTreeObj.AllFolders.Where(f => f.FolderType.ToString().Contains("OutBox")).SelectMany(f => FilesIn(f.TargetPath.PathIs)).ToArray());
+		}
+
+		/// <summary>Selects the file in the list of Folder A.</summary>
+		public void Select(string file)
+		{
+			var watch = Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < 10000 && !Ui(() => SelectRow(file)))
+			{
+				Ui(() => Work.ViewEvent.Refresh());
+				Thread.Sleep(200);
+			}
+		}
+
+		public void SelectNone() { Ui(() => Work.GetCurrentContentListPaneView().ClearSelection()); }
+
+		bool SelectRow(string file)
+		{
+			Work.DictationTreeObj.SelectFolder(DSS.FileOperationLib.FolderType.FolderA);
+			DSS.GUIControlLib.DSSDataGridView list = Work.GetCurrentContentListPaneView();
+			list.ClearSelection();
+			foreach (DataGridViewRow row in list.Rows)
+			{
+				var d = row.Tag as DSS.DictationLib.DictationReference;
+				if (d != null && d.FileName == file) { row.Selected = true; return true; }
+			}
+			return false;
+		}
+
+		DSS.DictationLib.DictationReference Dictation(string file)
+		{
+			Ui(() => Work.ViewEvent.Refresh());
+			Select(file);
+			return Ui(() => Work.SelectedDictation);
+		}
+
+		public string Status(string file)
+		{
+			var d = Dictation(file);
+			return d == null ? "not listed" : d.DictationStatus.ToString();
+		}
+
+		public string Document(string file)
+		{
+			var d = Dictation(file);
+			return d == null || d.LinkFilePath == null ? "" : d.LinkFilePath;
+		}
+
+		/// <summary>The enabled state ToolItem_Enable gives two standard toolbar buttons.</summary>
+		public string Buttons()
+		{
+			return Ui(() =>
+			{
+				window.GetType().GetMethod("ToolItem_Enable", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
+				return "ChangeStatus=" + ((ToolStripItem)Field("ChangeStatusButton")).Enabled
+					+ " StartTranscription=" + ((ToolStripItem)Field("StartTranscriptionButton")).Enabled;
+			});
+		}
+
+		public string State()
+		{
+			return Ui(() =>
+			{
+				var p = Work.PlayEvent.Player;
+				return "player=" + (p == null ? "none" : p.State.ToString()) + " title=" + window.Text;
+			});
+		}
+
+		public bool WaitFor(string what)
+		{
+			var watch = Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < 15000)
+			{
+				bool done = Ui(() =>
+				{
+					var p = Work.PlayEvent.Player;
+					var s = p == null ? DSS.PlayerLib.PlayerState.None : p.State;
+					switch (what)
+					{
+						case "Recording": return s == DSS.PlayerLib.PlayerState.Rec;
+						case "NotRecording": return s != DSS.PlayerLib.PlayerState.Rec;
+						case "Play": return s == DSS.PlayerLib.PlayerState.Play;
+						case "NotPlay": return s != DSS.PlayerLib.PlayerState.Play;
+					}
+					return false;
+				});
+				if (done) return true;
+				Thread.Sleep(100);
+			}
+			return false;
+		}
+
+		/// <summary>Waits for a dialog over the window, picks the item with the text in each combo box and presses OK.</summary>
+		public string AnswerDialog(string text)
+		{
+			var watch = Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < 15000)
+			{
+				string answer = Ui(() =>
+				{
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
+					if (dialog == null) return null;
+					foreach (ComboBox box in All(dialog).OfType<ComboBox>())
+					{
+						int i = box.FindStringExact(text);
+						if (i >= 0) box.SelectedIndex = i;
+					}
+					var ok = dialog.AcceptButton as Button;
+					if (ok == null) return "no OK button on " + dialog.GetType().Name;
+					ok.PerformClick();
+					return "OK";
+				});
+				if (answer != null) return answer;
+				Thread.Sleep(200);
+			}
+			return "no dialog";
+		}
+
+		static IEnumerable<Control> All(Control parent)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				yield return c;
+				foreach (Control d in All(c)) yield return d;
+			}
+		}
+
+		/// <summary>What the window shows: its menus, toolbars, title and list.</summary>
+		public string Describe()
+		{
+			return Ui(() =>
+			{
+				var menu = (MenuStrip)Field("menuStrip1");
+				var bars = (ToolStripPanel)Field("toolStripPanel1");
+				return "menus=" + string.Join(",", menu.Items.Cast<ToolStripItem>().Select(i => i.Text.Replace("&", "")))
+					+ " toolbars=" + string.Join(",", bars.Controls.Cast<Control>().Select(c => c.Name))
+					+ " title=" + window.Text
+					+ " list=" + (Work.GetCurrentContentListPaneView() != null && Work.GetCurrentContentListPaneView().Visible);
+			});
+		}
+	}
+}
