@@ -228,8 +228,6 @@ namespace DSS.App.DictWnd
             wkaDataField.HideAll();
         }
 
-        // As in Init and the View menu of this window, a checked pane item goes with a hidden pane.
-
         /// <summary>
         /// フォルダビューの表示変更イベント
         /// </summary>
@@ -237,7 +235,7 @@ namespace DSS.App.DictWnd
         /// <param name="e"></param>
         private void WorkArea_FolderNavigationVisibleChange(object sender, VisibleChangeEventArgs e)
         {
-            folderNavigationMenuItem.Checked = !e.Visible;
+            folderNavigationMenuItem.Checked = e.Visible;
         }
 
         /// <summary>
@@ -247,7 +245,7 @@ namespace DSS.App.DictWnd
         /// <param name="e"></param>
         private void WorkArea_PropertyWindowVisibleChange(object sender, VisibleChangeEventArgs e)
         {
-            propertyWindowMenuItem.Checked = !e.Visible;
+            propertyWindowMenuItem.Checked = e.Visible;
         }
 
         /// <summary>
@@ -257,7 +255,7 @@ namespace DSS.App.DictWnd
         /// <param name="e"></param>
         private void WorkArea_InformationWindowVisibleChange(object sender, VisibleChangeEventArgs e)
         {
-            informationWindowMenuItem.Checked = !e.Visible;
+            informationWindowMenuItem.Checked = e.Visible;
         }
 
         /// <summary>

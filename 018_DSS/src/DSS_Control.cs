@@ -94,7 +94,7 @@ namespace DSS
 		RECOGNIZED = 121,
 		BEFORE = 122,
 		All = 123,
-		Unread = 124,
+		Unread = None,	// a file the converters just wrote: its header (process Unprocessed) reads back as None
 		Transfered = 125,
 		RecycleBoxSaved = 126,
 		DSSMOTOPROCESS_READY_FOR_MAIN_DICTATION = 127,

@@ -288,7 +288,18 @@ namespace OptionManagement
 		LoginUser                                  = 2 ,
 		ComputerName                               = 3 ,
 		Repository                                 = 4 ,
-		Custom                                     = 5
+		Custom                                     = 5 ,
+		// ネットワーク(リポジトリ)で指定された設定ファイルを使用
+		USE_SETTING_TO_NETWORK_SPECIFY_CONFIG      = Repository
+	}
+
+	/// <summary>
+	/// 権限(Permission/Permission/Enabled)
+	/// </summary>
+	public enum PermissionEnabled : uint
+	{
+		Disable                                    = 0 ,
+		Enable                                     = 1
 	}
 
 	/// <summary>

@@ -76,6 +76,7 @@ namespace AudioProc
 				output.Append(sources[i]);
 				if (!Report((uint)(90 * (i + 1) / sources.Count))) return Hr.S_FALSE;
 			}
+			output.Trailer = sources[0].Trailer;
 			return output.Save(outputPath);
 		}
 	}

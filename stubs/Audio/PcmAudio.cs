@@ -18,6 +18,8 @@ namespace AudioProc
 		internal int SampleRate;
 		internal int Bits;
 		internal byte[] Data = new byte[0];
+		/// <summary>What follows the RIFF chunk in the file (the dictation header block): split and join keep it.</summary>
+		internal byte[] Trailer = new byte[0];
 
 		internal int BlockAlign { get { return Channels * Bits / 8; } }
 
@@ -114,6 +116,12 @@ namespace AudioProc
 					{
 						return Hr.AP_E_FILE_NOT_SUPPORT;
 					}
+					long riffEnd = 8L + BitConverter.ToUInt32(bytes, 4);
+					if (riffEnd >= body + size && riffEnd < bytes.Length)
+					{
+						a.Trailer = new byte[bytes.Length - riffEnd];
+						Buffer.BlockCopy(bytes, (int)riffEnd, a.Trailer, 0, a.Trailer.Length);
+					}
 					audio = a;
 					return Hr.S_OK;
 				}
@@ -146,6 +154,7 @@ namespace AudioProc
 					w.Write(Encoding.ASCII.GetBytes("data"));
 					w.Write(Data.Length);
 					w.Write(Data);
+					w.Write(Trailer);
 				}
 				return Hr.S_OK;
 			}

@@ -58,6 +58,7 @@ namespace AudioProc
 				int hr = OutputFormat(formatSet, format, source, out output);
 				if (hr != Hr.S_OK) return hr;
 				output.Append(source.Slice(sorted[i].Key, end));
+				output.Trailer = source.Trailer;
 				hr = output.Save(sorted[i].Value);
 				if (hr != Hr.S_OK) return hr;
 				if (!Report((uint)(95 * (i + 1) / sorted.Count))) return Hr.S_FALSE;

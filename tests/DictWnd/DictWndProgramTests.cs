@@ -30,6 +30,7 @@ namespace DSSSuite.Tests.DictWnd
 			File.WriteAllText(module, "#!/bin/sh\nif flock -n \"$TMPDIR/DSS-$(id -un)-MINOZA-DICTATION.lock\" true; then echo free; else echo held; fi > \"$TMPDIR/module-started\"\n");
 			Run("chmod", "+x DictationModule.exe", Bin);
 
+			string registry = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
 			AppDomain seed = AppDomain.CreateDomain("DictWndRegistry", null, AppDomain.CurrentDomain.SetupInformation);
 			try
@@ -40,7 +41,7 @@ namespace DSSSuite.Tests.DictWnd
 			finally
 			{
 				AppDomain.Unload(seed);
-				Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+				Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
 			}
 		}
 

@@ -16,6 +16,9 @@ using FolderType = DSS.FileOperationLib.FolderType;
 
 namespace DSSSuite.Tests.Transfer
 {
+	// inside the namespace, so that it wins over the test namespace DSSSuite.Tests.FileOperation
+	using FileOperation = DSS.FileOperationLib.FileOperation;
+
 	/// <summary>
 	/// The transfer engine in an AppDomain of its own (the engine, the file library and the options keep static state),
 	/// against a machine registry (MONO_REGISTRY_PATH) and a profile folder (XDG_CONFIG_HOME) of its own,

@@ -21,6 +21,15 @@ namespace DSS.FileOperationLib
     public class FileOperation
     {
         private const string className = "FileOperation";
+
+        /// <summary>起動オプション(DirectRecording/StartOption/WithoutMainWindow の値)</summary>
+        public enum StartOptionType : uint
+        {
+            /// <summary>メインウィンドウを開いて起動</summary>
+            Normal = 0,
+            /// <summary>メインウィンドウなしで直接録音</summary>
+            CliRec = 1
+        }
         private FileOperationProcessor myProcessor;                       // プロセッサクラス
         private static FileOperation myInstance = null;                     // インスタンス保持
 

@@ -38,7 +38,16 @@ namespace DSS.PlayerLib
   {
     All = 0,
     Company,
-    Other
+    Other,
+    // 001 の呼び名: PC のスピーカ = Other, 機器(USB)のスピーカ = Company, 指定なし(巡回) = All
+    PC = Other,
+    PCSpeaker = Other,
+    DeviceType_PCSpeaker = Other,
+    HandHeld = Company,
+    DeviceType_USBSpeaker = Company,
+    MinozaSpeaker = Company,
+    None = All,
+    DeviceType_NONE = All
   }
   public enum CSParam
   {

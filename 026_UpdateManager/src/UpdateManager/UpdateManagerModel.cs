@@ -130,14 +130,17 @@ namespace UpdateManager
             Process[] ps = Process.GetProcesses();
             foreach(Process p in ps)
             {
-                if(dictationModuleExe == p.ProcessName )
+                // Mono reads the name only when asked, and a process that ended since the snapshot has none (Windows keeps it in the snapshot).
+                string processName;
+                try { processName = p.ProcessName; } catch (InvalidOperationException) { continue; }
+                if(dictationModuleExe == processName )
                 {
                     _shaedProfile = new SharedProfile(ProfileSource.DSSPrayerProDM, GetProfilePathPro());
                     _installPath = GetInstallPath(REG_DICTATION_MODULE_INSTALL);
                     isLuanching = true;
                     break;
                 }
-                else if (transModuleExe == p.ProcessName)
+                else if (transModuleExe == processName)
                 {
                     _shaedProfile = new SharedProfile(ProfileSource.DSSPrayerProTM, GetProfilePathPro());
                     _installPath = GetInstallPath(REG_TRANSCRIPTION_MODULE_INSTALL);
