@@ -306,11 +306,9 @@ namespace AudioProc
 			{
 				if (audio == null) return Hr.AP_E_FILE_NOT_OPEN;
 				StopMoving();
-				bool fresh = audio.Trailer.Length == 0;
 				hr = audio.Save(path);
 				if (hr == Hr.S_OK)
 				{
-					if (fresh) StampMakerId(path);
 					filePath = path;
 					edited = false;
 					DeleteWorkingFiles();
@@ -319,29 +317,6 @@ namespace AudioProc
 			callback.Post("OnProgress", 1, 100);
 			return hr;
 		}
-
-		/// <summary>A file the engine writes anew carries its maker's id (1) in the dictation header (held by the header library).</summary>
-		private static void StampMakerId(string path)
-		{
-			uint handle;
-			if (DssOpenFileW(out handle, path) != 0) return;
-			byte[] info = new byte[4096];
-			if (DssGetHeaderInfo(handle, info) == 0)
-			{
-				BitConverter.GetBytes(1u).CopyTo(info, 0);
-				DssSetHeaderInfo(handle, info);
-			}
-			DssCloseFile(handle);
-		}
-
-		[System.Runtime.InteropServices.DllImport("DssFormat.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-		private static extern int DssOpenFileW(out uint handle, string path);
-		[System.Runtime.InteropServices.DllImport("DssFormat.dll")]
-		private static extern int DssGetHeaderInfo(uint handle, byte[] info);
-		[System.Runtime.InteropServices.DllImport("DssFormat.dll")]
-		private static extern int DssSetHeaderInfo(uint handle, byte[] info);
-		[System.Runtime.InteropServices.DllImport("DssFormat.dll")]
-		private static extern int DssCloseFile(uint handle);
 
 		public int Cancel()
 		{

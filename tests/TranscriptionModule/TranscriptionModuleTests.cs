@@ -106,13 +106,13 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Assert.True(run.WaitFor("NotPlay"), run.State());
 		}
 
-		[Fact(Skip = "GUIControlLib FileEventOperation.ChangeStatus writes the status back without asking for it (no ChangeStatusCommonDialog)")]
+		[Fact]
 		public void ChangeStatus_SetsTheSelectedDictationToFinished()
 		{
 			string name = Arrive();
 			run.Click("changeStatusMenuItem_Click");
-			Assert.Equal("OK", run.AnswerDialog("Finished"));
-			Assert.True(Wait(() => run.Status(name) == "Finished"), run.Status(name));
+			Assert.Equal("OK", run.AnswerDialog("Transcription", "Finished"));
+			Assert.True(Wait(() => run.Status(name) == DSS.DictationStatus.Finished.ToString()), run.Status(name));
 		}
 
 		[Fact]
@@ -141,6 +141,13 @@ namespace DSSSuite.Tests.TranscriptionModule
 			string name = Arrive();
 			Assert.Equal("ChangeStatus=True StartTranscription=True", run.Buttons(name));
 			Assert.Equal("ChangeStatus=False StartTranscription=False", run.Buttons(null));
+		}
+
+		[Fact]
+		public void ToolItemEnable_KeepsTheInlineEditSetting()
+		{
+			string[] states = run.InlineEditAcrossRefreshes().Split(' ');
+			Assert.All(states, s => Assert.Equal(states[0], s));
 		}
 
 		[Fact]
@@ -387,6 +394,22 @@ namespace DSSSuite.Tests.TranscriptionModule
 			});
 		}
 
+		/// <summary>The inline edit setting of the list before and after each of two toolbar refreshes (ToolItem_Enable).</summary>
+		public string InlineEditAcrossRefreshes()
+		{
+			return Ui(() =>
+			{
+				MethodInfo refresh = window.GetType().GetMethod("ToolItem_Enable", BindingFlags.Instance | BindingFlags.NonPublic);
+				string states = Work.ViewEvent.ContentList.InlineEditEnable.ToString();
+				for (int i = 0; i < 2; i++)
+				{
+					refresh.Invoke(window, null);
+					states += " " + Work.ViewEvent.ContentList.InlineEditEnable;
+				}
+				return states;
+			});
+		}
+
 		public string State()
 		{
 			return Ui(() =>
@@ -420,8 +443,8 @@ namespace DSSSuite.Tests.TranscriptionModule
 			return false;
 		}
 
-		/// <summary>Waits for a dialog over the window, picks the item with the text in each combo box and presses OK.</summary>
-		public string AnswerDialog(string text)
+		/// <summary>Waits for a dialog over the window, picks the given item in each combo box in turn and presses OK.</summary>
+		public string AnswerDialog(params string[] texts)
 		{
 			var watch = Stopwatch.StartNew();
 			while (watch.ElapsedMilliseconds < 15000)
@@ -430,10 +453,12 @@ namespace DSSSuite.Tests.TranscriptionModule
 				{
 					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
 					if (dialog == null) return null;
-					foreach (ComboBox box in All(dialog).OfType<ComboBox>())
+					ComboBox[] boxes = All(dialog).OfType<ComboBox>().ToArray();
+					for (int b = 0; b < boxes.Length && b < texts.Length; b++)
 					{
-						int i = box.FindStringExact(text);
-						if (i >= 0) box.SelectedIndex = i;
+						int i = boxes[b].FindStringExact(texts[b]);
+						if (i < 0) { dialog.Close(); return "no " + texts[b] + " in " + string.Join(",", boxes[b].Items.Cast<object>()); }
+						boxes[b].SelectedIndex = i;
 					}
 					var ok = dialog.AcceptButton as Button;
 					if (ok == null) return "no OK button on " + dialog.GetType().Name;

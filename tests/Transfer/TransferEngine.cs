@@ -37,9 +37,10 @@ namespace DSSSuite.Tests.Transfer
 			Directory.CreateDirectory(Path.Combine(root, "config"));
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(root, "config"));
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(root, "data"));
 			domain = AppDomain.CreateDomain("Transfer", null, AppDomain.CurrentDomain.SetupInformation);
 			Run = (TransferRunner)domain.CreateInstanceAndUnwrap(typeof(TransferRunner).Assembly.FullName, typeof(TransferRunner).FullName);
-			Assert.Equal("Success", Run.Start(AppDomain.CurrentDomain.BaseDirectory));
+			Assert.Equal("Success", Run.Start(AppDomain.CurrentDomain.BaseDirectory, root));
 		}
 
 		public void Dispose()
@@ -48,6 +49,7 @@ namespace DSSSuite.Tests.Transfer
 			AppDomain.Unload(domain);
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfigHome);
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
 			Thread.Sleep(1000);
 			try { Directory.Delete(root, true); } catch (IOException) { }
 		}
@@ -91,7 +93,7 @@ namespace DSSSuite.Tests.Transfer
 			return null;
 		}
 
-		public string Start(string outDir)
+		public string Start(string outDir, string root)
 		{
 			Set(Pro + "Install", "InstallMode", 0);
 			Set(Pro + "Install", "ConfigManagementMode", 0);
@@ -104,6 +106,18 @@ namespace DSSSuite.Tests.Transfer
 			Return init = options.Initialize(OptionManagement.ModuleType.typeDM);
 			if (init != Return.retSuccess)
 				return "options " + init;
+			// The dictation module's folders are moved under the test folder (as in the FileOperation tests).
+			ArrayList folders;
+			options.GetCfgFdFolderList(out folders);
+			foreach (CfgFdFolder folder in folders)
+			{
+				if (string.IsNullOrEmpty(folder.strPath))
+					continue;
+				folder.strPath = Path.Combine(root, "folders", folder.uiType.ToString());
+				folder.uiFormatConversion = 0;
+				Directory.CreateDirectory(folder.strPath);
+				options.SetCfgFdFolder(folder);
+			}
 			SetMailProfile("tester-pw", true);
 			ReceiveBy(true, false);
 			SetAutoReceive(0, 0);
@@ -183,6 +197,20 @@ namespace DSSSuite.Tests.Transfer
 			Return r = isNew ? options.AddCfgMfEmailProfile(profile) : options.SetCfgMfEmailProfile(profile);
 			if (r != Return.retSuccess)
 				throw new InvalidOperationException("mail profile: " + r);
+		}
+
+		CfgMfEmailProfile Profile(string name)
+		{
+			ArrayList list;
+			options.GetCfgMfEmailProfileList(out list);
+			return list.Cast<CfgMfEmailProfile>().First(p => p.strProfileName == name);
+		}
+
+		uint FtpProfileId()
+		{
+			ArrayList list;
+			options.GetCfgMfFTPProfileList(out list);
+			return list.Cast<CfgMfFTPProfile>().First(p => p.strProfileName == FtpProfile).uiProfileId;
 		}
 
 		/// <summary>The FTP profile on the loopback server, sending and receiving in the given directory.</summary>
@@ -310,7 +338,8 @@ namespace DSSSuite.Tests.Transfer
 				if (files != null)
 					return "SUCCESS";
 				FileOperation fo;
-				ResultCode r = FileOperation.Initialize(DSS.FileOperationLib.ModuleType.DictationModule, SystemType.Standalone, options, false, false, out fo);
+				// with the main window shown, as the module runs (this starts the folder watching notices)
+				ResultCode r = FileOperation.Initialize(DSS.FileOperationLib.ModuleType.DictationModule, SystemType.Standalone, options, false, true, out fo);
 				files = FileOperation.Instance;
 				return r == ResultCode.SUCCESS ? "SUCCESS" : r.ToString();
 			}));
@@ -323,15 +352,23 @@ namespace DSSSuite.Tests.Transfer
 			return folder.TargetPath.PathIs;
 		}
 
-		/// <summary>A new wave dictation in the dictation tray put into the e-mail or FTP outbox; returns the outbox files.</summary>
+		/// <summary>A new wave dictation in folder A (the dictation tray itself is a folder without a path) put into the e-mail or FTP outbox; returns the outbox files.</summary>
 		public string[] Reserve(string name, bool mail)
 		{
 			FolderReference tray;
-			files.GetFolder(out tray, FolderType.DictationTray);
-			DictationReference dictation;
-			FileOperation.GetDictationFromPath(WriteWave(tray.TargetPath.PathIs, name), out dictation);
+			files.GetFolder(out tray, FolderType.FolderA);
+			WriteWave(tray.TargetPath.PathIs, name);
 			ui.Invoke(new MethodInvoker(() =>
 			{
+				// the dictation as the module lists it (a path lookup is refused while FileOperation runs)
+				List<DictationReference> list;
+				files.RefreshFolder(tray);
+				files.GetAllDictations(tray, null, out list);
+				DictationReference dictation = list.Find(d => d.FileName == name);
+				// the addressee or FTP profile, as the send dialog sets them before the reservation
+				dictation.SendReservationInfo = mail
+					? new DSS.Delivery(new DSS.EMailData(Profile(MailProfile).uiProfileId, MailProfile, new List<string> { "tester@localhost" }, new List<string>(), new List<string>(), "tester@localhost", "dictation " + name, "", Guid.NewGuid()), null, DateTime.Now, tray.TargetPath.PathIs)
+					: new DSS.Delivery(null, new DSS.FTPData(FtpProfileId(), FtpProfile), DateTime.Now, tray.TargetPath.PathIs);
 				CommandSpecification spec;
 				if (mail)
 					files.ReservationOfEMail(tray, new List<DictationReference> { dictation }, MailProfile, out spec);
@@ -354,6 +391,14 @@ namespace DSSSuite.Tests.Transfer
 				w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
 				w.Write("data".ToCharArray()); w.Write(data.Length); w.Write(data);
 			}
+			// The header's maker id, as a recorder of the suite's maker writes it: the modules take in no WAV without it.
+			using (DSS.DssFormat.DssHeaderControl header = DSS.DssFormat.DssHeaderControl.GetHeaderControl(path, false))
+			{
+				DSS.DssFormat.DssHeaderInfo info;
+				header.GetHeaderInfo(out info);
+				info.LicenseID = DSS.DssFormat.DssLicenseID.MINOZA;
+				header.SetHeaderInfo(info);
+			}
 			return path;
 		}
 
@@ -373,7 +418,7 @@ namespace DSSSuite.Tests.Transfer
 			return ReceivedFileHistory.GetFileInformation().Select(f => f.name).ToArray();
 		}
 
-		/// <summary>Writes a wave file into the watched dictation tray and tells whether ItemAdded named it within the time.</summary>
+		/// <summary>Writes a wave file into the watched folder A and tells whether ItemAdded named it within the time.</summary>
 		public bool WatchAdds(int seconds)
 		{
 			var added = new List<string>();
@@ -381,7 +426,7 @@ namespace DSSSuite.Tests.Transfer
 			ui.Invoke(new MethodInvoker(() => { files.ItemAdded += handler; files.StartAutoRefresh(); }));
 			try
 			{
-				string name = Path.GetFileName(WriteWave(FolderPath(FolderType.DictationTray), "watch" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".wav"));
+				string name = Path.GetFileName(WriteWave(FolderPath(FolderType.FolderA), "watch" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".wav"));
 				return SpinWait.SpinUntil(() => { lock (added) return added.Contains(name); }, seconds * 1000);
 			}
 			finally

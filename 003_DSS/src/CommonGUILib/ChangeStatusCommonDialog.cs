@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace DSS.CommonGUILib
@@ -32,13 +34,13 @@ namespace DSS.CommonGUILib
 			ClientSize = new Size(300, 110);
 			comboProcess.SetBounds(10, 10, 280, 20);
 			comboProcess.DropDownStyle = ComboBoxStyle.DropDownList;
-			foreach (DictationProcess process in Enum.GetValues(typeof(DictationProcess)))
+			foreach (string process in FirstNames(typeof(DictationProcess)))
 			{
 				comboProcess.Items.Add(process);
 			}
 			comboStatus.SetBounds(10, 40, 280, 20);
 			comboStatus.DropDownStyle = ComboBoxStyle.DropDownList;
-			foreach (DictationStatus status in Enum.GetValues(typeof(DictationStatus)))
+			foreach (string status in FirstNames(typeof(DictationStatus)))
 			{
 				comboStatus.Items.Add(status);
 			}
@@ -68,14 +70,31 @@ namespace DSS.CommonGUILib
 				ProcessStatus selected = new ProcessStatus();
 				if (comboProcess.SelectedItem != null)
 				{
-					selected.Process = (DictationProcess)comboProcess.SelectedItem;
+					selected.Process = (DictationProcess)Enum.Parse(typeof(DictationProcess), (string)comboProcess.SelectedItem);
 				}
 				if (comboStatus.SelectedItem != null)
 				{
-					selected.Status = (DictationStatus)comboStatus.SelectedItem;
+					selected.Status = (DictationStatus)Enum.Parse(typeof(DictationStatus), (string)comboStatus.SelectedItem);
 				}
 				return selected;
 			}
+		}
+
+		/// <summary>値ごとに最初に書かれた名前(同じ値の別名は並べない)。</summary>
+		private static List<string> FirstNames(Type type)
+		{
+			List<string> names = new List<string>();
+			List<object> values = new List<object>();
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Static))
+			{
+				object value = field.GetValue(null);
+				if (!values.Contains(value))
+				{
+					values.Add(value);
+					names.Add(field.Name);
+				}
+			}
+			return names;
 		}
 	}
 }

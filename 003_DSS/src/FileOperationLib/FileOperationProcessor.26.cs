@@ -38,12 +38,6 @@ namespace DSS.FileOperationLib
 
 			isTrainingMode = isTraining;
 
-			if (isTrainingMode)
-			{
-				return true;
-			}
-
-
 			FileOperationTrashCleaner.CleanRecordedTrashFiles();
 
 
@@ -56,6 +50,12 @@ namespace DSS.FileOperationLib
 			folderDesignFacade = new FolderDesignFacade(MyOptionmanager, myModuleType);
 			folderDesignFacade.GetNewestFolderDesign();
 			folderDesignFacade.RegisterAllSubFolders();
+
+			// 体験録音モードはここまで: 録音機のフォルダはフォルダ設計を使うが、PC フォルダは作らない
+			if (isTrainingMode)
+			{
+				return true;
+			}
 
 			AdjustOptionSetting_DM_ReceiveExtention();
 			AdjustOptionSetting_TM_ReceiveExtention();

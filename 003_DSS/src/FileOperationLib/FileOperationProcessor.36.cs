@@ -215,6 +215,12 @@ namespace DSS.FileOperationLib
 		/// </summary>
 		internal bool GetAllPCFolderReferences(out List<FolderReference> folderList)
 		{
+			// 体験録音モードは PC フォルダを作らない(Initialize・MakePCFolderObject): 録音機のフォルダだけ
+			if (isTrainingMode)
+			{
+				folderList = new List<FolderReference>();
+				return true;
+			}
 			return MakeFolderReferenceTree(out folderList);
 		}
 		#endregion

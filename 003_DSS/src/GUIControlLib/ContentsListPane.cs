@@ -75,9 +75,10 @@ namespace DSS.GUIControlLib
 			}
 		}
 
+		/// <summary>いまのインライン編集の設定をボタンと一覧に当て直す(切り替えは画面の ContentsInline_Click)。</summary>
 		public void inlineEditButton_Click(object sender, EventArgs e)
 		{
-			this.InlineEditEnable = this.inlineEditEnable == 1 ? 0u : 1u;
+			this.InlineEditEnable = this.inlineEditEnable;
 		}
 
 		/// <summary>フィルタが切り替わったとき(WorkArea が一覧を読み直す)。</summary>

@@ -82,7 +82,6 @@ namespace DSS.GUIControlLib
 		/// <summary>失敗した結果を記録し、一覧を読み直す。成功なら true。</summary>
 		protected bool Done(ResultCode result, string operation)
 		{
-			System.Console.Error.WriteLine("DONEDBG " + operation + " " + result);
 			Log.Output(result == ResultCode.Sucess ? Log.LogType.INFO : Log.LogType.WARNING, GetType().Name, operation, result.ToString());
 			this.workArea.RefreshList();
 			return result == ResultCode.Sucess;

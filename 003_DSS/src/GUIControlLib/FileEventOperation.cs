@@ -113,7 +113,7 @@ namespace DSS.GUIControlLib
 		{
 			if (!HasSelection) return;
 			CommandSpecification spec;
-			Done(this.FileOp.StartDNS(this.Folder, this.Selected, out spec), "StartVoiceRecognition");
+			Done(CommonMethods.IsTrainingMode ? this.FileOp.StartDNSForTraining(this.Folder, this.Selected, out spec) : this.FileOp.StartDNS(this.Folder, this.Selected, out spec), "StartVoiceRecognition");
 		}
 
 		public bool StartVoiceRecognitionCheck() { return HasSelection; }
@@ -316,11 +316,24 @@ namespace DSS.GUIControlLib
 
 		public bool EditJobDataCheck() { return HasOneSelection && !this.workArea.PlayEvent.IsRecording; }
 
+		/// <summary>
+		/// 選んだディクテーションの工程と状態を状態変更画面で選ばせ、
+		/// OK ならディクテーションへ書き込む(FileOperation.EditDictation、状態変更から)。
+		/// </summary>
 		public void ChangeStatus()
 		{
 			if (!HasOneSelection) return;
+			DictationReference dictation = this.Selected[0];
+			UtilDataManager manager = UtilDataManager.GetInstance();
+			using (DSS.CommonGUILib.ChangeStatusCommonDialog dialog = new DSS.CommonGUILib.ChangeStatusCommonDialog(manager == null ? null : manager.OptionManager))
+			{
+				dialog.StartPosition = FormStartPosition.CenterParent;
+				if (dialog.ShowDialog(this.Owner) != DialogResult.OK) return;
+				dictation.DictationProcess = dialog.SelectProcessStatus.Process;
+				dictation.DictationStatus = dialog.SelectProcessStatus.Status;
+			}
 			CommandSpecification spec;
-			Done(this.FileOp.EditDictation(this.Selected[0], out spec, true), "ChangeStatus");
+			Done(this.FileOp.EditDictation(dictation, out spec, true), "ChangeStatus");
 		}
 
 		public bool ChangeStatusCheck() { return HasOneSelection; }

@@ -223,49 +223,50 @@ namespace DSS.GUIControlLib
 			}
 		}
 
+		// Display*Pane は呼出し側(001・002・024)に合わせ、true で隠す・false で表示(オプションの ON と対)。
 		public bool DisplayNavigationPane
 		{
-			get { return !this.mainSplit.Panel1Collapsed; }
+			get { return this.mainSplit.Panel1Collapsed; }
 			set
 			{
-				if (this.mainSplit.Panel1Collapsed == value)
+				if (this.mainSplit.Panel1Collapsed != value)
 				{
-					this.mainSplit.Panel1Collapsed = !value;
-					RaiseVisible(this.FolderNavigationVisibleChange, value);
+					this.mainSplit.Panel1Collapsed = value;
+					RaiseVisible(this.FolderNavigationVisibleChange, !value);
 				}
 			}
 		}
 
 		public bool DisplayPropertyPane
 		{
-			get { return !this.listSplit.Panel2Collapsed && this.information.CurrentVisibleInformationView == InformationPane.InformaionViewType.Property; }
+			get { return !(!this.listSplit.Panel2Collapsed && this.information.CurrentVisibleInformationView == InformationPane.InformaionViewType.Property); }
 			set
 			{
 				if (DisplayPropertyPane != value)
 				{
-					if (value)
+					if (!value)
 					{
 						this.information.CurrentVisibleInformationView = InformationPane.InformaionViewType.Property;
 					}
-					this.listSplit.Panel2Collapsed = !value;
-					RaiseVisible(this.PropertyWindowVisibleChange, value);
+					this.listSplit.Panel2Collapsed = value;
+					RaiseVisible(this.PropertyWindowVisibleChange, !value);
 				}
 			}
 		}
 
 		public bool DisplayInformationPane
 		{
-			get { return !this.listSplit.Panel2Collapsed && this.information.CurrentVisibleInformationView == InformationPane.InformaionViewType.List; }
+			get { return !(!this.listSplit.Panel2Collapsed && this.information.CurrentVisibleInformationView == InformationPane.InformaionViewType.List); }
 			set
 			{
 				if (DisplayInformationPane != value)
 				{
-					if (value)
+					if (!value)
 					{
 						this.information.CurrentVisibleInformationView = InformationPane.InformaionViewType.List;
 					}
-					this.listSplit.Panel2Collapsed = !value;
-					RaiseVisible(this.InformationWindowVisibleChange, value);
+					this.listSplit.Panel2Collapsed = value;
+					RaiseVisible(this.InformationWindowVisibleChange, !value);
 				}
 			}
 		}
@@ -328,8 +329,8 @@ namespace DSS.GUIControlLib
 		/// <summary>002 の教育モード: 一覧とツリーだけ。</summary>
 		public void TrainingInit()
 		{
-			this.DisplayNavigationPane = true;
-			this.DisplayPropertyPane = true;
+			this.DisplayNavigationPane = false;
+			this.DisplayPropertyPane = false;
 		}
 
 		private void InvokeOnUI(MethodInvoker action)

@@ -385,6 +385,19 @@ namespace DSS.FileOperationLib.CommandProc
           isAborted = IsAborted();
           isCanceled = IsCanceled();
 
+          //STEP3’ WAVにした音声を音声認識プログラムへ渡す
+          if (!isAborted && !isCanceled && 0 < wavPathList.Count)
+          {
+            using (DragonSpeech speech = new DragonSpeech())
+            {
+              speech.SetFileList(wavPathList.ToArray());
+              if (speech.Start(true) != ResultCode.SUCCESS || speech.State != DragonSpeechState.Complete)
+              {
+                isCanceled = true;
+              }
+            }
+          }
+
           //STEP3’の後始末
           foreach (WorkItemProperties wavItem in processItemList)
           {

@@ -1,0 +1,305 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace DSSSuite.Tests.DictWnd
+{
+	/// <summary>
+	/// The training window of DictWnd.exe (002) in an AppDomain of its own, with a machine registry, profile folder
+	/// and the voice-recognizer stand-in Dragon.exe (DSS_DRAGON_PROGRAM), which notes each file it is given in DSS_DRAGON_RECORD.
+	/// </summary>
+	public sealed class TrainingWindowFixture : IDisposable
+	{
+		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-dwt-" + Guid.NewGuid().ToString("N"));
+		public string Recognized { get { return Path.Combine(Root, "recognized"); } }
+		public string Recorder { get { return Path.Combine(Root, "recorder"); } }
+		readonly AppDomain domain;
+		public readonly TrainingWindowRunner Run;
+
+		public TrainingWindowFixture()
+		{
+			Directory.CreateDirectory(Path.Combine(Root, "config"));
+			Directory.CreateDirectory(Path.Combine(Recorder, "DSS_FLDA"));
+			WriteWav(Path.Combine(Recorder, "DSS_FLDA", "TRAIN01.wav"));
+			WriteWav(Path.Combine(Recorder, "DSS_FLDA", "TRAIN02.wav"));
+			Environment.SetEnvironmentVariable("DSS_DRAGON_PROGRAM", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dragon.exe"));
+			Environment.SetEnvironmentVariable("DSS_DRAGON_RECORD", Recognized);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+			domain = AppDomain.CreateDomain("DictWnd", null, AppDomain.CurrentDomain.SetupInformation);
+			Run = (TrainingWindowRunner)domain.CreateInstanceAndUnwrap(typeof(TrainingWindowRunner).Assembly.FullName, typeof(TrainingWindowRunner).FullName);
+			Run.Start(AppDomain.CurrentDomain.BaseDirectory);
+		}
+
+		/// <summary>A two-second 8 kHz 16-bit PCM wav.</summary>
+		static void WriteWav(string path)
+		{
+			using (var w = new BinaryWriter(File.Create(path)))
+			{
+				int samples = 16000;
+				w.Write("RIFF".ToCharArray()); w.Write(36 + samples * 2); w.Write("WAVEfmt ".ToCharArray());
+				w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
+				w.Write("data".ToCharArray()); w.Write(samples * 2);
+				for (int i = 0; i < samples; i++) w.Write((short)(3000 * Math.Sin(i / 10.0)));
+			}
+		}
+
+		public void Dispose()
+		{
+			try { Run.Stop(); } catch (Exception) { }
+			AppDomain.Unload(domain);
+			Environment.SetEnvironmentVariable("DSS_DRAGON_PROGRAM", null);
+			Environment.SetEnvironmentVariable("DSS_DRAGON_RECORD", null);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+			try { Directory.Delete(Root, true); } catch (IOException) { }
+		}
+	}
+
+	public class DictWndWindowTests : IClassFixture<TrainingWindowFixture>
+	{
+		readonly TrainingWindowFixture fixture;
+		readonly TrainingWindowRunner run;
+
+		public DictWndWindowTests(TrainingWindowFixture fixture)
+		{
+			this.fixture = fixture;
+			run = fixture.Run;
+		}
+
+		static bool Wait(Func<bool> done)
+		{
+			var watch = Stopwatch.StartNew();
+			while (!done())
+			{
+				if (watch.ElapsedMilliseconds > 15000) return false;
+				Thread.Sleep(100);
+			}
+			return true;
+		}
+
+		[Fact]
+		public void Startup_ShowsTheTrainingMenusItsFiveButtonsAndAllPanes()
+		{
+			string shown = run.Describe();
+			Assert.Contains("menus=File,View,Play,Tools,Help ", shown);
+			Assert.Contains("visible=True panes=True,True", shown);
+			foreach (string button in new[] { "StartVoiceRecognitionButton", "ViewAllIndexButton", "introscanButton", "RefreshButton", "SelectSperkerButton" })
+			{
+				Assert.Contains(button, shown);
+			}
+		}
+
+		[Fact]
+		public void StartVoiceRecognition_GivesTheSelectedDictationToTheRecognizer()
+		{
+			run.SelectOnRecorder(fixture.Recorder, "TRAIN01.wav");
+			run.Click("StartVoiceRecognitionMenuItem_Click");
+			Assert.True(Wait(() => File.Exists(fixture.Recognized)), run.State() + run.Train()); // DIAG
+			Assert.Contains("Training.wav", File.ReadAllText(fixture.Recognized));
+		}
+
+		[Fact]
+		public void PlayStop_PlaysTheSelectedDictation_AndStopsIt()
+		{
+			run.SelectOnRecorder(fixture.Recorder, "TRAIN02.wav");
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Play), run.State()); // DIAG
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Stop));
+		}
+	}
+
+	/// <summary>Runs inside the test's AppDomain: the window on a UI thread of its own; every call goes through that thread.</summary>
+	public class TrainingWindowRunner : MarshalByRefObject
+	{
+		const string Pro = @"SOFTWARE\Minoza\DSSPlayerPro\";
+		Form window;
+		Thread ui;
+		readonly ManualResetEvent ready = new ManualResetEvent(false);
+		Exception startError;
+
+		public override object InitializeLifetimeService() { return null; }
+
+		public void Start(string outDir)
+		{
+			Set(Pro + "Install", "InstallMode", 0);
+			Set(Pro + "Install", "ConfigManagementMode", 0);
+			Set(Pro + @"Dictation Module\Install", "Path", outDir.TrimEnd('/'));
+			Set(Pro + @"Dictation Module\Install", "Version", "1.0.0");
+			Set(@"SOFTWARE\Microsoft\Windows\CurrentVersion", "MediaPathUnexpanded", "/usr/share/sounds");
+			Directory.SetCurrentDirectory(outDir);
+			ui = new Thread(() =>
+			{
+				try
+				{
+					window = (Form)Activator.CreateInstance(Type.GetType("DSS.App.DictWnd.MainWindow, DictWnd", true));
+					if (window.IsDisposed) throw new InvalidOperationException("the window closed itself while starting");
+					window.Shown += (s, e) => ready.Set();
+					Application.Run(window);
+				}
+				catch (Exception ex)
+				{
+					startError = ex;
+					ready.Set();
+				}
+			});
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.IsBackground = true;
+			ui.Start();
+			if (!ready.WaitOne(90000)) throw new TimeoutException("the window did not open");
+			if (startError != null) throw new InvalidOperationException(startError.ToString());
+			Thread.Sleep(1000);
+		}
+
+		public void Stop()
+		{
+			if (window != null && !window.IsDisposed) window.BeginInvoke((MethodInvoker)window.Close);
+			ui.Join(10000);
+		}
+
+		static void Set(string key, string name, object value)
+		{
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key)) k.SetValue(name, value);
+		}
+
+		T Ui<T>(Func<T> f) { return (T)window.Invoke(f); }
+		void Ui(Action a) { window.Invoke(a); }
+		object Field(string name) { return window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window); }
+		DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Field("wkaDataField"); } }
+
+		/// <summary>Clicks a menu handler of the window (queued, so a dialog it opens does not block the test).</summary>
+		public void Click(string handler)
+		{
+			MethodInfo m = window.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(EventArgs) }, null);
+			window.BeginInvoke((MethodInvoker)(() => m.Invoke(window, new object[] { null, EventArgs.Empty })));
+		}
+
+		/// <summary>Connects the recorder (the recorder stand-in's folder), selects its folder A in the device tree and the file in the list.</summary>
+		public void SelectOnRecorder(string recorder, string file)
+		{
+			DSS.DeviceOperation.DeviceController.RecorderFolder = recorder;
+			var watch = Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < 15000 && !Ui(() => SelectRecorderFolder() && SelectRow(file)))
+			{
+				Ui(() => Work.ViewEvent.Refresh());
+				Thread.Sleep(300);
+			}
+		}
+
+		bool SelectRecorderFolder()
+		{
+			TreeView tree = Work.DeviceTreeObj.Tree;
+			foreach (TreeNode root in tree.Nodes)
+			{
+				foreach (TreeNode node in root.Nodes)
+				{
+					var folder = node.Tag as DSS.FolderLib.FolderReference;
+					if (folder != null && folder.FolderType == DSS.FileOperationLib.FolderType.FolderA)
+					{
+						if (tree.SelectedNode != node) tree.SelectedNode = node;
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		bool SelectRow(string file)
+		{
+			DSS.GUIControlLib.DSSDataGridView list = Work.GetCurrentContentListPaneView();
+			list.ClearSelection();
+			foreach (DataGridViewRow row in list.Rows)
+			{
+				var d = row.Tag as DSS.DictationLib.DictationReference;
+				if (d != null && d.FileName == file) { row.Selected = true; return true; }
+			}
+			return false;
+		}
+
+		static string Dev()
+		{
+			try { DSS.DeviceOperation.Device[] ds; var r = DSS.DeviceOperation.DeviceController.GetInstance().GetDeviceList(out ds); return r + ":" + (ds == null ? -1 : ds.Length) + ":" + (ds != null && ds.Length > 0 ? DSS.GUIControlLib.AppCoreModule.GetFileOperation().GetDeviceFolderProperty(ds[0]).ToString() : ""); }
+			catch (Exception e) { return e.ToString(); }
+		}
+		static string dev2;
+		static void Dev2()
+		{
+			try {
+				DSS.DeviceOperation.Device[] ds; DSS.DeviceOperation.DeviceController.GetInstance().GetDeviceList(out ds);
+				var op = DSS.GUIControlLib.AppCoreModule.GetFileOperation();
+				var proc = op.GetType().GetProperty("Processor", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(op);
+				var m = proc.GetType().GetMethod("RegisterStorageDeviceInfo", BindingFlags.NonPublic | BindingFlags.Instance);
+				var args = new object[] { ds[0], true, null, null };
+				dev2 = "info=" + m.Invoke(proc, args);
+				var m2 = proc.GetType().GetMethod("MakeDeviceFolderReferenceTree", BindingFlags.NonPublic | BindingFlags.Instance);
+				dev2 += " tree=" + m2.Invoke(proc, new object[] { args[2], false, null });
+			} catch (Exception e) { dev2 += e.ToString(); }
+			throw new Exception(dev2);
+		}
+
+		public string Train()
+		{
+			return Ui(() => { DSS.FileOperationLib.CommandSpecification spec; var op = DSS.GUIControlLib.AppCoreModule.GetFileOperation();
+				return " training=" + DSS.GUIControlLib.CommonMethods.IsTrainingMode + " valid=" + DSS.UtilityLib.DragonSpeech.IsValid() + " start=" + op.StartDNSForTraining(Work.CurrentFolder, Work.SelectedDictations, out spec)
+				+ " forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + ":" + x.Text)) + Direct(); });
+		}
+
+		string Direct()
+		{
+			try {
+				var asm = typeof(DSS.FileOperationLib.FileOperation).Assembly;
+				var pt = asm.GetType("DSS.FileOperationLib.CommandParams.DNSDictationParam");
+				var prm = Activator.CreateInstance(pt, true);
+				pt.GetProperty("DictationList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prm, new System.Collections.Generic.List<DSS.DictationLib.DictationReference>(Work.SelectedDictations));
+				var ct = asm.GetType("DSS.FileOperationLib.CommandProc.DNSDictationCommandForTraining");
+				var cmd = Activator.CreateInstance(ct, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { DateTime.Now }, null);
+				ct.GetMethod("ThreadFunc").Invoke(cmd, new object[] { prm });
+				return " direct=ok " + File.Exists(fixture_rec);
+			} catch (Exception e) { return " direct=" + e; }
+		}
+		public static string fixture_rec = Environment.GetEnvironmentVariable("DSS_DRAGON_RECORD");
+
+		public string State()
+		{
+			return Ui(() =>
+			{
+				var p = Work.PlayEvent.Player;
+				var list = Work.GetCurrentContentListPaneView();
+				return "player=" + (p == null ? "none" : p.State.ToString()) + " recorder=" + Work.DeviceTreeObj.HasDevice
+					+ " folder=" + (Work.CurrentFolder == null ? "none" : Work.CurrentFolder.FolderType + ":" + (Work.CurrentFolder.TargetPath == null ? "" : Work.CurrentFolder.TargetPath.PathIs))
+					+ " rows=" + list.Rows.Count + " selected=" + Work.SelectedDictations.Count + " log=" + Dev() + " device=" + string.Join(",", Work.DeviceTreeObj.DeviceFolders.Select(f => f.FolderType.ToString()));
+			});
+		}
+
+		public bool WaitFor(DSS.PlayerLib.PlayerState state)
+		{
+			var watch = Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < 15000)
+			{
+				if (Ui(() => Work.PlayEvent.Player != null && Work.PlayEvent.Player.State == state)) return true;
+				Thread.Sleep(100);
+			}
+			return false;
+		}
+
+		/// <summary>What the window shows: its menus and the visible buttons of the standard toolbar.</summary>
+		public string Describe()
+		{
+			return Ui(() =>
+			{
+				var menu = (MenuStrip)Field("menuStrip1");
+				var bar = (ToolStrip)Field("StandardToolbar");
+				return "menus=" + string.Join(",", menu.Items.Cast<ToolStripItem>().Where(i => i.Visible).Select(i => i.Text.Replace("&", "")))
+					+ " buttons=" + string.Join(",", bar.Items.Cast<ToolStripItem>().Where(i => i.Visible && i is ToolStripButton).Select(i => i.Name))
+					+ " visible=" + window.Visible + " panes=" + Work.DeviceTreeObj.Visible + "," + Work.InformationGridlines.Visible;
+			});
+		}
+	}
+}
