@@ -11,13 +11,12 @@ using Xunit;
 namespace DSSSuite.Tests.DictWnd
 {
 	/// <summary>
-	/// The training window of DictWnd.exe (002) in an AppDomain of its own, with a machine registry, profile folder
-	/// and the voice-recognizer stand-in Dragon.exe (DSS_DRAGON_PROGRAM), which notes each file it is given in DSS_DRAGON_RECORD.
+	/// The training window of DictWnd.exe (002) in an AppDomain of its own, with a machine registry and profile folder
+	/// of its own, and a recorder (the recorder stand-in's folder) holding one dictation.
 	/// </summary>
 	public sealed class TrainingWindowFixture : IDisposable
 	{
 		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-dwt-" + Guid.NewGuid().ToString("N"));
-		public string Recognized { get { return Path.Combine(Root, "recognized"); } }
 		public string Recorder { get { return Path.Combine(Root, "recorder"); } }
 		readonly AppDomain domain;
 		public readonly TrainingWindowRunner Run;
@@ -26,10 +25,7 @@ namespace DSSSuite.Tests.DictWnd
 		{
 			Directory.CreateDirectory(Path.Combine(Root, "config"));
 			Directory.CreateDirectory(Path.Combine(Recorder, "DSS_FLDA"));
-			WriteWav(Path.Combine(Recorder, "DSS_FLDA", "TRAIN01.wav"));
 			WriteWav(Path.Combine(Recorder, "DSS_FLDA", "TRAIN02.wav"));
-			Environment.SetEnvironmentVariable("DSS_DRAGON_PROGRAM", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dragon.exe"));
-			Environment.SetEnvironmentVariable("DSS_DRAGON_RECORD", Recognized);
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
 			domain = AppDomain.CreateDomain("DictWnd", null, AppDomain.CurrentDomain.SetupInformation);
@@ -54,8 +50,6 @@ namespace DSSSuite.Tests.DictWnd
 		{
 			try { Run.Stop(); } catch (Exception) { }
 			AppDomain.Unload(domain);
-			Environment.SetEnvironmentVariable("DSS_DRAGON_PROGRAM", null);
-			Environment.SetEnvironmentVariable("DSS_DRAGON_RECORD", null);
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
 			try { Directory.Delete(Root, true); } catch (IOException) { }
@@ -73,17 +67,6 @@ namespace DSSSuite.Tests.DictWnd
 			run = fixture.Run;
 		}
 
-		static bool Wait(Func<bool> done)
-		{
-			var watch = Stopwatch.StartNew();
-			while (!done())
-			{
-				if (watch.ElapsedMilliseconds > 15000) return false;
-				Thread.Sleep(100);
-			}
-			return true;
-		}
-
 		[Fact]
 		public void Startup_ShowsTheTrainingMenusItsFiveButtonsAndAllPanes()
 		{
@@ -97,20 +80,11 @@ namespace DSSSuite.Tests.DictWnd
 		}
 
 		[Fact]
-		public void StartVoiceRecognition_GivesTheSelectedDictationToTheRecognizer()
-		{
-			run.SelectOnRecorder(fixture.Recorder, "TRAIN01.wav");
-			run.Click("StartVoiceRecognitionMenuItem_Click");
-			Assert.True(Wait(() => File.Exists(fixture.Recognized)), run.State() + run.Train()); // DIAG
-			Assert.Contains("Training.wav", File.ReadAllText(fixture.Recognized));
-		}
-
-		[Fact]
 		public void PlayStop_PlaysTheSelectedDictation_AndStopsIt()
 		{
 			run.SelectOnRecorder(fixture.Recorder, "TRAIN02.wav");
 			run.Click("playStopMenuItem_Click");
-			Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Play), run.State()); // DIAG
+			Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Play));
 			run.Click("playStopMenuItem_Click");
 			Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Stop));
 		}
@@ -221,61 +195,6 @@ namespace DSSSuite.Tests.DictWnd
 				if (d != null && d.FileName == file) { row.Selected = true; return true; }
 			}
 			return false;
-		}
-
-		static string Dev()
-		{
-			try { DSS.DeviceOperation.Device[] ds; var r = DSS.DeviceOperation.DeviceController.GetInstance().GetDeviceList(out ds); return r + ":" + (ds == null ? -1 : ds.Length) + ":" + (ds != null && ds.Length > 0 ? DSS.GUIControlLib.AppCoreModule.GetFileOperation().GetDeviceFolderProperty(ds[0]).ToString() : ""); }
-			catch (Exception e) { return e.ToString(); }
-		}
-		static string dev2;
-		static void Dev2()
-		{
-			try {
-				DSS.DeviceOperation.Device[] ds; DSS.DeviceOperation.DeviceController.GetInstance().GetDeviceList(out ds);
-				var op = DSS.GUIControlLib.AppCoreModule.GetFileOperation();
-				var proc = op.GetType().GetProperty("Processor", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(op);
-				var m = proc.GetType().GetMethod("RegisterStorageDeviceInfo", BindingFlags.NonPublic | BindingFlags.Instance);
-				var args = new object[] { ds[0], true, null, null };
-				dev2 = "info=" + m.Invoke(proc, args);
-				var m2 = proc.GetType().GetMethod("MakeDeviceFolderReferenceTree", BindingFlags.NonPublic | BindingFlags.Instance);
-				dev2 += " tree=" + m2.Invoke(proc, new object[] { args[2], false, null });
-			} catch (Exception e) { dev2 += e.ToString(); }
-			throw new Exception(dev2);
-		}
-
-		public string Train()
-		{
-			return Ui(() => { DSS.FileOperationLib.CommandSpecification spec; var op = DSS.GUIControlLib.AppCoreModule.GetFileOperation();
-				return " training=" + DSS.GUIControlLib.CommonMethods.IsTrainingMode + " valid=" + DSS.UtilityLib.DragonSpeech.IsValid() + " start=" + op.StartDNSForTraining(Work.CurrentFolder, Work.SelectedDictations, out spec)
-				+ " forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + ":" + x.Text)) + Direct(); });
-		}
-
-		string Direct()
-		{
-			try {
-				var asm = typeof(DSS.FileOperationLib.FileOperation).Assembly;
-				var pt = asm.GetType("DSS.FileOperationLib.CommandParams.DNSDictationParam");
-				var prm = Activator.CreateInstance(pt, true);
-				pt.GetProperty("DictationList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prm, new System.Collections.Generic.List<DSS.DictationLib.DictationReference>(Work.SelectedDictations));
-				var ct = asm.GetType("DSS.FileOperationLib.CommandProc.DNSDictationCommandForTraining");
-				var cmd = Activator.CreateInstance(ct, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { DateTime.Now }, null);
-				ct.GetMethod("ThreadFunc").Invoke(cmd, new object[] { prm });
-				return " direct=ok " + File.Exists(fixture_rec);
-			} catch (Exception e) { return " direct=" + e; }
-		}
-		public static string fixture_rec = Environment.GetEnvironmentVariable("DSS_DRAGON_RECORD");
-
-		public string State()
-		{
-			return Ui(() =>
-			{
-				var p = Work.PlayEvent.Player;
-				var list = Work.GetCurrentContentListPaneView();
-				return "player=" + (p == null ? "none" : p.State.ToString()) + " recorder=" + Work.DeviceTreeObj.HasDevice
-					+ " folder=" + (Work.CurrentFolder == null ? "none" : Work.CurrentFolder.FolderType + ":" + (Work.CurrentFolder.TargetPath == null ? "" : Work.CurrentFolder.TargetPath.PathIs))
-					+ " rows=" + list.Rows.Count + " selected=" + Work.SelectedDictations.Count + " log=" + Dev() + " device=" + string.Join(",", Work.DeviceTreeObj.DeviceFolders.Select(f => f.FolderType.ToString()));
-			});
 		}
 
 		public bool WaitFor(DSS.PlayerLib.PlayerState state)

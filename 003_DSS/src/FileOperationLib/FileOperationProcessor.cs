@@ -76,7 +76,7 @@ namespace DSS.FileOperationLib
 		private SubFolderCommandRequest subFolderRequest;
 		private System.Threading.Thread folderWatchingNoticeThread;
 		private System.Threading.Thread autoRefreshThread;
-		private DSS.DSSLogger.IDssLog logEmailFTP;
+		private DSS.DSSLogger.IDssLog logEmailFTP = DSS.DSSLogger.LogManager.GetFileLogger(DSS.DSSLogger.ComponentType.EmailFTP);
 		private bool isFileMove;
 
 		// ネットワークファイルの操作に必要なAPI
