@@ -80,6 +80,19 @@ namespace DSSSuite.Tests.DictWnd
 		}
 
 		[Fact]
+		public void StartVoiceRecognition_GivesTheSelectedDictationToTheRecognizer()
+		{
+			string record = Path.Combine(fixture.Root, "recognized");
+			Environment.SetEnvironmentVariable("DSS_DRAGON_PROGRAM", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dragon.exe"));
+			Environment.SetEnvironmentVariable("DSS_DRAGON_RECORD", record);
+			run.SelectOnRecorder(fixture.Recorder, "TRAIN02.wav");
+			run.Click("StartVoiceRecognitionMenuItem_Click");
+			var watch = Stopwatch.StartNew();
+			while (!File.Exists(record) && watch.ElapsedMilliseconds < 30000) Thread.Sleep(200);
+			Assert.True(File.Exists(record), "the recognizer was not given Training.wav");
+		}
+
+		[Fact]
 		public void PlayStop_PlaysTheSelectedDictation_AndStopsIt()
 		{
 			run.SelectOnRecorder(fixture.Recorder, "TRAIN02.wav");

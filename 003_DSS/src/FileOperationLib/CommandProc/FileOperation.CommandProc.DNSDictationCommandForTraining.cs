@@ -336,7 +336,7 @@ namespace DSS.FileOperationLib.CommandProc
             // Every item converts to the same wavPath, so each conversion overwrites the previous
             // one; passwordList[wk] lines up with processItemList[wk] because both were filled in
             // the same order.
-            dwResult = ConvertProc(destDictation, sourceDictation, passwordList[wk], OptionManagement.AudioFormat.WAV);
+            dwResult = ConvertProc(destDictation, sourceDictation, passwordList[wk], OptionManagement.AudioFormat.ID_WAV);
             if (dwResult != ResultCode.SUCCESS)
             {
               isCanceled = true;
