@@ -74,6 +74,7 @@ namespace DSS.Mail.EMail
             param.to = ParseAddresses(GetPartHeader(0, "To"));
             param.cc = ParseAddresses(GetPartHeader(0, "Cc"));
             param.subject = DecodeHeaderStr(GetPartHeader(0, "Subject"));
+            param.text = Module1.MimeGetMessageText(m_hMessage);
             DateTime date;
             if (Module1.MimeGetMessageDate(m_hMessage, out date))
             {

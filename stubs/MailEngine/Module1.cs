@@ -498,6 +498,14 @@ namespace DSS.Mail.EMail
 			return true;
 		}
 
+		/// <summary>Body text of the message (its text/plain body); empty when it has none, null on a bad handle.</summary>
+		public static string MimeGetMessageText(uint hMessage)
+		{
+			var h = Get<MimeHandle>(hMessage);
+			if (h == null) { t_mimeError = ErrorInvalidHandle; return null; }
+			return h.Message.TextBody ?? string.Empty;
+		}
+
 		/// <summary>Decoded content of part nPart written to filePath.</summary>
 		public static int MimeExtractFile(uint hMessage, int nPart, string filePath)
 		{

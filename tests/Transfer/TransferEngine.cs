@@ -167,8 +167,8 @@ namespace DSSSuite.Tests.Transfer
 				k.SetValue(name, value);
 		}
 
-		/// <summary>The mail profile: POP3/SMTP on the loopback servers with the given password.</summary>
-		public void SetMailProfile(string password, bool isDefault)
+		/// <summary>The mail profile: POP3 (or IMAP)/SMTP on the loopback servers with the given password (and mailbox user).</summary>
+		public void SetMailProfile(string password, bool isDefault, string user = "tester", bool imap = false)
 		{
 			ArrayList list;
 			options.GetCfgMfEmailProfileList(out list);
@@ -178,17 +178,17 @@ namespace DSSSuite.Tests.Transfer
 				options.CreateCfgMfEmailProfile(out profile);
 			profile.strProfileName = MailProfile;
 			profile.uiProfileDefault = isDefault ? 1u : 0u;
-			profile.uiProtocol = 1u;
-			profile.strAddress = "tester@localhost";
+			profile.uiProtocol = imap ? 2u : 1u;
+			profile.strAddress = user + "@localhost";
 			profile.strServerInformationIncomming = "127.0.0.1";
 			profile.strServerInformationOutgoing = "127.0.0.1";
-			profile.strAccountName = "tester";
+			profile.strAccountName = user;
 			profile.strPassword = password;
 			profile.strLastDateTime = string.Empty;
 			CfgMfEmailProfileDetail detail = profile.clsDetail;
 			detail.uiPortSettingSMTPPort = 10025;
 			detail.uiPortSettingSMTPSSL = 0;
-			detail.uiPortSettingPOPPort = 10110;
+			detail.uiPortSettingPOPPort = imap ? 10143u : 10110u;
 			detail.uiPortSettingPOPSSL = 0;
 			detail.uiOutgoingServerAuthentication = 1;
 			detail.uiOutgoingServerValue = 1;
@@ -353,7 +353,7 @@ namespace DSSSuite.Tests.Transfer
 		}
 
 		/// <summary>A new wave dictation in folder A (the dictation tray itself is a folder without a path) put into the e-mail or FTP outbox; returns the outbox files.</summary>
-		public string[] Reserve(string name, bool mail)
+		public string[] Reserve(string name, bool mail, string to = "tester@localhost")
 		{
 			FolderReference tray;
 			files.GetFolder(out tray, FolderType.FolderA);
@@ -367,7 +367,7 @@ namespace DSSSuite.Tests.Transfer
 				DictationReference dictation = list.Find(d => d.FileName == name);
 				// the addressee or FTP profile, as the send dialog sets them before the reservation
 				dictation.SendReservationInfo = mail
-					? new DSS.Delivery(new DSS.EMailData(Profile(MailProfile).uiProfileId, MailProfile, new List<string> { "tester@localhost" }, new List<string>(), new List<string>(), "tester@localhost", "dictation " + name, "", Guid.NewGuid()), null, DateTime.Now, tray.TargetPath.PathIs)
+					? new DSS.Delivery(new DSS.EMailData(Profile(MailProfile).uiProfileId, MailProfile, new List<string> { to }, new List<string>(), new List<string>(), Profile(MailProfile).strAddress, "dictation " + name, "", Guid.NewGuid()), null, DateTime.Now, tray.TargetPath.PathIs)
 					: new DSS.Delivery(null, new DSS.FTPData(FtpProfileId(), FtpProfile), DateTime.Now, tray.TargetPath.PathIs);
 				CommandSpecification spec;
 				if (mail)
@@ -402,15 +402,18 @@ namespace DSSSuite.Tests.Transfer
 			return path;
 		}
 
-		/// <summary>Where a received file went: the module's folders holding it, outboxes left out.</summary>
+		/// <summary>Where a received file went: the module's folders holding it, outboxes and sent items left out.</summary>
 		public string[] FindReceived(string name)
 		{
 			List<FolderReference> folders;
 			files.GetAllFolders(out folders);
-			string emailOut = FolderPath(FolderType.DictationEmail), ftpOut = FolderPath(FolderType.DictationFTP);
+			string emailOut = FolderPath(FolderType.DictationEmail), ftpOut = FolderPath(FolderType.DictationFTP), sent = FolderPath(FolderType.SentItem);
+			for (int i = 0; i < folders.Count; i++)
+				if (folders[i].SubFolders != null)
+					folders.AddRange(folders[i].SubFolders);
 			return folders.Where(f => f.TargetPath != null && Directory.Exists(f.TargetPath.PathIs))
 				.SelectMany(f => Directory.GetFiles(f.TargetPath.PathIs, "*" + name))
-				.Where(p => !p.StartsWith(emailOut) && !p.StartsWith(ftpOut)).Distinct().ToArray();
+				.Where(p => !p.StartsWith(emailOut) && !p.StartsWith(ftpOut) && !p.StartsWith(sent)).Distinct().ToArray();
 		}
 
 		public string[] HistoryNames()

@@ -124,11 +124,12 @@ namespace DSS.FileOperationLib
     RecordingModule = DictationModule,
     Recorder = DictationModule,
     Dictation4 = DictationModule,
+    // the module that receives documents back (FileOperationProcessor.28, beside TranscriptionModule)
+    DocumentModule = DictationModule,
     DigitalScopePro = TranscriptionModule,
     TMModule = TranscriptionModule,
     TRANSCRIPTION = TranscriptionModule,
     // kinds no module of this suite runs as: compared against, never set
-    DocumentModule,
     ClientPC,
     ServerPC,
     SCMModule,

@@ -292,12 +292,22 @@ static int transfer_type(Client *c)
 	return 0;
 }
 
+/* The callers pass Windows paths (Mono maps '\\' only for managed file access): '\\' is taken as the folder separator. */
+static const char *local_path(const char *p, char *buf, size_t max)
+{
+	snprintf(buf, max, "%s", p ? p : "");
+	for (char *q = buf; *q; q++)
+		if (*q == '\\') *q = '/';
+	return buf;
+}
+
 int FtpPutFileA(uint32_t h, const char *local, const char *remote, uint32_t options, uint32_t reserved)
 {
 	(void)reserved;
+	char path[4096];
 	Client *c = get(h);
 	if (!c) return -1;
-	FILE *f = fopen(local, "rb");
+	FILE *f = fopen(local_path(local, path, sizeof path), "rb");
 	if (!f) return fail(ERR_LOCAL_FILE);
 	if (transfer_type(c) < 0) { fclose(f); return -1; }
 	int d = open_data(c);
@@ -319,6 +329,7 @@ int FtpPutFileA(uint32_t h, const char *local, const char *remote, uint32_t opti
 int FtpGetFileA(uint32_t h, const char *local, const char *remote, uint32_t options, uint32_t offset)
 {
 	(void)options; (void)offset;
+	char path[4096];
 	Client *c = get(h);
 	if (!c) return -1;
 	if (transfer_type(c) < 0) return -1;
@@ -326,7 +337,7 @@ int FtpGetFileA(uint32_t h, const char *local, const char *remote, uint32_t opti
 	if (d < 0) return -1;
 	int code = command(c, "RETR", remote);
 	if (code != 150 && code != 125) { close(d); return fail(code < 0 ? ERR_NOT_CONNECTED : ERR_COMMAND_FAILED); }
-	FILE *f = fopen(local, "wb");
+	FILE *f = fopen(local_path(local, path, sizeof path), "wb");
 	if (!f) { close(d); read_reply(c); return fail(ERR_LOCAL_FILE); }
 	char buf[65536];
 	ssize_t n;
@@ -337,7 +348,7 @@ int FtpGetFileA(uint32_t h, const char *local, const char *remote, uint32_t opti
 	fclose(f);
 	close(d);
 	code = read_reply(c);
-	if (!ok || (code != 226 && code != 250)) { remove(local); return fail(ok ? (code < 0 ? ERR_NOT_CONNECTED : ERR_COMMAND_FAILED) : ERR_LOCAL_FILE); }
+	if (!ok || (code != 226 && code != 250)) { remove(path); return fail(ok ? (code < 0 ? ERR_NOT_CONNECTED : ERR_COMMAND_FAILED) : ERR_LOCAL_FILE); }
 	return 0;
 }
 
