@@ -25,6 +25,7 @@ namespace DSSSuite.Tests.DictWnd
 		{
 			Directory.CreateDirectory(Path.Combine(Root, "config"));
 			Directory.CreateDirectory(Path.Combine(Recorder, "DSS_FLDA"));
+			WriteWav(Path.Combine(Recorder, "DSS_FLDA", "TRAIN01.wav"));
 			WriteWav(Path.Combine(Recorder, "DSS_FLDA", "TRAIN02.wav"));
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
@@ -43,6 +44,14 @@ namespace DSSSuite.Tests.DictWnd
 				w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
 				w.Write("data".ToCharArray()); w.Write(samples * 2);
 				for (int i = 0; i < samples; i++) w.Write((short)(3000 * Math.Sin(i / 10.0)));
+			}
+			// The header's maker id, as a recorder of the suite's maker writes it: the modules take in no WAV without it.
+			using (var header = DSS.DssFormat.DssHeaderControl.GetHeaderControl(path, false))
+			{
+				DSS.DssFormat.DssHeaderInfo info;
+				header.GetHeaderInfo(out info);
+				info.LicenseID = DSS.DssFormat.DssLicenseID.MINOZA;
+				header.SetHeaderInfo(info);
 			}
 		}
 
@@ -90,6 +99,7 @@ namespace DSSSuite.Tests.DictWnd
 			var watch = Stopwatch.StartNew();
 			while (!File.Exists(record) && watch.ElapsedMilliseconds < 30000) Thread.Sleep(200);
 			Assert.True(File.Exists(record), "the recognizer was not given Training.wav");
+			Assert.True(File.Exists(Path.Combine(fixture.Recorder, "DSS_FLDA", "TRAIN02.wav")), "the dictation left the recorder");
 		}
 
 		[Fact]
@@ -100,6 +110,94 @@ namespace DSSSuite.Tests.DictWnd
 			Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Play));
 			run.Click("playStopMenuItem_Click");
 			Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Stop));
+		}
+
+		[Fact]
+		public void IndexMarks_InsertedWhilePlaying_ListedByViewAll_AndDeletedOnTheStoppedDictation()
+		{
+			run.SelectOnRecorder(fixture.Recorder, "TRAIN02.wav");
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Play));
+			run.Click("insertIndexMarkMenuItem_Click");
+			run.Click("Stop_Click");
+			Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Stop));
+			Assert.Equal("marks=1 delete=True", run.IndexMarks());
+			run.Click("viewAllIndexMarkMenuItem_Click");
+			Assert.Contains("1: 00:00:0", run.CloseDialog());
+			run.Click("previousIndexMarkMenuItem_Click");
+			run.Click("deleteIndexMarkMenuItem_Click");
+			Assert.Equal("marks=0 delete=False", run.IndexMarks());
+		}
+
+		[Fact]
+		public void IntroScan_PlaysEachDictationFromItsStartAsTheSelectionMoves()
+		{
+			run.SelectOnRecorder(fixture.Recorder, "TRAIN01.wav");
+			run.Click("introScanMenuItem_Click");
+			try
+			{
+				Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Play));
+				Assert.EndsWith("TRAIN01.wav", run.Opened());
+				run.SelectOnRecorder(fixture.Recorder, "TRAIN02.wav");
+				Assert.True(run.WaitFor(DSS.PlayerLib.PlayerState.Play));
+				Assert.EndsWith("TRAIN02.wav", run.Opened());
+			}
+			finally
+			{
+				run.Click("introScanMenuItem_Click");
+				run.Click("Stop_Click");
+			}
+		}
+
+		/// <summary>The recorder's folder is read when the recorder connects; Refresh lists it again from there.</summary>
+		[Fact]
+		public void Refresh_ListsTheRecorderFolderAgain()
+		{
+			run.SelectOnRecorder(fixture.Recorder, "TRAIN02.wav");
+			run.Click("refreshMenuItem_Click");
+			Assert.Equal("TRAIN01.wav,TRAIN02.wav", run.ListedFiles());
+		}
+
+		[Fact]
+		public void SelectSpeaker_ButtonAndMenuItem_SetThePlayerOnThePCSpeaker_AndTheMenuMarksIt()
+		{
+			run.Click("SelectSpeakerButton_Click");
+			Assert.Equal("Speakers (AudioProc) pc=True device=False", run.Speaker());
+			run.Click("selectSpeakerMenuItem_Click", "pCSpeakerMenuItem");
+			Assert.Equal("Speakers (AudioProc) pc=True device=False", run.Speaker());
+		}
+
+		[Fact]
+		public void ContentsHelp_StartsTheHelpViewerOnTheHelpFile_OnlyWhenTheFileIsThere()
+		{
+			string viewer = Path.Combine(fixture.Root, "viewer"), record = Path.Combine(fixture.Root, "viewed");
+			File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" > '" + record + "'\n");
+			Process.Start("chmod", "+x " + viewer).WaitForExit();
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+			string help = run.HelpFile();
+			run.Click("contentsMenuItem_Click");
+			Thread.Sleep(2000);
+			Assert.False(File.Exists(record));
+			Directory.CreateDirectory(Path.GetDirectoryName(help));
+			File.WriteAllText(help, "");
+			try
+			{
+				run.Click("contentsMenuItem_Click");
+				var watch = Stopwatch.StartNew();
+				while (!File.Exists(record) && watch.ElapsedMilliseconds < 15000) Thread.Sleep(200);
+				Assert.Equal(help, File.ReadAllText(record).Trim());
+			}
+			finally
+			{
+				File.Delete(help);
+			}
+		}
+
+		[Fact]
+		public void About_ShowsTheModuleAndItsVersion()
+		{
+			run.Click("aboutDictationModuleMenuItem_Click");
+			Assert.Contains("Dictation Module " + System.Windows.Forms.Application.ProductVersion, run.CloseDialog());
 		}
 	}
 
@@ -162,10 +260,53 @@ namespace DSSSuite.Tests.DictWnd
 		DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Field("wkaDataField"); } }
 
 		/// <summary>Clicks a menu handler of the window (queued, so a dialog it opens does not block the test).</summary>
-		public void Click(string handler)
+		public void Click(string handler, string senderField = null)
 		{
 			MethodInfo m = window.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(EventArgs) }, null);
-			window.BeginInvoke((MethodInvoker)(() => m.Invoke(window, new object[] { null, EventArgs.Empty })));
+			object sender = senderField == null ? null : Field(senderField);
+			window.BeginInvoke((MethodInvoker)(() => m.Invoke(window, new object[] { sender, EventArgs.Empty })));
+		}
+
+		/// <summary>Waits for the dialog the window opened, and closes it; its caption and text.</summary>
+		public string CloseDialog()
+		{
+			var watch = Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < 15000)
+			{
+				string text = Ui(() =>
+				{
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Visible && f.Modal);
+					if (dialog == null) return null;
+					FieldInfo message = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+					string shown = dialog.Text + "|" + (message == null ? "" : message.GetValue(dialog));
+					dialog.Close();
+					return shown;
+				});
+				if (text != null) return text;
+				Thread.Sleep(200);
+			}
+			return null;
+		}
+
+		/// <summary>The open dictation's index marks, and whether the delete button may be pressed.</summary>
+		public string IndexMarks()
+		{
+			return Ui(() => "marks=" + Work.PlayEvent.Player.IndexMarks.Length + " delete=" + ((ToolStripItem)Field("DeleteIndexButton")).Enabled);
+		}
+
+		public string Opened() { return Ui(() => Work.PlayEvent.OpenedPath); }
+
+		/// <summary>The player's speaker, and which speaker the Tools menu marks.</summary>
+		public string Speaker()
+		{
+			return Ui(() => Work.PlayEvent.Player.SpeakerDevice + " pc=" + ((ToolStripMenuItem)Field("pCSpeakerMenuItem")).Checked + " device=" + ((ToolStripMenuItem)Field("minozaDeviceSpeakerMenuItem")).Checked);
+		}
+
+		public string HelpFile() { return Ui(() => Work.HelpEvent.GetHelpTextPath()); }
+
+		public string ListedFiles()
+		{
+			return Ui(() => string.Join(",", Work.GetCurrentContentListPaneView().Rows.Cast<DataGridViewRow>().Select(r => ((DSS.DictationLib.DictationReference)r.Tag).FileName).OrderBy(n => n)));
 		}
 
 		/// <summary>Connects the recorder (the recorder stand-in's folder), selects its folder A in the device tree and the file in the list.</summary>

@@ -312,6 +312,17 @@ namespace DSS.GUIControlLib
 		public void IntroScan()
 		{
 			this.introScanFlag = !this.introScanFlag;
+			IntroScanSelected();
+		}
+
+		/// <summary>イントロスキャン中に選択が移った: 選んだディクテーションを頭から聞く。</summary>
+		internal void IntroScanSelected()
+		{
+			if (this.introScanFlag && !IsRecording && this.workArea.SelectedDictation != null)
+			{
+				CloseCurrent();
+				PlayStop();
+			}
 		}
 		#endregion
 

@@ -143,6 +143,7 @@ namespace DSS.GUIControlLib
 			this.contentsList.selectionChangedEvent += delegate(object sender, EventArgs e)
 			{
 				this.information.ShowDictation(SelectedDictation);
+				this.playEvent.IntroScanSelected();
 				if (this.selectionChangedEvent != null)
 				{
 					this.selectionChangedEvent(sender, e);
