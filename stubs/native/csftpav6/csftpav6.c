@@ -3,6 +3,7 @@
 #include <ctype.h>
 #include <errno.h>
 #include <netdb.h>
+#include <poll.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -89,10 +90,31 @@ static void set_timeout(int s, int seconds)
 	setsockopt(s, SOL_SOCKET, SO_SNDTIMEO, &tv, sizeof tv);
 }
 
+/* Mono's runtime signals interrupt socket calls (EINTR, not restarted with socket timeouts): they are resumed. */
+static ssize_t recv_retry(int s, void *buf, size_t n)
+{
+	ssize_t r;
+	while ((r = recv(s, buf, n, 0)) < 0 && errno == EINTR) {}
+	return r;
+}
+
+static int connect_retry(int s, const struct sockaddr *addr, socklen_t len)
+{
+	if (connect(s, addr, len) == 0) return 0;
+	if (errno != EINTR) return -1;
+	struct pollfd p = { s, POLLOUT, 0 };
+	int err = 0;
+	socklen_t el = sizeof err;
+	while (poll(&p, 1, -1) < 0) if (errno != EINTR) return -1;
+	if (getsockopt(s, SOL_SOCKET, SO_ERROR, &err, &el) < 0 || err) return -1;
+	return 0;
+}
+
 static int send_all(int s, const char *p, size_t n)
 {
 	while (n > 0) {
 		ssize_t w = send(s, p, n, MSG_NOSIGNAL);
+		if (w < 0 && errno == EINTR) continue;
 		if (w <= 0) return -1;
 		p += w; n -= (size_t)w;
 	}
@@ -104,7 +126,7 @@ static int read_line(int s, char *buf, size_t max)
 	size_t n = 0;
 	for (;;) {
 		char c;
-		ssize_t r = recv(s, &c, 1, 0);
+		ssize_t r = recv_retry(s, &c, 1);
 		if (r <= 0) return -1;
 		if (c == '\n') break;
 		if (c != '\r' && n + 1 < max) buf[n++] = c;
@@ -156,7 +178,7 @@ static int open_data(Client *c)
 	int s = socket(peer.ss_family, SOCK_STREAM, 0);
 	if (s < 0) { last_error = ERR_DATA_CONNECTION; return -1; }
 	set_timeout(s, c->timeout);
-	if (connect(s, (struct sockaddr *)&peer, len) < 0) { close(s); last_error = ERR_DATA_CONNECTION; return -1; }
+	if (connect_retry(s, (struct sockaddr *)&peer, len) < 0) { close(s); last_error = ERR_DATA_CONNECTION; return -1; }
 	return s;
 }
 
@@ -225,7 +247,7 @@ uint32_t FtpConnectA(const char *host, uint32_t port, const char *user, const ch
 	int s = socket(res->ai_family, SOCK_STREAM, 0);
 	if (s < 0) { freeaddrinfo(res); last_error = ERR_CONNECT_FAILED; return INVALID_CLIENT; }
 	set_timeout(s, (int)timeout);
-	int rc = connect(s, res->ai_addr, res->ai_addrlen);
+	int rc = connect_retry(s, res->ai_addr, res->ai_addrlen);
 	freeaddrinfo(res);
 	if (rc < 0) { last_error = (errno == ETIMEDOUT || errno == EAGAIN) ? ERR_TIMEOUT : ERR_CONNECT_FAILED; close(s); return INVALID_CLIENT; }
 
@@ -342,7 +364,7 @@ int FtpGetFileA(uint32_t h, const char *local, const char *remote, uint32_t opti
 	char buf[65536];
 	ssize_t n;
 	int ok = 1;
-	while ((n = recv(d, buf, sizeof buf, 0)) > 0)
+	while ((n = recv_retry(d, buf, sizeof buf)) > 0)
 		if (fwrite(buf, 1, (size_t)n, f) != (size_t)n) { ok = 0; break; }
 	if (n < 0) ok = 0;
 	fclose(f);
@@ -436,7 +458,7 @@ int FtpOpenDirectoryA(uint32_t h, const char *dir)
 	size_t cap = 0, len = 0;
 	char *text = NULL, buf[8192];
 	ssize_t n;
-	while ((n = recv(d, buf, sizeof buf, 0)) > 0) {
+	while ((n = recv_retry(d, buf, sizeof buf)) > 0) {
 		if (len + (size_t)n + 1 > cap) { cap = (len + (size_t)n + 1) * 2; text = realloc(text, cap); }
 		memcpy(text + len, buf, (size_t)n);
 		len += (size_t)n;
