@@ -29,12 +29,14 @@ namespace DSS.GUIControlLib
 			}
 		}
 
-		/// <summary>選んだフォルダの下に新しいフォルダを作る(名前は FileOperation が尋ねる)。</summary>
+		/// <summary>選んだフォルダの下に新しいフォルダを作る(名前を尋ねる)。</summary>
 		public void NewFolder()
 		{
 			if (this.FileOp == null || this.TreeFolder == null) return;
+			string name = Ask(DSS.GUIResourceLib.Glossary.GetString(1621), string.Empty);
+			if (string.IsNullOrEmpty(name)) return;
 			CommandSpecification spec;
-			Done(this.FileOp.NewFolder(this.TreeFolder, null, null, out spec), "NewFolder");
+			Done(this.FileOp.NewFolder(this.TreeFolder, name, this.TreeFolder.TargetPath == null ? string.Empty : this.TreeFolder.TargetPath.PathIs, out spec), "NewFolder");
 			this.workArea.RefreshFolders();
 		}
 
@@ -62,18 +64,50 @@ namespace DSS.GUIControlLib
 		public void RenameFolder()
 		{
 			if (this.FileOp == null || !this.IsUserFolder) return;
+			string name = Ask(DSS.GUIResourceLib.Glossary.GetString(1639), this.TreeFolder.TargetName.NameIs);
+			if (string.IsNullOrEmpty(name)) return;
+			this.TreeFolder.TargetName.NameIs = name;
 			CommandSpecification spec;
 			Done(this.FileOp.RenameFolder(this.TreeFolder, out spec), "RenameFolder");
 			this.workArea.DictationTreeObj.RightClickedFolderRefresh();
 		}
 
-		/// <summary>フォルダの場所を変える(フォルダ設定)。</summary>
+		/// <summary>フォルダの場所を変える(フォルダ設定): 新しい場所を尋ね、FileOperation へ渡す。</summary>
 		public void FolderSettings()
 		{
 			if (this.FileOp == null || this.TreeFolder == null) return;
+			if (this.TreeFolder.TargetPath != null)
+			{
+				string path = Ask(DSS.GUIResourceLib.Glossary.GetString(1083), this.TreeFolder.TargetPath.PathIs);
+				if (path == null) return;
+				this.TreeFolder.TargetPath.PathIs = path;
+			}
 			CommandSpecification spec;
 			Done(this.FileOp.ChangeFolderPath(this.TreeFolder, true, out spec), "FolderSettings");
 			this.workArea.RefreshFolders();
+		}
+
+		/// <summary>フォルダの名前・場所を尋ねる画面(OK なら入力、取り消しなら null)。</summary>
+		private string Ask(string title, string current)
+		{
+			using (Form dialog = new Form())
+			{
+				dialog.Text = title;
+				dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+				dialog.StartPosition = FormStartPosition.CenterParent;
+				dialog.Size = new System.Drawing.Size(420, 110);
+				TextBox text = new TextBox();
+				text.Dock = DockStyle.Top;
+				text.Text = current;
+				Button ok = new Button();
+				ok.Text = "OK";
+				ok.Dock = DockStyle.Bottom;
+				ok.DialogResult = DialogResult.OK;
+				dialog.Controls.Add(text);
+				dialog.Controls.Add(ok);
+				dialog.AcceptButton = ok;
+				return dialog.ShowDialog(this.Owner) == DialogResult.OK ? text.Text : null;
+			}
 		}
 
 		public bool NewFolderCheck(bool menu) { return this.FileOp != null && this.TreeFolder != null && this.TreeFolder.FolderType != FolderType.PCRoot; }
