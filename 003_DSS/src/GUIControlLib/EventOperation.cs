@@ -90,43 +90,49 @@ namespace DSS.GUIControlLib
 		/// <summary>PC のフォルダを一つ選ばせる(取り消しなら null)。</summary>
 		protected FolderReference SelectFolder(string title)
 		{
+			FolderSelectorDelegate selector = this.workArea.FolderSelector;
+			if (selector != null)
+			{
+				return selector(title, this.workArea.DictationTreeObj.AllFolders);
+			}
+			ListBox list = new ListBox();
+			list.Dock = DockStyle.Fill;
+			foreach (FolderReference folder in this.workArea.DictationTreeObj.AllFolders)
+			{
+				if (folder.FolderType != FolderType.PCRoot)
+				{
+					list.Items.Add(new FolderItem(folder));
+				}
+			}
+			list.DoubleClick += delegate { list.FindForm().DialogResult = DialogResult.OK; };
+			if (list.Items.Count > 0)
+			{
+				list.SelectedIndex = 0;
+			}
+			if (!AskOk(title, 320, 360, list) || list.SelectedItem == null)
+			{
+				return null;
+			}
+			return ((FolderItem)list.SelectedItem).Folder;
+		}
+
+		/// <summary>入力欄(上から順)と OK ボタンだけの固定枠の画面を出す(OK で閉じたら true)。</summary>
+		protected bool AskOk(string title, int width, int height, params Control[] fields)
+		{
 			using (Form dialog = new Form())
 			{
 				dialog.Text = title;
-				dialog.StartPosition = FormStartPosition.CenterParent;
-				dialog.Size = new System.Drawing.Size(320, 360);
 				dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
-				ListBox list = new ListBox();
-				list.Dock = DockStyle.Fill;
-				foreach (FolderReference folder in this.workArea.DictationTreeObj.AllFolders)
-				{
-					if (folder.FolderType != FolderType.PCRoot)
-					{
-						list.Items.Add(new FolderItem(folder));
-					}
-				}
+				dialog.StartPosition = FormStartPosition.CenterParent;
+				dialog.Size = new System.Drawing.Size(width, height);
 				Button ok = new Button();
 				ok.Text = "OK";
 				ok.Dock = DockStyle.Bottom;
 				ok.DialogResult = DialogResult.OK;
-				dialog.Controls.Add(list);
+				dialog.Controls.AddRange(fields);
 				dialog.Controls.Add(ok);
 				dialog.AcceptButton = ok;
-				list.DoubleClick += delegate { dialog.DialogResult = DialogResult.OK; };
-				if (list.Items.Count > 0)
-				{
-					list.SelectedIndex = 0;
-				}
-				FolderSelectorDelegate selector = this.workArea.FolderSelector;
-				if (selector != null)
-				{
-					return selector(title, this.workArea.DictationTreeObj.AllFolders);
-				}
-				if (dialog.ShowDialog(this.Owner) != DialogResult.OK || list.SelectedItem == null)
-				{
-					return null;
-				}
-				return ((FolderItem)list.SelectedItem).Folder;
+				return dialog.ShowDialog(this.Owner) == DialogResult.OK;
 			}
 		}
 

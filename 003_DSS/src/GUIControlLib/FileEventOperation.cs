@@ -181,29 +181,14 @@ namespace DSS.GUIControlLib
 
 		private int AskSplitPosition(DictationReference dictation)
 		{
-			using (Form dialog = new Form())
-			{
-				dialog.Text = Glossary.GetString(1309);
-				dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
-				dialog.StartPosition = FormStartPosition.CenterParent;
-				dialog.Size = new System.Drawing.Size(300, 120);
-				Label label = new Label();
-				label.Text = Glossary.GetString(8011);
-				label.Dock = DockStyle.Top;
-				NumericUpDown seconds = new NumericUpDown();
-				seconds.Dock = DockStyle.Top;
-				seconds.Maximum = Math.Max(1, dictation.RecordingTime / 1000);
-				seconds.Value = Math.Max(1, dictation.RecordingTime / 2000);
-				Button ok = new Button();
-				ok.Text = "OK";
-				ok.Dock = DockStyle.Bottom;
-				ok.DialogResult = DialogResult.OK;
-				dialog.Controls.Add(seconds);
-				dialog.Controls.Add(label);
-				dialog.Controls.Add(ok);
-				dialog.AcceptButton = ok;
-				return dialog.ShowDialog(this.Owner) == DialogResult.OK ? (int)seconds.Value * 1000 : 0;
-			}
+			Label label = new Label();
+			label.Text = Glossary.GetString(8011);
+			label.Dock = DockStyle.Top;
+			NumericUpDown seconds = new NumericUpDown();
+			seconds.Dock = DockStyle.Top;
+			seconds.Maximum = Math.Max(1, dictation.RecordingTime / 1000);
+			seconds.Value = Math.Max(1, dictation.RecordingTime / 2000);
+			return AskOk(Glossary.GetString(1309), 300, 120, seconds, label) ? (int)seconds.Value * 1000 : 0;
 		}
 
 		public bool SplitCheck() { return HasOneSelection && !this.workArea.PlayEvent.IsRecording; }

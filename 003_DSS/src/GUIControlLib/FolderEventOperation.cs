@@ -90,24 +90,10 @@ namespace DSS.GUIControlLib
 		/// <summary>フォルダの名前・場所を尋ねる画面(OK なら入力、取り消しなら null)。</summary>
 		private string Ask(string title, string current)
 		{
-			using (Form dialog = new Form())
-			{
-				dialog.Text = title;
-				dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
-				dialog.StartPosition = FormStartPosition.CenterParent;
-				dialog.Size = new System.Drawing.Size(420, 110);
-				TextBox text = new TextBox();
-				text.Dock = DockStyle.Top;
-				text.Text = current;
-				Button ok = new Button();
-				ok.Text = "OK";
-				ok.Dock = DockStyle.Bottom;
-				ok.DialogResult = DialogResult.OK;
-				dialog.Controls.Add(text);
-				dialog.Controls.Add(ok);
-				dialog.AcceptButton = ok;
-				return dialog.ShowDialog(this.Owner) == DialogResult.OK ? text.Text : null;
-			}
+			TextBox text = new TextBox();
+			text.Dock = DockStyle.Top;
+			text.Text = current;
+			return AskOk(title, 420, 110, text) ? text.Text : null;
 		}
 
 		public bool NewFolderCheck(bool menu) { return this.FileOp != null && this.TreeFolder != null && this.TreeFolder.FolderType != FolderType.PCRoot; }
