@@ -683,7 +683,7 @@ namespace DSS.FileOperationLib
 		/// <param name="parentType">親フォルダの種別番号</param>
 		/// <param name="folderPath">フォルダパス</param>
 		/// <param name="folderDispName">表示名</param>
-		/// <param name="registSubFolder">サブフォルダとして登録するか</param>
+		/// <param name="registSubFolder">配下のサブフォルダも登録するか (呼出し元 RegisterNewFolder の「サブフォルダの情報も含める」)</param>
 		internal ResultCode AddFolder(out uint innerID, uint parentType, string folderPath, string folderDispName, bool registSubFolder)
 		{
 			innerID = FOLDER_TYPE_INVALID;
@@ -698,10 +698,10 @@ namespace DSS.FileOperationLib
 				innerID = exist.FolderType;
 				return ResultCode.FOLDER_SAME_FOLDER_EXIST;
 			}
-			if (registSubFolder || (parent != null && IsEnableSubFolder(parent.InnerType) && !IsEnableCustomFolder(parent.InnerType)))
+			if (parent != null && IsEnableSubFolder(parent.InnerType) && !IsEnableCustomFolder(parent.InnerType))
 			{
 				AddSubFolder(out innerID, parentType, folderPath);
-				RegisterAllSubFolders(innerID);
+				if (registSubFolder) RegisterAllSubFolders(innerID);
 				return ResultCode.Success;
 			}
 
@@ -743,7 +743,7 @@ namespace DSS.FileOperationLib
 				LinkFolders();
 			}
 			innerID = newType;
-			RegisterAllSubFolders(newType);
+			if (registSubFolder) RegisterAllSubFolders(newType);
 			return ResultCode.Success;
 		}
 

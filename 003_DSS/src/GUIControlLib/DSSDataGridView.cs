@@ -38,7 +38,7 @@ namespace DSS.GUIControlLib
 			Notes,
 		}
 
-		private static readonly string[] columnKeys = { "lock", "file_name", "author_id", "worktype_id", "status", "priority", "length", "created_date", "file_size", "job_number", "notes" };
+		private static readonly string[] columnKeys = { "locked", "file_name", "author", "work_type", "process_status", "priority", "length", "created", "file_size", "job_number", "comment" };
 		private static readonly int[] resourceIDs = { 8001, 1041, 8002, 8003, 8004, 1153, 8005, 8006, 8007, 8008, 8009 };
 
 		private int sortColumn = (int)ColumnType.FileName;

@@ -79,11 +79,16 @@ namespace DSS.GUIControlLib
 			Add(1630, PlayHandler);
 			Add(1043, EditDictationHandler);
 			Add(1071, ConvertDictationHandler);
+			Add(1101, StartVoiceRecognitionHandler);
 			Add(1081, EncryptHandler);
 			Add(1075, DecryptHandler);
+			Add(1627, OpenDocumentHandler);
+			Add(1589, AssociateWithDocumenttHandler);
+			Add(1636, RemoveAssociateWithDocumenttHandler);
 			Add(1034, EditJobDataHandler);
 			Add(1069, ChangeStatusHandler);
 			Add(1073, CopyToFolderHandler);
+			Add(1091, MoveToFolderHandler);
 			Add(1076, DeleteHandler);
 			Add(0, SubmitForEmailHandler, "E-mail");
 			Add(0, SubmitForFTPHandler, "FTP");

@@ -198,9 +198,13 @@ namespace DSS.GUIControlLib
 			if (this.HotkeyRefresh != null) this.HotkeyRefresh(name, stroke);
 		}
 
+		/// <summary>ホットキーの ON/OFF: 画面が読むオプション(uiHotKey)を切り替える。</summary>
 		public void HotkeysOnOff()
 		{
-			this.guiHotkey.Enabled = !this.guiHotkey.Enabled;
+			UtilDataManager manager = UtilDataManager.GetInstance();
+			UsrOtherSettings settings = manager == null ? null : manager.UserOtherSettings;
+			this.guiHotkey.Enabled = settings == null ? !this.guiHotkey.Enabled : settings.uiHotKey == 0;
+			if (settings != null) settings.uiHotKey = this.guiHotkey.Enabled ? 1u : 0u;
 		}
 
 		public bool hotKeysOnOffCheck() { return true; }
@@ -221,9 +225,10 @@ namespace DSS.GUIControlLib
 		#endregion
 
 		#region OLE・スピーカ・オプション
-		/// <summary>文書の OLE がリンクなら true。</summary>
+		/// <summary>文書の OLE をリンク/埋め込みで切り替える(選んでいない方が押されたとき)。リンクになったら true。</summary>
 		public bool OLESettings()
 		{
+			OLESetting.Value = OLESetting.Value == OLELinkParam.Linked ? OLELinkParam.Embedded : OLELinkParam.Linked;
 			return OLESetting.Value == OLELinkParam.Linked;
 		}
 

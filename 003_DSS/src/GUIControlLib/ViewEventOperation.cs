@@ -12,14 +12,10 @@ namespace DSS.GUIControlLib
 	{
 		public delegate void ToolbarRefresh(CommonMethods.IconSize size);
 
-		private bool toolBarStandard = true;
-		private bool toolBarEdit = true;
-		private bool toolBarEMailFTP = true;
-		private bool statusBar = true;
-		private bool playbackControlBar = true;
-		private bool gridlines = true;
-		private bool filterOnOff;
-		private bool inlineEdit;
+		// ツールバーは画面が持つので、最初の切り替えはオプション(起動時の表示)から始める
+		private bool? toolBarStandard;
+		private bool? toolBarEdit;
+		private bool? toolBarEMailFTP;
 
 		public event EventHandler PropertyViewEvent;
 		public event ToolbarRefresh toolbarRefresh;
@@ -42,18 +38,52 @@ namespace DSS.GUIControlLib
 		public bool FolderNavigation { get { return !this.workArea.DisplayNavigationPane; } }
 		public bool PropertyWindow { get { return !this.workArea.DisplayPropertyPane; } }
 		public bool InformationWindow { get { return !this.workArea.DisplayInformationPane; } }
-		public bool ToolBarStandard { get { return this.toolBarStandard = !this.toolBarStandard; } }
-		public bool ToolBarEdit { get { return this.toolBarEdit = !this.toolBarEdit; } }
-		public bool ToolBarEMailFTP { get { return this.toolBarEMailFTP = !this.toolBarEMailFTP; } }
-		public bool StatusBar { get { return this.statusBar = !this.statusBar; } }
-		public bool PlaybackControlBar { get { return this.playbackControlBar = !this.playbackControlBar; } }
-		public bool Gridlines { get { return this.gridlines = !this.gridlines; } }
-		public bool FilterOnOff { get { return this.filterOnOff = !this.filterOnOff; } }
-		public bool InlineEdit { get { return this.inlineEdit = !this.inlineEdit; } }
+		public bool ToolBarStandard { get { return Flip(ref this.toolBarStandard, delegate(OptionManagement.UsrWcMainWindow w) { return w.clsTbStandard.uiEnabled; }); } }
+		public bool ToolBarEdit { get { return Flip(ref this.toolBarEdit, delegate(OptionManagement.UsrWcMainWindow w) { return w.clsTbEdit.uiEnabled; }); } }
+		public bool ToolBarEMailFTP { get { return Flip(ref this.toolBarEMailFTP, delegate(OptionManagement.UsrWcMainWindow w) { return w.clsTbEmailFtp.uiEnabled; }); } }
+		// 以下は今の表示の逆を返す(起動時にオプションから表示を決めたものも、そのまま切り替わる)
+		public bool StatusBar { get { return this.workArea.StatusStripBar == null || !this.workArea.StatusStripBar.Visible; } }
+		public bool PlaybackControlBar { get { return this.ControlPanel == null || this.ControlPanel.Parent == null || !this.ControlPanel.Parent.Visible; } }
+		public bool Gridlines { get { return !this.workArea.ContentsListsGridlines.GridLines; } }
+		public bool FilterOnOff { get { return !this.workArea.ContentsListsGridlines.FilterOn; } }
+		public bool InlineEdit { get { return this.workArea.ContentsListsGridlines.InlineEditEnable != 1; } }
 
+		private static bool Flip(ref bool? state, Func<OptionManagement.UsrWcMainWindow, uint> enabledAtStart)
+		{
+			if (state == null)
+			{
+				UtilDataManager manager = UtilDataManager.GetInstance();
+				state = manager == null || manager.UserMainWindow == null || enabledAtStart(manager.UserMainWindow) != 0;
+			}
+			state = !state.Value;
+			return state.Value;
+		}
+
+		/// <summary>メイン画面を隠し、再生バーだけの小さな再生コントロールウィンドウにする。閉じるとメイン画面へ戻る。</summary>
 		public void SwitchToPlaybackControlWindow()
 		{
-			this.workArea.RaisePlayBackFormClose();
+			PlayEventOperation play = this.workArea.PlayEvent;
+			ControlPanel mainPanel = ((EventOperation)play).ControlPanel;
+			Form window = new Form();
+			window.Name = "PlaybackControlWindow";
+			window.Text = this.workArea.ParentFormMain == null ? string.Empty : this.workArea.ParentFormMain.Text;
+			window.FormBorderStyle = FormBorderStyle.FixedToolWindow;
+			window.StartPosition = FormStartPosition.CenterScreen;
+			window.TopMost = true;
+			ControlPanel panel = new ControlPanel();
+			window.ClientSize = panel.Size;
+			panel.Dock = DockStyle.Fill;
+			window.Controls.Add(panel);
+			play.ControlPanel = panel;
+			window.FormClosed += delegate
+			{
+				((EventOperation)play).ControlPanel = mainPanel;
+				play.UpdatePanel();
+				this.workArea.RaisePlayBackFormClose();
+			};
+			this.workArea.HideAll();
+			window.Show();
+			play.UpdatePanel();
 		}
 
 		public bool SwitchToPlaybackControlWindowCheck() { return this.workArea.PlayEvent.Player != null; }
