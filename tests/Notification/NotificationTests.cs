@@ -247,7 +247,8 @@ namespace DSSSuite.Tests.Notification
 					k.SetValue("OutputPath", oldOutputPath);
 				else
 					k.DeleteValue("OutputPath", false);
-				k.DeleteSubKeyTree("NotificationManager", false);
+				// Mono's registry may still hold the key that a run before deleted ("marked for deletion"): it is gone either way
+				try { k.DeleteSubKeyTree("NotificationManager", false); } catch (IOException) { }
 			}
 		}
 
