@@ -45,14 +45,7 @@ namespace DSSSuite.Tests.DictWnd
 				w.Write("data".ToCharArray()); w.Write(samples * 2);
 				for (int i = 0; i < samples; i++) w.Write((short)(3000 * Math.Sin(i / 10.0)));
 			}
-			// The header's maker id, as a recorder of the suite's maker writes it: the modules take in no WAV without it.
-			using (var header = DSS.DssFormat.DssHeaderControl.GetHeaderControl(path, false))
-			{
-				DSS.DssFormat.DssHeaderInfo info;
-				header.GetHeaderInfo(out info);
-				info.LicenseID = DSS.DssFormat.DssLicenseID.MINOZA;
-				header.SetHeaderInfo(info);
-			}
+			DSSSuite.Tests.Core.MakerRecording.MarkMakerId(path);
 		}
 
 		public void Dispose()

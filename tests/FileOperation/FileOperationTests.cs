@@ -258,11 +258,7 @@ namespace DSSSuite.Tests.FileOperation
 				info.RecTimeLength = 60;
 				header.SetHeaderInfo(info);
 			}
-			uint handle;
-			DssOpenFileW(out handle, path);
-			ushort[] start = { 2026, 1, 2, 9, 0, 0 };
-			DssSetRecStartDateTime(handle, start);
-			DssCloseFile(handle);
+			DSSSuite.Tests.Core.MakerRecording.StampRecordingStart(path);
 			return path;
 		}
 
@@ -281,24 +277,9 @@ namespace DSSSuite.Tests.FileOperation
 				w.Write(new[] { 'd', 'a', 't', 'a' }); w.Write(bytes);
 				for (int i = 0; i < bytes / 2; i++) w.Write((short)(8000 * Math.Sin(i * 0.05)));
 			}
-			// The header's maker id, as a recorder of the suite's maker writes it: the modules take in no WAV without it.
-			using (DssHeaderControl header = DssHeaderControl.GetHeaderControl(path, false))
-			{
-				DssHeaderInfo info;
-				header.GetHeaderInfo(out info);
-				info.LicenseID = DssLicenseID.MINOZA;
-				header.SetHeaderInfo(info);
-			}
+			DSSSuite.Tests.Core.MakerRecording.MarkMakerId(path);
 			return path;
 		}
-
-		// The recording start a recorder writes (the library's own call; the suite never sets it).
-		[System.Runtime.InteropServices.DllImport("DssFormat.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-		static extern int DssOpenFileW(out uint handle, string path);
-		[System.Runtime.InteropServices.DllImport("DssFormat.dll")]
-		static extern int DssSetRecStartDateTime(uint handle, ushort[] time);
-		[System.Runtime.InteropServices.DllImport("DssFormat.dll")]
-		static extern int DssCloseFile(uint handle);
 
 		/// <summary>The recorder stand-in shows its folder; the modules tell FileOperation of it as of a plugged recorder.</summary>
 		public string ConnectRecorder(string folder)

@@ -313,13 +313,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 				w.Write(new[] { 'd', 'a', 't', 'a' }); w.Write(bytes);
 				for (int i = 0; i < bytes / 2; i++) w.Write((short)(8000 * Math.Sin(i * 0.05)));
 			}
-			using (DSS.DssFormat.DssHeaderControl header = DSS.DssFormat.DssHeaderControl.GetHeaderControl(path, false))
-			{
-				DSS.DssFormat.DssHeaderInfo info;
-				header.GetHeaderInfo(out info);
-				info.LicenseID = DSS.DssFormat.DssLicenseID.MINOZA;
-				header.SetHeaderInfo(info);
-			}
+			DSSSuite.Tests.Core.MakerRecording.MarkMakerId(path);
 			Ui(() => DSS.GUIControlLib.AppCoreModule.GetFileOperation().RefreshFolder(Work.CurrentFolder));
 			return name;
 		}

@@ -391,14 +391,7 @@ namespace DSSSuite.Tests.Transfer
 				w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
 				w.Write("data".ToCharArray()); w.Write(data.Length); w.Write(data);
 			}
-			// The header's maker id, as a recorder of the suite's maker writes it: the modules take in no WAV without it.
-			using (DSS.DssFormat.DssHeaderControl header = DSS.DssFormat.DssHeaderControl.GetHeaderControl(path, false))
-			{
-				DSS.DssFormat.DssHeaderInfo info;
-				header.GetHeaderInfo(out info);
-				info.LicenseID = DSS.DssFormat.DssLicenseID.MINOZA;
-				header.SetHeaderInfo(info);
-			}
+			DSSSuite.Tests.Core.MakerRecording.MarkMakerId(path);
 			return path;
 		}
 

@@ -77,6 +77,7 @@ namespace DSS.GUIControlLib
 			play.ControlPanel = panel;
 			window.FormClosed += delegate
 			{
+				// メインの再生バーのボタンはつないであるので、基底の設定で戻すだけにする(二重につながない)
 				((EventOperation)play).ControlPanel = mainPanel;
 				play.UpdatePanel();
 				this.workArea.RaisePlayBackFormClose();
