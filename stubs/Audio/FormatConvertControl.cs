@@ -6,7 +6,7 @@ namespace AudioProc
 {
 	/// <summary>
 	/// Writes the source, or the selected parts of it in order, as a WAV in the output format.
-	/// Noise cancel and encryption have no effect on WAV output.
+	/// Noise cancel and encryption have no effect on WAV output. The source's header block is kept.
 	/// </summary>
 	public sealed class FormatConvertControl : ConvertControl
 	{
@@ -85,6 +85,7 @@ namespace AudioProc
 				output.Append(source.Slice(selections[i][0], selections[i][1]));
 				if (!Report((uint)(90 * (i + 1) / selections.Count))) return Hr.S_FALSE;
 			}
+			output.Trailer = source.Trailer;
 			return Report(95) ? output.Save(outputPath) : Hr.S_FALSE;
 		}
 	}

@@ -50,6 +50,8 @@ namespace AudioProc
 		private readonly Stack<byte[]> undo = new Stack<byte[]>();
 		private readonly Stack<byte[]> redo = new Stack<byte[]>();
 		private bool edited;
+		// when this file's recording began and last stopped (none yet: MinValue)
+		private DateTime recStart, recEnd;
 
 		internal PlayControl(bool recorder)
 		{
@@ -76,6 +78,7 @@ namespace AudioProc
 				undo.Clear();
 				redo.Clear();
 				edited = false;
+				recStart = recEnd = DateTime.MinValue;
 			}
 			if (!sync)
 			{
@@ -101,6 +104,7 @@ namespace AudioProc
 				openState = Opend;
 				basePosition = 0;
 				edited = false;
+				recStart = recEnd = DateTime.MinValue;
 			}
 			return Hr.S_OK;
 		}
@@ -291,6 +295,7 @@ namespace AudioProc
 				state = Recording;
 				rate = 1.0;
 				edited = true;
+				if (recStart == DateTime.MinValue) recStart = DateTime.Now;
 				clock.Restart();
 				lastFlush = 0;
 				StartMonitor();
@@ -307,6 +312,10 @@ namespace AudioProc
 				if (audio == null) return Hr.AP_E_FILE_NOT_OPEN;
 				StopMoving();
 				hr = audio.Save(path);
+				if (hr == Hr.S_OK && recStart != DateTime.MinValue)
+				{
+					RecordingHeader.Write(path, recStart, recEnd, audio.Duration);
+				}
 				if (hr == Hr.S_OK)
 				{
 					filePath = path;
@@ -440,6 +449,7 @@ namespace AudioProc
 					basePosition = recordOffset * 1000.0 / audio.BytesPerSec + clock.Elapsed.TotalMilliseconds;
 					basePosition = Math.Min(basePosition, audio.Duration);
 					Flush();
+					recEnd = DateTime.Now;
 				}
 			}
 			clock.Reset();

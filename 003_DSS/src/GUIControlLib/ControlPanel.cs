@@ -38,6 +38,9 @@ namespace DSS.GUIControlLib
 		public event EventHandler StopClick;
 		public event EventHandler FFClick;
 		public event EventHandler RecClick;
+		public event EventHandler RecVerbalClick;
+		public event EventHandler InsertOverClick;
+		public event EventHandler InstructionCommentClick;
 		/// <summary>スライダで位置が動かされたとき(値はミリ秒)。</summary>
 		public event EventHandler PositionChanged;
 
@@ -52,8 +55,8 @@ namespace DSS.GUIControlLib
 			this.stopButton = NewButton("[]", delegate { Raise(this.StopClick); });
 			this.ffButton = NewButton(">>", delegate { Raise(this.FFClick); });
 			this.recButton = NewButton("O", delegate { Raise(this.RecClick); });
-			this.recVerbalButton = NewButton("VC", null);
-			this.insertOverButton = NewButton("INS", null);
+			this.recVerbalButton = NewButton("VC", delegate { Raise(this.RecVerbalClick); });
+			this.insertOverButton = NewButton("INS", delegate { Raise(this.InsertOverClick); });
 			this.micButton = NewButton("MIC", null);
 			this.toolButton = NewButton("...", null);
 			this.statusButton = NewButton("ST", null);
@@ -61,7 +64,7 @@ namespace DSS.GUIControlLib
 			this.pendingButton = NewButton("PEN", null);
 			this.userCustomizeButton = NewButton("U", null);
 			this.transcribeBarButton = NewButton("TB", null);
-			this.instructionCommentButton = NewButton("IC", null);
+			this.instructionCommentButton = NewButton("IC", delegate { Raise(this.InstructionCommentClick); });
 			this.position = new TrackBar();
 			this.position.TickStyle = TickStyle.None;
 			this.position.Width = 200;
@@ -140,6 +143,12 @@ namespace DSS.GUIControlLib
 			bool running = state == DSS.PlayerLib.PlayerState.Play || state == DSS.PlayerLib.PlayerState.Rec;
 			this.playButton.Text = running ? "||" : ">";
 			this.recButton.BackColor = state == DSS.PlayerLib.PlayerState.Rec ? Color.IndianRed : SystemColors.Control;
+		}
+
+		/// <summary>挿入録音(INS)が ON なら押された表示にする。</summary>
+		public void SetInsert(bool insert)
+		{
+			this.insertOverButton.BackColor = insert ? SystemColors.Highlight : SystemColors.Control;
 		}
 
 		private static string Format(int ms)

@@ -94,7 +94,7 @@ namespace DSS.GUIControlLib
 		{
 			if (!HasOneSelection) return;
 			DictationReference dictation = this.Selected[0];
-			this.workArea.PlayEvent.Open(dictation);
+			this.workArea.PlayEvent.Open(dictation, DSS.PlayerLib.OpenMode.Edit);
 		}
 
 		public bool EditDictationCheck() { return HasOneSelection && !this.workArea.PlayEvent.IsRecording; }
@@ -102,9 +102,36 @@ namespace DSS.GUIControlLib
 		public void ConvertDictation()
 		{
 			if (!HasSelection) return;
+			OptionManagement.AudioFormat format = AskConvertFormat(this.workArea.PlayEvent.GetPlayer().NewRecordingAudioFormat);
+			if (format == OptionManagement.AudioFormat.None) return;
 			FolderReference folder = this.Folder;
 			CommandSpecification spec;
-			Done(this.FileOp.ConvertDictation(folder, DictationTreeView.PathOf(folder), this.Selected, this.workArea.PlayEvent.GetPlayer().NewRecordingAudioFormat, false, DSS.FileOperationLib.CommandParams.DeleteKinds.MoveToRecycleBox, out spec), "ConvertDictation");
+			Done(this.FileOp.ConvertDictation(folder, DictationTreeView.PathOf(folder), this.Selected, format, false, DSS.FileOperationLib.CommandParams.DeleteKinds.MoveToRecycleBox, out spec), "ConvertDictation");
+		}
+
+		/// <summary>変換先の形式を、変換器の形式表にある形式から選ばせる(選ばなければ None)。</summary>
+		private OptionManagement.AudioFormat AskConvertFormat(OptionManagement.AudioFormat current)
+		{
+			ComboBox formats = new ComboBox();
+			formats.DropDownStyle = ComboBoxStyle.DropDownList;
+			formats.Dock = DockStyle.Top;
+			List<OptionManagement.AudioFormat> values = new List<OptionManagement.AudioFormat>();
+			// 同じ値の別名は最初の名前で出す
+			foreach (System.Reflection.FieldInfo field in typeof(OptionManagement.AudioFormat).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+			{
+				OptionManagement.AudioFormat value = (OptionManagement.AudioFormat)field.GetValue(null);
+				if (DSS.PlayerLib.AudioFormatTable.IdToType(value) != DSS.PlayerLib.FileType.Unknown && !values.Contains(value))
+				{
+					values.Add(value);
+					formats.Items.Add(field.Name);
+				}
+			}
+			formats.SelectedIndex = values.IndexOf(current);
+			if (!AskOk(Glossary.GetString(1071), 320, 100, formats) || formats.SelectedIndex < 0)
+			{
+				return OptionManagement.AudioFormat.None;
+			}
+			return values[formats.SelectedIndex];
 		}
 
 		public bool ConvertDictationCheck() { return HasSelection; }

@@ -51,7 +51,15 @@ namespace DSS.GUIControlLib
 				{
 					value.PlayClick += delegate { PlayStop(); };
 					value.StopClick += delegate { Stop(); };
-					value.RecClick += delegate { this.workArea.FileEvent.NewDictation(); };
+					value.RecClick += delegate
+					{
+						// 編集で開いたディクテーションにはそのまま録音する
+						if (this.player != null && this.player.OpenMode == OpenMode.Edit && !IsRecording) RecordIntoOpened();
+						else this.workArea.FileEvent.NewDictation();
+					};
+					value.RecVerbalClick += delegate { VerbalComment(); };
+					value.InsertOverClick += delegate { InsertOver(); };
+					value.InstructionCommentClick += delegate { DictationInstructionCommentMode(); };
 					value.RewClick += delegate { Rewind(); };
 					value.FFClick += delegate { FastForward(); };
 					value.PositionChanged += delegate { if (this.player != null && this.player.OpenMode != OpenMode.None) this.player.Position = value.Position; };
@@ -87,8 +95,19 @@ namespace DSS.GUIControlLib
 					OnStateChanged();
 				};
 				this.player.UpdateInstructionCommentPlay += delegate { this.playButtonEventOperation.RaiseInstructionCommentPlay(); };
+				TakeRecordingFormat(this.player);
 			}
 			return this.player;
+		}
+
+		/// <summary>新しい録音の形式(分割・結合・変換の出力形式にもなる)は直接録音の設定のもの。</summary>
+		private static void TakeRecordingFormat(Player p)
+		{
+			OptionManagement.CfgWfDirectRecording direct = UtilDataManager.GetInstance() == null ? null : UtilDataManager.GetInstance().CfgDirectRecording;
+			if (direct != null && direct.uiAudioFormat != 0 && direct.uiAudioFormat != int.MaxValue)
+			{
+				p.NewRecordingAudioFormat = (OptionManagement.AudioFormat)direct.uiAudioFormat;
+			}
 		}
 
 		public bool IntroScanFlag
@@ -114,12 +133,7 @@ namespace DSS.GUIControlLib
 		{
 			Player p = GetPlayer();
 			CloseCurrent();
-			// 録音形式は直接録音の設定のもの
-			OptionManagement.CfgWfDirectRecording direct = UtilDataManager.GetInstance() == null ? null : UtilDataManager.GetInstance().CfgDirectRecording;
-			if (direct != null && direct.uiAudioFormat != 0 && direct.uiAudioFormat != int.MaxValue)
-			{
-				p.NewRecordingAudioFormat = (OptionManagement.AudioFormat)direct.uiAudioFormat;
-			}
+			TakeRecordingFormat(p);
 			ResultCode result = p.NewDictation(folder, null);
 			if (result == ResultCode.Success)
 			{
@@ -137,20 +151,72 @@ namespace DSS.GUIControlLib
 			return true;
 		}
 
-		/// <summary>録音を止めて保存し、閉じる。</summary>
+		/// <summary>編集で開いたディクテーションの位置から録音する(INS が ON なら挿入、OFF なら上書き)。</summary>
+		internal bool RecordIntoOpened()
+		{
+			ResultCode result = this.player.Rec();
+			Log.Output(Log.LogType.INFO, "PlayEventOperation", "RecordIntoOpened", result.ToString());
+			OnStateChanged();
+			return result == ResultCode.Success;
+		}
+
+		/// <summary>INS: 挿入録音と上書き録音を切り替える。</summary>
+		public void InsertOver()
+		{
+			GetPlayer().InsertRecording = !GetPlayer().InsertRecording;
+			if (this.ControlPanel != null)
+			{
+				this.ControlPanel.SetInsert(GetPlayer().InsertRecording);
+			}
+		}
+
+		/// <summary>VC: 音声コメントを始め、もう一度押すと終える。コメントだけの録音が終わればディクテーションを保存する。</summary>
+		public void VerbalComment()
+		{
+			if (this.player == null)
+			{
+				return;
+			}
+			if (!this.player.IsStartVerbalComment)
+			{
+				this.player.StartVerbalComment();
+				OnStateChanged();
+				return;
+			}
+			this.player.EndVerbalComment();
+			if (IsRecording)
+			{
+				OnStateChanged();
+			}
+			else
+			{
+				SaveRecording();
+			}
+		}
+
+		/// <summary>録音を止めて保存する。新規口述なら閉じる(編集で開いたものは開いたまま)。</summary>
 		internal bool StopRecording()
 		{
 			Player p = this.player;
-			if (p == null || this.recordingFolder == null)
+			if (p == null || (this.recordingFolder == null && p.OpenMode != OpenMode.Edit))
 			{
 				return false;
 			}
 			p.Stop();
+			return SaveRecording();
+		}
+
+		private bool SaveRecording()
+		{
+			Player p = this.player;
 			ResultCode result = p.SaveDictation(this.recordingFolder, true);
 			Log.Output(Log.LogType.INFO, "PlayEventOperation", "StopRecording", result.ToString());
-			p.CloseDictation();
-			this.recordingFolder = null;
-			this.openedPath = null;
+			if (this.recordingFolder != null)
+			{
+				p.CloseDictation();
+				this.recordingFolder = null;
+				this.openedPath = null;
+			}
 			OnStateChanged();
 			if (FileOp != null)
 			{
@@ -200,6 +266,12 @@ namespace DSS.GUIControlLib
 
 		internal bool Open(DictationReference dictation)
 		{
+			return Open(dictation, OpenMode.Play);
+		}
+
+		/// <summary>ディクテーションを開く(編集 Edit なら録音で書き換え、停止で保存する)。</summary>
+		internal bool Open(DictationReference dictation, OpenMode mode)
+		{
 			Player p = GetPlayer();
 			CloseCurrent();
 			string password;
@@ -207,7 +279,7 @@ namespace DSS.GUIControlLib
 			{
 				password = null;
 			}
-			DSS.FileOperationLib.ResultCode result = p.OpenDictation(dictation, password, OpenMode.Play, true);
+			DSS.FileOperationLib.ResultCode result = p.OpenDictation(dictation, password, mode, true);
 			Log.Output(Log.LogType.INFO, "PlayEventOperation", "Open", result.ToString());
 			if (result != DSS.FileOperationLib.ResultCode.Success)
 			{
@@ -260,13 +332,14 @@ namespace DSS.GUIControlLib
 
 		public void FastForward()
 		{
-			if (this.player != null) this.player.FastForward(this.player.State != PlayerState.FF);
+			// 再生中の早送りは CUE: もう一度押すと終える
+			if (this.player != null) this.player.FastForward(this.player.State != PlayerState.FF && this.player.State != PlayerState.CUE);
 			OnStateChanged();
 		}
 
 		public void Rewind()
 		{
-			if (this.player != null) this.player.Rewind(this.player.State != PlayerState.REW);
+			if (this.player != null) this.player.Rewind(this.player.State != PlayerState.REW && this.player.State != PlayerState.REV);
 			OnStateChanged();
 		}
 
@@ -366,7 +439,7 @@ namespace DSS.GUIControlLib
 			{
 				this.ControlPanel.SetState(state);
 			}
-			if (state == PlayerState.Play || state == PlayerState.Rec || state == PlayerState.FF || state == PlayerState.REW)
+			if (state == PlayerState.Play || state == PlayerState.Rec || state == PlayerState.FF || state == PlayerState.REW || state == PlayerState.CUE || state == PlayerState.REV)
 			{
 				this.positionTimer.Start();
 			}

@@ -1,7 +1,8 @@
 /* Stand-in for the DSS header library (DssFormat.dll, and the same calls in olycfasv.dll): keeps the header
  * fields of a dictation file in the file itself, as a block appended after the audio data
  * ([fields][u32 length]["DSSHDRS1"]), so that what one call sets is read back by the next open. Audio is
- * not touched; files without the block read with defaults (format from the file name extension). */
+ * not touched; files without the block read with defaults (format from the file name extension). Paths may
+ * use '\' as a separator. */
 #include <stdint.h>
 #include <string.h>
 #include <stdlib.h>
@@ -147,11 +148,15 @@ static int initialized;
 int DssHeaderInitialize(void) { initialized = 1; return R_SUCCESS; }
 int DssHeaderFinalize(void) { initialized = 0; return R_SUCCESS; }
 
-static int open_utf8(uint32_t *handle, const char *path)
+/* a backslash in the path is a separator, as in the Windows library (the callers write folder + '\' + name) */
+static int open_utf8(uint32_t *handle, const char *name)
 {
 	int res;
+	char path[4096];
 	*handle = 0;
-	if (path == NULL || !*path) return R_INVALID_PARAM;
+	if (name == NULL || !*name) return R_INVALID_PARAM;
+	snprintf(path, sizeof path, "%s", name);
+	for (char *p = path; *p; p++) if (*p == '\\') *p = '/';
 	pthread_mutex_lock(&files_lock);
 	for (int i = 0; i < MAX_FILES; i++) {
 		if (!files[i].used) {
