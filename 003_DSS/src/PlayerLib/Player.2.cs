@@ -522,12 +522,12 @@ namespace DSS.PlayerLib
 
                         // Each change call overwrites resultCode. Only the last change's result is
                         // kept, and an earlier failure can be hidden by a later success.
-                        if (this.mainHistory.IndexMark.Compare(writeIndexMark) == ResultCode.NotEqual)
+                        if (this.mainHistory.IndexMark.Compare(writeIndexMark) != ResultCode.SUCCESS)
                         {
                             resultCode = FileOperation.Instance.ChangeDictationIndexMarks(this.objOpenDictation, this.mainHistory.IndexMark.ItemArray, out commandSpec);
                         }
 
-                        if (this.mainHistory.VerbalComment.Compare(writeVerbalComment) == ResultCode.NotEqual)
+                        if (this.mainHistory.VerbalComment.Compare(writeVerbalComment) != ResultCode.SUCCESS)
                         {
                             resultCode = FileOperation.Instance.ChangeDictationVerbalComments(this.objOpenDictation, this.mainHistory.VerbalComment.ItemArray, out commandSpec);
                         }

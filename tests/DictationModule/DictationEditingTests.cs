@@ -1,0 +1,197 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DSS.DssFormat;
+using Xunit;
+
+namespace DSSSuite.Tests.DictationModule
+{
+	/// <summary>Editing a dictation from the dictation module's window: record into it, verbal comments, index marks, cueing, split and convert.</summary>
+	public class DictationEditingTests : IClassFixture<DictationWindowFixture>
+	{
+		readonly WindowRunner run;
+		readonly DictationModuleTests module;
+
+		public DictationEditingTests(DictationWindowFixture fixture)
+		{
+			run = fixture.Run;
+			module = new DictationModuleTests(fixture);
+		}
+
+		static bool Wait(Func<bool> done) { return DictationModuleTests.Wait(done); }
+
+		string PathOf(string name) { return Path.Combine(run.FolderPath("FolderA"), name); }
+
+		static DssHeaderInfo Header(string path)
+		{
+			using (DssHeaderControl header = DssHeaderControl.GetHeaderControl(path, false))
+			{
+				DssHeaderInfo info;
+				header.GetHeaderInfo(out info);
+				return info;
+			}
+		}
+
+		/// <summary>Edit Dictation opens the dictation for editing; Rec with INS on inserts into it and Stop saves it (a new file was made instead).</summary>
+		[Fact]
+		public void EditDictation_InsertRecording_IsSavedIntoTheDictation()
+		{
+			string name = module.Record();
+			long before = new FileInfo(PathOf(name)).Length;
+			string[] files = run.Files("FolderA");
+			run.Select("FolderA", name);
+			run.Click("EditDictationMenuItem_Click");
+			Assert.True(Wait(() => run.State().StartsWith("player=Stop")), run.State());
+			// the recording buttons are on the playback control window's bar (the main window's bar hides them)
+			run.Click("switchToPlaybackControlWindowMenuItem_Click");
+			Assert.True(Wait(() => run.Value("Visible") == "False"), "no playback control window");
+			run.PressPanel("insertOverButton");
+			run.PressPanel("recButton");
+			Assert.True(run.WaitFor("Recording"), run.State());
+			Thread.Sleep(1000);
+			run.PressPanel("stopButton");
+			Assert.True(run.WaitFor("NotRecording"), run.State());
+			// a second of 8 kHz 16-bit audio is 16000 bytes
+			Assert.True(Wait(() => new FileInfo(PathOf(name)).Length > before + 8000), new FileInfo(PathOf(name)).Length + " <= " + before);
+			Assert.Equal(files.OrderBy(f => f), run.Files("FolderA").OrderBy(f => f));
+			Assert.True(run.CloseForm("PlaybackControlWindow"));
+		}
+
+		/// <summary>VC in an edited dictation records a verbal comment; the second press ends it and it is saved into the header (the button did nothing).</summary>
+		[Fact]
+		public void VerbalCommentButton_RecordsACommentThatIsSaved()
+		{
+			string name = module.Record();
+			run.Select("FolderA", name);
+			run.Click("EditDictationMenuItem_Click");
+			Assert.True(Wait(() => run.State().StartsWith("player=Stop")), run.State());
+			// the recording buttons are on the playback control window's bar (the main window's bar hides them)
+			run.Click("switchToPlaybackControlWindowMenuItem_Click");
+			Assert.True(Wait(() => run.Value("Visible") == "False"), "no playback control window");
+			run.PressPanel("recVerbalButton");
+			Assert.True(run.WaitFor("Recording"), run.State());
+			Thread.Sleep(800);
+			run.PressPanel("recVerbalButton");
+			Assert.True(run.WaitFor("NotRecording"), run.State());
+			Assert.True(run.CloseForm("PlaybackControlWindow"));
+			Assert.True(Wait(() =>
+			{
+				using (DssHeaderControl header = DssHeaderControl.GetHeaderControl(PathOf(name), false))
+				{
+					DssOptionalInfo optional;
+					header.GetOptionalHeaderInfo(out optional);
+					return optional.VerbalComments != null && optional.VerbalComments.Length == 1;
+				}
+			}), "no verbal comment in the header");
+		}
+
+		/// <summary>An index mark inserted while playing is in the dictation's header once playing stops (the header write was skipped).</summary>
+		[Fact]
+		public void InsertIndexMark_IsSavedIntoTheHeader()
+		{
+			string name = module.Record();
+			run.Select("FolderA", name);
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("Play"), run.State());
+			Thread.Sleep(500);
+			run.Click("insertIndexMarkMenuItem_Click");
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("NotPlay"), run.State());
+			Assert.True(Wait(() => Header(PathOf(name)).IndexMarks.Length == 1), "no index mark in the header");
+		}
+
+		/// <summary>A new recording is listed with its length and creation date (the engine wrote neither).</summary>
+		[Fact]
+		public void NewDictation_IsListedWithItsLengthAndDate()
+		{
+			string name = module.Record();
+			Assert.Equal("recent=True long=True", run.DateAndLength("FolderA", name));
+		}
+
+		/// <summary>Split writes the recording option's format when the window has recorded nothing yet (it wrote nothing).</summary>
+		[Fact]
+		public void Split_WithAFreshPlayer_TakesTheRecordingFormat()
+		{
+			string name = module.Record();
+			string stem = Path.GetFileNameWithoutExtension(name);
+			run.ClosePlayer();
+			run.Select("FolderA", name);
+			run.SplitAt(500);
+			run.Click("splitMenuItem_Click");
+			Assert.True(Wait(() => run.Files("FolderA").Count(f => f.StartsWith(stem + "_")) == 2), string.Join(",", run.Files("FolderA")));
+		}
+
+		/// <summary>Fast forward while playing cues; a second click ends cueing and playing goes on.</summary>
+		[Fact]
+		public void FastForward_SecondClickEndsCueing()
+		{
+			string name = module.Record();
+			run.Select("FolderA", name);
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("Play"), run.State());
+			run.Click("fastForwardMenuItem_Click");
+			Assert.True(Wait(() => run.State().StartsWith("player=CUE")), run.State());
+			run.Click("fastForwardMenuItem_Click");
+			Assert.True(Wait(() => !run.State().StartsWith("player=CUE")), run.State());
+			Assert.StartsWith("player=Play", run.State());
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("NotPlay"), run.State());
+		}
+
+		/// <summary>Convert asks the format: a WAV target is written with the source's header and listed (it was refused, and the program died); a DSS target ends in the engine's error.</summary>
+		[Fact]
+		public void ConvertDictation_AsksTheFormat()
+		{
+			string name = module.Record();
+			string stem = Path.GetFileNameWithoutExtension(name);
+			string[] before = run.Files("FolderA");
+			run.Select("FolderA", name);
+			run.Click("ConvertDictationMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("PCM1600kHz16bitMono"));
+			string made = null;
+			Assert.True(Wait(() => (made = run.Files("FolderA").Except(before).FirstOrDefault(f => f.StartsWith(stem))) != null), string.Join(",", run.Files("FolderA")));
+			Assert.True(Wait(() => run.Author("FolderA", made) != null), made + " is not listed");
+			Assert.Equal(DssLicenseID.MINOZA, Header(PathOf(made)).LicenseID);
+
+			// the engine makes no DSS: its error ends the conversion; the window and the source stay, nothing is written
+			run.Select("FolderA", made);
+			run.Click("ConvertDictationMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("DSS63kbps8kHzMonoLP"));
+			Thread.Sleep(2000);
+			Assert.StartsWith("player=", run.State());
+			Assert.Contains(made, run.Files("FolderA"));
+			Assert.DoesNotContain(run.Files("FolderA"), f => f.EndsWith(".dss", StringComparison.OrdinalIgnoreCase));
+		}
+	}
+
+	public partial class WindowRunner
+	{
+		/// <summary>Clicks a button of the window's playback bar.</summary>
+		public void PressPanel(string button)
+		{
+			window.BeginInvoke((MethodInvoker)(() =>
+				((Button)typeof(DSS.GUIControlLib.ControlPanel).GetField(button, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Work.PlayEvent.ControlPanel)).PerformClick()));
+		}
+
+		/// <summary>Closes and lets go of the window's player, as closing the window does; the next command makes a new one.</summary>
+		public void ClosePlayer()
+		{
+			Ui(() => typeof(DSS.GUIControlLib.PlayEventOperation).GetMethod("Close", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Work.PlayEvent, null));
+		}
+
+		/// <summary>Whether the listed dictation was created within a day and is a second long or more.</summary>
+		public string DateAndLength(string type, string file)
+		{
+			return Ui(() =>
+			{
+				Work.ViewEvent.Refresh();
+				Select(type, file);
+				var d = Work.SelectedDictation;
+				return d == null ? null : "recent=" + ((DateTime.Now - d.CreatedDate).Duration() < TimeSpan.FromDays(1)) + " long=" + (d.RecordingTime >= 1000);
+			});
+		}
+	}
+}
