@@ -194,7 +194,7 @@ namespace DSS.GUIControlLib
 			}
 		}
 
-		/// <summary>録音を止めて保存する。新規口述なら閉じる(編集で開いたものは開いたまま)。</summary>
+		/// <summary>録音を止めて保存する(編集で開いたものは開いたまま)。</summary>
 		internal bool StopRecording()
 		{
 			Player p = this.player;
@@ -206,11 +206,12 @@ namespace DSS.GUIControlLib
 			return SaveRecording();
 		}
 
+		/// <summary>録音・編集したディクテーションを保存する。新規口述なら閉じる。</summary>
 		private bool SaveRecording()
 		{
 			Player p = this.player;
 			ResultCode result = p.SaveDictation(this.recordingFolder, true);
-			Log.Output(Log.LogType.INFO, "PlayEventOperation", "StopRecording", result.ToString());
+			Log.Output(Log.LogType.INFO, "PlayEventOperation", "SaveRecording", result.ToString());
 			if (this.recordingFolder != null)
 			{
 				p.CloseDictation();
@@ -238,8 +239,7 @@ namespace DSS.GUIControlLib
 			}
 			if (this.player != null && this.player.State == PlayerState.Play)
 			{
-				this.player.Stop();
-				OnStateChanged();
+				Stop();
 				return;
 			}
 			DictationReference dictation = this.workArea.SelectedDictation;
@@ -314,7 +314,9 @@ namespace DSS.GUIControlLib
 			else if (this.player != null)
 			{
 				this.player.Stop();
-				OnStateChanged();
+				// 編集で開いたものは、止めたとき変更(インデックスマークなど)を保存する
+				if (this.player.OpenMode == OpenMode.Edit && this.player.IsEdited) SaveRecording();
+				else OnStateChanged();
 			}
 		}
 
