@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using DSS.UpdateManagerLibrary;
 using OptionManagement;
 
 namespace DSS.GUIControlLib
@@ -9,6 +11,13 @@ namespace DSS.GUIControlLib
 	/// </summary>
 	public static class AutoUpdater
 	{
+		/// <summary>更新情報(UpdateInfo.xml)のアドレスを指す環境変数。</summary>
+		public const string UpdateInfoUriVariable = "DSS_UPDATE_INFO_URI";
+		/// <summary>更新マネージャのサーバID(026 HiddenForm が開く番号)。</summary>
+		private const string cSERVER_ID = "100";
+		private const int cBOOT_TIMEOUT = 30000;
+		private const string cPACKAGE_NAME = "DSSPlayerPro";
+
 		public static bool ExecuteAutoSoftwareUpdate(OptionManagement.ModuleType module, ref UsrOtherSettings settings)
 		{
 			UtilDataManager manager = UtilDataManager.GetInstance();
@@ -21,9 +30,23 @@ namespace DSS.GUIControlLib
 			{
 				return false;
 			}
-			// 更新マネージャ(027)はこのアセンブリから参照できない(027 は別の課題で組み立てる)ので、ここでは更新しない
-			Log.Output(Log.LogType.WARNING, "AutoUpdater", "ExecuteAutoSoftwareUpdate", "auto update is on; the update manager is not linked");
-			return false;
+			string uri = Environment.GetEnvironmentVariable(UpdateInfoUriVariable);
+			if (string.IsNullOrEmpty(uri))
+			{
+				Log.Output(Log.LogType.WARNING, "AutoUpdater", "ExecuteAutoSoftwareUpdate", "auto update is on; no update information address ({0})", UpdateInfoUriVariable);
+				return false;
+			}
+			string moduleName = module == OptionManagement.ModuleType.typeTM ? "Transcription Module" : "Dictation Module";
+			using (UpdateManagerWrapper wrapper = new UpdateManagerWrapper())
+			{
+				// 更新マネージャはインストールフォルダ(このモジュールの隣)から起動する
+				if (!wrapper.Initialize(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpdateManager.exe"), cSERVER_ID, cBOOT_TIMEOUT))
+				{
+					Log.Output(Log.LogType.WARNING, "AutoUpdater", "ExecuteAutoSoftwareUpdate", "the update manager did not start");
+					return false;
+				}
+				return wrapper.CheckUpdate(cPACKAGE_NAME, moduleName, ManagementType.Standalone.ToString(), DSS.UtilityLib.AppEnvironment.GetApplicationVersion(), uri, false, true);
+			}
 		}
 	}
 }
