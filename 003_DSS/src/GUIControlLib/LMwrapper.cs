@@ -1,114 +1,116 @@
 using System;
-using System.IO;
-using System.Net;
+using System.Runtime.InteropServices;
+using System.Security;
 using System.Text;
+using System.Threading;
 using System.Xml;
-using Microsoft.Win32;
-using OptionManagement;
 
 namespace DSS.GUIControlLib
 {
 	/// <summary>
-	/// ライセンスサーバ(License Manager)との接続。起動時にアカウントを登録し、終了時に登録を外す。
-	/// 登録を断られたときはライセンスなしのまま。
+	/// ユーザー認証サービス(UAService)との接続。ライセンスサーバ(License Manager)へはサービスが取り次ぐ。
+	/// 起動時にログインし、終了時にログアウトする。ライセンスサーバの接続先もサービスに記録させる。
+	/// サービスの答え(結果コード)を持ち、"00" 以外はライセンスなしのまま。
 	/// </summary>
 	public class LMwrapper
 	{
-		private const string cLICENSE_MANAGER_KEY = @"SOFTWARE\Minoza\DSSPlayerPro\Install\LicenseManager";
-		private const int cTIMEOUT = 3000;
+		/// <summary>サービスのパイプ(025 InsideAccessManager)。</summary>
+		private const string cPIPE_NAME = @"\\.\pipe\UAService";
+		/// <summary>サービスはクライアントごとにパイプを作り直すので、つながるまで試す回数と間隔。</summary>
+		private const int cCONNECT_RETRY = 100;
+		private const int cCONNECT_WAIT = 100;
+		private const uint GENERIC_READ = 0x80000000;
+		private const uint GENERIC_WRITE = 0x40000000;
+		private const uint OPEN_EXISTING = 3;
 
-		private bool licensed;
-		private int lastResult = -1;
+		[DllImport("kernel32")]
+		private static extern IntPtr CreateFile(string fileName, uint access, uint share, IntPtr security, uint creation, uint flags, IntPtr template);
+		[DllImport("kernel32")]
+		private static extern bool WriteFile(IntPtr file, byte[] buffer, uint toWrite, ref int written, IntPtr overlapped);
+		[DllImport("kernel32")]
+		private static extern bool ReadFile(IntPtr file, byte[] buffer, uint toRead, ref int read, IntPtr overlapped);
+		[DllImport("kernel32")]
+		private static extern bool CloseHandle(IntPtr handle);
 
-		/// <summary>ライセンスサーバが登録を受け付けたか。</summary>
+		private string lastResult;
+
+		/// <summary>サービスがログインを受け付けたか(結果 "00")。</summary>
 		public bool Licensed
 		{
-			get { return this.licensed; }
+			get { return this.lastResult == "00"; }
 		}
 
-		/// <summary>ライセンスサーバが返した結果コード(返事がなければ -1)。</summary>
-		public int LastResult
+		/// <summary>サービスがログインに返した結果コード(返事がなければ null)。</summary>
+		public string LastResult
 		{
 			get { return this.lastResult; }
 		}
 
 		public void LMStart()
 		{
-			this.lastResult = SendAccount("start");
-			this.licensed = this.lastResult == 0;
+			this.lastResult = Request("dssp_msg_login", Account());
 			Log.Output(Log.LogType.INFO, "LMwrapper", "LMStart", "result={0}", this.lastResult);
 		}
 
 		public void LMEnd()
 		{
-			if (this.licensed)
+			// サービスがログインに答えていればログアウトを知らせる
+			if (this.lastResult != null)
 			{
-				SendAccount("end");
+				Request("dssp_msg_logout", Account());
 			}
-			this.licensed = false;
+			this.lastResult = null;
 		}
 
-		/// <summary>ライセンスサーバの接続先をローカルマシンへ記録する。</summary>
+		/// <summary>ライセンスサーバの接続先をサービスにローカルマシンへ記録させる。</summary>
 		public void SetRegistry(string address, int port)
 		{
+			string result = Request("dssp_msg_reg_lm", "<lm><address>" + SecurityElement.Escape(address ?? string.Empty) + "</address><port>" + port + "</port></lm>");
+			Log.Output(Log.LogType.INFO, "LMwrapper", "SetRegistry", "result={0}", result);
+		}
+
+		private static string Account()
+		{
+			string module = UtilDataManager.GetInstance() != null && UtilDataManager.GetInstance().Module == OptionManagement.ModuleType.typeTM ? "Transcription Module" : "Dictation Module";
+			return "<acc><name>" + SecurityElement.Escape(Environment.UserName) + "</name><module>" + module + "</module></acc>";
+		}
+
+		/// <summary>サービスへ要求を一つ送り、答えの結果コードを返す(答えがなければ null)。</summary>
+		private static string Request(string name, string data)
+		{
+			IntPtr pipe = new IntPtr(-1);
+			for (int i = 0; i < cCONNECT_RETRY && (pipe = CreateFile(cPIPE_NAME, GENERIC_READ | GENERIC_WRITE, 0, IntPtr.Zero, OPEN_EXISTING, 0, IntPtr.Zero)).ToInt64() == -1; i++)
+			{
+				Thread.Sleep(cCONNECT_WAIT);
+			}
+			if (pipe.ToInt64() == -1)
+			{
+				Log.Output(Log.LogType.ERROR, "LMwrapper", "Request", "UAService does not answer: " + name);
+				return null;
+			}
 			try
 			{
-				using (RegistryKey key = Registry.LocalMachine.CreateSubKey(cLICENSE_MANAGER_KEY))
+				byte[] request = Encoding.Unicode.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\" ?><ua_service revision=\"0001\"><request name=\"" + name + "\"/><data>" + data + "</data></ua_service>");
+				byte[] answer = new byte[4096];
+				int written = 0, read = 0;
+				if (!WriteFile(pipe, request, (uint)request.Length, ref written, IntPtr.Zero) || !ReadFile(pipe, answer, (uint)answer.Length, ref read, IntPtr.Zero))
 				{
-					key.SetValue("Address", address ?? string.Empty);
-					key.SetValue("Port", port.ToString());
-					key.SetValue("UpdateTime", DateTimeString.GetString(DateTime.Now));
+					return null;
 				}
+				XmlDocument doc = new XmlDocument();
+				doc.LoadXml(Encoding.Unicode.GetString(answer, 0, read));
+				XmlNode result = doc.SelectSingleNode("/ua_service/result");
+				return result == null ? null : result.InnerText;
 			}
 			catch (Exception ex)
 			{
-				Log.Output(Log.LogType.ERROR, "LMwrapper", "SetRegistry", ex.Message);
+				Log.Output(Log.LogType.ERROR, "LMwrapper", "Request", ex.Message);
+				return null;
 			}
-		}
-
-		private int SendAccount(string status)
-		{
-			string address = CommonMethods.GetRegistryString(RegistryHive.LocalMachine, cLICENSE_MANAGER_KEY, "Address");
-			uint port = CommonMethods.GetRegistryUint(RegistryHive.LocalMachine, cLICENSE_MANAGER_KEY, "Port");
-			if (string.IsNullOrEmpty(address) || port == 0)
+			finally
 			{
-				return -1;
+				CloseHandle(pipe);
 			}
-			string module = UtilDataManager.GetInstance() == null ? string.Empty : UtilDataManager.GetInstance().Module.ToString();
-			string request = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?><dss_service revision=\"0001\"><request name=\"send_reg_account\"/><data><acc>"
-				+ "<name>" + SecurityElement(Environment.UserName) + "</name><module>" + module + "</module><status>" + status + "</status>"
-				+ "<ip_address>" + SecurityElement(Dns.GetHostName()) + "</ip_address><port>" + port + "</port></acc></data></dss_service>";
-			try
-			{
-				HttpWebRequest http = (HttpWebRequest)WebRequest.Create("http://" + address + ":" + port + "/");
-				http.Method = "POST";
-				http.Timeout = cTIMEOUT;
-				http.ContentType = "text/xml";
-				byte[] body = Encoding.UTF8.GetBytes(request);
-				using (Stream stream = http.GetRequestStream())
-				{
-					stream.Write(body, 0, body.Length);
-				}
-				using (WebResponse response = http.GetResponse())
-				using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-				{
-					XmlDocument doc = new XmlDocument();
-					doc.LoadXml(reader.ReadToEnd());
-					XmlNode result = doc.SelectSingleNode("/dss_service/result");
-					int code;
-					return result != null && int.TryParse(result.InnerText, out code) ? code : -1;
-				}
-			}
-			catch (Exception ex)
-			{
-				Log.Output(Log.LogType.ERROR, "LMwrapper", "SendAccount", ex.Message);
-				return -1;
-			}
-		}
-
-		private static string SecurityElement(string text)
-		{
-			return System.Security.SecurityElement.Escape(text ?? string.Empty);
 		}
 	}
 }

@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.ServiceProcess;
+using System.Threading;
 
 namespace DSS.UtilityLib
 {
@@ -12,9 +15,11 @@ namespace DSS.UtilityLib
         private static readonly TimeSpan cSTART_TIMEOUT = TimeSpan.FromSeconds(30);
 
         private ServiceController controller;
+        private string serviceName;
 
         public ServiceHelper(string serviceName)
         {
+            this.serviceName = serviceName;
             this.controller = new ServiceController(serviceName);
         }
 
@@ -24,6 +29,10 @@ namespace DSS.UtilityLib
         /// <returns>true: 動いている / false: 無い・起動できない</returns>
         public bool StartService()
         {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return StartMonoService();
+            }
             try
             {
                 if (this.controller.Status == ServiceControllerStatus.Running)
@@ -40,6 +49,34 @@ namespace DSS.UtilityLib
             catch (Exception)
             {
                 // サービスが登録されていない・権限が無い・起動が時間内に終わらない
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// サービスマネージャの無いところ(Mono): インストールフォルダの &lt;サービス名&gt;.exe を mono-service で起動する。
+        /// ロックファイル(一時フォルダの &lt;サービス名&gt;.lock)が動いている印で、二つ目の mono-service はそれを見て終わる。
+        /// </summary>
+        private bool StartMonoService()
+        {
+            string lockFile = Path.Combine(Path.GetTempPath(), this.serviceName + ".lock");
+            try
+            {
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, this.serviceName + ".exe");
+                using (Process.Start(new ProcessStartInfo("mono-service", "-l:\"" + lockFile + "\" \"" + exe + "\"") { UseShellExecute = false }))
+                {
+                }
+                for (DateTime end = DateTime.Now + cSTART_TIMEOUT; !File.Exists(lockFile); Thread.Sleep(100))
+                {
+                    if (DateTime.Now > end)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+            catch (Exception)
+            {
                 return false;
             }
         }
