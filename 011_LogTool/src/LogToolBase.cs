@@ -803,6 +803,18 @@ namespace LogTool
 				if(ps.Length > 0){
 					returnValue = true;
 				}
+				// Mono names a running module's process mono(-sgen): also a mono process whose command line runs <type>.exe
+				foreach(Process p in Process.GetProcesses()){
+					try {
+						string cmdline = "/proc/" + p.Id + "/cmdline";
+						if(p.ProcessName.StartsWith("mono") && File.Exists(cmdline)
+							&& Array.Exists(File.ReadAllText(cmdline).Split('\0'), arg => Path.GetFileName(arg) == type + ".exe")){
+							returnValue = true;
+						}
+					}catch(Exception){
+						//調べる間に終わったプロセスは数えない
+					}
+				}
 				return returnValue;
 			}catch(Exception ex){
 				ex.Message.ToString();

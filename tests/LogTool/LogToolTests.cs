@@ -68,8 +68,10 @@ namespace DSSSuite.Tests.LogTool
 			File.WriteAllText(Path.Combine(logs, "OptionManager.log"), "old run");
 			string grid = Run("check:Option Manager", "btnSet");
 			Assert.Contains("Option Manager=True", grid);
-			// the title comes from the glossary that the start loads
-			Assert.Equal("DSS Player Pro|Start the application and continue to operate until a problem occurs.", grid.Split('\n')[1]);
+			// the title comes from the glossary that the start loads; the text tells to start the module, or, while a module
+			// runs on this machine (another run's), that the output starts now
+			Assert.Contains(grid.Split('\n')[1], new[] { "DSS Player Pro|Start the application and continue to operate until a problem occurs.",
+				"DSS Player Pro|Log output will start. Please continue to operate until a problem occurs." });
 			Assert.Equal(1, tool.GetEnable("OptionManager"));
 			Assert.Equal(0, tool.GetEnable("DeviceManager"));
 			string optionLog = Path.Combine(logs, "OptionManager.log");
@@ -149,13 +151,19 @@ namespace DSSSuite.Tests.LogTool
 		public void Close_WhileTheDictationModuleRuns_OffersResetAll()
 		{
 			tool.SetEnable("DeviceManager", 1);
-			// a process under the module's name
-			string fake = Path.Combine(root, "DictationModule");
-			File.Copy("/bin/sleep", fake);
-			using (Process module = Process.Start(fake, "30"))
+			// the module itself, run by Mono (the process is named mono-sgen), installed in the test's machine registry
+			string outDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+			tool.SetMachine(@"SOFTWARE\Minoza\DSSPlayerPro\Install", "InstallMode", 0);
+			tool.SetMachine(@"SOFTWARE\Minoza\DSSPlayerPro\Install", "ConfigManagementMode", 0);
+			tool.SetMachine(@"SOFTWARE\Minoza\DSSPlayerPro\Dictation Module\Install", "Path", outDir);
+			var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(outDir, "DictationModule.exe") + "\"") { UseShellExecute = false, WorkingDirectory = outDir };
+			foreach (string v in new[] { "HOME", "TMPDIR", "XDG_CONFIG_HOME", "NAMED_OBJECT_DIR" })
+				psi.EnvironmentVariables[v] = Directory.CreateDirectory(Path.Combine(root, v)).FullName;
+			psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(root, "registry");
+			using (Process module = Process.Start(psi))
 			{
 				try { Assert.Equal("DSS Player Pro|Are you sure you want to stop outputting all of the component logs?", Run("close").Split('\n')[1]); }
-				finally { module.Kill(); }
+				finally { module.Kill(); module.WaitForExit(); }
 			}
 			Assert.Equal(0, tool.GetEnable("DeviceManager"));
 		}
@@ -200,7 +208,7 @@ namespace DSSSuite.Tests.LogTool
 			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Logging + @"\" + component)) k.SetValue("EnableLogging", value);
 		}
 
-		public void SetMachine(string key, string name, int value)
+		public void SetMachine(string key, string name, object value)
 		{
 			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key)) k.SetValue(name, value);
 		}
