@@ -46,7 +46,7 @@ namespace DSSSuite.Tests.Update
 
 			public bool Check(string currentVersion, bool showConfirm, bool autoCheck)
 			{
-				return Form.Stub_CheckUpdate(UpdateServer.Package, "DM", "Standalone", currentVersion, Server.InfoUri, showConfirm, autoCheck);
+				return Form.Stub_CheckUpdate(UpdateServer.Package, UpdateServer.Module, "Standalone", currentVersion, Server.InfoUri, showConfirm, autoCheck);
 			}
 
 			/// <summary>A check without confirmation that downloads a module (2.1.0.0) to its end; returns its hash.</summary>
@@ -143,7 +143,7 @@ namespace DSSSuite.Tests.Update
 				Assert.Equal(new object[] { UpdateServer.Package, "2.1.0.0", 100 }, new[] { row.Cells["ModuleName"].Value, row.Cells["Version"].Value, row.Cells["Progress"].Value });
 				Assert.True(Find<Button>(list, "btnExecute").Enabled);
 				// 027 finds the same module from the UpdateInfo file the check left behind.
-				Assert.EndsWith(hash, UpdateManagerCommon.GetDownloadFilePath(UpdateServer.Package, "DM", "Standalone", "1.0.0.0", s.Server.InfoUri));
+				Assert.EndsWith(hash, UpdateManagerCommon.GetDownloadFilePath(UpdateServer.Package, UpdateServer.Module, "Standalone", "1.0.0.0", s.Server.InfoUri));
 			}
 		}
 

@@ -22,12 +22,12 @@ namespace DSSSuite.Tests.Update
 		}
 
 		/// <summary>ExitReceiver.RequestExit: what another program calls to end the running UpdateManager.</summary>
-		static bool RequestExit()
+		internal static bool RequestExit()
 		{
 			return (bool)typeof(HiddenForm).Assembly.GetType("UpdateManager.ExitReceiver").GetMethod("RequestExit", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
 		}
 
-		static bool WaitFor(Func<bool> done, int ms)
+		internal static bool WaitFor(Func<bool> done, int ms)
 		{
 			for (DateTime end = DateTime.Now.AddMilliseconds(ms); !done(); Thread.Sleep(100))
 				if (DateTime.Now > end) return false;
@@ -68,7 +68,7 @@ namespace DSSSuite.Tests.Update
 					using (var client = new UpdateManagerWrapper())
 					{
 						Assert.True(client.Initialize(Exe, Id, 30000));
-						Assert.True(client.CheckUpdate(UpdateServer.Package, "DM", "Standalone", "1.0.0.0", server.InfoUri, false, true));
+						Assert.True(client.CheckUpdate(UpdateServer.Package, UpdateServer.Module, "Standalone", "1.0.0.0", server.InfoUri, false, true));
 					}
 					Assert.True(WaitFor(() => File.Exists(Path.Combine(dir, "fin")), 30000));
 					Assert.Equal(body, File.ReadAllBytes(Path.Combine(dir, "setup.exe")));

@@ -12,7 +12,8 @@ namespace DSSSuite.Tests.Update
 	/// <summary>The update server the settings point at: HTTP/1.1 on 127.0.0.1 (one request a connection) serving UpdateInfo.xml, a description and module files. Stops on Dispose, or by itself after two minutes.</summary>
 	sealed class UpdateServer : IDisposable
 	{
-		public const string Package = "DSSPlayer";
+		// the names a module asks under (GUIControlLib AutoUpdater)
+		public const string Package = "DSSPlayerPro", Module = "Dictation Module";
 		readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 		readonly Timer stopper;
@@ -38,7 +39,7 @@ namespace DSSSuite.Tests.Update
 		{
 			Put("files/" + file, body);
 			hash = hash ?? BitConverter.ToString(MD5.Create().ComputeHash(body)).Replace("-", "");
-			modules.AppendFormat("<module name=\"DM\" version=\"{0}\" type=\"full\" pubuser=\"all\"><regtime>20260101T120000</regtime><description>desc.xml</description><filename>{1}</filename><extname>exe</extname><hash>{2}</hash></module>", version, file, hash);
+			modules.AppendFormat("<module name=\"" + Module + "\" version=\"{0}\" type=\"full\" pubuser=\"all\"><regtime>20260101T120000</regtime><description>desc.xml</description><filename>{1}</filename><extname>exe</extname><hash>{2}</hash></module>", version, file, hash);
 			Put("UpdateInfo.xml", Encoding.UTF8.GetBytes("<software_update><package name=\"" + Package + "\" base_url=\"" + Url + "files/\">" + modules + "</package></software_update>"));
 			return hash;
 		}
