@@ -33,6 +33,8 @@ namespace DSS.GUIControlLib
 		private static extern bool CloseHandle(IntPtr handle);
 
 		private string lastResult;
+		/// <summary>ログインしたアカウント(終了時にはモジュールの設定がもう無いので、ログイン時に決める)。</summary>
+		private string account;
 
 		/// <summary>サービスがログインを受け付けたか(結果 "00")。</summary>
 		public bool Licensed
@@ -48,7 +50,8 @@ namespace DSS.GUIControlLib
 
 		public void LMStart()
 		{
-			this.lastResult = Request("dssp_msg_login", Account());
+			this.account = Account();
+			this.lastResult = Request("dssp_msg_login", this.account);
 			Log.Output(Log.LogType.INFO, "LMwrapper", "LMStart", "result={0}", this.lastResult);
 		}
 
@@ -57,7 +60,7 @@ namespace DSS.GUIControlLib
 			// サービスがログインに答えていればログアウトを知らせる
 			if (this.lastResult != null)
 			{
-				Request("dssp_msg_logout", Account());
+				Request("dssp_msg_logout", this.account);
 			}
 			this.lastResult = null;
 		}
