@@ -16,11 +16,12 @@ namespace DSSSuite.Tests.UAService
 	{
 		readonly string root = Path.Combine(Path.GetTempPath(), "dss-login-" + Guid.NewGuid().ToString("N"));
 		readonly string lockFile = Path.Combine(Path.GetTempPath(), "UAService.lock");
+		readonly bool running = File.Exists(Path.Combine(Path.GetTempPath(), "UAService.lock"));
 
 		public void Dispose()
 		{
 			// the service the module started: mono-service keeps its process id in the lock file
-			if (File.Exists(lockFile))
+			if (!running && File.Exists(lockFile))
 			{
 				int pid = int.Parse(File.ReadAllText(lockFile).Trim());
 				Process.Start("kill", "-TERM " + pid).WaitForExit();
