@@ -288,7 +288,19 @@ namespace DSS.FileOperationLib
 				return ResultCode.InvalidArgument;
 			}
 			string folderPath = targetFolder.TargetPath.PathIs;
-			if (GetFolder(folderPath) == null && folderDesignFacade.GetFolder(folderPath) == null)
+			Folder folder = GetFolder(folderPath);
+			if (folder != null && IsDeviceFolder(folder))
+			{
+				// 録音機のフォルダはデバイスのキャッシュを読み直す
+				List<DictationReference> dictationList;
+				if (!GetDeviceFolderItemsListFromCache(targetFolder, null, out dictationList, true))
+				{
+					return ResultCode.FIND_FAILED;
+				}
+				new SyncNotify().ChangedItemNotice();
+				return ResultCode.Sucess;
+			}
+			if (folder == null && folderDesignFacade.GetFolder(folderPath) == null)
 			{
 				return ResultCode.FOLDER_IS_NOT_EXIST;
 			}

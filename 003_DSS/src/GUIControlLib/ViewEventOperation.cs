@@ -140,7 +140,8 @@ namespace DSS.GUIControlLib
 		{
 			if (this.FileOp != null && this.workArea.CurrentFolder != null)
 			{
-				this.FileOp.RefreshFolder(this.workArea.CurrentFolder);
+				Done(this.FileOp.RefreshFolder(this.workArea.CurrentFolder), "Refresh");
+				return;
 			}
 			this.workArea.RefreshList();
 		}
