@@ -1,16 +1,18 @@
 // Stand-in for the recorder library DSS.DeviceOperation: the recorder, its storage being a folder on this machine.
 using System;
-using System.IO;
 
 namespace DSS.DeviceOperation
 {
 	/// <summary>
-	/// The recorder. Its storage (storageDev) is a folder; it has no ODI system data, no
-	/// microphone or speaker of its own, and no buttons that send events.
+	/// The recorder. Its storage (storageDev) is a folder, its settings (system data, mode, clock)
+	/// are kept in that folder's SETTINGS.TXT; it has no microphone or speaker of its own, and no
+	/// buttons that send events.
 	/// </summary>
 	public class Device
 	{
 		public const string ModelName = "Folder Recorder";
+		/// <summary>Mode the recorder starts in: storage (mass storage) mode.</summary>
+		private const uint StorageMode = 1;
 
 		public delegate void DelegateButtonEventNotify(object sender, ButtonEventArgs e);
 
@@ -25,6 +27,7 @@ namespace DSS.DeviceOperation
 		internal Device(string folder)
 		{
 			storageDev = new StorageDevice(this, folder);
+			storageDev.odiDev = new OdiDevice(folder);
 			audioDev = new AudioDevice();
 		}
 
@@ -44,10 +47,27 @@ namespace DSS.DeviceOperation
 			return DeviceResult.Success;
 		}
 
-		/// <summary>Mode: 1 = storage (mass storage) mode, which is what a folder is.</summary>
+		/// <summary>Mode the recorder is set to (1 = storage mode, which it starts in).</summary>
 		public DeviceResult GetMode(out uint mode)
 		{
-			mode = 1;
+			string value = RecorderSettings.Get(storageDev.Folder, "Mode");
+			if (value == null || !uint.TryParse(value, out mode))
+			{
+				mode = StorageMode;
+			}
+			return DeviceResult.Success;
+		}
+
+		public DeviceResult SetMode(uint mode)
+		{
+			RecorderSettings.Set(storageDev.Folder, "Mode", mode.ToString());
+			return DeviceResult.Success;
+		}
+
+		/// <summary>Sets the recorder's clock.</summary>
+		public DeviceResult SetDateTime(DateTime dateTime)
+		{
+			RecorderSettings.Set(storageDev.Folder, "DateTime", dateTime.ToString("yyyy-MM-dd HH:mm:ss"));
 			return DeviceResult.Success;
 		}
 
@@ -81,25 +101,21 @@ namespace DSS.DeviceOperation
 			return DeviceResult.NotSupported;
 		}
 
-		/// <summary>
-		/// Author ID set on the recorder: the first line of AUTHOR.TXT in its storage folder.
-		/// </summary>
+		/// <summary>Author ID set on the recorder.</summary>
 		public DeviceResult GetAuthorID(ref string authorId)
 		{
-			string file = Path.Combine(storageDev.Folder, "AUTHOR.TXT");
-			if (!File.Exists(file))
+			string value = RecorderSettings.Get(storageDev.Folder, "AuthorID");
+			if (value == null)
 			{
 				return DeviceResult.NoData;
 			}
-			using (StreamReader reader = new StreamReader(file))
-			{
-				string line = reader.ReadLine();
-				if (line == null)
-				{
-					return DeviceResult.NoData;
-				}
-				authorId = line.Trim();
-			}
+			authorId = value;
+			return DeviceResult.Success;
+		}
+
+		public DeviceResult SetAuthorID(string authorId)
+		{
+			RecorderSettings.Set(storageDev.Folder, "AuthorID", authorId);
 			return DeviceResult.Success;
 		}
 

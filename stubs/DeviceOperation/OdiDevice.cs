@@ -1,15 +1,27 @@
-// Stand-in for the recorder library DSS.DeviceOperation: ODI system data of a recorder (the folder recorder has none).
+// Stand-in for the recorder library DSS.DeviceOperation: ODI system data of a recorder (the folder recorder's settings and its seven voice folders).
+using System;
+
 namespace DSS.DeviceOperation
 {
 	/// <summary>
 	/// ODI data of a recorder: system, recorder and dealer information. The folder recorder
-	/// reports no ODI data (StorageDevice.odiDev is null), so these hold only what is set.
+	/// reports system3 data kept in its folder (general setting, work types) and seven voice
+	/// folders; the rest holds only what is set.
 	/// </summary>
 	public class OdiDevice
 	{
 		public SystemInfo systemInfo;
 		public RecorderInfo recorderInfo;
 		public DealerOptionInfo dealerOptionInfo;
+
+		internal OdiDevice(string folder)
+		{
+			systemInfo = new SystemInfo();
+			systemInfo.system3Info = new System3Info(folder);
+			recorderInfo = new RecorderInfo();
+			recorderInfo.CoreInfo = new RecorderCoreInfo();
+			recorderInfo.CoreInfo.maxVoiceFolder = 7;
+		}
 	}
 
 	public class SystemInfo
@@ -18,17 +30,65 @@ namespace DSS.DeviceOperation
 		public ClassicSystemInfo classicSystemInfo;
 	}
 
+	/// <summary>System3 data: the general setting (Media) and the work types (WorkTypes, by commas) from the recorder's settings.</summary>
 	public class System3Info
 	{
 		public FolderPropertyList FolderProperties;
-		public BasicGeneralSetting GeneralSetting;
-		public WorkTypeList WorkTypes;
 		public DictationSetting Dictation;
+		private readonly string folder;
+
+		internal System3Info(string folder)
+		{
+			this.folder = folder;
+		}
 
 		public DeviceResult GetFolderPropertyList(out FolderPropertyList list) { list = FolderProperties; return Result(list); }
-		public DeviceResult GetBasicGeneralSetting(out BasicGeneralSetting setting) { setting = GeneralSetting; return Result(setting); }
-		public DeviceResult GetWorkTypeList(out WorkTypeList list) { list = WorkTypes; return Result(list); }
 		public DeviceResult GetDictationSetting(ref DictationSetting setting) { if (Dictation != null) { setting = Dictation; } return Result(Dictation); }
+
+		/// <summary>The active media: SD when set so, else the recorder's own memory (MicroSD).</summary>
+		public DeviceResult GetBasicGeneralSetting(out BasicGeneralSetting setting)
+		{
+			setting = new BasicGeneralSetting();
+			if (string.Equals(RecorderSettings.Get(folder, "Media"), MediaSetting.SD.ToString(), StringComparison.OrdinalIgnoreCase))
+			{
+				setting.activeMediaSetting = MediaSetting.SD;
+			}
+			return DeviceResult.Success;
+		}
+
+		public DeviceResult SetBasicGeneralSetting(BasicGeneralSetting setting)
+		{
+			if (setting == null || (setting.activeMediaSetting != MediaSetting.SD && setting.activeMediaSetting != MediaSetting.MicroSD))
+			{
+				return DeviceResult.InvalidParameter;
+			}
+			RecorderSettings.Set(folder, "Media", setting.activeMediaSetting.ToString());
+			return DeviceResult.Success;
+		}
+
+		public DeviceResult GetWorkTypeList(out WorkTypeList list)
+		{
+			string value = RecorderSettings.Get(folder, "WorkTypes");
+			list = null;
+			if (value == null)
+			{
+				return DeviceResult.NoData;
+			}
+			list = new WorkTypeList();
+			list.workTypeNameList = Array.ConvertAll(value.Split(','), delegate(string name) { return name.Trim(); });
+			list.workTypeListEntry = list.workTypeNameList.Length;
+			return DeviceResult.Success;
+		}
+
+		public DeviceResult SetWorkTypeList(WorkTypeList list)
+		{
+			if (list == null)
+			{
+				return DeviceResult.InvalidParameter;
+			}
+			RecorderSettings.Set(folder, "WorkTypes", string.Join(",", list.workTypeNameList));
+			return DeviceResult.Success;
+		}
 
 		internal static DeviceResult Result(object value)
 		{

@@ -5,12 +5,14 @@ using System.IO;
 namespace DSS.DeviceOperation
 {
 	/// <summary>
-	/// The recorder's storage: one volume, the storage folder. Its voice folders are the
-	/// sub-folders DSS_FLDA..DSS_FLDG.
+	/// The recorder's storage: two volumes, its own memory (the storage folder) and the SD card
+	/// (the storage folder's sub-folder SD, when there). Their voice folders are the sub-folders
+	/// DSS_FLDA..DSS_FLDG.
 	/// </summary>
 	public class StorageDevice
 	{
 		private static readonly string[] VOICE_FOLDERS = { "DSS_FLDA", "DSS_FLDB", "DSS_FLDC", "DSS_FLDD", "DSS_FLDE", "DSS_FLDF", "DSS_FLDG" };
+		private const string SD_FOLDER = "SD";
 
 		/// <summary>ODI system data (this recorder has none).</summary>
 		public OdiDevice odiDev;
@@ -54,13 +56,13 @@ namespace DSS.DeviceOperation
 
 		public DeviceResult GetVolumeNum(out uint volumeNum)
 		{
-			volumeNum = Connected ? 1u : 0u;
+			volumeNum = Connected ? 2u : 0u;
 			return Connected ? DeviceResult.Success : DeviceResult.DeviceNotFound;
 		}
 
 		/// <summary>
-		/// The volume name: the storage folder with a trailing separator, to which the callers
-		/// append the voice folder names.
+		/// The volume names (media 0: the storage folder, 1: its SD folder) with a trailing
+		/// separator, to which the callers append the voice folder names.
 		/// </summary>
 		public DeviceResult GetVolumeName(out string[] volumeNames)
 		{
@@ -69,22 +71,24 @@ namespace DSS.DeviceOperation
 				volumeNames = new string[0];
 				return DeviceResult.DeviceNotFound;
 			}
-			volumeNames = new string[] { folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar };
+			string root = folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+			volumeNames = new string[] { root, root + SD_FOLDER + Path.DirectorySeparatorChar };
 			return DeviceResult.Success;
 		}
 
 		/// <summary>
-		/// Name of a voice folder (DSS_FLDA..G) that exists in the storage folder.
+		/// Name of a voice folder (DSS_FLDA..G) that exists on the media (0: own memory, 1: SD).
 		/// </summary>
 		public DeviceResult GetFolderName(DeviceVoiceFolderNo folderNo, byte media, out string folderName)
 		{
 			folderName = null;
 			int index = (int)folderNo - 1;
-			if (index < 0 || index >= VOICE_FOLDERS.Length)
+			if (index < 0 || index >= VOICE_FOLDERS.Length || media > 1)
 			{
 				return DeviceResult.InvalidParameter;
 			}
-			if (!Directory.Exists(Path.Combine(folder, VOICE_FOLDERS[index])))
+			string volume = media == 1 ? Path.Combine(folder, SD_FOLDER) : folder;
+			if (!Directory.Exists(Path.Combine(volume, VOICE_FOLDERS[index])))
 			{
 				return DeviceResult.NoData;
 			}
@@ -92,10 +96,14 @@ namespace DSS.DeviceOperation
 			return DeviceResult.Success;
 		}
 
+		/// <summary>Name of a voice folder on the active media (the SD card when set so and there).</summary>
 		public DeviceResult GetFolderName(DeviceVoiceFolderNo folderNo, ref string folderName)
 		{
+			BasicGeneralSetting setting;
+			odiDev.systemInfo.system3Info.GetBasicGeneralSetting(out setting);
+			byte media = (byte)(setting.activeMediaSetting == MediaSetting.SD && Directory.Exists(Path.Combine(folder, SD_FOLDER)) ? 1 : 0);
 			string name;
-			DeviceResult result = GetFolderName(folderNo, 0, out name);
+			DeviceResult result = GetFolderName(folderNo, media, out name);
 			if (result == DeviceResult.Success)
 			{
 				folderName = name;

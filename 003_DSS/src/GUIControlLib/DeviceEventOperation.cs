@@ -8,10 +8,15 @@ using DSS.FolderLib;
 namespace DSS.GUIControlLib
 {
 	/// <summary>
-	/// 録音機メニュー: 録音機の接続を FileOperation へ知らせ、フォルダごと・全部・選んだファイルのダウンロード、アップロード、日時合わせ。
+	/// 録音機メニュー: 録音機の接続を FileOperation へ知らせ、フォルダごと・全部・選んだファイルのダウンロード、アップロード、
+	/// モードと記録メディアの切り替え、日時合わせ、録音機の設定。
 	/// </summary>
 	public class DeviceEventOperation : EventOperation
 	{
+		// ストレージモード(ShowEditJob と同じ値)と、録音機として使うモード
+		private const uint StorageMode = 1;
+		private const uint RecorderMode = 0;
+
 		private readonly int mainWindowCloseID;
 		private readonly int executeAutoDownLoadID;
 		private bool notifying;
@@ -163,22 +168,47 @@ namespace DSS.GUIControlLib
 			return HasSelection && DeviceFolders.Count > 0 && (this.Folder.TargetPath == null || !FileOperation.IsDeviceFolder(this.Folder.TargetPath.PathIs));
 		}
 
-		/// <summary>録音機を読み直す(モード変更・メディア変更のあと)。</summary>
+		/// <summary>つながっている録音機(なければ空)。</summary>
+		private static Device[] Devices()
+		{
+			Device[] devices;
+			return DeviceController.GetInstance().GetDeviceList(out devices) == DeviceResult.Success ? devices : new Device[0];
+		}
+
+		private static System3Info System3Of(Device device)
+		{
+			OdiDevice odi = device.storageDev.odiDev;
+			return odi == null || odi.systemInfo == null ? null : odi.systemInfo.system3Info;
+		}
+
+		/// <summary>録音機のモードを切り替え(ストレージモード⇔録音機モード)、録音機を読み直す。</summary>
 		public void ChangeDevice()
 		{
-			ConnectDevices();
+			foreach (Device device in Devices())
+			{
+				uint mode;
+				if (device.GetMode(out mode) == DeviceResult.Success)
+				{
+					device.SetMode(mode == StorageMode ? RecorderMode : StorageMode);
+					this.FileOp.GetDeviceFolderProperty(device);
+				}
+			}
 			this.workArea.RefreshFolders();
 		}
 
 		public bool ChangeDeviceModeCheck() { return this.workArea.DeviceTreeObj.HasDevice; }
 
+		/// <summary>録音機の記録メディアを切り替え(本体のメモリ⇔SD カード)、そのメディアのフォルダを読み直す。</summary>
 		public void ChangeStorage()
 		{
-			Device[] devices;
-			if (DeviceController.GetInstance().GetDeviceList(out devices) == DeviceResult.Success)
+			foreach (Device device in Devices())
 			{
-				foreach (Device device in devices)
+				System3Info system = System3Of(device);
+				BasicGeneralSetting setting;
+				if (system != null && system.GetBasicGeneralSetting(out setting) == DeviceResult.Success)
 				{
+					setting.activeMediaSetting = setting.activeMediaSetting == MediaSetting.SD ? MediaSetting.MicroSD : MediaSetting.SD;
+					system.SetBasicGeneralSetting(setting);
 					this.FileOp.GetDeviceActiveMedia(device);
 				}
 			}
@@ -187,25 +217,63 @@ namespace DSS.GUIControlLib
 
 		public bool ChangeStorageMediaCheck() { return this.workArea.DeviceTreeObj.HasDevice; }
 
-		/// <summary>録音機のフォルダ設定を読み直して日時を合わせる。</summary>
+		/// <summary>録音機の時計を PC の日時に合わせる。</summary>
 		public void Synchronize()
 		{
-			Device[] devices;
-			if (DeviceController.GetInstance().GetDeviceList(out devices) == DeviceResult.Success)
+			foreach (Device device in Devices())
 			{
-				foreach (Device device in devices)
-				{
-					this.FileOp.GetDeviceFolderProperty(device);
-				}
+				device.SetDateTime(DateTime.Now);
 			}
 		}
 
 		public bool SynchronizeDateTimeCheck() { return this.workArea.DeviceTreeObj.HasDevice; }
 
+		/// <summary>録音機の設定(作成者 ID とワークタイプ、カンマ区切り)を見せ、OK なら録音機へ書く。</summary>
 		public void Deviceset()
 		{
 			if (!this.workArea.DeviceTreeObj.DeviceSettingsEnable) return;
-			Synchronize();
+			foreach (Device device in Devices())
+			{
+				string authorId = string.Empty;
+				device.GetAuthorID(ref authorId);
+				System3Info system = System3Of(device);
+				WorkTypeList workTypes = null;
+				if (system != null)
+				{
+					system.GetWorkTypeList(out workTypes);
+				}
+				TextBox author = SettingBox(authorId);
+				TextBox types = SettingBox(workTypes == null ? string.Empty : string.Join(",", workTypes.workTypeNameList));
+				// 上に積むので下の欄から渡す
+				if (!AskOk(DSS.GUIResourceLib.Glossary.GetString(1546), 320, 170, types, SettingLabel(8003), author, SettingLabel(8002)))
+				{
+					continue;
+				}
+				device.SetAuthorID(author.Text.Trim());
+				if (system != null)
+				{
+					workTypes = new WorkTypeList();
+					workTypes.workTypeNameList = types.Text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+					workTypes.workTypeListEntry = workTypes.workTypeNameList.Length;
+					system.SetWorkTypeList(workTypes);
+				}
+			}
+		}
+
+		private static TextBox SettingBox(string text)
+		{
+			TextBox box = new TextBox();
+			box.Dock = DockStyle.Top;
+			box.Text = text;
+			return box;
+		}
+
+		private static Label SettingLabel(int textId)
+		{
+			Label label = new Label();
+			label.Dock = DockStyle.Top;
+			label.Text = DSS.GUIResourceLib.Glossary.GetString(textId);
+			return label;
 		}
 
 		/// <summary>自動ダウンロードの設定のある録音機をダウンロードする。</summary>
