@@ -58,7 +58,7 @@ namespace DSSSuite.Tests.DictWnd
 		}
 	}
 
-	public class DictWndWindowTests : IClassFixture<TrainingWindowFixture>
+	public partial class DictWndWindowTests : IClassFixture<TrainingWindowFixture>
 	{
 		readonly TrainingWindowFixture fixture;
 		readonly TrainingWindowRunner run;

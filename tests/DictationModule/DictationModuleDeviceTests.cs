@@ -6,69 +6,68 @@ using Xunit;
 
 namespace DSSSuite.Tests.DictationModule
 {
-	/// <summary>The Device menu's recorder jobs against the recorder stand-in's folder: what each leaves on the recorder.</summary>
-	public class DictationModuleDeviceTests : IClassFixture<DictationWindowFixture>
+	/// <summary>The Device menu's recorder jobs against the recorder stand-in's folder: what each leaves on the recorder (in the window's own class: one window a runner).</summary>
+	public partial class DictationModuleTests
 	{
 		const string FirstRecorderFolder = "wkaDataField.DeviceTreeObj.Tree.TopNode.FirstNode.Tag.TargetPath.PathIs";
-		readonly WindowRunner run;
-		readonly string recorder;
 
-		public DictationModuleDeviceTests(DictationWindowFixture fixture)
-		{
-			run = fixture.Run;
-			recorder = Path.Combine(fixture.Root, "recorder");
-		}
+		string Recorder { get { return Path.Combine(root, "recorder"); } }
 
-		void Connect()
+		void ConnectTheRecorder()
 		{
-			run.ConnectRecorder(recorder);
+			run.ConnectRecorder(Recorder);
 			Assert.True(run.WaitFor("Recorder"), run.State());
 		}
 
-		string Setting(string name)
+		string RecorderSetting(string name)
 		{
-			string file = Path.Combine(recorder, "SETTINGS.TXT");
-			string line = File.Exists(file) ? File.ReadAllLines(file).FirstOrDefault(l => l.StartsWith(name + "=")) : null;
+			string file = Path.Combine(Recorder, "SETTINGS.TXT");
+			string line = File.Exists(file) ? File.ReadAllLines(file).LastOrDefault(l => l.StartsWith(name + "=")) : null;
 			return line == null ? null : line.Substring(name.Length + 1);
 		}
 
 		[Fact]
 		public void DeviceSettings_ShowsAndWritesTheRecorderSettings()
 		{
-			File.WriteAllText(Path.Combine(recorder, "SETTINGS.TXT"), "AuthorID=JOHN\n");
-			Connect();
+			File.AppendAllText(Path.Combine(Recorder, "SETTINGS.TXT"), "AuthorID=JOHN\n");
+			ConnectTheRecorder();
 			run.Click("deviceSettingsMenuItem_Click");
 			Assert.Equal("OK", run.AnswerDialog("LETTER,MEMO"));
-			Assert.True(DictationModuleTests.Wait(() => Setting("WorkTypes") == "LETTER,MEMO"), Setting("WorkTypes"));
-			Assert.Equal("JOHN", Setting("AuthorID"));
+			Assert.True(Wait(() => RecorderSetting("WorkTypes") == "LETTER,MEMO"), RecorderSetting("WorkTypes"));
+			Assert.Equal("JOHN", RecorderSetting("AuthorID"));
 		}
 
 		[Fact]
-		public void ChangeDeviceMode_SwitchesTheRecorderOutOfStorageMode()
+		public void ChangeDeviceMode_SwitchesTheRecorderOutOfStorageModeAndBack()
 		{
-			Connect();
+			ConnectTheRecorder();
 			run.Click("changeDeviceModeMenuItem_Click");
-			Assert.True(DictationModuleTests.Wait(() => Setting("Mode") == "0"), Setting("Mode"));
+			Assert.True(Wait(() => RecorderSetting("Mode") == "0"), RecorderSetting("Mode"));
+			run.Click("changeDeviceModeMenuItem_Click");
+			Assert.True(Wait(() => RecorderSetting("Mode") == "1"), RecorderSetting("Mode"));
 		}
 
 		[Fact]
-		public void ChangeStorageMedia_ListsTheSdCardsFolders()
+		public void ChangeStorageMedia_ListsTheSdCardsFoldersAndBack()
 		{
-			Directory.CreateDirectory(Path.Combine(recorder, "SD", "DSS_FLDA"));
-			Connect();
-			Assert.StartsWith(Path.Combine(recorder, "DSS_FLDA"), run.Value(FirstRecorderFolder));
+			string own = Path.Combine(Recorder, "DSS_FLDA"), card = Path.Combine(Recorder, "SD", "DSS_FLDA");
+			Directory.CreateDirectory(card);
+			ConnectTheRecorder();
+			Assert.StartsWith(own, run.Value(FirstRecorderFolder));
 			run.Click("changeStorageMediaMenuItem_Click");
-			Assert.True(DictationModuleTests.Wait(() => run.Value(FirstRecorderFolder).StartsWith(Path.Combine(recorder, "SD", "DSS_FLDA"))), run.Value(FirstRecorderFolder));
-			Assert.Equal("SD", Setting("Media"));
+			Assert.True(Wait(() => run.Value(FirstRecorderFolder).StartsWith(card)), run.Value(FirstRecorderFolder));
+			Assert.Equal("SD", RecorderSetting("Media"));
+			run.Click("changeStorageMediaMenuItem_Click");
+			Assert.True(Wait(() => run.Value(FirstRecorderFolder).StartsWith(own)), run.Value(FirstRecorderFolder));
 		}
 
 		[Fact]
 		public void SynchronizeDateTime_SetsTheRecorderClockToThePcs()
 		{
-			Connect();
+			ConnectTheRecorder();
 			run.Click("syncronizeDateTimeMenuItem_Click");
-			Assert.True(DictationModuleTests.Wait(() => Setting("DateTime") != null), "the clock was not set");
-			DateTime clock = DateTime.ParseExact(Setting("DateTime"), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			Assert.True(Wait(() => RecorderSetting("DateTime") != null), "the clock was not set");
+			DateTime clock = DateTime.ParseExact(RecorderSetting("DateTime"), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 			Assert.InRange((DateTime.Now - clock).TotalSeconds, -1, 30);
 		}
 	}
