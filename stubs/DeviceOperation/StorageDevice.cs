@@ -14,7 +14,7 @@ namespace DSS.DeviceOperation
 		private static readonly string[] VOICE_FOLDERS = { "DSS_FLDA", "DSS_FLDB", "DSS_FLDC", "DSS_FLDD", "DSS_FLDE", "DSS_FLDF", "DSS_FLDG" };
 		private const string SD_FOLDER = "SD";
 
-		/// <summary>ODI system data (this recorder has none).</summary>
+		/// <summary>ODI system data (the recorder's settings kept in its folder).</summary>
 		public OdiDevice odiDev;
 
 		private readonly Device owner;
