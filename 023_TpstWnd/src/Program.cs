@@ -16,7 +16,7 @@ namespace TpstWnd
         const string cProRegPath="SOFTWARE\\Minoza\\DSSPlayerPro\\Transcription Module\\Install";
 	    const string cStandardPath="SOFTWARE\\Minoza\\DSSPlayerStandard\\Transcription Module\\Install";
         const string cAppName="TranscriptionModule.exe";
-        const string cTrainingAppName="TpstWnd.exe";
+        const string cTrainingAppName="DictWnd.exe";
         const string cTrainingCommand=" -DNSTraining";
         const string cPath="Path";
 

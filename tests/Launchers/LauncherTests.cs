@@ -73,7 +73,7 @@ namespace DSSSuite.Tests.Launchers
 		public void TpstWndStartsTrainingWithTheSwitchFromTheStandardEdition()
 		{
 			SetInstallPath(Standard + "Transcription Module");
-			Assert.Equal("TpstWnd.exe -DNSTraining", Run("TpstWnd.exe", "-DNSTraining"));
+			Assert.Equal("DictWnd.exe -DNSTraining", Run("TpstWnd.exe", "-DNSTraining"));
 		}
 
 		[Fact]
