@@ -208,8 +208,8 @@ namespace OptionManagement
     }
 
     /// <summary>
-    /// Dictation folders use 1 to 19 and transcription folders use 101 to 124, so the hundreds
-    /// digit tells the module. None is 999.
+    /// Dictation folders use 1 to 19 and transcription folders use 201 to 224, with their folders A to G
+    /// at 103 to 109: the other numbers of 101 to 124 are fixed names of FileOperation's work folders. None is 999.
     /// </summary>
     public enum FolderType
     {
@@ -233,8 +233,8 @@ namespace OptionManagement
         DM_RecycleBox = 17,
         DM_DocumentTray = 18,
         DM_MyDocument = 19,
-        TM_DictationTray = 101,
-        TM_DownloadTray = 102,
+        TM_DictationTray = 201,
+        TM_DownloadTray = 202,
         TM_FolderA = 103,
         TM_FolderB = 104,
         TM_FolderC = 105,
@@ -242,21 +242,21 @@ namespace OptionManagement
         TM_FolderE = 107,
         TM_FolderF = 108,
         TM_FolderG = 109,
-        TM_Inbox = 110,
-        TM_OutboxOfDictationTray = 111,
-        TM_EmailAsDictationTray = 112,
-        TM_FTPAsDictationTray = 113,
-        TM_Forwarded = 114,
-        TM_Finished = 115,
-        TM_Backup = 116,
-        TM_RecycleBox = 117,
-        TM_TranscriptionistTray = 118,
-        TM_DocumentTray = 119,
-        TM_MyDocument = 120,
-        TM_OutboxOfDocumentTray = 121,
-        TM_EmailOfDocumentTray = 122,
-        TM_FTPOfDocumentTray = 123,
-        TM_SentItems = 124,
+        TM_Inbox = 210,
+        TM_OutboxOfDictationTray = 211,
+        TM_EmailAsDictationTray = 212,
+        TM_FTPAsDictationTray = 213,
+        TM_Forwarded = 214,
+        TM_Finished = 215,
+        TM_Backup = 216,
+        TM_RecycleBox = 217,
+        TM_TranscriptionistTray = 218,
+        TM_DocumentTray = 219,
+        TM_MyDocument = 220,
+        TM_OutboxOfDocumentTray = 221,
+        TM_EmailOfDocumentTray = 222,
+        TM_FTPOfDocumentTray = 223,
+        TM_SentItems = 224,
         None = 999,
         // Folder kinds some branches still name; kept far above every folder number used here,
         // so those branches never match a folder of this suite.

@@ -154,11 +154,11 @@ namespace OptionManagement
                 // グループポリシーにないものは削除
                 if (blExist)
                 {
-                    // Only types 1000 and above whose parent is 1 or 101 are removed. Lower types
+                    // Only types 1000 and above whose parent is 1 or 201 are removed. Lower types
                     // are never removed here, even when they are missing from the policy.
                     if (cfgFdFolderDefault.uiType >= 1000)
                     {
-                        if (cfgFdFolderDefault.uiParent == 1 || cfgFdFolderDefault.uiParent == 101)
+                        if (cfgFdFolderDefault.uiParent == 1 || cfgFdFolderDefault.uiParent == 201)
                         {
                             xnDst.RemoveCfgFdFolder(cfgFdFolderDefault);
                         }

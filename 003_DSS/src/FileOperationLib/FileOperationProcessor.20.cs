@@ -470,12 +470,12 @@ namespace DSS.FileOperationLib
             #region フォルダ名同期設定を有効にしているフォルダであれば、フォルダ名を同期する
             try
             {
-                // Types 2 and 102 never get their name synced. Any exception during name sync is
-                // logged and the path change still goes ahead.
+                // Types 2 and 202 (the download trays) never get their name synced. Any exception
+                // during name sync is logged and the path change still goes ahead.
                 switch (uiFolderType)
                 {
                     case 2: // 重要そうな FolderType は除外
-                    case 102:
+                    case 202:
                         break;
                     default:
                         FolderManageInfo folder = folderDesignFacade.GetFolder(uiFolderType);

@@ -483,7 +483,7 @@ namespace DSS.FileOperationLib
                     else if (update.FolderBefore.uiType >= 4000
                         && update.FolderBefore.uiType < 10000)
                     {
-                        uint defaultType = 101;
+                        uint defaultType = 201;
                         uint parentType = update.FolderBefore.uiParent == OPTIONMNG_FOLDER_TYPE_INVALID ? defaultType : update.FolderBefore.uiParent;
                         CreateFolderReference(out folderReference, parentType);
                         if (folderReference != null)
@@ -582,7 +582,7 @@ namespace DSS.FileOperationLib
                             if (update.FolderAfter.uiType >= 4000
                                 && update.FolderAfter.uiType < 10000)
                             {
-                                uint defaultType = 101;
+                                uint defaultType = 201;
                                 uint parentType = update.FolderAfter.uiParent == OPTIONMNG_FOLDER_TYPE_INVALID ? defaultType : update.FolderAfter.uiParent;
                                 CreateFolderReference(out parentFolder, parentType);
                                 if (parentFolder != null)

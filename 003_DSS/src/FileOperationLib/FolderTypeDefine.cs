@@ -2,7 +2,8 @@ namespace DSS.FileOperationLib
 {
 	/// <summary>
 	/// オプション(CfgFdFolder.uiType)のフォルダ種別番号。
-	/// 口述モジュール(DM)は 1～19、文書化モジュール(TM)は 101～124 (名前の末尾 2 と Document*)。
+	/// 口述モジュール(DM)は 1～19、文書化モジュール(TM)は 201～224 (名前の末尾 2 と Document*)、ただしフォルダ A～G は 103～109。
+	/// 101～124 の他の番号は FolderManageInfo の固定名 (トランスコード用フォルダ) が取る。
 	/// </summary>
 	internal enum FolderTypeDefine : uint
 	{
@@ -29,8 +30,8 @@ namespace DSS.FileOperationLib
 		CfgDocumentTray = 18,
 		CfgMyDocument = 19,
 
-		CfgFolderDictationTray2 = 101,
-		CfgFolderDownloadTray2 = 102,
+		CfgFolderDictationTray2 = 201,
+		CfgFolderDownloadTray2 = 202,
 		CfgFolderFolderA2 = 103,
 		CfgFolderFolderB2 = 104,
 		CfgFolderFolderC2 = 105,
@@ -38,22 +39,22 @@ namespace DSS.FileOperationLib
 		CfgFolderFolderE2 = 107,
 		CfgFolderFolderF2 = 108,
 		CfgFolderFolderG2 = 109,
-		CfgFolderDictationInbox2 = 110,
-		CfgFolderOutboxSent2 = 111,
-		CfgFolderOutboxEmail2 = 112,
-		CfgFolderOutboxFTP2 = 113,
+		CfgFolderDictationInbox2 = 210,
+		CfgFolderOutboxSent2 = 211,
+		CfgFolderOutboxEmail2 = 212,
+		CfgFolderOutboxFTP2 = 213,
 		/// <summary>転送済み</summary>
-		CfgFolderOutboxLog2 = 114,
-		CfgFolderFinishedFiles2 = 115,
-		CfgFolderBackup2 = 116,
-		CfgFolderRecycleBox2 = 117,
-		CfgFolderTranscriptionistTray2 = 118,
-		CfgDocumentTray2 = 119,
-		CfgMyDocument2 = 120,
-		CfgDocumentOutbox = 121,
-		CfgDocumentEMail = 122,
-		CfgDocumentFTP = 123,
+		CfgFolderOutboxLog2 = 214,
+		CfgFolderFinishedFiles2 = 215,
+		CfgFolderBackup2 = 216,
+		CfgFolderRecycleBox2 = 217,
+		CfgFolderTranscriptionistTray2 = 218,
+		CfgDocumentTray2 = 219,
+		CfgMyDocument2 = 220,
+		CfgDocumentOutbox = 221,
+		CfgDocumentEMail = 222,
+		CfgDocumentFTP = 223,
 		/// <summary>文書の送信済み</summary>
-		CfgDocumentOutboxLog = 124
+		CfgDocumentOutboxLog = 224
 	}
 }

@@ -2,7 +2,7 @@ namespace DSS.FileOperationLib
 {
   /// <summary>
   /// Work folder kinds that FolderManageInfo gives a fixed name. The option folders of this suite
-  /// never carry these numbers (they use 0-19, 101-124 and custom ids), so the values stay apart.
+  /// never carry these numbers (they use 0-19, 103-109, 201-224 and custom ids), so the values stay apart.
   /// </summary>
   public enum eCFlowFolderType : uint
   {

@@ -202,7 +202,7 @@ namespace Notification {
             foreach (CfgFdFolder folder in al) {
                 if (IsPhysicalFolder(folder.uiType) && !string.IsNullOrEmpty(folder.strName) && !string.IsNullOrEmpty(folder.strPath)) {
                     // 第.. サブ階層フォルダは子のみを取得するので、基底フォルダとしない
-                    if (folder.uiType < 1000 || folder.uiParent == 1 || folder.uiParent == 101) {
+                    if (folder.uiType < 1000 || folder.uiParent == 1 || folder.uiParent == 201) {
                         baseFolderList.Add(folder);
                     }
 
@@ -534,16 +534,16 @@ namespace Notification {
                 case 2:     // アクセスフォルダ
                 case 11:    // アクセスフォルダ（OM品番フォルダ）
                 case 18:    // SPEECH-LNK アクセスフォルダ
-                case 101:   // 所有フォルダ
-                case 102:   // マイフォルダ
-                case 111:   // レポートフォルダ（イベント）
-                case 112:   // 秘書用フォルダ
-                case 113:   // 所有フォルダ（OM品番フォルダ）
-                case 118:   // SPEECH-LNK 所有フォルダ
-                case 119:   // SPEECH-LNK 受信フォルダ
-                case 121:   // SPEECH-LNK プリンタS2T-文書印刷フォルダ
-                case 122:   // SPEECH-LNK プリンタS2T-音声フォルダ
-                case 123:   // SPEECH-LNK S2TSlot-音声フォルダ
+                case 201:   // 所有フォルダ
+                case 202:   // マイフォルダ
+                case 211:   // レポートフォルダ（イベント）
+                case 212:   // 秘書用フォルダ
+                case 213:   // 所有フォルダ（OM品番フォルダ）
+                case 218:   // SPEECH-LNK 所有フォルダ
+                case 219:   // SPEECH-LNK 受信フォルダ
+                case 221:   // SPEECH-LNK プリンタS2T-文書印刷フォルダ
+                case 222:   // SPEECH-LNK プリンタS2T-音声フォルダ
+                case 223:   // SPEECH-LNK S2TSlot-音声フォルダ
                     isPhysicalFolder = false;
                     break;
                 default:
