@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
+using DSS.GUIResourceLib;
 
 namespace DSS.CommonGUILib
 {
@@ -18,6 +18,26 @@ namespace DSS.CommonGUILib
 			public DictationStatus Status;
 		}
 
+		/// <summary>工程の表示文字列の用語集 ID (口述 XML の履歴表示と同じ)</summary>
+		private static readonly Dictionary<DictationProcess, int> processTexts = new Dictionary<DictationProcess, int>
+		{
+			{ DictationProcess.In, 1139 }, { DictationProcess.Ready, 1128 }, { DictationProcess.Work, 1039 }, { DictationProcess.Completed, 1158 },
+			{ DictationProcess.Save, 1169 }, { DictationProcess.Error, 1451 }, { DictationProcess.Deleted, 1678 }, { DictationProcess.Sent, 2397 },
+		};
+
+		/// <summary>状態の表示文字列の用語集 ID: 未着手・作業中・完了と、口述 XML の履歴表示の状態</summary>
+		private static readonly Dictionary<DictationStatus, int> statusTexts = new Dictionary<DictationStatus, int>
+		{
+			{ DictationStatus.NonInspection, 1128 }, { DictationStatus.Inprogress, 1039 }, { DictationStatus.Finished, 1158 },
+			{ DictationStatus.None, 1127 }, { DictationStatus.Secret, 1570 }, { DictationStatus.Encrypted, 1571 },
+			{ DictationStatus.Clear, 1015 }, { DictationStatus.ClearEncrypt, 1927 }, { DictationStatus.Indicate, 1562 },
+		};
+
+		/// <summary>ダイアログで選べる状態</summary>
+		private static readonly DictationStatus[] selectableStatus = { DictationStatus.NonInspection, DictationStatus.Inprogress, DictationStatus.Finished };
+
+		private readonly List<DictationProcess> processes = new List<DictationProcess>(processTexts.Keys);
+		private readonly Label labelStatus = new Label();
 		private readonly ComboBox comboProcess = new ComboBox();
 		private readonly ComboBox comboStatus = new ComboBox();
 		private readonly Button buttonOK = new Button();
@@ -32,17 +52,20 @@ namespace DSS.CommonGUILib
 			MinimizeBox = false;
 			ShowInTaskbar = false;
 			ClientSize = new Size(300, 110);
-			comboProcess.SetBounds(10, 10, 280, 20);
+			Text = Glossary.GetStringReplace(1069);
+			labelStatus.SetBounds(10, 13, 80, 20);
+			labelStatus.Text = Glossary.GetString(8004);
+			comboProcess.SetBounds(100, 10, 190, 20);
 			comboProcess.DropDownStyle = ComboBoxStyle.DropDownList;
-			foreach (string process in FirstNames(typeof(DictationProcess)))
+			foreach (DictationProcess process in processes)
 			{
-				comboProcess.Items.Add(process);
+				comboProcess.Items.Add(GetProcessText(process));
 			}
-			comboStatus.SetBounds(10, 40, 280, 20);
+			comboStatus.SetBounds(100, 40, 190, 20);
 			comboStatus.DropDownStyle = ComboBoxStyle.DropDownList;
-			foreach (string status in FirstNames(typeof(DictationStatus)))
+			foreach (DictationStatus status in selectableStatus)
 			{
-				comboStatus.Items.Add(status);
+				comboStatus.Items.Add(GetStatusText(status));
 			}
 			buttonOK.SetBounds(120, 75, 80, 25);
 			buttonOK.Text = "OK";
@@ -52,7 +75,7 @@ namespace DSS.CommonGUILib
 			buttonCancel.DialogResult = DialogResult.Cancel;
 			AcceptButton = buttonOK;
 			CancelButton = buttonCancel;
-			Controls.AddRange(new Control[] { comboProcess, comboStatus, buttonOK, buttonCancel });
+			Controls.AddRange(new Control[] { labelStatus, comboProcess, comboStatus, buttonOK, buttonCancel });
 			if (comboProcess.Items.Count > 0)
 			{
 				comboProcess.SelectedIndex = 0;
@@ -68,33 +91,30 @@ namespace DSS.CommonGUILib
 			get
 			{
 				ProcessStatus selected = new ProcessStatus();
-				if (comboProcess.SelectedItem != null)
+				if (comboProcess.SelectedIndex >= 0)
 				{
-					selected.Process = (DictationProcess)Enum.Parse(typeof(DictationProcess), (string)comboProcess.SelectedItem);
+					selected.Process = processes[comboProcess.SelectedIndex];
 				}
-				if (comboStatus.SelectedItem != null)
+				if (comboStatus.SelectedIndex >= 0)
 				{
-					selected.Status = (DictationStatus)Enum.Parse(typeof(DictationStatus), (string)comboStatus.SelectedItem);
+					selected.Status = selectableStatus[comboStatus.SelectedIndex];
 				}
 				return selected;
 			}
 		}
 
-		/// <summary>値ごとに最初に書かれた名前(同じ値の別名は並べない)。</summary>
-		private static List<string> FirstNames(Type type)
+		/// <summary>工程の表示文字列 (用語集にない工程は名前)</summary>
+		private static string GetProcessText(DictationProcess process)
 		{
-			List<string> names = new List<string>();
-			List<object> values = new List<object>();
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Static))
-			{
-				object value = field.GetValue(null);
-				if (!values.Contains(value))
-				{
-					values.Add(value);
-					names.Add(field.Name);
-				}
-			}
-			return names;
+			int id;
+			return processTexts.TryGetValue(process, out id) ? Glossary.GetString(id) : process.ToString();
+		}
+
+		/// <summary>状態の表示文字列 (用語集にない状態は名前)</summary>
+		public static string GetStatusText(DictationStatus status)
+		{
+			int id;
+			return statusTexts.TryGetValue(status, out id) ? Glossary.GetString(id) : status.ToString();
 		}
 	}
 }

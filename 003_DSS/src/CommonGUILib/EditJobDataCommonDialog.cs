@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using DSS.GUIResourceLib;
 using DSS.PlayerLib;
 
 namespace DSS.CommonGUILib
@@ -31,6 +32,9 @@ namespace DSS.CommonGUILib
 		public event EventHandler TransponderClose;
 
 		private readonly Label labelFile = new Label();
+		private readonly Label labelAuthor = new Label();
+		private readonly Label labelWorkType = new Label();
+		private readonly Label labelNotes = new Label();
 		private readonly ComboBox comboAuthor = new ComboBox();
 		private readonly ComboBox comboWorkType = new ComboBox();
 		private readonly TextBox textNotes = new TextBox();
@@ -56,9 +60,15 @@ namespace DSS.CommonGUILib
 			Text = "Job Data";
 
 			labelFile.SetBounds(10, 10, 380, 18);
-			comboAuthor.SetBounds(10, 35, 380, 20);
-			comboWorkType.SetBounds(10, 65, 380, 20);
-			textNotes.SetBounds(10, 95, 380, 60);
+			labelAuthor.SetBounds(10, 38, 100, 20);
+			labelAuthor.Text = Glossary.GetString(8002);
+			comboAuthor.SetBounds(110, 35, 280, 20);
+			labelWorkType.SetBounds(10, 68, 100, 20);
+			labelWorkType.Text = Glossary.GetString(8003);
+			comboWorkType.SetBounds(110, 65, 280, 20);
+			labelNotes.SetBounds(10, 98, 100, 20);
+			labelNotes.Text = Glossary.GetString(8009);
+			textNotes.SetBounds(110, 95, 280, 60);
 			textNotes.Multiline = true;
 			buttonPlay.SetBounds(10, 165, 80, 25);
 			buttonPlay.Text = "Play";
@@ -79,7 +89,7 @@ namespace DSS.CommonGUILib
 			CancelButton = buttonCancel;
 			statusBar.Items.Add(statusLabel);
 			statusBar.Visible = false;
-			Controls.AddRange(new Control[] { labelFile, comboAuthor, comboWorkType, textNotes, buttonPlay, buttonStop, checkTransponder, buttonOK, buttonCancel, statusBar });
+			Controls.AddRange(new Control[] { labelFile, labelAuthor, comboAuthor, labelWorkType, comboWorkType, labelNotes, textNotes, buttonPlay, buttonStop, checkTransponder, buttonOK, buttonCancel, statusBar });
 
 			if (optionManager != null)
 			{

@@ -141,7 +141,7 @@ namespace DSS.GUIControlLib
 				d.FileName,
 				d.AuthorID,
 				d.WorkTypeID,
-				d.DictationStatus.ToString(),
+				DSS.CommonGUILib.ChangeStatusCommonDialog.GetStatusText(d.DictationStatus),
 				d.PriorityStatus.ToString(),
 				TimeSpan.FromMilliseconds(Math.Max(0, d.RecordingTime)).ToString(@"hh\:mm\:ss"),
 				d.CreatedDate == DateTime.MinValue ? string.Empty : d.CreatedDate.ToString("yyyy/MM/dd HH:mm:ss"),

@@ -67,7 +67,7 @@ namespace DSS.GUIControlLib
 			AddRow(1041, d.FileName);
 			AddRow(8002, d.AuthorID);
 			AddRow(8003, d.WorkTypeID);
-			AddRow(8004, d.DictationStatus.ToString());
+			AddRow(8004, DSS.CommonGUILib.ChangeStatusCommonDialog.GetStatusText(d.DictationStatus));
 			AddRow(1153, d.PriorityStatus.ToString());
 			AddRow(8005, TimeSpan.FromMilliseconds(Math.Max(0, d.RecordingTime)).ToString(@"hh\:mm\:ss"));
 			AddRow(8006, d.CreatedDate.ToString("yyyy/MM/dd HH:mm:ss"));
