@@ -517,14 +517,17 @@ namespace DSS.App.TranscriptionModule
             this.playStopMenuItem.Name = "playStopMenuItem";
             this.playStopMenuItem.Click += new System.EventHandler(this.playStopMenuItem_Click);
             this.StopMenuItem.Name = "StopMenuItem";
+            this.StopMenuItem.Visible = false;
             this.StopMenuItem.Click += new System.EventHandler(this.Stop_Click);
             this.fastForwardMenuItem.Name = "fastForwardMenuItem";
             this.fastForwardMenuItem.Click += new System.EventHandler(this.fastForwardMenuItem_Click);
             this.rewindMenuItem.Name = "rewindMenuItem";
             this.rewindMenuItem.Click += new System.EventHandler(this.rewindMenuItem_Click);
             this.JumpToTopMenuItem.Name = "JumpToTopMenuItem";
+            this.JumpToTopMenuItem.Visible = false;
             this.JumpToTopMenuItem.Click += new System.EventHandler(this.JumpToTop_Click);
             this.JumpToEndMenuItem.Name = "JumpToEndMenuItem";
+            this.JumpToEndMenuItem.Visible = false;
             this.JumpToEndMenuItem.Click += new System.EventHandler(this.JumpToEnd_Click);
             this.nextIndexMarkMenuItem.Name = "nextIndexMarkMenuItem";
             this.nextIndexMarkMenuItem.Click += new System.EventHandler(this.nextIndexMarkMenuItem_Click);
@@ -570,6 +573,7 @@ namespace DSS.App.TranscriptionModule
             this.noiseThreeMenuItem.Name = "noiseThreeMenuItem";
             this.noiseThreeMenuItem.Click += new System.EventHandler(this.noiseMenuItem_Click);
             this.NoiseCancellationLevelMenuItem.Name = "NoiseCancellationLevelMenuItem";
+            this.NoiseCancellationLevelMenuItem.Visible = false;
             this.NoiseCancellationLevelMenuItem.Click += new System.EventHandler(this.NoiseCancellationLevel_Click);
             this.channelMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.stereoMenuItem,

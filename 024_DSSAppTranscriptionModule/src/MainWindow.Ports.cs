@@ -84,6 +84,9 @@ namespace DSS.App.TranscriptionModule
             speedMenuItem.Text = Glossary.GetString(1644);
             toneMenuItem.Text = Glossary.GetString(1647);
             noiseCancellationMenuItem.Text = Glossary.GetString(1624);
+            channelMenuItem.Text = Glossary.GetString(2939);
+            stereoMenuItem.Text = Glossary.GetString(1156);
+            monoralMenuItem.Text = Glossary.GetString(1707);
             insertIndexMarkMenuItem.Text = Glossary.GetString(1087);
             deleteIndexMarkMenuItem.Text = Glossary.GetString(1077);
             viewAllIndexMarkMenuItem.Text = Glossary.GetString(1103);
