@@ -15,14 +15,17 @@ namespace DSSSuite.Tests.TranscriptionModule
 	/// The transcription module's main window (024) in an AppDomain of its own, with a machine registry, profile folder
 	/// and home folder of its own; each test calls the window's own menu handlers.
 	/// </summary>
-	public sealed class TranscriptionWindowFixture : IDisposable
+	public class TranscriptionWindowFixture : IDisposable
 	{
 		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-tm-" + Guid.NewGuid().ToString("N"));
 		readonly AppDomain domain;
 		readonly string home = Environment.GetEnvironmentVariable("HOME");
 		public readonly TranscriptionRunner Run;
 
-		public TranscriptionWindowFixture()
+		public TranscriptionWindowFixture() : this(typeof(TranscriptionRunner)) { }
+
+		/// <summary>Starts the window through a runner of the given type (a TranscriptionRunner).</summary>
+		protected TranscriptionWindowFixture(Type runner)
 		{
 			Directory.CreateDirectory(Path.Combine(Root, "config"));
 			Directory.CreateDirectory(Path.Combine(Root, "home"));
@@ -30,7 +33,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
 			Environment.SetEnvironmentVariable("HOME", Path.Combine(Root, "home"));
 			domain = AppDomain.CreateDomain("TranscriptionModule", null, AppDomain.CurrentDomain.SetupInformation);
-			Run = (TranscriptionRunner)domain.CreateInstanceAndUnwrap(typeof(TranscriptionRunner).Assembly.FullName, typeof(TranscriptionRunner).FullName);
+			Run = (TranscriptionRunner)domain.CreateInstanceAndUnwrap(runner.Assembly.FullName, runner.FullName);
 			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root);
 		}
 
@@ -111,7 +114,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 		{
 			string name = Arrive();
 			run.Click("changeStatusMenuItem_Click");
-			Assert.Equal("OK", run.AnswerDialog("Transcription", "Finished"));
+			Assert.Equal("OK", run.AnswerDialog("Completed", "Completed"));
 			Assert.True(Wait(() => run.Status(name) == DSS.DictationStatus.Finished.ToString()), run.Status(name));
 		}
 
@@ -171,7 +174,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 	public class TranscriptionRunner : MarshalByRefObject
 	{
 		const string Pro = @"SOFTWARE\Minoza\DSSPlayerPro\";
-		Form window;
+		protected Form window;
 		Thread ui;
 		readonly ManualResetEvent ready = new ManualResetEvent(false);
 		Exception startError;
@@ -264,10 +267,10 @@ namespace DSSSuite.Tests.TranscriptionModule
 			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key)) k.SetValue(name, value);
 		}
 
-		T Ui<T>(Func<T> f) { return (T)window.Invoke(f); }
-		void Ui(Action a) { window.Invoke(a); }
-		object Field(string name) { return window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window); }
-		DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Field("wkaDataField"); } }
+		protected T Ui<T>(Func<T> f) { return (T)window.Invoke(f); }
+		protected void Ui(Action a) { window.Invoke(a); }
+		protected object Field(string name) { return window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window); }
+		protected DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Field("wkaDataField"); } }
 
 		/// <summary>Clicks a handler of the window (queued, so a dialog it opens does not block the test).</summary>
 		public void Click(string handler)
@@ -465,7 +468,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 			return "no dialog";
 		}
 
-		static IEnumerable<Control> All(Control parent)
+		protected static IEnumerable<Control> All(Control parent)
 		{
 			foreach (Control c in parent.Controls)
 			{
