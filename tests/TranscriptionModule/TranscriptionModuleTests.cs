@@ -15,17 +15,14 @@ namespace DSSSuite.Tests.TranscriptionModule
 	/// The transcription module's main window (024) in an AppDomain of its own, with a machine registry, profile folder
 	/// and home folder of its own; each test calls the window's own menu handlers.
 	/// </summary>
-	public class TranscriptionWindowFixture : IDisposable
+	public sealed class TranscriptionWindowFixture : IDisposable
 	{
 		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-tm-" + Guid.NewGuid().ToString("N"));
 		readonly AppDomain domain;
 		readonly string home = Environment.GetEnvironmentVariable("HOME");
 		public readonly TranscriptionRunner Run;
 
-		public TranscriptionWindowFixture() : this(typeof(TranscriptionRunner)) { }
-
-		/// <summary>Starts the window through a runner of the given type (a TranscriptionRunner).</summary>
-		protected TranscriptionWindowFixture(Type runner)
+		public TranscriptionWindowFixture()
 		{
 			Directory.CreateDirectory(Path.Combine(Root, "config"));
 			Directory.CreateDirectory(Path.Combine(Root, "home"));
@@ -33,7 +30,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
 			Environment.SetEnvironmentVariable("HOME", Path.Combine(Root, "home"));
 			domain = AppDomain.CreateDomain("TranscriptionModule", null, AppDomain.CurrentDomain.SetupInformation);
-			Run = (TranscriptionRunner)domain.CreateInstanceAndUnwrap(runner.Assembly.FullName, runner.FullName);
+			Run = (TranscriptionRunner)domain.CreateInstanceAndUnwrap(typeof(TranscriptionRunner).Assembly.FullName, typeof(TranscriptionRunner).FullName);
 			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root);
 		}
 
@@ -48,7 +45,8 @@ namespace DSSSuite.Tests.TranscriptionModule
 		}
 	}
 
-	public class TranscriptionModuleTests : IClassFixture<TranscriptionWindowFixture>
+	[Collection("TranscriptionWindow")]
+	public class TranscriptionModuleTests
 	{
 		readonly TranscriptionRunner run;
 
@@ -171,10 +169,10 @@ namespace DSSSuite.Tests.TranscriptionModule
 	}
 
 	/// <summary>Runs inside the test's AppDomain: the window on a UI thread of its own; every call goes through that thread.</summary>
-	public class TranscriptionRunner : MarshalByRefObject
+	public partial class TranscriptionRunner : MarshalByRefObject
 	{
 		const string Pro = @"SOFTWARE\Minoza\DSSPlayerPro\";
-		protected Form window;
+		Form window;
 		Thread ui;
 		readonly ManualResetEvent ready = new ManualResetEvent(false);
 		Exception startError;
@@ -267,10 +265,10 @@ namespace DSSSuite.Tests.TranscriptionModule
 			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key)) k.SetValue(name, value);
 		}
 
-		protected T Ui<T>(Func<T> f) { return (T)window.Invoke(f); }
-		protected void Ui(Action a) { window.Invoke(a); }
-		protected object Field(string name) { return window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window); }
-		protected DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Field("wkaDataField"); } }
+		T Ui<T>(Func<T> f) { return (T)window.Invoke(f); }
+		void Ui(Action a) { window.Invoke(a); }
+		object Field(string name) { return window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window); }
+		DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Field("wkaDataField"); } }
 
 		/// <summary>Clicks a handler of the window (queued, so a dialog it opens does not block the test).</summary>
 		public void Click(string handler)
@@ -468,7 +466,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 			return "no dialog";
 		}
 
-		protected static IEnumerable<Control> All(Control parent)
+		static IEnumerable<Control> All(Control parent)
 		{
 			foreach (Control c in parent.Controls)
 			{

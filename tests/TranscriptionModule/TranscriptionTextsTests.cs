@@ -7,19 +7,19 @@ using Xunit;
 
 namespace DSSSuite.Tests.TranscriptionModule
 {
-	public sealed class TranscriptionTextsFixture : TranscriptionWindowFixture
-	{
-		public TranscriptionTextsFixture() : base(typeof(TranscriptionTextsRunner)) { }
-	}
+	/// <summary>The transcription tests share one window: Mono's WinForms starts in one application domain of a process only.</summary>
+	[CollectionDefinition("TranscriptionWindow")]
+	public class TranscriptionWindowCollection : ICollectionFixture<TranscriptionWindowFixture> { }
 
 	/// <summary>The texts the transcription module's window shows: folder tree, Status column, dialog labels and Play menu.</summary>
-	public class TranscriptionTextsTests : IClassFixture<TranscriptionTextsFixture>
+	[Collection("TranscriptionWindow")]
+	public class TranscriptionTextsTests
 	{
-		readonly TranscriptionTextsRunner run;
+		readonly TranscriptionRunner run;
 
-		public TranscriptionTextsTests(TranscriptionTextsFixture fixture)
+		public TranscriptionTextsTests(TranscriptionWindowFixture fixture)
 		{
-			run = (TranscriptionTextsRunner)fixture.Run;
+			run = fixture.Run;
 		}
 
 		[Fact]
@@ -57,7 +57,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 		}
 	}
 
-	public class TranscriptionTextsRunner : TranscriptionRunner
+	public partial class TranscriptionRunner
 	{
 		/// <summary>The tray names under the tree's root, with the sub-folders of a tray in brackets.</summary>
 		public string Trays()
