@@ -45,7 +45,8 @@ namespace DSSSuite.Tests.TranscriptionModule
 		}
 	}
 
-	public class TranscriptionModuleTests : IClassFixture<TranscriptionWindowFixture>
+	[Collection("TranscriptionWindow")]
+	public class TranscriptionModuleTests
 	{
 		readonly TranscriptionRunner run;
 
@@ -111,7 +112,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 		{
 			string name = Arrive();
 			run.Click("changeStatusMenuItem_Click");
-			Assert.Equal("OK", run.AnswerDialog("Transcription", "Finished"));
+			Assert.Equal("OK", run.AnswerDialog("Completed", "Completed"));
 			Assert.True(Wait(() => run.Status(name) == DSS.DictationStatus.Finished.ToString()), run.Status(name));
 		}
 
@@ -168,7 +169,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 	}
 
 	/// <summary>Runs inside the test's AppDomain: the window on a UI thread of its own; every call goes through that thread.</summary>
-	public class TranscriptionRunner : MarshalByRefObject
+	public partial class TranscriptionRunner : MarshalByRefObject
 	{
 		const string Pro = @"SOFTWARE\Minoza\DSSPlayerPro\";
 		Form window;
