@@ -3,12 +3,13 @@ using System.Windows.Forms;
 namespace DSS.GUIControlLib
 {
 	/// <summary>
-	/// ステータスバー: 一覧の件数と選択数、利用者 ID。
+	/// ステータスバー: 一覧の件数と選択数、送受信の状態、利用者 ID。
 	/// </summary>
 	public class DSSStatusStrip : StatusStrip
 	{
 		private readonly ToolStripStatusLabel itemsLabel;
 		private readonly ToolStripStatusLabel idLabel;
+		private readonly ToolStripStatusLabel transferLabel;
 		private DSSDataGridView contentList;
 
 		public DSSStatusStrip()
@@ -17,7 +18,9 @@ namespace DSS.GUIControlLib
 			this.itemsLabel.Spring = true;
 			this.itemsLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.idLabel = new ToolStripStatusLabel();
+			this.transferLabel = new ToolStripStatusLabel();
 			this.Items.Add(this.itemsLabel);
+			this.Items.Add(this.transferLabel);
 			this.Items.Add(this.idLabel);
 		}
 
@@ -43,6 +46,13 @@ namespace DSS.GUIControlLib
 		public string StatusText
 		{
 			get { return this.itemsLabel.Text; }
+		}
+
+		/// <summary>送受信の状態(失敗ならその文)を出す。</summary>
+		public void SetTransferStatus(string text)
+		{
+			this.transferLabel.Text = text.Replace("\r", string.Empty).Replace("\n", " ");
+			this.transferLabel.ToolTipText = text;
 		}
 
 		/// <summary>利用者(作成者) ID を出す。</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using DSS.DictationLib;
@@ -62,16 +63,50 @@ namespace DSS.GUIControlLib
 		{
 			get
 			{
-				if (this.transferOperation == null && UtilDataManager.GetInstance() != null)
-				{
-					OptionManager option = UtilDataManager.GetInstance().OptionManager;
-					TransferOperation transfer = new TransferOperation(option);
-					TransferOperationExec exec;
-					TransferResult result = transfer.Initialize(UtilDataManager.GetInstance().Module, SystemType.Standalone, option, out exec);
-					Log.Output(Log.LogType.INFO, "ToolsEventOperation", "Transfer", result.ToString());
-					this.transferOperation = transfer;
-				}
+				InitializeTransfer();
 				return this.transferOperation;
+			}
+		}
+
+		/// <summary>送受信エンジンを作る(画面の起動時: 自動受信・自動送信はここから動く)。</summary>
+		internal void InitializeTransfer()
+		{
+			if (this.transferOperation == null && UtilDataManager.GetInstance() != null)
+			{
+				OptionManager option = UtilDataManager.GetInstance().OptionManager;
+				TransferOperation transfer = new TransferOperation(option);
+				TransferOperationExec exec;
+				TransferResult result = transfer.Initialize(UtilDataManager.GetInstance().Module, SystemType.Standalone, option, out exec);
+				Log.Output(Log.LogType.INFO, "ToolsEventOperation", "Transfer", result.ToString());
+				if (exec != null)
+				{
+					exec.ChangeStatusbarSetting += TransferStatusChanged;
+				}
+				this.transferOperation = transfer;
+			}
+		}
+
+		/// <summary>送受信の状態と失敗の文をステータスバーに出す(自動で開く失敗は画面でも知らせる)。</summary>
+		private void TransferStatusChanged(object sender, ChangeStatusbarSettingEventArgs e)
+		{
+			string text;
+			switch (e.changeStatus)
+			{
+				case TransferStatusId.SEND_CONNECTING: text = DSS.GUIResourceLib.Glossary.GetString(1334); break;
+				case TransferStatusId.SEND_SENDING:
+				case TransferStatusId.SEND_RECEIVING: text = string.Format("{0} {1}%", DSS.GUIResourceLib.Glossary.GetString(3073), e.changeProgress); break;
+				case TransferStatusId.SEND_FINISHED: text = DSS.GUIResourceLib.Glossary.GetString(1158); break;
+				case TransferStatusId.SEND_FAILED:
+				case TransferStatusId.SEND_FAILED_DLG_AUTOOPEN: text = e.changeDialogMessage; break;
+				default: return;
+			}
+			if (this.workArea.StatusStripBar != null)
+			{
+				this.workArea.StatusStripBar.SetTransferStatus(text);
+			}
+			if (e.changeStatus == TransferStatusId.SEND_FAILED_DLG_AUTOOPEN)
+			{
+				MessageBox.Show(this.Owner, text, DSS.GUIResourceLib.Glossary.GetString(1451), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
@@ -119,12 +154,24 @@ namespace DSS.GUIControlLib
 		#endregion
 
 		#region メール/FTP 送信の予約
-		/// <summary>選んだディクテーションを、メールプロファイルで送るよう送信トレイへ入れる。</summary>
+		/// <summary>選んだディクテーションを、メールプロファイルと宛先(聞く)で送るよう送信トレイへ入れる。</summary>
 		public void SubmitForEmail(string profileName)
 		{
 			if (!HasSelection) return;
+			UtilDataManager manager = UtilDataManager.GetInstance();
+			CfgMfEmailProfile profile = null;
+			if (manager == null || manager.OptionManager.GetCfgMfEmailProfile(manager.OptionManager.GetCfgMfEmailProfileNameToId(profileName), out profile) != Return.retSuccess || profile == null) return;
+			TextBox to = new TextBox();
+			to.Dock = DockStyle.Top;
+			if (!AskOk(DSS.GUIResourceLib.Glossary.GetStringReplace(1102) + " (" + profileName + ")", 360, 100, to) || to.Text.Trim().Length == 0) return;
+			List<DictationReference> selected = this.Selected;
+			List<string> names = new List<string>();
+			foreach (DictationReference d in selected) names.Add(d.FileName);
+			EMailData mail = new EMailData(profile.uiProfileId, profile.strProfileName, new List<string>(to.Text.Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries)),
+				new List<string>(), new List<string>(), profile.strAddress, string.Join(", ", names.ToArray()), string.Empty, Guid.NewGuid());
+			foreach (DictationReference d in selected) d.SendReservationInfo = new Delivery(mail, null, DateTime.Now, d.FolderPath);
 			CommandSpecification spec;
-			Done(this.FileOp.ReservationOfEMail(this.Folder, this.Selected, profileName, out spec), "SubmitForEmail");
+			Done(this.FileOp.ReservationOfEMail(this.Folder, selected, profileName, out spec), "SubmitForEmail");
 		}
 
 		/// <summary>既定(一覧の先頭)のメールプロファイルで送信トレイへ入れる。</summary>
@@ -150,11 +197,25 @@ namespace DSS.GUIControlLib
 
 		public bool SubmitForEmailCheck() { return HasSelection; }
 
+		/// <summary>選んだディクテーションを、選ばせた FTP プロファイルで送るよう送信トレイへ入れる。</summary>
 		public void SubmitForFTP()
 		{
 			if (!HasSelection) return;
+			UtilDataManager manager = UtilDataManager.GetInstance();
+			ArrayList profiles;
+			if (manager == null || manager.OptionManager.GetCfgMfFTPProfileList(out profiles) != Return.retSuccess || profiles == null || profiles.Count == 0) return;
+			ComboBox names = new ComboBox();
+			names.Dock = DockStyle.Top;
+			foreach (CfgMfFTPProfile item in profiles) names.Items.Add(item.strProfileName);
+			names.SelectedIndex = 0;
+			if (!AskOk(DSS.GUIResourceLib.Glossary.GetStringReplace(1212), 360, 100, names)) return;
+			CfgMfFTPProfile profile = null;
+			foreach (CfgMfFTPProfile item in profiles) if (item.strProfileName == names.Text) profile = item;
+			if (profile == null) return;
+			List<DictationReference> selected = this.Selected;
+			foreach (DictationReference d in selected) d.SendReservationInfo = new Delivery(null, new FTPData(profile.uiProfileId, profile.strProfileName), DateTime.Now, d.FolderPath);
 			CommandSpecification spec;
-			Done(this.FileOp.ReservationOfFTP(this.Folder, this.Selected, out spec), "SubmitForFTP");
+			Done(this.FileOp.ReservationOfFTP(this.Folder, selected, out spec), "SubmitForFTP");
 		}
 
 		public bool SubmitForFTPCheck() { return HasSelection; }
@@ -245,18 +306,65 @@ namespace DSS.GUIControlLib
 			return this.workArea.PlayEvent.GetPlayer().SpeakerDeviceType;
 		}
 
-		/// <summary>オプション: 全般・ダウンロードの設定を編集し、書き戻す。</summary>
+		/// <summary>
+		/// オプション: 全般・ダウンロード・メールプロファイル(と詳細)・FTP プロファイル・送受信、文字起こしモジュールでは文字起こし(Word テンプレート)の設定を編集し、
+		/// それぞれ書き戻す。プロファイルは既存のものと新しい一つ(名前を入れたら登録する)を出す。
+		/// </summary>
 		public void Options()
 		{
 			UtilDataManager manager = UtilDataManager.GetInstance();
 			if (manager == null) return;
+			OptionManager option = manager.OptionManager;
 			CfgUsGeneral general = manager.CfgGeneral;
 			CfgWfDownload download = manager.CfgDownload;
 			if (general == null || download == null) return;
-			if (SettingsDialog.Edit(this.Owner, DSS.GUIResourceLib.Glossary.GetString(2804), general, download))
+			ArrayList mails, ftps;
+			option.GetCfgMfEmailProfileList(out mails);
+			option.GetCfgMfFTPProfileList(out ftps);
+			CfgMfEmailProfile newMail;
+			CfgMfFTPProfile newFtp;
+			option.CreateCfgMfEmailProfile(out newMail);
+			option.CreateCfgMfFTPProfile(out newFtp);
+			CfgMfSendReceive sendReceive;
+			option.GetCfgMfSendReceive(out sendReceive);
+			CfgWfTransctiption transcription = null;
+			if (manager.Module == OptionManagement.ModuleType.typeTM) option.GetCfgWfTransctiption(out transcription);
+			ArrayList settings = new ArrayList();
+			settings.Add(general);
+			settings.Add(download);
+			List<CfgMfEmailProfile> mailList = new List<CfgMfEmailProfile>();
+			List<CfgMfEmailProfileDetail> details = new List<CfgMfEmailProfileDetail>();
+			foreach (CfgMfEmailProfile profile in mails ?? new ArrayList()) mailList.Add(profile);
+			if (newMail != null) mailList.Add(newMail);
+			foreach (CfgMfEmailProfile profile in mailList)
 			{
-				manager.OptionManager.SetCfgUsGeneral(general);
-				manager.OptionManager.SetCfgWfDownload(download);
+				details.Add(profile.clsDetail);
+				settings.Add(profile);
+				settings.Add(details[details.Count - 1]);
+			}
+			List<CfgMfFTPProfile> ftpList = new List<CfgMfFTPProfile>();
+			foreach (CfgMfFTPProfile profile in ftps ?? new ArrayList()) ftpList.Add(profile);
+			if (newFtp != null) ftpList.Add(newFtp);
+			settings.AddRange(ftpList);
+			if (sendReceive != null) settings.Add(sendReceive);
+			if (transcription != null) settings.Add(transcription);
+			if (SettingsDialog.Edit(this.Owner, DSS.GUIResourceLib.Glossary.GetString(2804), settings.ToArray()))
+			{
+				option.SetCfgUsGeneral(general);
+				option.SetCfgWfDownload(download);
+				for (int i = 0; i < mailList.Count; i++)
+				{
+					mailList[i].clsDetail = details[i];
+					if (mailList[i] != newMail) option.SetCfgMfEmailProfile(mailList[i]);
+					else if (!string.IsNullOrEmpty(newMail.strProfileName)) option.AddCfgMfEmailProfile(newMail);
+				}
+				foreach (CfgMfFTPProfile profile in ftpList)
+				{
+					if (profile != newFtp) option.SetCfgMfFTPProfile(profile);
+					else if (!string.IsNullOrEmpty(newFtp.strProfileName)) option.AddCfgMfFTPProfile(newFtp);
+				}
+				if (sendReceive != null) option.SetCfgMfSendReceive(sendReceive);
+				if (transcription != null) option.SetCfgWfTransctiption(transcription);
 				if (this.FileOp != null) this.FileOp.ApplyOptionSetting();
 				this.workArea.RaiseXMLChange();
 				if (this.ProfileRefresh != null) this.ProfileRefresh();

@@ -310,6 +310,7 @@ namespace DSS.GUIControlLib
 			fileOperation.AutoRefreshFolderNotice += refreshed;
 			RefreshFolders();
 			RestoreOptionManagerData();
+			this.toolsEvent.InitializeTransfer();
 		}
 
 		/// <summary>オプションのペイン表示設定を戻す。</summary>

@@ -19,8 +19,8 @@ namespace DSS.FTP
             m_localerror = FtpClient.GetLastError();
 
             System.Text.StringBuilder buffer = new System.Text.StringBuilder();
-            buffer.Length = 256;
-            FtpClient.GetErrorString( m_localerror, buffer, buffer.Length ); // エラーの原因を取得
+            buffer.Capacity = 256;
+            FtpClient.GetErrorString( m_localerror, buffer, buffer.Capacity ); // エラーの原因を取得
             m_errMessage = buffer.ToString();
         }
 
