@@ -276,17 +276,28 @@ namespace DSSSuite.Tests.TranscriptionModule
 			window.BeginInvoke((MethodInvoker)(() => m.Invoke(window, new object[] { null, EventArgs.Empty })));
 		}
 
-		/// <summary>Submit by E-mail with the first mail profile of the Tools menu, as a click on that entry.</summary>
-		public string SubmitWithFirstProfile()
+		/// <summary>Submit by E-mail with the first mail profile of the Tools menu, as a click on that entry; the addressee is entered and OK pressed.</summary>
+		public string SubmitWithFirstProfile(string to = "tester@localhost")
 		{
-			return Ui(() =>
+			var menu = (ToolStripMenuItem)Field("submitForEmailMenuItem");
+			string text = Ui(() => menu.DropDownItems.Count == 0 ? "no profile" : menu.DropDownItems[0].Text);
+			if (text == "no profile") return text;
+			window.BeginInvoke((MethodInvoker)(() => window.GetType().GetMethod("submitForEmailMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { menu.DropDownItems[0], EventArgs.Empty })));
+			var watch = Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < 15000)
 			{
-				var menu = (ToolStripMenuItem)Field("submitForEmailMenuItem");
-				if (menu.DropDownItems.Count == 0) return "no profile";
-				ToolStripItem item = menu.DropDownItems[0];
-				window.GetType().GetMethod("submitForEmailMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { item, EventArgs.Empty });
-				return item.Text;
-			});
+				bool answered = Ui(() =>
+				{
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
+					if (dialog == null) return false;
+					dialog.Controls.OfType<TextBox>().First().Text = to;
+					((Button)dialog.AcceptButton).PerformClick();
+					return true;
+				});
+				if (answered) return text;
+				Thread.Sleep(200);
+			}
+			return "no dialog";
 		}
 
 		string PathOf(DSS.FileOperationLib.FolderType type)

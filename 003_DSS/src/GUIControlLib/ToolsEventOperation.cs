@@ -95,7 +95,11 @@ namespace DSS.GUIControlLib
 				case TransferStatusId.SEND_CONNECTING: text = DSS.GUIResourceLib.Glossary.GetString(1334); break;
 				case TransferStatusId.SEND_SENDING:
 				case TransferStatusId.SEND_RECEIVING: text = string.Format("{0} {1}%", DSS.GUIResourceLib.Glossary.GetString(3073), e.changeProgress); break;
-				case TransferStatusId.SEND_FINISHED: text = DSS.GUIResourceLib.Glossary.GetString(1158); break;
+				case TransferStatusId.SEND_FINISHED:
+					// 失敗があった送受信の終わりは、失敗の文を残す
+					if (!e.IsAllSuccess) return;
+					text = DSS.GUIResourceLib.Glossary.GetString(1158);
+					break;
 				case TransferStatusId.SEND_FAILED:
 				case TransferStatusId.SEND_FAILED_DLG_AUTOOPEN: text = e.changeDialogMessage; break;
 				default: return;

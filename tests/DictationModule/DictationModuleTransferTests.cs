@@ -1,0 +1,289 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DSSSuite.Tests.DictationModule
+{
+	/// <summary>
+	/// The dictation module's window (as in DictationWindowFixture) whose mail and FTP profiles for the loopback servers
+	/// (tests/servers) are entered through Tools > Options, as a new user does.
+	/// </summary>
+	public sealed class TransferWindowFixture : IDisposable
+	{
+		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-dmt-" + Guid.NewGuid().ToString("N"));
+		public readonly string FtpDirectory = "/dm" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		readonly AppDomain domain;
+		public readonly TransferWindowRunner Run;
+
+		public TransferWindowFixture()
+		{
+			DSSSuite.Tests.Mail.MailServers.EnsureUp();
+			Directory.CreateDirectory("/tmp/dss-mail-ftp/ftp/tester" + FtpDirectory);
+			Directory.CreateDirectory(Path.Combine(Root, "config"));
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+			domain = AppDomain.CreateDomain("DictationModuleTransfer", null, AppDomain.CurrentDomain.SetupInformation);
+			Run = (TransferWindowRunner)domain.CreateInstanceAndUnwrap(typeof(TransferWindowRunner).Assembly.FullName, typeof(TransferWindowRunner).FullName);
+			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root);
+			// Tools > Options: a POP3 profile (the default) and the FTP profile, then an IMAP profile, for the account "other"
+			Run.Click("optionsMenuItem_Click");
+			Assert.Equal("OK", Run.EditOptions(
+				"CfgMfEmailProfile#-1.strProfileName=pop", "CfgMfEmailProfile#-1.uiProtocol=1", "CfgMfEmailProfile#-1.uiProfileDefault=1",
+				"CfgMfEmailProfile#-1.strAddress=other@localhost", "CfgMfEmailProfile#-1.strServerInformationIncomming=127.0.0.1",
+				"CfgMfEmailProfile#-1.strServerInformationOutgoing=127.0.0.1", "CfgMfEmailProfile#-1.strAccountName=other",
+				"CfgMfEmailProfile#-1.strPassword=other-pw", "CfgMfEmailProfile#-1.strLastDateTime=",
+				"CfgMfEmailProfileDetail#-1.uiPortSettingSMTPPort=10025", "CfgMfEmailProfileDetail#-1.uiPortSettingPOPPort=10110",
+				"CfgMfEmailProfileDetail#-1.uiOutgoingServerAuthentication=1",
+				"CfgMfFTPProfile#-1.strProfileName=ftp", "CfgMfFTPProfile#-1.strServerInformationAddress=127.0.0.1",
+				"CfgMfFTPProfile#-1.uiServerInformationPort=10021", "CfgMfFTPProfile#-1.strLoginID=tester",
+				"CfgMfFTPProfile#-1.strPassword=tester-pw", "CfgMfFTPProfile#-1.strDirectryForDictation=" + FtpDirectory,
+				"CfgMfFTPProfile#-1.strDirectryForDocument=" + FtpDirectory, "CfgMfFTPProfile#-1.uiDetailPassiveMode=1"));
+			Run.Click("optionsMenuItem_Click");
+			Assert.Equal("OK", Run.EditOptions(
+				"CfgMfEmailProfile#-1.strProfileName=imap", "CfgMfEmailProfile#-1.uiProtocol=2",
+				"CfgMfEmailProfile#-1.strAddress=other@localhost", "CfgMfEmailProfile#-1.strServerInformationIncomming=127.0.0.1",
+				"CfgMfEmailProfile#-1.strServerInformationOutgoing=127.0.0.1", "CfgMfEmailProfile#-1.strAccountName=other",
+				"CfgMfEmailProfile#-1.strPassword=other-pw", "CfgMfEmailProfile#-1.strLastDateTime=",
+				"CfgMfEmailProfileDetail#-1.uiPortSettingSMTPPort=10025", "CfgMfEmailProfileDetail#-1.uiPortSettingPOPPort=10143",
+				"CfgMfEmailProfileDetail#-1.uiOutgoingServerAuthentication=1"));
+			// which received files are taken in is the receive settings' list, which Options does not show: WAV is added there
+			Run.AcceptOnReceive("WAV");
+		}
+
+		public void Dispose()
+		{
+			try { Run.Stop(); } catch (Exception) { }
+			AppDomain.Unload(domain);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+			try { Directory.Delete(Root, true); } catch (IOException) { }
+		}
+	}
+
+	/// <summary>Sending and receiving from the dictation module's own menus and dialogs.</summary>
+	public class DictationModuleTransferTests : IClassFixture<TransferWindowFixture>
+	{
+		readonly TransferWindowRunner run;
+
+		public DictationModuleTransferTests(TransferWindowFixture fixture)
+		{
+			run = fixture.Run;
+		}
+
+		/// <summary>A wave dictation in folder A, selected in the list.</summary>
+		string Dictation(string prefix)
+		{
+			string name = prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + ".wav";
+			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), name);
+			run.Select("FolderA", name);
+			return name;
+		}
+
+		/// <summary>Tools > Send (or Receive); waits until the engine's status in the status bar tells the end.</summary>
+		string Transfer(string item)
+		{
+			run.ClearTransferStatus();
+			run.Click("sendAndReceiveCheck_Click", item);
+			string busy = run.Text(3073), connecting = run.Text(1334);
+			Assert.True(DictationModuleTests.Wait(() =>
+			{
+				string shown = run.TransferStatus();
+				return shown != "" && shown != connecting && !shown.StartsWith(busy);
+			}), "the transfer did not end: " + run.TransferStatus());
+			return run.TransferStatus();
+		}
+
+		/// <summary>The mail profile's detail (its ports) entered through Options is saved with the profile.</summary>
+		[Fact]
+		public void Options_SavesTheMailProfileWithItsDetailAndTheFtpProfile()
+		{
+			Assert.Equal("pop 1 10025 10110", run.MailProfile("pop"));
+			Assert.Equal("imap 2 10025 10143", run.MailProfile("imap"));
+			Assert.Equal("ftp tester 10021", run.FtpProfile("ftp"));
+		}
+
+		/// <summary>Submit by E-mail > profile, the addressee entered, Send: the dictation leaves the outbox; Receive brings it in.</summary>
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void SubmitByEmail_SendAndReceive_BringsTheDictationToTheOtherAccount(bool imap)
+		{
+			run.SetDefaultMailProfile(imap ? "imap" : "pop");
+			string name = Dictation("dmmail");
+			run.ClickProfile(imap ? "imap" : "pop");
+			Assert.Equal("OK", run.AnswerDialog("other@localhost"));
+			Assert.True(DictationModuleTests.Wait(() => run.Files("DictationEmail").Contains(name)), string.Join(",", run.Files("DictationEmail")));
+			string before = string.Join(",", run.Received(name));
+			Assert.Equal(run.Text(1158), Transfer("sendMenuItem"));
+			Assert.DoesNotContain(name, run.Files("DictationEmail"));
+			Transfer("receiveStripMenuItem");
+			Assert.True(DictationModuleTests.Wait(() => run.Received(name).Length > before.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length), run.TransferStatus());
+		}
+
+		/// <summary>Submit by FTP > profile, Send: the dictation reaches the server's folder; Receive brings it in.</summary>
+		[Fact]
+		public void SubmitByFtp_SendAndReceive_BringsTheDictationBack()
+		{
+			string name = Dictation("dmftp");
+			run.Click("submitForFTPMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("ftp"));
+			Assert.True(DictationModuleTests.Wait(() => run.Files("DictationFTP").Contains(name)), string.Join(",", run.Files("DictationFTP")));
+			int before = run.Received(name).Length;
+			Transfer("sendMenuItem");
+			Assert.DoesNotContain(name, run.Files("DictationFTP"));
+			Transfer("receiveStripMenuItem");
+			Assert.True(DictationModuleTests.Wait(() => run.Received(name).Length > before), run.TransferStatus());
+		}
+
+		/// <summary>A refused login shows the engine's failure text in the status bar.</summary>
+		[Fact]
+		public void WrongPassword_ShowsTheFailureInTheStatusBar()
+		{
+			run.SetDefaultMailProfile("pop", "wrong-pw");
+			try
+			{
+				Assert.Contains("pop Send/Receive error: failed in manual receive mode. (E3003040)", Transfer("receiveStripMenuItem"));
+			}
+			finally
+			{
+				run.SetDefaultMailProfile("pop", "other-pw");
+			}
+		}
+	}
+
+	/// <summary>The window runner with the Options dialog's tabs and the mail options read back.</summary>
+	public class TransferWindowRunner : WindowRunner
+	{
+		Form Window { get { return (Form)typeof(WindowRunner).GetField("window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this); } }
+
+		T Ui<T>(Func<T> f) { return (T)Window.Invoke(f); }
+
+		static OptionManagement.OptionManager Options { get { return DSS.GUIControlLib.UtilDataManager.GetInstance().OptionManager; } }
+
+		/// <summary>
+		/// In the open settings dialog, sets each "Type#i.setting=value" (the i-th tab of that settings type, counted from
+		/// the end when negative) from its text as the grid does, and presses OK.
+		/// </summary>
+		public string EditOptions(params string[] edits)
+		{
+			var watch = Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < 15000)
+			{
+				string answer = Ui(() =>
+				{
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Window && f.Modal);
+					if (dialog == null) return null;
+					var grids = dialog.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls.OfType<PropertyGrid>().Single().SelectedObject).ToList();
+					foreach (string edit in edits)
+					{
+						string type = edit.Substring(0, edit.IndexOf('#'));
+						string rest = edit.Substring(edit.IndexOf('#') + 1);
+						int index = int.Parse(rest.Substring(0, rest.IndexOf('.')));
+						string name = rest.Substring(rest.IndexOf('.') + 1, rest.IndexOf('=') - rest.IndexOf('.') - 1);
+						var ofType = grids.Where(g => g.GetType().Name == type).ToList();
+						object target = ofType[index < 0 ? ofType.Count + index : index];
+						PropertyDescriptor setting = TypeDescriptor.GetProperties(target)[name];
+						setting.SetValue(target, setting.Converter.ConvertFromString(rest.Substring(rest.IndexOf('=') + 1)));
+					}
+					((Button)dialog.AcceptButton).PerformClick();
+					return "OK";
+				});
+				if (answer != null) return answer;
+				Thread.Sleep(200);
+			}
+			return "no dialog";
+		}
+
+		OptionManagement.CfgMfEmailProfile Mail(string name)
+		{
+			System.Collections.ArrayList list;
+			Options.GetCfgMfEmailProfileList(out list);
+			var found = list.Cast<OptionManagement.CfgMfEmailProfile>().FirstOrDefault(p => p.strProfileName == name);
+			if (found == null) throw new InvalidOperationException(string.Join(",", list.Cast<OptionManagement.CfgMfEmailProfile>().Select(p => p.uiProfileId + ":" + p.strProfileName)));
+			return found;
+		}
+
+		public string MailProfile(string name)
+		{
+			return Ui(() =>
+			{
+				var p = Mail(name);
+				return p.strProfileName + " " + p.uiProtocol + " " + p.clsDetail.uiPortSettingSMTPPort + " " + p.clsDetail.uiPortSettingPOPPort;
+			});
+		}
+
+		public string FtpProfile(string name)
+		{
+			return Ui(() =>
+			{
+				System.Collections.ArrayList list;
+				Options.GetCfgMfFTPProfileList(out list);
+				var p = list.Cast<OptionManagement.CfgMfFTPProfile>().First(f => f.strProfileName == name);
+				return p.strProfileName + " " + p.strLoginID + " " + p.uiServerInformationPort;
+			});
+		}
+
+		/// <summary>Takes received files of the extension in (the receive settings' list).</summary>
+		public void AcceptOnReceive(string extension)
+		{
+			Ui(() =>
+			{
+				OptionManagement.CfgWfReceive receive;
+				Options.GetCfgWfReceive(out receive);
+				System.Collections.ArrayList list = receive.cntReceivedDocumentExtensionList;
+				list.Insert(0, new OptionManagement.CfgWfExtension { strName = extension, uiEnable = 1 });
+				receive.cntReceivedDocumentExtensionList = list;
+				return Options.SetCfgWfReceive(receive);
+			});
+		}
+
+		/// <summary>Makes the profile the only default one, with the given password (what the receive reads).</summary>
+		public void SetDefaultMailProfile(string name, string password = "other-pw")
+		{
+			Ui(() =>
+			{
+				System.Collections.ArrayList list;
+				Options.GetCfgMfEmailProfileList(out list);
+				foreach (OptionManagement.CfgMfEmailProfile p in list)
+				{
+					p.uiProfileDefault = p.strProfileName == name ? 1u : 0u;
+					if (p.strProfileName == name) p.strPassword = password;
+					Options.SetCfgMfEmailProfile(p);
+				}
+				return 0;
+			});
+		}
+
+		/// <summary>The glossary text as the window shows it.</summary>
+		public string Text(int id)
+		{
+			return DSS.GUIResourceLib.Glossary.GetString(id);
+		}
+
+		public void ClearTransferStatus()
+		{
+			Ui(() => { Work.StatusStripBar.SetTransferStatus(""); return 0; });
+		}
+
+		DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Window.GetType().GetField("wkaDataField", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window); } }
+
+		public string TransferStatus()
+		{
+			return Value("wkaDataField.StatusStripBar.transferLabel.Text");
+		}
+
+		/// <summary>The dictation's copies in the module's folders other than the outboxes and the sent items.</summary>
+		public string[] Received(string name)
+		{
+			string[] left = { FolderPath("DictationEmail"), FolderPath("DictationFTP"), FolderPath("SentItem") };
+			return Ui(() => Work.DictationTreeObj.AllFolders.Where(f => f.TargetPath != null && Directory.Exists(f.TargetPath.PathIs) && !left.Contains(f.TargetPath.PathIs))
+				.SelectMany(f => Directory.GetFiles(f.TargetPath.PathIs, name)).Distinct().ToArray());
+		}
+	}
+}
