@@ -76,8 +76,18 @@ namespace DSSSuite.Tests.DictationModule
 			run = fixture.Run;
 		}
 
-		/// <summary>A wave dictation in folder A, selected in the list.</summary>
 		string Dictation(string prefix)
+		{
+			return Dictation(run, prefix);
+		}
+
+		string Transfer(string item)
+		{
+			return Transfer(run, item);
+		}
+
+		/// <summary>A wave dictation in folder A, selected in the list.</summary>
+		internal static string Dictation(TransferWindowRunner run, string prefix)
 		{
 			string name = prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + ".wav";
 			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), name);
@@ -86,7 +96,7 @@ namespace DSSSuite.Tests.DictationModule
 		}
 
 		/// <summary>Tools > Send (or Receive); waits until the engine's status in the status bar tells the end.</summary>
-		string Transfer(string item)
+		internal static string Transfer(TransferWindowRunner run, string item)
 		{
 			run.ClearTransferStatus();
 			run.Click("sendAndReceiveCheck_Click", item);
@@ -229,6 +239,71 @@ namespace DSSSuite.Tests.DictationModule
 			});
 		}
 
+		/// <summary>
+		/// Before the window starts: the default mail profile of the account "other", an FTP profile, automatic receive every
+		/// minute, WAV taken in on receive and folder B submitting by FTP after each copy (written through the module's option holder).
+		/// </summary>
+		public void SeedAutoTransfer(string outDir, string ftpDirectory)
+		{
+			const string pro = @"SOFTWARE\Minoza\DSSPlayerPro\";
+			Microsoft.Win32.Registry.LocalMachine.CreateSubKey(pro + "Install").SetValue("InstallMode", 0);
+			Microsoft.Win32.Registry.LocalMachine.CreateSubKey(pro + "Install").SetValue("ConfigManagementMode", 0);
+			Microsoft.Win32.Registry.LocalMachine.CreateSubKey(pro + @"Dictation Module\Install").SetValue("Path", outDir.TrimEnd('/'));
+			Microsoft.Win32.Registry.LocalMachine.CreateSubKey(pro + @"Dictation Module\Install").SetValue("Version", "1.0.0");
+			Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion").SetValue("MediaPathUnexpanded", "/usr/share/sounds");
+			OptionManagement.OptionManager options = DSS.GUIControlLib.UtilDataManager.CreateInstance(OptionManagement.ModuleType.DictationModule, true).OptionManager;
+			OptionManagement.CfgMfEmailProfile mail;
+			options.CreateCfgMfEmailProfile(out mail);
+			mail.strProfileName = "pop";
+			mail.uiProfileDefault = 1;
+			mail.uiProtocol = 1;
+			mail.strAddress = "other@localhost";
+			mail.strServerInformationIncomming = mail.strServerInformationOutgoing = "127.0.0.1";
+			mail.strAccountName = "other";
+			mail.strPassword = "other-pw";
+			OptionManagement.CfgMfEmailProfileDetail detail = mail.clsDetail;
+			detail.uiPortSettingSMTPPort = 10025;
+			detail.uiPortSettingPOPPort = 10110;
+			mail.clsDetail = detail;
+			options.AddCfgMfEmailProfile(mail);
+			OptionManagement.CfgMfFTPProfile ftp;
+			options.CreateCfgMfFTPProfile(out ftp);
+			ftp.strProfileName = "ftp";
+			ftp.strServerInformationAddress = "127.0.0.1";
+			ftp.uiServerInformationPort = 10021;
+			ftp.strLoginID = "tester";
+			ftp.strPassword = "tester-pw";
+			ftp.strDirectryForDictation = ftp.strDirectryForDocument = ftpDirectory;
+			ftp.uiDetailPassiveMode = 1;
+			options.AddCfgMfFTPProfile(ftp);
+			OptionManagement.CfgMfSendReceive sendReceive;
+			options.GetCfgMfSendReceive(out sendReceive);
+			sendReceive.uiReceiveIntervalAutomaticallyReceive = 1;
+			sendReceive.uiReceiveIntervalInterval = 1;
+			options.SetCfgMfSendReceive(sendReceive);
+			OptionManagement.CfgWfReceive receive;
+			options.GetCfgWfReceive(out receive);
+			System.Collections.ArrayList list = receive.cntReceivedDocumentExtensionList;
+			list.Insert(0, new OptionManagement.CfgWfExtension { strName = "WAV", uiEnable = 1 });
+			receive.cntReceivedDocumentExtensionList = list;
+			options.SetCfgWfReceive(receive);
+			System.Collections.ArrayList folders;
+			options.GetCfgFdFolderList(out folders);
+			OptionManagement.CfgFdFolder folderB = folders.Cast<OptionManagement.CfgFdFolder>().First(f => ((OptionManagement.FolderType)f.uiType).ToString() == "DM_FolderB");
+			folderB.clsAutoFTP.uiEnable = 1;
+			// the folder's profile is the first of its profile list
+			folderB.clsAutoFTP.arrFTPProfileList = new System.Collections.ArrayList { new OptionManagement.CfgWfFTPInfo { uiProfile = ftp.uiProfileId, strName = ftp.strProfileName, strAddress = ftp.strServerInformationAddress } };
+			folderB.clsAutoFTP.uiFTPPrompt = 0;
+			options.SetCfgFdFolder(folderB);
+		}
+
+		/// <summary>The interval (minutes) of the transfer engine's receive thread, 0 without one.</summary>
+		public uint ReceiveInterval()
+		{
+			var exec = DSS.TransferOperationLib.TransferOperationExec.myInstance;
+			return exec == null || exec.ReceiveThread == null ? 0 : exec.ReceiveThread.ReceivingIntervalTime;
+		}
+
 		/// <summary>Takes received files of the extension in (the receive settings' list).</summary>
 		public void AcceptOnReceive(string extension)
 		{
@@ -284,6 +359,74 @@ namespace DSSSuite.Tests.DictationModule
 			string[] left = { FolderPath("DictationEmail"), FolderPath("DictationFTP"), FolderPath("SentItem") };
 			return Ui(() => Work.DictationTreeObj.AllFolders.Where(f => f.TargetPath != null && Directory.Exists(f.TargetPath.PathIs) && !left.Contains(f.TargetPath.PathIs))
 				.SelectMany(f => Directory.GetFiles(f.TargetPath.PathIs, name)).Distinct().ToArray());
+		}
+	}
+
+	/// <summary>
+	/// The dictation module's window started with the settings a user left: automatic receive every minute from the
+	/// default mail profile, and folder B set to submit by FTP after each copy.
+	/// </summary>
+	public sealed class AutoTransferWindowFixture : IDisposable
+	{
+		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-dma-" + Guid.NewGuid().ToString("N"));
+		public readonly string FtpDirectory = "/dma" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		readonly AppDomain domain;
+		public readonly TransferWindowRunner Run;
+
+		public AutoTransferWindowFixture()
+		{
+			DSSSuite.Tests.Mail.MailServers.EnsureUp();
+			Directory.CreateDirectory("/tmp/dss-mail-ftp/ftp/tester" + FtpDirectory);
+			Directory.CreateDirectory(Path.Combine(Root, "config"));
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+			domain = AppDomain.CreateDomain("DictationModuleAutoTransfer", null, AppDomain.CurrentDomain.SetupInformation);
+			Run = (TransferWindowRunner)domain.CreateInstanceAndUnwrap(typeof(TransferWindowRunner).Assembly.FullName, typeof(TransferWindowRunner).FullName);
+			Run.SeedAutoTransfer(AppDomain.CurrentDomain.BaseDirectory, FtpDirectory);
+			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root);
+		}
+
+		public void Dispose()
+		{
+			try { Run.Stop(); } catch (Exception) { }
+			AppDomain.Unload(domain);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+			try { Directory.Delete(Root, true); } catch (IOException) { }
+		}
+	}
+
+	/// <summary>The transfer engine works from the window's start: automatic receive and automatic submission.</summary>
+	public class DictationModuleAutoTransferTests : IClassFixture<AutoTransferWindowFixture>
+	{
+		readonly TransferWindowRunner run;
+		readonly string ftpDirectory;
+
+		public DictationModuleAutoTransferTests(AutoTransferWindowFixture fixture)
+		{
+			run = fixture.Run;
+			ftpDirectory = fixture.FtpDirectory;
+		}
+
+		/// <summary>The receive thread runs on the set interval from the start, and its first receive shows its status.</summary>
+		[Fact]
+		public void AutomaticReceive_RunsOnItsIntervalFromTheStart()
+		{
+			Assert.Equal(1u, run.ReceiveInterval());
+			Assert.True(DictationModuleTests.Wait(() => run.TransferStatus() == run.Text(1158)), "no receive ran: " + run.TransferStatus());
+		}
+
+		/// <summary>A copy into the folder set to submit by FTP, before any Send, is reserved for the folder's FTP profile and reaches the server.</summary>
+		[Fact]
+		public void CopyIntoAnAutoFtpFolder_SendsTheDictationWithTheFoldersProfile()
+		{
+			string name = DictationModuleTransferTests.Dictation(run, "dmauto");
+			run.ChooseFolder("FolderB");
+			run.Click("copyToFolderMenuItem_Click");
+			string onServer = "/tmp/dss-mail-ftp/ftp/tester" + ftpDirectory + "/" + name;
+			Assert.True(DictationModuleTests.Wait(() => run.Files("DictationFTP").Contains(name) || File.Exists(onServer)), string.Join(",", run.Files("DictationFTP")));
+			if (!File.Exists(onServer)) DictationModuleTransferTests.Transfer(run, "sendMenuItem");
+			Assert.True(DictationModuleTests.Wait(() => File.Exists(onServer)), run.TransferStatus());
 		}
 	}
 }

@@ -914,8 +914,6 @@ namespace DSS.FileOperationLib
             FTPProfileList ftpProfiles;
             FileOperationUtilities.ConvertFTPProfileFromOption(cfgFTP.arrFTPProfileList, out ftpProfiles, objMyOptionManager);
             data.Profiles = ftpProfiles;
-            data.Profile = ftpProfileName;
-            data.ProfileID = cfgFTP.uiFTPProfile;
 
             return data;
         }
