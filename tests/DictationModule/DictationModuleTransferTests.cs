@@ -182,12 +182,18 @@ namespace DSSSuite.Tests.DictationModule
 		/// </summary>
 		public string EditOptions(params string[] edits)
 		{
+			return EditOptionsOf(Window, edits);
+		}
+
+		/// <summary>EditOptions on the settings dialog over the given window (the transcription module's tests use it too).</summary>
+		public static string EditOptionsOf(Form window, string[] edits)
+		{
 			var watch = Stopwatch.StartNew();
 			while (watch.ElapsedMilliseconds < 15000)
 			{
-				string answer = Ui(() =>
+				string answer = (string)window.Invoke(new Func<string>(() =>
 				{
-					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Window && f.Modal);
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
 					if (dialog == null) return null;
 					var grids = dialog.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls.OfType<PropertyGrid>().Single().SelectedObject).ToList();
 					foreach (string edit in edits)
@@ -203,7 +209,7 @@ namespace DSSSuite.Tests.DictationModule
 					}
 					((Button)dialog.AcceptButton).PerformClick();
 					return "OK";
-				});
+				}));
 				if (answer != null) return answer;
 				Thread.Sleep(200);
 			}
