@@ -7,45 +7,15 @@ using Xunit;
 
 namespace DSSSuite.Tests.TranscriptionModule
 {
-	/// <summary>The transcription module's window (as in TranscriptionWindowFixture) with the runner below.</summary>
-	public sealed class TranscriptionTransferFixture : IDisposable
+	[Collection("TranscriptionWindow")]
+	public class TranscriptionModuleTransferTests
 	{
-		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-tmt-" + Guid.NewGuid().ToString("N"));
-		readonly AppDomain domain;
-		readonly string home = Environment.GetEnvironmentVariable("HOME");
-		public readonly TranscriptionTransferRunner Run;
-
-		public TranscriptionTransferFixture()
-		{
-			DSSSuite.Tests.Mail.MailServers.EnsureUp();
-			Directory.CreateDirectory(Path.Combine(Root, "config"));
-			Directory.CreateDirectory(Path.Combine(Root, "home"));
-			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
-			Environment.SetEnvironmentVariable("HOME", Path.Combine(Root, "home"));
-			domain = AppDomain.CreateDomain("TranscriptionModuleTransfer", null, AppDomain.CurrentDomain.SetupInformation);
-			Run = (TranscriptionTransferRunner)domain.CreateInstanceAndUnwrap(typeof(TranscriptionTransferRunner).Assembly.FullName, typeof(TranscriptionTransferRunner).FullName);
-			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root);
-		}
-
-		public void Dispose()
-		{
-			try { Run.Stop(); } catch (Exception) { }
-			AppDomain.Unload(domain);
-			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-			Environment.SetEnvironmentVariable("HOME", home);
-			try { Directory.Delete(Root, true); } catch (IOException) { }
-		}
-	}
-
-	public class TranscriptionModuleTransferTests : IClassFixture<TranscriptionTransferFixture>
-	{
-		readonly TranscriptionTransferRunner run;
+		readonly TranscriptionRunner run;
 		readonly string root;
 
-		public TranscriptionModuleTransferTests(TranscriptionTransferFixture fixture)
+		public TranscriptionModuleTransferTests(TranscriptionWindowFixture fixture)
 		{
+			DSSSuite.Tests.Mail.MailServers.EnsureUp();
 			run = fixture.Run;
 			root = fixture.Root;
 		}
@@ -84,10 +54,10 @@ namespace DSSSuite.Tests.TranscriptionModule
 		}
 	}
 
-	/// <summary>The transcription module's runner with the window, the saved options and Tools > Send.</summary>
-	public class TranscriptionTransferRunner : TranscriptionRunner
+	/// <summary>The runner's saved options and Tools > Send.</summary>
+	public partial class TranscriptionRunner
 	{
-		Form Window { get { return (Form)typeof(TranscriptionRunner).GetField("window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this); } }
+		Form Window { get { return window; } }
 
 		public string EditOptions(string[] edits)
 		{
