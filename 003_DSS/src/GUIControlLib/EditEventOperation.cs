@@ -68,7 +68,7 @@ namespace DSS.GUIControlLib
 		/// <summary>選んだディクテーションを、選ばせた PC のフォルダへコピーする。</summary>
 		public void CopyToFolder() { ToFolder(CopyEffect.EFFECT_COPY, 1073); }
 
-		public void MoveToFolder() { ToFolder(CopyEffect.EFFECT_MOVE, 1073); }
+		public void MoveToFolder() { ToFolder(CopyEffect.EFFECT_MOVE, 1091); }
 
 		private void ToFolder(CopyEffect effect, int titleID)
 		{
