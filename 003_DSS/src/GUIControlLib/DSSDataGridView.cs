@@ -111,6 +111,19 @@ namespace DSS.GUIControlLib
 			return items[key] as OptionManagement.UsrWcMainWindowListItem;
 		}
 
+		/// <summary>一覧の設定の表示(uiEnabled)を列に当てる。ファイル名は常に、先頭の列(ロック)はフォルダで決まるので触らない。</summary>
+		public void ApplyColumnSettings(Hashtable items)
+		{
+			for (int i = (int)ColumnType.FileName + 1; i < this.Columns.Count; i++)
+			{
+				OptionManagement.UsrWcMainWindowListItem item = GetMatchListItem(items, columnKeys[i]);
+				if (item != null)
+				{
+					this.Columns[i].Visible = item.uiEnabled != 0;
+				}
+			}
+		}
+
 		/// <summary>一覧の行を、ディクテーションの並びで置き直す(選択は同じファイルに戻す)。</summary>
 		public void SetDictations(IList<DictationReference> dictations)
 		{

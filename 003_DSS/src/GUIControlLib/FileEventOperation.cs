@@ -301,6 +301,21 @@ namespace DSS.GUIControlLib
 
 		public bool EditJobDataCheck() { return HasOneSelection && !this.workArea.PlayEvent.IsRecording; }
 
+		/// <summary>一覧でその場編集したジョブデータ(作成者 ID・ワークタイプ ID・メモ)を、ジョブデータ編集と同じくディクテーションへ書き込む。</summary>
+		public void EditCell(DictationReference dictation, DSSDataGridView.ColumnType column, string value)
+		{
+			if (this.FileOp == null || dictation == null) return;
+			switch (column)
+			{
+				case DSSDataGridView.ColumnType.AuthorID: dictation.AuthorID = value ?? string.Empty; break;
+				case DSSDataGridView.ColumnType.WorkTypeID: dictation.WorkTypeID = value ?? string.Empty; break;
+				case DSSDataGridView.ColumnType.Notes: dictation.Notes = value ?? string.Empty; break;
+				default: return;
+			}
+			CommandSpecification spec;
+			Done(this.FileOp.EditDictation(dictation, out spec, false, true), "InlineEdit");
+		}
+
 		/// <summary>
 		/// 選んだディクテーションの工程と状態を状態変更画面で選ばせ、
 		/// OK ならディクテーションへ書き込む(FileOperation.EditDictation、状態変更から)。

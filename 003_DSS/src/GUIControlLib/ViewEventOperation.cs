@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 using DSS.FileOperationLib;
+using DSS.FolderLib;
 
 namespace DSS.GUIControlLib
 {
@@ -92,47 +96,148 @@ namespace DSS.GUIControlLib
 		public bool SortCheck() { return this.workArea.CurrentFolder != null; }
 		public bool InlineEditCheck() { return this.workArea.CurrentFolder != null; }
 
-		/// <summary>表示する列を選ばせる。</summary>
+		/// <summary>
+		/// 表示する列と、列ごとのフィルタ条件(一致させる値、複数は ; で区切る。空ならその列は絞らない)を選ばせ、
+		/// 選んだフォルダの一覧の設定(起動時と一覧の作り直しで読む)へ書いて保存する。
+		/// </summary>
 		public void ColumnsToDisplay()
 		{
 			DSSDataGridView view = this.workArea.GetCurrentContentListPaneView();
-			using (Form dialog = new Form())
+			UtilDataManager manager = UtilDataManager.GetInstance();
+			FolderReference folder = this.workArea.CurrentFolder;
+			OptionManagement.UsrWcMainWindowListView listView = manager == null || folder == null ? null : manager.GetUsrMainWindowListViews(folder.FolderType);
+			Hashtable items = listView == null ? null : listView.cntItems;
+			CheckedListBox list = new CheckedListBox();
+			list.Dock = DockStyle.Fill;
+			list.CheckOnClick = true;
+			string[] specify = new string[view.Columns.Count];
+			foreach (DataGridViewColumn column in view.Columns)
 			{
-				dialog.Text = DSS.GUIResourceLib.Glossary.GetString(1070);
-				dialog.StartPosition = FormStartPosition.CenterParent;
-				dialog.Size = new System.Drawing.Size(260, 340);
+				list.Items.Add(column.HeaderText, column.Visible);
+				OptionManagement.UsrWcMainWindowListItem item = DSSDataGridView.GetMatchListItem(items, column.Name);
+				specify[column.Index] = item != null && item.uiFilter != 0 ? item.strSpecify : string.Empty;
+			}
+			Label label = new Label();
+			label.Text = "Filter";
+			label.Dock = DockStyle.Bottom;
+			TextBox filter = new TextBox();
+			filter.Dock = DockStyle.Bottom;
+			int shown = -1;
+			list.SelectedIndexChanged += delegate
+			{
+				if (shown >= 0) specify[shown] = filter.Text;
+				shown = list.SelectedIndex;
+				filter.Text = shown >= 0 ? specify[shown] : string.Empty;
+			};
+			list.SelectedIndex = (int)DSSDataGridView.ColumnType.FileName;
+			if (!AskOk(DSS.GUIResourceLib.Glossary.GetString(1070), 260, 380, list, label, filter))
+			{
+				return;
+			}
+			specify[shown] = filter.Text;
+			for (int i = 0; i < list.Items.Count; i++)
+			{
+				view.Columns[i].Visible = list.GetItemChecked(i) || i == (int)DSSDataGridView.ColumnType.FileName;
+				OptionManagement.UsrWcMainWindowListItem item = DSSDataGridView.GetMatchListItem(items, view.Columns[i].Name);
+				if (item == null) continue;
+				// 先頭の列(ロック)の表示はフォルダで決まるので、設定の表示は書き換えない
+				if (i != (int)DSSDataGridView.ColumnType.Lock) item.uiEnabled = view.Columns[i].Visible ? 1u : 0u;
+				item.uiFilter = specify[i].Length > 0 ? 1u : 0u;
+				item.strKind = "specified";
+				item.strSpecify = specify[i];
+			}
+			if (items != null)
+			{
+				listView.cntItems = items;
+				manager.WriteOptionData();
+			}
+			this.workArea.RefreshList();
+		}
+
+		/// <summary>
+		/// ツールバーのボタンの表示と順序を選ばせてツールバーの設定(ui名 と ui名Order)へ書き、保存してから
+		/// 画面へ知らせてツールバーを作り直させる。画面は開く前に今のボタンを設定へ読み込んでいる。
+		/// </summary>
+		public void ToolBarCustomize()
+		{
+			UtilDataManager manager = UtilDataManager.GetInstance();
+			OptionManagement.UsrWcMainWindow mw = manager == null ? null : manager.UserMainWindow;
+			if (mw != null)
+			{
+				List<KeyValuePair<object, PropertyInfo>> entries = new List<KeyValuePair<object, PropertyInfo>>();
 				CheckedListBox list = new CheckedListBox();
 				list.Dock = DockStyle.Fill;
 				list.CheckOnClick = true;
-				foreach (DataGridViewColumn column in view.Columns)
+				foreach (object bar in new object[] { mw.clsTbStandard, mw.clsTbEdit, mw.clsTbEmailFtp })
 				{
-					list.Items.Add(column.HeaderText, column.Visible);
-				}
-				Button ok = new Button();
-				ok.Text = "OK";
-				ok.Dock = DockStyle.Bottom;
-				ok.DialogResult = DialogResult.OK;
-				dialog.Controls.Add(list);
-				dialog.Controls.Add(ok);
-				if (dialog.ShowDialog(this.Owner) == DialogResult.OK)
-				{
-					for (int i = 0; i < list.Items.Count; i++)
+					List<PropertyInfo> buttons = new List<PropertyInfo>();
+					foreach (PropertyInfo p in bar.GetType().GetProperties())
 					{
-						view.Columns[i].Visible = list.GetItemChecked(i) || i == (int)DSSDataGridView.ColumnType.FileName;
+						if (p.PropertyType == typeof(uint) && bar.GetType().GetProperty(p.Name + "Order") != null) buttons.Add(p);
+					}
+					// 表示しているものを順序どおりに先へ、隠しているものはそのあと
+					buttons.Sort(delegate(PropertyInfo a, PropertyInfo b)
+					{
+						int shown = Shown(bar, b).CompareTo(Shown(bar, a));
+						return shown != 0 ? shown : Order(bar, a).CompareTo(Order(bar, b));
+					});
+					string barName = bar.GetType().Name.Replace("UsrWcMainWindow", string.Empty).Replace("ToolBar", string.Empty);
+					foreach (PropertyInfo p in buttons)
+					{
+						list.Items.Add(barName + " - " + p.Name.Substring(2), Shown(bar, p));
+						entries.Add(new KeyValuePair<object, PropertyInfo>(bar, p));
 					}
 				}
+				Button up = new Button();
+				up.Text = DSS.GUIResourceLib.Glossary.GetString(1213);
+				up.Dock = DockStyle.Bottom;
+				up.Click += delegate { MoveEntry(list, entries, -1); };
+				Button down = new Button();
+				down.Text = DSS.GUIResourceLib.Glossary.GetString(1078);
+				down.Dock = DockStyle.Bottom;
+				down.Click += delegate { MoveEntry(list, entries, 1); };
+				if (!AskOk(DSS.GUIResourceLib.Glossary.GetString(1593).Replace("&", string.Empty), 320, 460, list, up, down))
+				{
+					return;
+				}
+				Dictionary<object, uint> next = new Dictionary<object, uint>();
+				for (int i = 0; i < entries.Count; i++)
+				{
+					object bar = entries[i].Key;
+					uint order;
+					next.TryGetValue(bar, out order);
+					entries[i].Value.SetValue(bar, list.GetItemChecked(i) ? 1u : 0u, null);
+					bar.GetType().GetProperty(entries[i].Value.Name + "Order").SetValue(bar, order, null);
+					next[bar] = order + 1;
+				}
+				manager.WriteOptionData();
 			}
-		}
-
-		/// <summary>ツールバーの設定が変わったことを画面へ知らせ、アイコンの大きさを合わせさせる。</summary>
-		public void ToolBarCustomize()
-		{
 			this.workArea.RaiseToolBarCustomized();
-			UtilDataManager manager = UtilDataManager.GetInstance();
 			if (this.toolbarRefresh != null && manager != null && manager.UserOtherSettings != null)
 			{
 				this.toolbarRefresh(manager.UserOtherSettings.uiIconSize == 0 ? CommonMethods.IconSize.Small : CommonMethods.IconSize.Large);
 			}
+		}
+
+		private static bool Shown(object bar, PropertyInfo button) { return (uint)button.GetValue(bar, null) != 0; }
+
+		private static uint Order(object bar, PropertyInfo button) { return (uint)bar.GetType().GetProperty(button.Name + "Order").GetValue(bar, null); }
+
+		/// <summary>選んだ項目を一つ上(-1)か下(+1)へ動かす(チェックも一緒に)。</summary>
+		private static void MoveEntry(CheckedListBox list, List<KeyValuePair<object, PropertyInfo>> entries, int step)
+		{
+			int from = list.SelectedIndex;
+			int to = from + step;
+			if (from < 0 || to < 0 || to >= list.Items.Count) return;
+			object text = list.Items[from];
+			bool check = list.GetItemChecked(from);
+			KeyValuePair<object, PropertyInfo> entry = entries[from];
+			list.Items.RemoveAt(from);
+			entries.RemoveAt(from);
+			list.Items.Insert(to, text);
+			list.SetItemChecked(to, check);
+			entries.Insert(to, entry);
+			list.SelectedIndex = to;
 		}
 
 		/// <summary>選んだフォルダを読み直す。</summary>

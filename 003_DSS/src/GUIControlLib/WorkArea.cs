@@ -140,9 +140,22 @@ namespace DSS.GUIControlLib
 					this.playEvent.PlayStop();
 				}
 			};
+			// インライン編集: ジョブデータの列だけを編集させ、終わったら書き込む(一覧の作り直しは編集の終わったあと)
+			this.contentsList.CurrentView.CellBeginEdit += delegate(object sender, DataGridViewCellCancelEventArgs e)
+			{
+				e.Cancel = e.ColumnIndex != (int)DSSDataGridView.ColumnType.AuthorID && e.ColumnIndex != (int)DSSDataGridView.ColumnType.WorkTypeID
+					&& e.ColumnIndex != (int)DSSDataGridView.ColumnType.Notes;
+			};
+			this.contentsList.CurrentView.CellEndEdit += delegate(object sender, DataGridViewCellEventArgs e)
+			{
+				DataGridViewRow row = this.contentsList.CurrentView.Rows[e.RowIndex];
+				object value = row.Cells[e.ColumnIndex].Value;
+				DictationReference dictation = row.Tag as DictationReference;
+				this.BeginInvoke(new MethodInvoker(delegate { this.fileEvent.EditCell(dictation, (DSSDataGridView.ColumnType)e.ColumnIndex, value == null ? null : value.ToString()); }));
+			};
 			this.contentsList.selectionChangedEvent += delegate(object sender, EventArgs e)
 			{
-				this.information.ShowDictation(SelectedDictation);
+				ShowInformation();
 				this.playEvent.IntroScanSelected();
 				if (this.selectionChangedEvent != null)
 				{
@@ -396,9 +409,14 @@ namespace DSS.GUIControlLib
 				if (fileOperation != null && folder != null)
 				{
 					OptionManagement.UsrWcMainWindowListView filter = null;
-					if (this.contentsList.FilterOn && UtilDataManager.GetInstance() != null)
+					if (UtilDataManager.GetInstance() != null)
 					{
 						filter = UtilDataManager.GetInstance().GetUsrMainWindowListViews(folder.FolderType);
+						this.contentsList.CurrentView.ApplyColumnSettings(filter == null ? null : filter.cntItems);
+						if (!this.contentsList.FilterOn)
+						{
+							filter = null;
+						}
 					}
 					fileOperation.GetAllDictations(folder, filter, out dictations);
 				}
@@ -408,12 +426,19 @@ namespace DSS.GUIControlLib
 			{
 				this.contentsList.Isupdate = false;
 			}
-			this.information.ShowDictation(SelectedDictation);
+			ShowInformation();
 			if (this.statusStripBar != null)
 			{
 				this.statusStripBar.SetDefaultStatus(this.contentsList.CurrentView);
 			}
 			RaiseToolbarRefresh();
+		}
+
+		/// <summary>情報ペインに選択を出す(プロパティ表示は最初の一つ、一覧表示は選んだもの全部)。</summary>
+		private void ShowInformation()
+		{
+			this.information.ShowDictation(SelectedDictation);
+			this.information.InformationList.SetDictations(SelectedDictations);
 		}
 
 		private void dictationTree_ChangeFolder()
