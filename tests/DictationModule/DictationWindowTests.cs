@@ -318,8 +318,8 @@ namespace DSSSuite.Tests.DictationModule
 		}
 
 		/// <summary>
-		/// Answers the password box (a confirmation is typed where one is given) and presses OK; a message box that
-		/// the OK opens is read and closed, and its text returned.
+		/// Answers the password box (a confirmation is typed where one is given) and presses OK; a message box shown
+		/// before the file operation ends is read and closed, and its text returned.
 		/// </summary>
 		public string AnswerPassword(string password, string confirm)
 		{
@@ -340,7 +340,9 @@ namespace DSSSuite.Tests.DictationModule
 				string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
 				box.BeginInvoke((MethodInvoker)(() => box.DialogResult = DialogResult.OK));
 				return text;
-			})) != null || Ui(() => Application.OpenForms.Cast<Form>().Any(f => f.Visible && (f is DSS.CommonGUILib.EncryptionPasswordDialog || f is DSS.CommonGUILib.DecryptDialog))) == false);
+			})) != null || Ui(() => Work.GetIsFileOperationEndProcess()));
+			// the message box has gone before the next answer looks for the password box
+			DictationModuleTests.Wait(() => Ui(() => !Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic) != null)));
 			return message ?? answer;
 		}
 

@@ -67,9 +67,11 @@ namespace DSS.CommonGUILib
 
 		private void buttonOK_Click(object sender, EventArgs e)
 		{
-			// パスワードは空でなく、確認入力と一致すること
+			// パスワードは空でなく、確認入力と一致すること(でなければパスワードが違うと知らせる)
 			if (textPassword.Text.Length == 0 || textPassword.Text != textConfirm.Text)
 			{
+				MessageBox.Show(string.Format(DSS.GUIResourceLib.Glossary.GetString(StringId.ER_MISSMATCH_DICT_PASSWORD), FileName),
+					DSS.GUIResourceLib.Glossary.GetString(3019), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				textConfirm.Focus();
 				textConfirm.SelectAll();
 				return;

@@ -5026,6 +5026,9 @@ namespace DSS.FileOperationLib
 				case DssHeaderResult.FileOpenFailed:
 					ret = ResultCode.INVALID_DATA;
 					break;
+				case DssHeaderResult.INVALID_PASSWORD:
+					ret = ResultCode.INVALID_DEC_PASSWORD;
+					break;
 				case DssHeaderResult.Success:
 					ret = ResultCode.SUCCESS;
 					break;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Windows.Forms;
 using DSS.FileOperationLib;
 using DSS.FolderLib;
@@ -13,6 +14,7 @@ namespace DSS.GUIControlLib
 	{
 		private readonly DSSTreeView tree;
 		private FolderReference rightClickedFolder;
+		private string shownFolders;
 
 		/// <summary>選択フォルダが変わったとき。</summary>
 		public event WorkArea.ChangeFolderEvent ChangeFolder;
@@ -52,9 +54,24 @@ namespace DSS.GUIControlLib
 			get { return this.tree.SelectedNode == null ? null : this.tree.SelectedNode.Tag as FolderReference; }
 		}
 
-		/// <summary>フォルダ一覧でツリーを作り直す。選択は同じパスのフォルダへ戻す(なければ先頭)。</summary>
+		/// <summary>
+		/// フォルダ一覧でツリーを作り直す。選択は同じパスのフォルダへ戻す(なければ先頭)。
+		/// 出すフォルダ(パスと名前)が同じなら、作り直さずにノードのフォルダだけを置き換える
+		/// (フォルダの大きさの通知はファイル操作の進捗画面が出ている間にも来る。そこで作り直すと画面が止まる)。
+		/// </summary>
 		public void SetFolders(IList<FolderReference> folders)
 		{
+			StringBuilder key = new StringBuilder();
+			foreach (FolderReference folder in folders)
+			{
+				AppendKey(key, folder);
+			}
+			if (this.tree.Nodes.Count > 0 && key.ToString() == this.shownFolders)
+			{
+				ReplaceTags(this.tree.Nodes, folders);
+				return;
+			}
+			this.shownFolders = key.ToString();
 			string selectedPath = this.SelectedFolder == null ? null : PathOf(this.SelectedFolder);
 			this.tree.BeginUpdate();
 			this.tree.Nodes.Clear();
@@ -74,6 +91,31 @@ namespace DSS.GUIControlLib
 				}
 			}
 			this.tree.SelectedNode = select;
+		}
+
+		private static void AppendKey(StringBuilder key, FolderReference folder)
+		{
+			key.Append(PathOf(folder)).Append('|').Append(NameOf(folder)).Append('\n');
+			if (folder.SubFolders != null)
+			{
+				foreach (FolderReference sub in folder.SubFolders)
+				{
+					AppendKey(key, sub);
+				}
+			}
+			key.Append('\n');
+		}
+
+		private static void ReplaceTags(TreeNodeCollection nodes, IList<FolderReference> folders)
+		{
+			for (int i = 0; i < nodes.Count; i++)
+			{
+				nodes[i].Tag = folders[i];
+				if (folders[i].SubFolders != null)
+				{
+					ReplaceTags(nodes[i].Nodes, folders[i].SubFolders);
+				}
+			}
 		}
 
 		private static TreeNode AddNode(TreeNodeCollection nodes, FolderReference folder, string selectedPath, ref TreeNode select)

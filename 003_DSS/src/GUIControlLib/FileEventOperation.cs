@@ -219,7 +219,9 @@ namespace DSS.GUIControlLib
 		{
 			if (!HasSelection) return;
 			CommandSpecification spec;
-			Done(this.FileOp.DoDecryptFile(this.Folder, this.Selected, out spec), "Decrypt");
+			// 復号はパスワードを待つ間フォルダを持つので、一覧はここでは読み直さず終わりの通知(ComandSpecEvent)で読み直す
+			DSS.FileOperationLib.ResultCode result = this.FileOp.DoDecryptFile(this.Folder, this.Selected, out spec);
+			Log.Output(result == DSS.FileOperationLib.ResultCode.Sucess ? Log.LogType.INFO : Log.LogType.WARNING, GetType().Name, "Decrypt", result.ToString());
 		}
 
 		public bool DecryptCheck()
