@@ -485,7 +485,8 @@ namespace DSS.App.DictationModule
                 // Items that are not ToolStripButton, such as separators, take a position but
                 // record nothing.
                 ToolStripButton toolBarButton = StandardToolbar.Items[(int)index] as ToolStripButton;
-                if (toolBarButton == null)
+                // 隠しているボタン(RestoreToolBar が Visible を落としたもの)は表示していないものとして読む
+                if (toolBarButton == null || !toolBarButton.Available)
                 {
                     continue;
                 }
@@ -663,7 +664,8 @@ namespace DSS.App.DictationModule
             for (uint index = 0; index < editToolbar.Items.Count; index++)
             {
                 ToolStripButton toolBarButton = editToolbar.Items[(int)index] as ToolStripButton;
-                if (toolBarButton == null)
+                // 隠しているボタン(RestoreToolBar が Visible を落としたもの)は表示していないものとして読む
+                if (toolBarButton == null || !toolBarButton.Available)
                 {
                     continue;
                 }
@@ -733,6 +735,10 @@ namespace DSS.App.DictationModule
 
             for (uint index = 0; index < MailToolbar.Items.Count; index++)
             {
+                if (!MailToolbar.Items[(int)index].Available)
+                {
+                    continue;
+                }
                 int i = 0;
                 for (i = 0; i < Mailcontext.Items.Count; i++)
                 {

@@ -144,6 +144,8 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.Equal("OK", steps.AnswerToolbar("Standard - ChangeStatus", "Standard - Refresh"));
 			Assert.True(Wait(() => run.Value("ChangeStatusButton.Visible") == "False"), "still shown");
 			Assert.Equal("RefreshButton", steps.FirstStandardButton());
+			// a button the toolbar hides stays hidden (every button of the toolbar was read as shown)
+			Assert.Equal("False", run.Value("NewDictationButton.Available"));
 			Assert.True(Wait(() => steps.SavedPreference(root).Contains("<change_status enabled=\"0\"")), "not saved");
 		}
 
