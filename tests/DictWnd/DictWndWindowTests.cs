@@ -161,29 +161,19 @@ namespace DSSSuite.Tests.DictWnd
 		}
 
 		[Fact]
-		public void ContentsHelp_StartsTheHelpViewerOnTheHelpFile_OnlyWhenTheFileIsThere()
+		public void ContentsHelp_StartsTheHelpViewerOnTheShippedHelpFile()
 		{
 			string viewer = Path.Combine(fixture.Root, "viewer"), record = Path.Combine(fixture.Root, "viewed");
 			File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" > '" + record + "'\n");
 			Process.Start("chmod", "+x " + viewer).WaitForExit();
 			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+			// the help file ships (a blank placeholder in the glossary's i18n/ENU)
 			string help = run.HelpFile();
+			Assert.True(File.Exists(help), help);
 			run.Click("contentsMenuItem_Click");
-			Thread.Sleep(2000);
-			Assert.False(File.Exists(record));
-			Directory.CreateDirectory(Path.GetDirectoryName(help));
-			File.WriteAllText(help, "");
-			try
-			{
-				run.Click("contentsMenuItem_Click");
-				var watch = Stopwatch.StartNew();
-				while (!File.Exists(record) && watch.ElapsedMilliseconds < 15000) Thread.Sleep(200);
-				Assert.Equal(help, File.ReadAllText(record).Trim());
-			}
-			finally
-			{
-				File.Delete(help);
-			}
+			var watch = Stopwatch.StartNew();
+			while (!File.Exists(record) && watch.ElapsedMilliseconds < 15000) Thread.Sleep(200);
+			Assert.Equal(help, File.ReadAllText(record).Trim());
 		}
 
 		[Fact]
