@@ -201,7 +201,17 @@ namespace DSSSuite.Tests.DictationModule
 	{
 		public override object InitializeLifetimeService() { return null; }
 
-		static Form Window { get { return Application.OpenForms.Cast<Form>().First(f => f.GetType().FullName == "DSS.App.DictationModule.MainWindow"); } }
+		static Form Window { get { return OpenForms().First(f => f.GetType().FullName == "DSS.App.DictationModule.MainWindow"); } }
+
+		/// <summary>The open forms (the progress window's thread opens and closes its own forms meanwhile: read again then).</summary>
+		static Form[] OpenForms()
+		{
+			while (true)
+			{
+				try { return Application.OpenForms.Cast<Form>().ToArray(); }
+				catch (InvalidOperationException) { Thread.Sleep(10); }
+			}
+		}
 		static T Ui<T>(Func<T> f) { return (T)Window.Invoke(f); }
 		static object Field(string name) { return Window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window); }
 		static DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Field("wkaDataField"); } }
@@ -221,7 +231,7 @@ namespace DSSSuite.Tests.DictationModule
 			string result = null;
 			DictationModuleTests.Wait(() => (result = Ui(() =>
 			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Window && f.Modal && f.Visible && !(f is DSS.CommonGUILib.ProgressDialog));
+				Form dialog = OpenForms().FirstOrDefault(f => f != Window && f.Modal && f.Visible && !(f is DSS.CommonGUILib.ProgressDialog));
 				return dialog == null ? null : answer(dialog);
 			})) != null);
 			return result ?? "no dialog";
@@ -337,14 +347,14 @@ namespace DSSSuite.Tests.DictationModule
 			string message = null;
 			DictationModuleTests.Wait(() => (message = Ui(() =>
 			{
-				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic) != null);
+				Form box = OpenForms().FirstOrDefault(f => f.Visible && f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic) != null);
 				if (box == null) return null;
 				string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
 				box.BeginInvoke((MethodInvoker)(() => box.DialogResult = DialogResult.OK));
 				return text;
 			})) != null || Ui(() => Work.GetIsFileOperationEndProcess()));
 			// the message box has gone before the next answer looks for the password box
-			DictationModuleTests.Wait(() => Ui(() => !Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic) != null)));
+			DictationModuleTests.Wait(() => Ui(() => !OpenForms().Any(f => f.Visible && f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic) != null)));
 			return message ?? answer;
 		}
 
@@ -373,7 +383,7 @@ namespace DSSSuite.Tests.DictationModule
 		/// <summary>Once a modal dialog is open, the main window answers a call within three seconds.</summary>
 		public bool WindowAnswersWhileDialogOpen()
 		{
-			DictationModuleTests.Wait(() => Application.OpenForms.Cast<Form>().Any(f => f.Visible && f is DSS.CommonGUILib.DecryptDialog));
+			DictationModuleTests.Wait(() => OpenForms().Any(f => f.Visible && f is DSS.CommonGUILib.DecryptDialog));
 			var call = Window.BeginInvoke((Func<int>)(() => Work.GetCurrentContentListPaneView().Rows.Count));
 			return call.AsyncWaitHandle.WaitOne(3000);
 		}
