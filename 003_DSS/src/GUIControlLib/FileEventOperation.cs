@@ -246,7 +246,9 @@ namespace DSS.GUIControlLib
 		{
 			if (!HasSelection) return;
 			CommandSpecification spec;
-			Done(this.FileOp.DoDecryptFile(this.Folder, this.Selected, out spec), "Decrypt");
+			// 復号はパスワードを待つ間フォルダを持つので、一覧はここでは読み直さず終わりの通知(ComandSpecEvent)で読み直す
+			DSS.FileOperationLib.ResultCode result = this.FileOp.DoDecryptFile(this.Folder, this.Selected, out spec);
+			Log.Output(result == DSS.FileOperationLib.ResultCode.Sucess ? Log.LogType.INFO : Log.LogType.WARNING, GetType().Name, "Decrypt", result.ToString());
 		}
 
 		public bool DecryptCheck()
@@ -327,6 +329,21 @@ namespace DSS.GUIControlLib
 		}
 
 		public bool EditJobDataCheck() { return HasOneSelection && !this.workArea.PlayEvent.IsRecording; }
+
+		/// <summary>一覧でその場編集したジョブデータ(作成者 ID・ワークタイプ ID・メモ)を、ジョブデータ編集と同じくディクテーションへ書き込む。</summary>
+		public void EditCell(DictationReference dictation, DSSDataGridView.ColumnType column, string value)
+		{
+			if (this.FileOp == null || dictation == null) return;
+			switch (column)
+			{
+				case DSSDataGridView.ColumnType.AuthorID: dictation.AuthorID = value ?? string.Empty; break;
+				case DSSDataGridView.ColumnType.WorkTypeID: dictation.WorkTypeID = value ?? string.Empty; break;
+				case DSSDataGridView.ColumnType.Notes: dictation.Notes = value ?? string.Empty; break;
+				default: return;
+			}
+			CommandSpecification spec;
+			Done(this.FileOp.EditDictation(dictation, out spec, false, true), "InlineEdit");
+		}
 
 		/// <summary>
 		/// 選んだディクテーションの工程と状態を状態変更画面で選ばせ、
