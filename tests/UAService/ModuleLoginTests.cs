@@ -62,7 +62,7 @@ namespace DSSSuite.Tests.UAService
 				}
 				finally
 				{
-					if (domain != null) { ((LicensedModule)domain.CreateInstanceAndUnwrap(typeof(LicensedModule).Assembly.FullName, typeof(LicensedModule).FullName)).Uninstall(); AppDomain.Unload(domain); }
+					if (domain != null) AppDomain.Unload(domain);
 					Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
 					Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
 					lm.Kill();
@@ -72,23 +72,12 @@ namespace DSSSuite.Tests.UAService
 		}
 	}
 
-	/// <summary>In the module's AppDomain: the installer's License Manager key, the user's OLE setting, and the module's licence wrapper.</summary>
+	/// <summary>In the module's AppDomain: the installer's License Manager key and the module's licence wrapper.</summary>
 	public class LicensedModule : MarshalByRefObject
 	{
-		const string Ole = @"Software\Minoza\DSSOLE";
-		static bool addedOle;
-
 		public void Install(int port)
 		{
 			using (var k = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(ServiceFixture.LmKey)) { k.SetValue("Address", "127.0.0.1"); k.SetValue("Port", port.ToString()); }
-			// the module's options need the user's OLE setting once its key is there (WindowRunner makes the key)
-			using (var k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Ole))
-				if (addedOle = k.GetValue("OLEType") == null) k.SetValue("OLEType", 1);
-		}
-
-		public void Uninstall()
-		{
-			if (addedOle) using (var k = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(Ole, true)) k.DeleteValue("OLEType", false);
 		}
 
 		/// <summary>The answer UAService gave the module's login (GUIControlLib LMwrapper).</summary>
