@@ -1009,7 +1009,7 @@ namespace DSS.TransferOperationLib
                         // With no matching rule, TM falls back to a fixed folder chosen by the
                         // processor. DM always uses its own fixed folder. If that folder is
                         // missing, the result is A_NoMatching.
-                        FileOperation.Instance.Processor.GetPCFolderReference(out outValueFolderReferenceObject, 110, false);
+                        FileOperation.Instance.Processor.GetPCFolderReference(out outValueFolderReferenceObject, 210, false);
 
                         if (outValueFolderReferenceObject != null)
                         {
