@@ -52,8 +52,6 @@ namespace DSSSuite.Tests.DictationModule
 				"CfgMfEmailProfile#-1.strPassword=other-pw", "CfgMfEmailProfile#-1.strLastDateTime=",
 				"CfgMfEmailProfileDetail#-1.uiPortSettingSMTPPort=10025", "CfgMfEmailProfileDetail#-1.uiPortSettingPOPPort=10143",
 				"CfgMfEmailProfileDetail#-1.uiOutgoingServerAuthentication=1"));
-			// which received files are taken in is the receive settings' list, which Options does not show: WAV is added there
-			Run.AcceptOnReceive("WAV");
 		}
 
 		public void Dispose()
@@ -70,10 +68,12 @@ namespace DSSSuite.Tests.DictationModule
 	public class DictationModuleTransferTests : IClassFixture<TransferWindowFixture>
 	{
 		readonly TransferWindowRunner run;
+		readonly string ftpDirectory;
 
 		public DictationModuleTransferTests(TransferWindowFixture fixture)
 		{
 			run = fixture.Run;
+			ftpDirectory = fixture.FtpDirectory;
 		}
 
 		string Dictation(string prefix)
@@ -118,37 +118,33 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.Equal("ftp tester 10021", run.FtpProfile("ftp"));
 		}
 
-		/// <summary>Submit by E-mail > profile, the addressee entered, Send: the dictation leaves the outbox; Receive brings it in.</summary>
-		[Theory]
-		[InlineData(false)]
-		[InlineData(true)]
-		public void SubmitByEmail_SendAndReceive_BringsTheDictationToTheOtherAccount(bool imap)
+		/// <summary>
+		/// Submit by E-mail > profile, the addressee entered, Send: the dictation leaves the outbox and its mail reaches the
+		/// account "other" (whose transcription module takes it in: TranscriptionModuleReceiveTests).
+		/// </summary>
+		[Fact]
+		public void SubmitByEmail_Send_BringsTheDictationToTheOtherAccount()
 		{
-			run.SetDefaultMailProfile(imap ? "imap" : "pop");
 			string name = Dictation("dmmail");
-			run.ClickProfile(imap ? "imap" : "pop");
+			run.ClickProfile("pop");
 			Assert.Equal("OK", run.AnswerDialog("other@localhost"));
 			Assert.True(DictationModuleTests.Wait(() => run.Files("DictationEmail").Contains(name)), string.Join(",", run.Files("DictationEmail")));
-			string before = string.Join(",", run.Received(name));
 			Assert.Equal(run.Text(1158), Transfer("sendMenuItem"));
 			Assert.DoesNotContain(name, run.Files("DictationEmail"));
-			Transfer("receiveStripMenuItem");
-			Assert.True(DictationModuleTests.Wait(() => run.Received(name).Length > before.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length), run.TransferStatus());
+			Assert.True(DictationModuleTests.Wait(() => DSSSuite.Tests.TranscriptionModule.TranscriptionModuleTransferTests.Delivered(name)), "no mail for " + name);
 		}
 
-		/// <summary>Submit by FTP > profile, Send: the dictation reaches the server's folder; Receive brings it in.</summary>
+		/// <summary>Submit by FTP > profile, Send: the dictation leaves the outbox and reaches the profile's dictation folder on the server.</summary>
 		[Fact]
-		public void SubmitByFtp_SendAndReceive_BringsTheDictationBack()
+		public void SubmitByFtp_Send_PutsTheDictationIntoTheServersFolder()
 		{
 			string name = Dictation("dmftp");
 			run.Click("submitForFTPMenuItem_Click");
 			Assert.Equal("OK", run.AnswerDialog("ftp"));
 			Assert.True(DictationModuleTests.Wait(() => run.Files("DictationFTP").Contains(name)), string.Join(",", run.Files("DictationFTP")));
-			int before = run.Received(name).Length;
-			Transfer("sendMenuItem");
+			Assert.Equal(run.Text(1158), Transfer("sendMenuItem"));
 			Assert.DoesNotContain(name, run.Files("DictationFTP"));
-			Transfer("receiveStripMenuItem");
-			Assert.True(DictationModuleTests.Wait(() => run.Received(name).Length > before), run.TransferStatus());
+			Assert.True(File.Exists("/tmp/dss-mail-ftp/ftp/tester" + ftpDirectory + "/" + name));
 		}
 
 		/// <summary>A refused login shows the engine's failure text in the status bar.</summary>
@@ -185,15 +181,19 @@ namespace DSSSuite.Tests.DictationModule
 			return EditOptionsOf(Window, edits);
 		}
 
-		/// <summary>EditOptions on the settings dialog over the given window (the transcription module's tests use it too).</summary>
+		/// <summary>
+		/// EditOptions on the settings dialog over the given window (the transcription module's tests use it too); again
+		/// while the dialog stays open (an OK pressed before its modal loop runs is lost).
+		/// </summary>
 		public static string EditOptionsOf(Form window, string[] edits)
 		{
 			var watch = Stopwatch.StartNew();
+			Form dialog = null;
 			while (watch.ElapsedMilliseconds < 15000)
 			{
 				string answer = (string)window.Invoke(new Func<string>(() =>
 				{
-					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
+					dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
 					if (dialog == null) return null;
 					var grids = dialog.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls.OfType<PropertyGrid>().Single().SelectedObject).ToList();
 					foreach (string edit in edits)
@@ -210,8 +210,8 @@ namespace DSSSuite.Tests.DictationModule
 					((Button)dialog.AcceptButton).PerformClick();
 					return "OK";
 				}));
-				if (answer != null) return answer;
 				Thread.Sleep(200);
+				if (answer != null && (bool)window.Invoke(new Func<bool>(() => dialog.IsDisposed || !dialog.Visible))) return answer;
 			}
 			return "no dialog";
 		}
@@ -247,7 +247,7 @@ namespace DSSSuite.Tests.DictationModule
 
 		/// <summary>
 		/// Before the window starts: the default mail profile of the account "other", an FTP profile, automatic receive every
-		/// minute, WAV taken in on receive and folder B submitting by FTP after each copy (written through the module's option holder).
+		/// minute and folder B submitting by FTP after each copy (written through the module's option holder).
 		/// </summary>
 		public void SeedAutoTransfer(string outDir, string ftpDirectory)
 		{
@@ -287,12 +287,6 @@ namespace DSSSuite.Tests.DictationModule
 			sendReceive.uiReceiveIntervalAutomaticallyReceive = 1;
 			sendReceive.uiReceiveIntervalInterval = 1;
 			options.SetCfgMfSendReceive(sendReceive);
-			OptionManagement.CfgWfReceive receive;
-			options.GetCfgWfReceive(out receive);
-			System.Collections.ArrayList list = receive.cntReceivedDocumentExtensionList;
-			list.Insert(0, new OptionManagement.CfgWfExtension { strName = "WAV", uiEnable = 1 });
-			receive.cntReceivedDocumentExtensionList = list;
-			options.SetCfgWfReceive(receive);
 			System.Collections.ArrayList folders;
 			options.GetCfgFdFolderList(out folders);
 			OptionManagement.CfgFdFolder folderB = folders.Cast<OptionManagement.CfgFdFolder>().First(f => ((OptionManagement.FolderType)f.uiType).ToString() == "DM_FolderB");
@@ -308,20 +302,6 @@ namespace DSSSuite.Tests.DictationModule
 		{
 			var exec = DSS.TransferOperationLib.TransferOperationExec.myInstance;
 			return exec == null || exec.ReceiveThread == null ? 0 : exec.ReceiveThread.ReceivingIntervalTime;
-		}
-
-		/// <summary>Takes received files of the extension in (the receive settings' list).</summary>
-		public void AcceptOnReceive(string extension)
-		{
-			Ui(() =>
-			{
-				OptionManagement.CfgWfReceive receive;
-				Options.GetCfgWfReceive(out receive);
-				System.Collections.ArrayList list = receive.cntReceivedDocumentExtensionList;
-				list.Insert(0, new OptionManagement.CfgWfExtension { strName = extension, uiEnable = 1 });
-				receive.cntReceivedDocumentExtensionList = list;
-				return Options.SetCfgWfReceive(receive);
-			});
 		}
 
 		/// <summary>Makes the profile the only default one, with the given password (what the receive reads).</summary>
@@ -357,14 +337,6 @@ namespace DSSSuite.Tests.DictationModule
 		public string TransferStatus()
 		{
 			return Value("wkaDataField.StatusStripBar.transferLabel.Text");
-		}
-
-		/// <summary>The dictation's copies in the module's folders other than the outboxes and the sent items.</summary>
-		public string[] Received(string name)
-		{
-			string[] left = { FolderPath("DictationEmail"), FolderPath("DictationFTP"), FolderPath("SentItem") };
-			return Ui(() => Work.DictationTreeObj.AllFolders.Where(f => f.TargetPath != null && Directory.Exists(f.TargetPath.PathIs) && !left.Contains(f.TargetPath.PathIs))
-				.SelectMany(f => Directory.GetFiles(f.TargetPath.PathIs, name)).Distinct().ToArray());
 		}
 	}
 

@@ -47,7 +47,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 		}
 
 		/// <summary>Whether the loopback SMTP server delivered a mail naming the file (its subject) into the mailbox "other".</summary>
-		static bool Delivered(string name)
+		internal static bool Delivered(string name)
 		{
 			return new[] { "new", "cur" }.Select(d => Path.Combine("/tmp/dss-mail-ftp/mail/other", d)).Where(Directory.Exists)
 				.SelectMany(Directory.GetFiles).Any(f => { try { return File.ReadAllText(f).Contains(name); } catch (IOException) { return false; } });
@@ -78,12 +78,12 @@ namespace DSSSuite.Tests.TranscriptionModule
 			}));
 		}
 
-		/// <summary>Tools > Send/Receive > Send.</summary>
-		public void ClickSend()
+		/// <summary>Tools > Send/Receive > Send (or the given item of that menu).</summary>
+		public void ClickSend(string menuItem = "sendMenuItem")
 		{
 			Window.BeginInvoke((MethodInvoker)(() =>
 			{
-				object item = Window.GetType().GetField("sendMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window);
+				object item = Window.GetType().GetField(menuItem, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window);
 				Window.GetType().GetMethod("sendAndReceiveCheck_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Window, new[] { item, EventArgs.Empty });
 			}));
 		}
