@@ -279,9 +279,9 @@ namespace DSS.UpdateManagerLibrary
 					if (_pipe.ConnectOpen())
 					{
 						Logger.Info("UpdateManagerCommon", "PollingThread", "ConnectOpen ... OK");
-						// クライアントから接続があったのでサーバ起動完了通知を解除
-						_pipeReadySvrRecv.Reset();
 						string cmd = _pipe.Read();
+						// クライアントは接続後も起動完了通知を待ってからコマンドを送るので、受信してから通知を解除
+						_pipeReadySvrRecv.Reset();
 
 						if (cmd != null)
 						{
