@@ -18,6 +18,8 @@ namespace DSSSuite.Tests.Update
 	{
 		const string Pro = @"SOFTWARE\Minoza\DSSPlayerPro\";
 
+		public UpdateManagerFormTests() { UpdateManagerProgramTests.OwnNamedObjects(); }
+
 		/// <summary>One program run in this process: the install (for the style sheet), the model and the hidden form after its Load.</summary>
 		sealed class Session : IDisposable
 		{

@@ -16,6 +16,16 @@ namespace DSSSuite.Tests.Update
 		const string Id = "100";
 		static readonly string Exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpdateManager.exe");
 
+		public UpdateManagerProgramTests() { OwnNamedObjects(); }
+
+		/// <summary>This test process's own named objects and pipes: the stand-ins' default folders are shared by every run on this machine (another run's UpdateManager holds the mutex or answers the pipe).</summary>
+		internal static void OwnNamedObjects()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "dss-update-" + Process.GetCurrentProcess().Id);
+			Environment.SetEnvironmentVariable("NAMED_OBJECT_DIR", Directory.CreateDirectory(Path.Combine(dir, "objects")).FullName);
+			Environment.SetEnvironmentVariable("NAMED_PIPE_DIR", Path.Combine(dir, "pipes"));
+		}
+
 		static Process Start()
 		{
 			return Process.Start(new ProcessStartInfo("mono", "\"" + Exe + "\" -t -1") { UseShellExecute = false });
