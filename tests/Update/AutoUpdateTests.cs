@@ -24,6 +24,12 @@ namespace DSSSuite.Tests.Update
 		{
 			UpdateManagerProgramTests.RequestExit();
 			UpdateManagerProgramTests.WaitFor(() => !UpdateManagerCommon.WaitForReady("100", 0), 15000);
+			// the UpdateManager the module started ends with the test: its tray icon on the same display disturbs the next tests' forms
+			foreach (string proc in Directory.GetDirectories("/proc"))
+			{
+				try { if (File.ReadAllText(proc + "/cmdline").Contains(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpdateManager.exe"))) using (Process p = Process.GetProcessById(int.Parse(Path.GetFileName(proc)))) { p.Kill(); p.WaitForExit(); } }
+				catch (Exception) { }
+			}
 			Environment.SetEnvironmentVariable("NAMED_OBJECT_DIR", null);
 			Environment.SetEnvironmentVariable("NAMED_PIPE_DIR", null);
 			Directory.Delete(root, true);
