@@ -10,27 +10,45 @@ using Xunit;
 
 namespace DSSSuite.Tests.DictationModule
 {
-	/// <summary>
-	/// The dictation module's window (as in DictationWindowFixture) whose mail and FTP profiles for the loopback servers
-	/// (tests/servers) are entered through Tools > Options, as a new user does.
-	/// </summary>
-	public sealed class TransferWindowFixture : IDisposable
+	/// <summary>The dictation module's window (as in DictationWindowFixture) in an AppDomain of its own, with a folder of its own on the loopback FTP server.</summary>
+	public abstract class TransferFixtureBase : IDisposable
 	{
-		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-dmt-" + Guid.NewGuid().ToString("N"));
-		public readonly string FtpDirectory = "/dm" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		public readonly string Root;
+		public readonly string FtpDirectory;
 		readonly AppDomain domain;
 		public readonly TransferWindowRunner Run;
 
-		public TransferWindowFixture()
+		/// <param name="automatic">whether the window starts with the settings for automatic receive and submission (SeedAutoTransfer)</param>
+		protected TransferFixtureBase(string name, string domainName, bool automatic)
 		{
+			Root = Path.Combine(Path.GetTempPath(), "dss-" + name + "-" + Guid.NewGuid().ToString("N"));
+			FtpDirectory = "/" + name + Guid.NewGuid().ToString("N").Substring(0, 8);
 			DSSSuite.Tests.Mail.MailServers.EnsureUp();
 			Directory.CreateDirectory("/tmp/dss-mail-ftp/ftp/tester" + FtpDirectory);
 			Directory.CreateDirectory(Path.Combine(Root, "config"));
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
-			domain = AppDomain.CreateDomain("DictationModuleTransfer", null, AppDomain.CurrentDomain.SetupInformation);
+			domain = AppDomain.CreateDomain(domainName, null, AppDomain.CurrentDomain.SetupInformation);
 			Run = (TransferWindowRunner)domain.CreateInstanceAndUnwrap(typeof(TransferWindowRunner).Assembly.FullName, typeof(TransferWindowRunner).FullName);
+			if (automatic) Run.SeedAutoTransfer(AppDomain.CurrentDomain.BaseDirectory, FtpDirectory);
 			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root);
+		}
+
+		public void Dispose()
+		{
+			try { Run.Stop(); } catch (Exception) { }
+			AppDomain.Unload(domain);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+			try { Directory.Delete(Root, true); } catch (IOException) { }
+		}
+	}
+
+	/// <summary>The window whose mail and FTP profiles for the loopback servers (tests/servers) are entered through Tools > Options, as a new user does.</summary>
+	public sealed class TransferWindowFixture : TransferFixtureBase
+	{
+		public TransferWindowFixture() : base("dmt", "DictationModuleTransfer", false)
+		{
 			// Tools > Options: a POP3 profile (the default) and the FTP profile, then an IMAP profile, for the account "other"
 			Run.Click("optionsMenuItem_Click");
 			Assert.Equal("OK", Run.EditOptions(
@@ -52,15 +70,6 @@ namespace DSSSuite.Tests.DictationModule
 				"CfgMfEmailProfile#-1.strPassword=other-pw", "CfgMfEmailProfile#-1.strLastDateTime=",
 				"CfgMfEmailProfileDetail#-1.uiPortSettingSMTPPort=10025", "CfgMfEmailProfileDetail#-1.uiPortSettingPOPPort=10143",
 				"CfgMfEmailProfileDetail#-1.uiOutgoingServerAuthentication=1"));
-		}
-
-		public void Dispose()
-		{
-			try { Run.Stop(); } catch (Exception) { }
-			AppDomain.Unload(domain);
-			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-			try { Directory.Delete(Root, true); } catch (IOException) { }
 		}
 	}
 
@@ -344,34 +353,9 @@ namespace DSSSuite.Tests.DictationModule
 	/// The dictation module's window started with the settings a user left: automatic receive every minute from the
 	/// default mail profile, and folder B set to submit by FTP after each copy.
 	/// </summary>
-	public sealed class AutoTransferWindowFixture : IDisposable
+	public sealed class AutoTransferWindowFixture : TransferFixtureBase
 	{
-		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-dma-" + Guid.NewGuid().ToString("N"));
-		public readonly string FtpDirectory = "/dma" + Guid.NewGuid().ToString("N").Substring(0, 8);
-		readonly AppDomain domain;
-		public readonly TransferWindowRunner Run;
-
-		public AutoTransferWindowFixture()
-		{
-			DSSSuite.Tests.Mail.MailServers.EnsureUp();
-			Directory.CreateDirectory("/tmp/dss-mail-ftp/ftp/tester" + FtpDirectory);
-			Directory.CreateDirectory(Path.Combine(Root, "config"));
-			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
-			domain = AppDomain.CreateDomain("DictationModuleAutoTransfer", null, AppDomain.CurrentDomain.SetupInformation);
-			Run = (TransferWindowRunner)domain.CreateInstanceAndUnwrap(typeof(TransferWindowRunner).Assembly.FullName, typeof(TransferWindowRunner).FullName);
-			Run.SeedAutoTransfer(AppDomain.CurrentDomain.BaseDirectory, FtpDirectory);
-			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root);
-		}
-
-		public void Dispose()
-		{
-			try { Run.Stop(); } catch (Exception) { }
-			AppDomain.Unload(domain);
-			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-			try { Directory.Delete(Root, true); } catch (IOException) { }
-		}
+		public AutoTransferWindowFixture() : base("dma", "DictationModuleAutoTransfer", true) { }
 	}
 
 	/// <summary>The transfer engine works from the window's start: automatic receive and automatic submission.</summary>
