@@ -582,9 +582,15 @@ namespace DSS.App.TranscriptionModule
             this.rightMenuItem});
             this.channelMenuItem.Name = "channelMenuItem";
             this.stereoMenuItem.Name = "stereoMenuItem";
+            this.stereoMenuItem.Click += new System.EventHandler(this.channelMenuItem_Click);
             this.monoralMenuItem.Name = "monoralMenuItem";
+            this.monoralMenuItem.Click += new System.EventHandler(this.channelMenuItem_Click);
             this.leftMenuItem.Name = "leftMenuItem";
+            this.leftMenuItem.Visible = false;
+            this.leftMenuItem.Click += new System.EventHandler(this.channelMenuItem_Click);
             this.rightMenuItem.Name = "rightMenuItem";
+            this.rightMenuItem.Visible = false;
+            this.rightMenuItem.Click += new System.EventHandler(this.channelMenuItem_Click);
             this.toolStripSeparator16.Name = "toolStripSeparator16";
             this.insertIndexMarkMenuItem.Name = "insertIndexMarkMenuItem";
             this.insertIndexMarkMenuItem.Click += new System.EventHandler(this.insertIndexMarkMenuItem_Click);

@@ -568,6 +568,19 @@ namespace DSS.App.TranscriptionModule
             }
         }
 
+
+        /// <summary>Stereo / Left / Right / Mono (the player's channel separator), one handler for the four items.</summary>
+        private void channelMenuItem_Click(object sender, System.EventArgs e)
+        {
+            ToolStripMenuItem[] items = { stereoMenuItem, leftMenuItem, rightMenuItem, monoralMenuItem };
+            int channel = Array.IndexOf(items, sender as ToolStripMenuItem);
+            if (channel < 0)
+            {
+                return;
+            }
+            wkaDataField.PlayEvent.PlayButtonEventOperation.Channel = (CSParam)channel;
+        }
+
         #endregion
 
         private void downloadFolderAMenuItem_Click(object sender, System.EventArgs e)

@@ -18,6 +18,8 @@ namespace AudioProc
 	public sealed class PlayControl
 	{
 		private const uint NotOpen = 0, Opend = 2;
+		// the channel separator values the player sends (its CSParam): both channels, left, right, mixed
+		private const int LeftChannel = 1, RightChannel = 2, MonoChannel = 3;
 		private const uint Stopped = 0, Playing = 1, Paused = 3, Recording = 8, Rewinding = 16, Forwarding = 32, Reviewing = 17, Cueing = 33;
 
 		private readonly bool recorder;
@@ -221,7 +223,10 @@ namespace AudioProc
 			return Hr.S_OK;
 		}
 
-		/// <summary>The highest sample of each channel in the 50 ms at the position, 0-100.</summary>
+		/// <summary>
+		/// The highest sample of each channel played in the 50 ms at the position, 0-100: as the channel
+		/// separator sends them (both ways the left channel, the right one, or the two mixed into mono).
+		/// </summary>
 		public int GetPeakLevel(out int left, out int right)
 		{
 			left = right = 0;
@@ -232,8 +237,12 @@ namespace AudioProc
 				int end = Math.Min(audio.Data.Length / audio.BlockAlign, start + audio.SampleRate / 20);
 				for (int f = start; f < end; f++)
 				{
-					left = Math.Max(left, Math.Abs(audio.Sample(f, 0)));
-					right = Math.Max(right, Math.Abs(audio.Sample(f, audio.Channels - 1)));
+					int l = audio.Sample(f, 0), r = audio.Sample(f, audio.Channels - 1);
+					if (channelSeparator == LeftChannel) r = l;
+					else if (channelSeparator == RightChannel) l = r;
+					else if (channelSeparator == MonoChannel) l = r = (l + r) / 2;
+					left = Math.Max(left, Math.Abs(l));
+					right = Math.Max(right, Math.Abs(r));
 				}
 			}
 			left = left * 100 / 32768;

@@ -107,13 +107,38 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Assert.True(run.WaitFor("NotPlay"), run.State());
 		}
 
+		/// <summary>
+		/// Change Status sets the chosen process and status, and Edit Job Data is saved after it (the dialog offered only
+		/// processes that every command refused); the dialog opens again at the dictation's process and status.
+		/// </summary>
 		[Fact]
-		public void ChangeStatus_SetsTheSelectedDictationToFinished()
+		public void ChangeStatus_SetsTheChosenStatus_AndEditJobDataIsSavedAfterIt()
 		{
 			string name = Arrive();
 			run.Click("changeStatusMenuItem_Click");
-			Assert.Equal("OK", run.AnswerDialog("Completed", "Completed"));
-			Assert.True(Wait(() => run.Status(name) == DSS.DictationStatus.Finished.ToString()), run.Status(name));
+			Assert.Equal("OK", run.AnswerDialog("Sending", "Completed"));
+			Assert.True(Wait(() => run.StatusCell(name) == "Completed"), run.StatusCell(name));
+			run.Click("editJobData_Click");
+			Assert.Equal("OK", run.AnswerDialog(null, "LETTER"));
+			Assert.True(Wait(() => run.WorkType(name) == "LETTER"), run.WorkType(name));
+			run.Click("changeStatusMenuItem_Click");
+			string dialog = run.Dialog();
+			Assert.True(dialog.Contains(",*Sending,") && dialog.Contains(",*Completed,"), dialog);
+		}
+
+		/// <summary>Play > Channels > Mono on a playing dictation is checked and the player plays mono; Stereo returns (the entries did nothing).</summary>
+		[Fact]
+		public void Channels_MonoAndStereo_SetThePlayersChannel()
+		{
+			Arrive();
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("Play"), run.State());
+			run.Click("channelMenuItem_Click", "monoralMenuItem");
+			Assert.True(Wait(() => run.Channel() == "monoralMenuItem Mono"), run.Channel());
+			run.Click("channelMenuItem_Click", "stereoMenuItem");
+			Assert.True(Wait(() => run.Channel() == "stereoMenuItem LR"), run.Channel());
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("NotPlay"), run.State());
 		}
 
 		[Fact]
@@ -270,11 +295,23 @@ namespace DSSSuite.Tests.TranscriptionModule
 		object Field(string name) { return window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window); }
 		DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Field("wkaDataField"); } }
 
-		/// <summary>Clicks a handler of the window (queued, so a dialog it opens does not block the test).</summary>
-		public void Click(string handler)
+		/// <summary>Clicks a handler of the window (queued, so a dialog it opens does not block the test), from the named item.</summary>
+		public void Click(string handler, string sender = null)
 		{
 			MethodInfo m = window.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(EventArgs) }, null);
-			window.BeginInvoke((MethodInvoker)(() => m.Invoke(window, new object[] { null, EventArgs.Empty })));
+			window.BeginInvoke((MethodInvoker)(() => m.Invoke(window, new object[] { sender == null ? null : Field(sender), EventArgs.Empty })));
+		}
+
+		/// <summary>The Channels entries the Play menu checks as it opens, and the player's channel.</summary>
+		public string Channel()
+		{
+			return Ui(() =>
+			{
+				window.GetType().GetMethod("playMenuitem_DropDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { null, EventArgs.Empty });
+				DSS.PlayerLib.CSParam channel = Work.PlayEvent.PlayButtonEventOperation.Channel;
+				return string.Join(",", ((ToolStripMenuItem)Field("channelMenuItem")).DropDownItems.OfType<ToolStripMenuItem>().Where(i => i.Checked).Select(i => i.Name))
+					+ " " + (channel == DSS.PlayerLib.CSParam.Mono ? "Mono" : channel == DSS.PlayerLib.CSParam.LR ? "LR" : channel.ToString());
+			});
 		}
 
 		/// <summary>Submit by E-mail with the first mail profile of the Tools menu, as a click on that entry; the addressee is entered and OK pressed.</summary>
@@ -382,6 +419,12 @@ namespace DSSSuite.Tests.TranscriptionModule
 			return d == null ? "not listed" : d.DictationStatus.ToString();
 		}
 
+		public string WorkType(string file)
+		{
+			var d = Dictation(file);
+			return d == null ? "not listed" : d.WorkTypeID;
+		}
+
 		public string Document(string file)
 		{
 			var d = Dictation(file);
@@ -460,9 +503,12 @@ namespace DSSSuite.Tests.TranscriptionModule
 					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
 					if (dialog == null) return null;
 					ComboBox[] boxes = All(dialog).OfType<ComboBox>().ToArray();
+					// a box given null is left as it is; a box one may type into takes the text
 					for (int b = 0; b < boxes.Length && b < texts.Length; b++)
 					{
+						if (texts[b] == null) continue;
 						int i = boxes[b].FindStringExact(texts[b]);
+						if (i < 0 && boxes[b].DropDownStyle != ComboBoxStyle.DropDownList) { boxes[b].Text = texts[b]; continue; }
 						if (i < 0) { dialog.Close(); return "no " + texts[b] + " in " + string.Join(",", boxes[b].Items.Cast<object>()); }
 						boxes[b].SelectedIndex = i;
 					}

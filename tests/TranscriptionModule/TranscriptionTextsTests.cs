@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -37,7 +38,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Assert.True(run.Select(name), run.Rows());
 			Assert.Equal("Ready", run.StatusCell(name));
 			run.Click("changeStatusMenuItem_Click");
-			Assert.Equal("Status | Received,Ready,In Progress,Completed,Voice Recognition,Error,Deleted,Sent | Ready,In Progress,Completed", run.Dialog());
+			Assert.Equal("Process,Status | *None,Recording,Transcription,Voice Recognition,Sending,Delete | *Ready,InspectionOK,InspectionPause,None", run.Dialog());
 		}
 
 		[Fact]
@@ -53,7 +54,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 		public void PlayMenu_HasNoEntryWithoutText()
 		{
 			Assert.Equal("", run.BlankPlayEntries());
-			Assert.Equal("Channels(Stereo,Mono,,)", run.PlayEntry("channelMenuItem"));
+			Assert.Equal("Channels(Stereo,Mono)", run.PlayEntry("channelMenuItem"));
 		}
 	}
 
@@ -75,7 +76,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 			});
 		}
 
-		/// <summary>Waits for a dialog over the window, tells its labels and each combo box's items, and cancels it.</summary>
+		/// <summary>Waits for a dialog over the window, tells its labels and each combo box's items (the selected one marked *), and cancels it.</summary>
 		public string Dialog()
 		{
 			var watch = Stopwatch.StartNew();
@@ -87,7 +88,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 					if (dialog == null) return null;
 					ComboBox[] boxes = All(dialog).OfType<ComboBox>().ToArray();
 					string text = string.Join(",", All(dialog).OfType<Label>().Select(l => l.Text)) + " | "
-						+ string.Join(" | ", boxes.Select(b => string.Join(",", b.Items.Cast<object>())));
+						+ string.Join(" | ", boxes.Select(b => string.Join(",", b.Items.Cast<object>().Select(i => (i == b.SelectedItem ? "*" : "") + i))));
 					dialog.Close();
 					return text;
 				});
@@ -97,19 +98,29 @@ namespace DSSSuite.Tests.TranscriptionModule
 			return "no dialog";
 		}
 
-		/// <summary>The Play menu entries a user sees that have no text.</summary>
+		/// <summary>The Play menu entries a user sees that have no text, at any level of the menu.</summary>
 		public string BlankPlayEntries()
 		{
-			return Ui(() => string.Join(",", ((ToolStripMenuItem)Field("playMenuItem")).DropDownItems.OfType<ToolStripMenuItem>()
+			return Ui(() => string.Join(",", Entries((ToolStripMenuItem)Field("playMenuItem"))
 				.Where(i => i.Available && string.IsNullOrEmpty(i.Text)).Select(i => i.Name)));
 		}
 
+		static IEnumerable<ToolStripMenuItem> Entries(ToolStripMenuItem menu)
+		{
+			foreach (ToolStripMenuItem item in menu.DropDownItems.OfType<ToolStripMenuItem>())
+			{
+				yield return item;
+				foreach (ToolStripMenuItem sub in Entries(item)) yield return sub;
+			}
+		}
+
+		/// <summary>The entry's text and the entries a user sees under it.</summary>
 		public string PlayEntry(string field)
 		{
 			return Ui(() =>
 			{
 				var item = (ToolStripMenuItem)Field(field);
-				return item.Text.Replace("&", "") + "(" + string.Join(",", item.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text)) + ")";
+				return item.Text.Replace("&", "") + "(" + string.Join(",", item.DropDownItems.Cast<ToolStripItem>().Where(i => i.Available).Select(i => i.Text)) + ")";
 			});
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using DSS.GUIResourceLib;
 
@@ -18,11 +19,10 @@ namespace DSS.CommonGUILib
 			public DictationStatus Status;
 		}
 
-		/// <summary>工程の表示文字列の用語集 ID (口述 XML の履歴表示と同じ)</summary>
+		/// <summary>工程の表示文字列の用語集 ID (用語集に文字列のある工程)</summary>
 		private static readonly Dictionary<DictationProcess, int> processTexts = new Dictionary<DictationProcess, int>
 		{
-			{ DictationProcess.In, 1139 }, { DictationProcess.Ready, 1128 }, { DictationProcess.Work, 1039 }, { DictationProcess.Completed, 1158 },
-			{ DictationProcess.Save, 1169 }, { DictationProcess.Error, 1451 }, { DictationProcess.Deleted, 1678 }, { DictationProcess.Sent, 2397 },
+			{ DictationProcess.None, 1127 }, { DictationProcess.VoiceRecognition, 1169 }, { DictationProcess.Delete, 1297 },
 		};
 
 		/// <summary>状態の表示文字列の用語集 ID: 未着手・作業中・完了と、口述 XML の履歴表示の状態</summary>
@@ -31,12 +31,24 @@ namespace DSS.CommonGUILib
 			{ DictationStatus.NonInspection, 1128 }, { DictationStatus.Inprogress, 1039 }, { DictationStatus.Finished, 1158 },
 			{ DictationStatus.None, 1127 }, { DictationStatus.Secret, 1570 }, { DictationStatus.Encrypted, 1571 },
 			{ DictationStatus.Clear, 1015 }, { DictationStatus.ClearEncrypt, 1927 }, { DictationStatus.Indicate, 1562 },
+			{ DictationStatus.Sent, 2397 },
 		};
 
-		/// <summary>ダイアログで選べる状態</summary>
-		private static readonly DictationStatus[] selectableStatus = { DictationStatus.NonInspection, DictationStatus.Inprogress, DictationStatus.Finished };
+		/// <summary>
+		/// ダイアログで選べる工程と、その工程で選べる状態: コマンド実行可否の表 (ValidateExecuteCommand) の知る組。
+		/// 工程なし (録音の読み込み) は一覧がヘッダから読む状態。
+		/// </summary>
+		private static readonly KeyValuePair<DictationProcess, DictationStatus[]>[] selectable =
+		{
+			new KeyValuePair<DictationProcess, DictationStatus[]>(DictationProcess.None, new[] { DictationStatus.NonInspection, DictationStatus.InspectionOK, DictationStatus.InspectionPause, DictationStatus.None }),
+			new KeyValuePair<DictationProcess, DictationStatus[]>(DictationProcess.Recording, new[] { DictationStatus.Midway, DictationStatus.Recoreded, DictationStatus.SendingIntray }),
+			new KeyValuePair<DictationProcess, DictationStatus[]>(DictationProcess.Transcription, new[] { DictationStatus.NotStarted, DictationStatus.ExameInProgress, DictationStatus.Done }),
+			new KeyValuePair<DictationProcess, DictationStatus[]>(DictationProcess.VoiceRecognition, new[] { DictationStatus.NotStarted, DictationStatus.ExameInProgress, DictationStatus.InTray, DictationStatus.Done }),
+			new KeyValuePair<DictationProcess, DictationStatus[]>(DictationProcess.Sending, new[] { DictationStatus.ExameInProgress, DictationStatus.InTray, DictationStatus.Done, DictationStatus.Sent }),
+			new KeyValuePair<DictationProcess, DictationStatus[]>(DictationProcess.Delete, new[] { DictationStatus.Done }),
+		};
 
-		private readonly List<DictationProcess> processes = new List<DictationProcess>(processTexts.Keys);
+		private readonly Label labelProcess = new Label();
 		private readonly Label labelStatus = new Label();
 		private readonly ComboBox comboProcess = new ComboBox();
 		private readonly ComboBox comboStatus = new ComboBox();
@@ -53,20 +65,19 @@ namespace DSS.CommonGUILib
 			ShowInTaskbar = false;
 			ClientSize = new Size(300, 110);
 			Text = Glossary.GetStringReplace(1069);
-			labelStatus.SetBounds(10, 13, 80, 20);
+			labelProcess.SetBounds(10, 13, 80, 20);
+			labelProcess.Text = Glossary.GetString(8015);
+			labelStatus.SetBounds(10, 43, 80, 20);
 			labelStatus.Text = Glossary.GetString(8004);
 			comboProcess.SetBounds(100, 10, 190, 20);
 			comboProcess.DropDownStyle = ComboBoxStyle.DropDownList;
-			foreach (DictationProcess process in processes)
+			foreach (KeyValuePair<DictationProcess, DictationStatus[]> process in selectable)
 			{
-				comboProcess.Items.Add(GetProcessText(process));
+				comboProcess.Items.Add(GetProcessText(process.Key));
 			}
+			comboProcess.SelectedIndexChanged += delegate { FillStatus(); };
 			comboStatus.SetBounds(100, 40, 190, 20);
 			comboStatus.DropDownStyle = ComboBoxStyle.DropDownList;
-			foreach (DictationStatus status in selectableStatus)
-			{
-				comboStatus.Items.Add(GetStatusText(status));
-			}
 			buttonOK.SetBounds(120, 75, 80, 25);
 			buttonOK.Text = "OK";
 			buttonOK.DialogResult = DialogResult.OK;
@@ -75,17 +86,25 @@ namespace DSS.CommonGUILib
 			buttonCancel.DialogResult = DialogResult.Cancel;
 			AcceptButton = buttonOK;
 			CancelButton = buttonCancel;
-			Controls.AddRange(new Control[] { labelStatus, comboProcess, comboStatus, buttonOK, buttonCancel });
+			Controls.AddRange(new Control[] { labelProcess, labelStatus, comboProcess, comboStatus, buttonOK, buttonCancel });
 			if (comboProcess.Items.Count > 0)
 			{
 				comboProcess.SelectedIndex = 0;
 			}
-			if (comboStatus.Items.Count > 0)
-			{
-				comboStatus.SelectedIndex = 0;
-			}
 		}
 
+		/// <summary>選ばれた工程で選べる状態を並べ、最初を選ぶ</summary>
+		private void FillStatus()
+		{
+			comboStatus.Items.Clear();
+			foreach (DictationStatus status in selectable[comboProcess.SelectedIndex].Value)
+			{
+				comboStatus.Items.Add(GetStatusText(status));
+			}
+			comboStatus.SelectedIndex = 0;
+		}
+
+		/// <summary>選ばれた工程と状態 (設定すると、選べる組ならそれを選んで開く)</summary>
 		public ProcessStatus SelectProcessStatus
 		{
 			get
@@ -93,13 +112,27 @@ namespace DSS.CommonGUILib
 				ProcessStatus selected = new ProcessStatus();
 				if (comboProcess.SelectedIndex >= 0)
 				{
-					selected.Process = processes[comboProcess.SelectedIndex];
+					selected.Process = selectable[comboProcess.SelectedIndex].Key;
 				}
 				if (comboStatus.SelectedIndex >= 0)
 				{
-					selected.Status = selectableStatus[comboStatus.SelectedIndex];
+					selected.Status = selectable[comboProcess.SelectedIndex].Value[comboStatus.SelectedIndex];
 				}
 				return selected;
+			}
+			set
+			{
+				int process = Array.FindIndex(selectable, p => p.Key == value.Process);
+				if (process < 0)
+				{
+					return;
+				}
+				comboProcess.SelectedIndex = process;
+				int status = Array.IndexOf(selectable[process].Value, value.Status);
+				if (status >= 0)
+				{
+					comboStatus.SelectedIndex = status;
+				}
 			}
 		}
 
@@ -107,14 +140,27 @@ namespace DSS.CommonGUILib
 		private static string GetProcessText(DictationProcess process)
 		{
 			int id;
-			return processTexts.TryGetValue(process, out id) ? Glossary.GetString(id) : process.ToString();
+			return processTexts.TryGetValue(process, out id) ? Glossary.GetString(id) : FirstName(process);
 		}
 
 		/// <summary>状態の表示文字列 (用語集にない状態は名前)</summary>
 		public static string GetStatusText(DictationStatus status)
 		{
 			int id;
-			return statusTexts.TryGetValue(status, out id) ? Glossary.GetString(id) : status.ToString();
+			return statusTexts.TryGetValue(status, out id) ? Glossary.GetString(id) : FirstName(status);
+		}
+
+		/// <summary>値に最初に書かれた名前 (同じ値の別名は使わない)</summary>
+		private static string FirstName(Enum value)
+		{
+			foreach (FieldInfo field in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static))
+			{
+				if (field.GetValue(null).Equals(value))
+				{
+					return field.Name;
+				}
+			}
+			return value.ToString();
 		}
 	}
 }

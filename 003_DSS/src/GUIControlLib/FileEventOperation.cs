@@ -346,7 +346,7 @@ namespace DSS.GUIControlLib
 		}
 
 		/// <summary>
-		/// 選んだディクテーションの工程と状態を状態変更画面で選ばせ、
+		/// 選んだディクテーションの工程と状態を、今の工程と状態から状態変更画面で選ばせ、
 		/// OK ならディクテーションへ書き込む(FileOperation.EditDictation、状態変更から)。
 		/// </summary>
 		public void ChangeStatus()
@@ -357,6 +357,7 @@ namespace DSS.GUIControlLib
 			using (DSS.CommonGUILib.ChangeStatusCommonDialog dialog = new DSS.CommonGUILib.ChangeStatusCommonDialog(manager == null ? null : manager.OptionManager))
 			{
 				dialog.StartPosition = FormStartPosition.CenterParent;
+				dialog.SelectProcessStatus = new DSS.CommonGUILib.ChangeStatusCommonDialog.ProcessStatus { Process = dictation.DictationProcess, Status = dictation.DictationStatus };
 				if (dialog.ShowDialog(this.Owner) != DialogResult.OK) return;
 				dictation.DictationProcess = dialog.SelectProcessStatus.Process;
 				dictation.DictationStatus = dialog.SelectProcessStatus.Status;
