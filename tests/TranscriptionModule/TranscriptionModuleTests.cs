@@ -116,14 +116,13 @@ namespace DSSSuite.Tests.TranscriptionModule
 		{
 			string name = Arrive();
 			run.Click("changeStatusMenuItem_Click");
-			Assert.Equal("OK", run.AnswerDialog("Sending", "Completed"));
-			Assert.True(Wait(() => run.StatusCell(name) == "Completed"), run.StatusCell(name));
+			Assert.Equal("OK", run.AnswerDialog("None", "None"));
+			Assert.True(Wait(() => run.StatusCell(name) == "None"), run.StatusCell(name));
 			run.Click("editJobData_Click");
 			Assert.Equal("OK", run.AnswerDialog(null, "LETTER"));
 			Assert.True(Wait(() => run.WorkType(name) == "LETTER"), run.WorkType(name));
 			run.Click("changeStatusMenuItem_Click");
-			string dialog = run.Dialog();
-			Assert.True(dialog.Contains(",*Sending,") && dialog.Contains(",*Completed,"), dialog);
+			Assert.EndsWith("| *None,Recording,Transcription,Voice Recognition,Sending,Delete | Ready,InspectionOK,InspectionPause,*None", run.Dialog());
 		}
 
 		/// <summary>Play > Channels > Mono on a playing dictation is checked and the player plays mono; Stereo returns (the entries did nothing).</summary>
