@@ -568,7 +568,6 @@ namespace DSS.App.TranscriptionModule
             }
         }
 
-
         /// <summary>Stereo / Left / Right / Mono (the player's channel separator), one handler for the four items.</summary>
         private void channelMenuItem_Click(object sender, System.EventArgs e)
         {
