@@ -259,6 +259,17 @@ namespace DSS.App.DictationModule
 				propertyWindowMenuItem.Checked = true;
 			}
 
+			if (optionMainData.uiInformationPane == 0)
+			{
+				this.wkaDataField.DisplayInformationPane = true;
+				informationWindowMenuItem.Checked = false;
+			}
+			else
+			{
+				this.wkaDataField.DisplayInformationPane = false;
+				informationWindowMenuItem.Checked = true;
+			}
+
 			if (optionMainData.clsTbStandard.uiEnabled == 0)
 			{
 				StandardToolbar.Visible = false;

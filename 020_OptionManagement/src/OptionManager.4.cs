@@ -792,7 +792,7 @@ namespace OptionManagement
 
             if (strDirPath.Length > strTmpDir.Length) {
                 char cTrim = '\\';
-                string strTmpPath = strDirPath.Substring(strTmpDir.Length);
+                string strTmpPath = strDirPath.Substring(strTmpDir.Length).Replace('/', cTrim);
                 for (; strTmpPath.Length > 0 && strTmpPath[0] == cTrim; strTmpPath = strTmpPath.Substring(1))
                     ;
                 strAliasPath = strAliasPath + strTmpPath;

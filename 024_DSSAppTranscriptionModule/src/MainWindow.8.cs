@@ -562,6 +562,17 @@ namespace DSS.App.TranscriptionModule
                     this.wkaDataField.DisplayPropertyPane = false;
 					this.propertyWindowMenuItem.Checked = true;
 				}
+				// 情報パネル 0でオン
+				if ( optionMainData.uiInformationPane == 0 )
+				{
+                    this.wkaDataField.DisplayInformationPane = true;
+					this.informationWindowMenuItem.Checked = false;
+				}
+				else
+				{
+                    this.wkaDataField.DisplayInformationPane = false;
+					this.informationWindowMenuItem.Checked = true;
+				}
 				// 標準ツールパネル 1ならON
 				if ( optionMainData.clsTbStandard.uiEnabled == 0 )
 				{

@@ -212,10 +212,11 @@ namespace DSS.FileOperationLib
 
                     if (myPath != null && myOfflinePath != null)
                     {                            
-                        // Trailing separators are trimmed from both sides so the prefixes match
-                        // whether or not the configured paths end in a separator.
-                        myPath = myPath.TrimEnd(Path.DirectorySeparatorChar);
-                        myOfflinePath = myOfflinePath.TrimEnd(Path.DirectorySeparatorChar);
+                        // Both sides are brought to the folder path's form (FolderPathPlastic, as
+                        // MakePCFolderObject does) and trailing separators are trimmed, so the prefixes
+                        // match whether or not the configured paths end in a separator.
+                        myPath = FolderDesignFacade.FolderPathPlastic(myPath).TrimEnd(Path.DirectorySeparatorChar);
+                        myOfflinePath = FolderDesignFacade.FolderPathPlastic(myOfflinePath).TrimEnd(Path.DirectorySeparatorChar);
                         //フルパス置換
                         offlinePath = folderPath.Replace(myPath,myOfflinePath);
                     }

@@ -218,13 +218,10 @@ namespace DSS.FileOperationLib
 											|| Path.GetFileName(fileNameAndPath).Substring(0, 2) != OFFICE_TEMP_FILE_HEAD )
 										{
 											// Keys are lower-cased paths so lookups ignore case.
-											// Hashtable.Add and SortedDictionary.Add throw on a
-											// duplicate key, and fileHash is shared by both
-											// passes, so an online and an offline file with the
-											// same lower-cased path would make the second Add
-											// throw.
+											// fileHash is shared by both passes, so a file seen
+											// by both is set, not added, and ends no pass.
 											string fp = fileNameAndPath.ToLower();
-											fileHash.Add( fp, 0 );
+											fileHash[fp] = 0;
 											fileList.Add( fp, w32fd );
 											sortedFileList.Add( fp, fileNameAndPath );
 										}

@@ -73,7 +73,7 @@ namespace DSS.GUIControlLib
 		private void ToFolder(CopyEffect effect, int titleID)
 		{
 			if (!HasSelection) return;
-			FolderReference target = SelectFolder(DSS.GUIResourceLib.Glossary.GetString(titleID));
+			FolderReference target = SelectFolder(DSS.GUIResourceLib.Glossary.GetStringReplace(titleID));
 			if (target == null) return;
 			CommandSpecification spec;
 			Done(this.FileOp.PasteFile(target, Paths(this.Selected), effect, out spec), effect == CopyEffect.EFFECT_COPY ? "CopyToFolder" : "MoveToFolder");
