@@ -149,13 +149,14 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.True(Wait(() => steps.SavedPreference(root).Contains("<change_status enabled=\"0\"")), "not saved");
 		}
 
-		/// <summary>Move to Folder asks with the move text (it had Copy to Folder's title).</summary>
+		/// <summary>Copy to Folder and Move to Folder ask with their own texts (Move had Copy's title), without the menu's '&amp;'.</summary>
 		[Fact]
-		public void MoveToFolder_IsTitledWithTheMoveText()
+		public void CopyAndMoveToFolder_AreTitledWithTheirTexts()
 		{
 			string name = Record("MOVE");
 			run.Select("FolderA", name);
-			Assert.Equal(steps.Text(1091), steps.FolderDialogTitle("moveToFolderMenuItem_Click"));
+			Assert.Equal(steps.Text(1073).Replace("&", ""), steps.FolderDialogTitle("copyToFolderMenuItem_Click"));
+			Assert.Equal(steps.Text(1091).Replace("&", ""), steps.FolderDialogTitle("moveToFolderMenuItem_Click"));
 		}
 
 		/// <summary>

@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DSSSuite.Tests.DictationModule
+{
+	/// <summary>
+	/// The dictation module started as a new user starts it: the shipped profile, its folders under a home folder of
+	/// its own; each start in an AppDomain of its own, ended by File > Exit.
+	/// </summary>
+	public sealed class FreshProfileFixture : IDisposable
+	{
+		// not under the temporary folder, which has an alias of its own
+		public readonly string Root = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "dss-dmf-" + Guid.NewGuid().ToString("N"));
+		readonly string home = Environment.GetEnvironmentVariable("HOME");
+		AppDomain domain;
+		public WindowRunner Run;
+		/// <summary>The toolbars as the very first start shows them.</summary>
+		public readonly string FirstStartToolbars;
+
+		public FreshProfileFixture()
+		{
+			Directory.CreateDirectory(Path.Combine(Root, "config"));
+			Directory.CreateDirectory(Path.Combine(Root, "home"));
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+			Environment.SetEnvironmentVariable("HOME", Path.Combine(Root, "home"));
+			Start();
+			FirstStartToolbars = Run.Toolbars();
+		}
+
+		void Start()
+		{
+			domain = AppDomain.CreateDomain("DictationModuleFresh", null, AppDomain.CurrentDomain.SetupInformation);
+			Run = (WindowRunner)domain.CreateInstanceAndUnwrap(typeof(WindowRunner).Assembly.FullName, typeof(WindowRunner).FullName);
+			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root, false);
+		}
+
+		void Stop()
+		{
+			try { Run.Exit(); } catch (Exception) { }
+			AppDomain.Unload(domain);
+		}
+
+		/// <summary>File > Exit, what is to be done while the module is closed, and the next start.</summary>
+		public void Restart(Action whileClosed = null)
+		{
+			Stop();
+			if (whileClosed != null) whileClosed();
+			Start();
+		}
+
+		public void Dispose()
+		{
+			Stop();
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+			Environment.SetEnvironmentVariable("HOME", home);
+			try { Directory.Delete(Root, true); } catch (IOException) { }
+		}
+	}
+
+	public class DictationModuleRestartTests : IClassFixture<FreshProfileFixture>
+	{
+		readonly FreshProfileFixture fixture;
+
+		public DictationModuleRestartTests(FreshProfileFixture fixture) { this.fixture = fixture; }
+
+		static bool Wait(Func<bool> done) { return DictationModuleTests.Wait(done); }
+
+		/// <summary>Files put into Folders A, B and C while the module is closed are listed at its start (the scan ended after Folder A).</summary>
+		[Fact]
+		public void Start_ListsTheFilesPutIntoFoldersAToCWhileClosed()
+		{
+			string a = fixture.Run.FolderPath("FolderA"), b = fixture.Run.FolderPath("FolderB"), c = fixture.Run.FolderPath("FolderC");
+			fixture.Restart(() =>
+			{
+				foreach (string path in new[] { Path.Combine(a, "kilo.wav"), Path.Combine(a, "lima.wav"), Path.Combine(b, "mike.wav"), Path.Combine(c, "november.wav") })
+					DSSSuite.Tests.Transfer.TransferRunner.WriteWave(Path.GetDirectoryName(path), Path.GetFileName(path));
+			});
+			WindowRunner run = fixture.Run;
+			Assert.True(Wait(() => run.Listed("FolderA").Length == 2 && run.Listed("FolderB").Contains("mike.wav") && run.Listed("FolderC").Contains("november.wav")),
+				string.Join(",", run.Listed("FolderA").Concat(run.Listed("FolderB")).Concat(run.Listed("FolderC"))));
+		}
+
+		/// <summary>Folder Settings > OK with the path unchanged keeps the stored path (it became "[PersonalFolder]/...", a "//" path at the next start).</summary>
+		[Fact]
+		public void FolderSettingsOk_KeepsTheFoldersStoredPath()
+		{
+			WindowRunner run = fixture.Run;
+			string path = run.FolderPath("FolderB"), stored = run.OptionFolderPath("DM_FolderB");
+			run.SelectFolder("FolderB");
+			run.Click("folderSettingsMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog(path));
+			Assert.Equal(stored, run.OptionFolderPath("DM_FolderB"));
+			fixture.Restart();
+			Assert.Equal(path, fixture.Run.FolderPath("FolderB"));
+		}
+
+		/// <summary>View > Information Window, left shown, is shown again at the next start (it was saved, never restored).</summary>
+		[Fact]
+		public void InformationWindow_IsShownAgainAtTheNextStart()
+		{
+			fixture.Run.Click("informationWindowMenuItem_Click");
+			Assert.True(Wait(() => fixture.Run.Value("informationWindowMenuItem.Checked") == "True"));
+			fixture.Restart();
+			Assert.Equal("False", fixture.Run.Value("wkaDataField.DisplayInformationPane"));
+			Assert.Equal("True", fixture.Run.Value("informationWindowMenuItem.Checked"));
+		}
+
+		/// <summary>The very first start shows the E-mail/FTP toolbar beside the Standard one (it lay under it).</summary>
+		[Fact]
+		public void FirstStart_ShowsTheMailToolbarBesideTheStandardOne()
+		{
+			Assert.Equal("standard=True mail=True overStandard=False", fixture.FirstStartToolbars);
+		}
+	}
+
+	public partial class WindowRunner
+	{
+		/// <summary>File > Exit; waits until the window's thread has ended.</summary>
+		public void Exit()
+		{
+			Click("exitMenuItem_Click");
+			ui.Join(30000);
+		}
+
+		/// <summary>The dictations the folder's list shows once the folder is chosen in the tree (no refresh asked).</summary>
+		public string[] Listed(string type)
+		{
+			SelectFolder(type);
+			return Ui(() => Work.GetCurrentContentListPaneView().AllDictations.Select(d => d.FileName).ToArray());
+		}
+
+		/// <summary>Whether the Standard and E-mail/FTP toolbars are shown, and whether the latter lies over the former.</summary>
+		public string Toolbars()
+		{
+			return Ui(() =>
+			{
+				Control standard = (Control)Field("StandardToolbar"), mail = (Control)Field("MailToolbar");
+				return "standard=" + standard.Visible + " mail=" + mail.Visible + " overStandard=" + mail.Bounds.IntersectsWith(standard.Bounds);
+			});
+		}
+	}
+}
