@@ -562,7 +562,7 @@ namespace DSS.App.TranscriptionModule
                     this.wkaDataField.DisplayPropertyPane = false;
 					this.propertyWindowMenuItem.Checked = true;
 				}
-				// 情報パネル 0でオン
+				// 情報パネル 1ならON
 				if ( optionMainData.uiInformationPane == 0 )
 				{
                     this.wkaDataField.DisplayInformationPane = true;
