@@ -104,7 +104,7 @@ namespace DSSSuite.Tests.DictationModule
 			return name;
 		}
 
-		/// <summary>Tools > Send (or Receive); waits until the engine's status in the status bar tells the end.</summary>
+		/// <summary>Tools > Send (or Receive); waits until the engine has ended and its status in the status bar tells the end.</summary>
 		internal static string Transfer(TransferWindowRunner run, string item)
 		{
 			run.ClearTransferStatus();
@@ -113,7 +113,7 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.True(DictationModuleTests.Wait(() =>
 			{
 				string shown = run.TransferStatus();
-				return shown != "" && shown != connecting && !shown.StartsWith(busy);
+				return shown != "" && shown != connecting && !shown.StartsWith(busy) && !run.Transferring();
 			}), "the transfer did not end: " + run.TransferStatus());
 			return run.TransferStatus();
 		}
@@ -168,6 +168,24 @@ namespace DSSSuite.Tests.DictationModule
 			finally
 			{
 				run.SetDefaultMailProfile("pop", "other-pw");
+			}
+			// a refused FTP login: its failure stays after the mail stage of the send
+			Dictation("dmftpfail");
+			run.Click("submitForFTPMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("ftp"));
+			Dictation("dmftpfailmail");
+			run.ClickProfile("pop");
+			Assert.Equal("OK", run.AnswerDialog("other@localhost"));
+			run.Click("optionsMenuItem_Click");
+			Assert.Equal("OK", run.EditOptions("CfgMfFTPProfile#0.strPassword=wrong-pw"));
+			try
+			{
+				Assert.Contains("ftp Send/Receive error: failed in manual send mode. (E2000020)", Transfer("sendMenuItem"));
+			}
+			finally
+			{
+				run.Click("optionsMenuItem_Click");
+				Assert.Equal("OK", run.EditOptions("CfgMfFTPProfile#0.strPassword=tester-pw"));
 			}
 		}
 	}
@@ -255,8 +273,8 @@ namespace DSSSuite.Tests.DictationModule
 		}
 
 		/// <summary>
-		/// Before the window starts: the default mail profile of the account "other", an FTP profile, automatic receive every
-		/// minute and folder B submitting by FTP after each copy (written through the module's option holder).
+		/// Before the window starts: the default mail profile of the account "other", an FTP profile and automatic receive every
+		/// minute (written through the module's option holder).
 		/// </summary>
 		public void SeedAutoTransfer(string outDir, string ftpDirectory)
 		{
@@ -296,14 +314,6 @@ namespace DSSSuite.Tests.DictationModule
 			sendReceive.uiReceiveIntervalAutomaticallyReceive = 1;
 			sendReceive.uiReceiveIntervalInterval = 1;
 			options.SetCfgMfSendReceive(sendReceive);
-			System.Collections.ArrayList folders;
-			options.GetCfgFdFolderList(out folders);
-			OptionManagement.CfgFdFolder folderB = folders.Cast<OptionManagement.CfgFdFolder>().First(f => ((OptionManagement.FolderType)f.uiType).ToString() == "DM_FolderB");
-			folderB.clsAutoFTP.uiEnable = 1;
-			// the folder's profile is the first of its profile list
-			folderB.clsAutoFTP.arrFTPProfileList = new System.Collections.ArrayList { new OptionManagement.CfgWfFTPInfo { uiProfile = ftp.uiProfileId, strName = ftp.strProfileName, strAddress = ftp.strServerInformationAddress } };
-			folderB.clsAutoFTP.uiFTPPrompt = 0;
-			options.SetCfgFdFolder(folderB);
 		}
 
 		/// <summary>The interval (minutes) of the transfer engine's receive thread, 0 without one.</summary>
@@ -343,6 +353,13 @@ namespace DSSSuite.Tests.DictationModule
 
 		DSS.GUIControlLib.WorkArea Work { get { return (DSS.GUIControlLib.WorkArea)Window.GetType().GetField("wkaDataField", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window); } }
 
+		/// <summary>Whether the transfer engine is sending or receiving.</summary>
+		public bool Transferring()
+		{
+			var exec = DSS.TransferOperationLib.TransferOperationExec.myInstance;
+			return exec != null && (exec.IsSendStatus || exec.IsReceiveStatus);
+		}
+
 		public string TransferStatus()
 		{
 			return Value("wkaDataField.StatusStripBar.transferLabel.Text");
@@ -351,7 +368,7 @@ namespace DSSSuite.Tests.DictationModule
 
 	/// <summary>
 	/// The dictation module's window started with the settings a user left: automatic receive every minute from the
-	/// default mail profile, and folder B set to submit by FTP after each copy.
+	/// default mail profile, and an FTP profile.
 	/// </summary>
 	public sealed class AutoTransferWindowFixture : TransferFixtureBase
 	{
@@ -378,17 +395,26 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.True(DictationModuleTests.Wait(() => run.TransferStatus() == run.Text(1158)), "no receive ran: " + run.TransferStatus());
 		}
 
-		/// <summary>A copy into the folder set to submit by FTP, before any Send, is reserved for the folder's FTP profile and reaches the server.</summary>
+		/// <summary>
+		/// Tools > Options: folder B submits by FTP with the profile "ftp", folder C by e-mail with "pop" to tester, and the
+		/// send function sends at once. A copy into each, with no Send clicked, reaches the FTP server and tester's mailbox.
+		/// </summary>
 		[Fact]
-		public void CopyIntoAnAutoFtpFolder_SendsTheDictationWithTheFoldersProfile()
+		public void CopyIntoFoldersSetToSubmit_SendsAtOnceWithTheFoldersProfiles()
 		{
+			run.Click("optionsMenuItem_Click");
+			Assert.Equal("OK", run.EditOptions("FolderAutoSubmit#1.uiAutoSubmit=1", "FolderAutoSubmit#1.strProfileName=ftp",
+				"FolderAutoSubmit#2.uiAutoSubmit=2", "FolderAutoSubmit#2.strProfileName=pop", "FolderAutoSubmit#2.strMailTo=tester@localhost",
+				"CfgMfSendReceive#0.uiSendIntervalAutomaticallySend=1", "CfgMfSendReceive#0.uiSendIntervalSendFunction=1"));
 			string name = DictationModuleTransferTests.Dictation(run, "dmauto");
 			run.ChooseFolder("FolderB");
 			run.Click("copyToFolderMenuItem_Click");
-			string onServer = "/tmp/dss-mail-ftp/ftp/tester" + ftpDirectory + "/" + name;
-			Assert.True(DictationModuleTests.Wait(() => run.Files("DictationFTP").Contains(name) || File.Exists(onServer)), string.Join(",", run.Files("DictationFTP")));
-			if (!File.Exists(onServer)) DictationModuleTransferTests.Transfer(run, "sendMenuItem");
-			Assert.True(DictationModuleTests.Wait(() => File.Exists(onServer)), run.TransferStatus());
+			Assert.True(DictationModuleTests.Wait(() => File.Exists("/tmp/dss-mail-ftp/ftp/tester" + ftpDirectory + "/" + name)), run.TransferStatus());
+			string mailed = DictationModuleTransferTests.Dictation(run, "dmautomail");
+			run.ChooseFolder("FolderC");
+			run.Click("copyToFolderMenuItem_Click");
+			Assert.True(DictationModuleTests.Wait(() => new[] { "new", "cur" }.Select(d => "/tmp/dss-mail-ftp/mail/tester/" + d).Where(Directory.Exists)
+				.SelectMany(Directory.GetFiles).Any(f => File.ReadAllText(f).Contains(mailed))), run.TransferStatus());
 		}
 	}
 }

@@ -474,6 +474,11 @@ namespace DSS.FileOperationLib
 				}
 			}
 			ShowErrorItemList(errorList, ResultCode.ERROR_PARTLY);
+			// 送信機能が「すぐに送信」なら、予約したものをすぐ送信する
+			if (errorList.Count < items.Count && IsOutBoxAutoSend())
+			{
+				SendRequestTransferOperation();
+			}
 			return errorList.Count == items.Count ? errorList[0].code : ResultCode.Sucess;
 		}
 

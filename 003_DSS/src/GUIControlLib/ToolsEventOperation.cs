@@ -90,16 +90,14 @@ namespace DSS.GUIControlLib
 		private void TransferStatusChanged(object sender, ChangeStatusbarSettingEventArgs e)
 		{
 			string text;
+			// 失敗があった送受信は、その後の段階の進捗と終わりで失敗の文を消さない
+			if (!e.IsAllSuccess && e.changeStatus != TransferStatusId.SEND_FAILED && e.changeStatus != TransferStatusId.SEND_FAILED_DLG_AUTOOPEN) return;
 			switch (e.changeStatus)
 			{
 				case TransferStatusId.SEND_CONNECTING: text = DSS.GUIResourceLib.Glossary.GetString(1334); break;
 				case TransferStatusId.SEND_SENDING:
 				case TransferStatusId.SEND_RECEIVING: text = string.Format("{0} {1}%", DSS.GUIResourceLib.Glossary.GetString(3073), e.changeProgress); break;
-				case TransferStatusId.SEND_FINISHED:
-					// 失敗があった送受信の終わりは、失敗の文を残す
-					if (!e.IsAllSuccess) return;
-					text = DSS.GUIResourceLib.Glossary.GetString(1158);
-					break;
+				case TransferStatusId.SEND_FINISHED: text = DSS.GUIResourceLib.Glossary.GetString(1158); break;
 				case TransferStatusId.SEND_FAILED:
 				case TransferStatusId.SEND_FAILED_DLG_AUTOOPEN: text = e.changeDialogMessage; break;
 				default: return;
@@ -352,6 +350,8 @@ namespace DSS.GUIControlLib
 			settings.AddRange(ftpList);
 			if (sendReceive != null) settings.Add(sendReceive);
 			if (transcription != null) settings.Add(transcription);
+			ArrayList autoSubmits = FolderAutoSubmit.GetList(option);
+			settings.AddRange(autoSubmits);
 			if (SettingsDialog.Edit(this.Owner, DSS.GUIResourceLib.Glossary.GetString(2804), settings.ToArray()))
 			{
 				option.SetCfgUsGeneral(general);
@@ -369,6 +369,7 @@ namespace DSS.GUIControlLib
 				}
 				if (sendReceive != null) option.SetCfgMfSendReceive(sendReceive);
 				if (transcription != null) option.SetCfgWfTransctiption(transcription);
+				foreach (FolderAutoSubmit autoSubmit in autoSubmits) autoSubmit.Set();
 				if (this.FileOp != null) this.FileOp.ApplyOptionSetting();
 				this.workArea.RaiseXMLChange();
 				if (this.ProfileRefresh != null) this.ProfileRefresh();
