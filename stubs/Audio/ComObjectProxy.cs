@@ -75,7 +75,9 @@ namespace AudioProc
 			{
 				if (im.DeclaringType == typeof(object))
 				{
-					return new ReturnMessage(im.Invoke(target, call.Args), null, 0, call.LogicalCallContext, call);
+					// Equals with another proxy made here compares the engine objects behind them
+					object[] plain = Array.ConvertAll(call.Args, a => RemotingServices.IsTransparentProxy(a) ? TargetOf(a) ?? a : a);
+					return new ReturnMessage(im.Invoke(target, plain), null, 0, call.LogicalCallContext, call);
 				}
 				MethodInfo tm = Find(im);
 				ParameterInfo[] ip = im.GetParameters();

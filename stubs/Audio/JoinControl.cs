@@ -77,7 +77,9 @@ namespace AudioProc
 				if (!Report((uint)(90 * (i + 1) / sources.Count))) return Hr.S_FALSE;
 			}
 			output.Trailer = sources[0].Trailer;
-			return output.Save(outputPath);
+			hr = output.Save(outputPath);
+			if (hr == Hr.S_OK) RecordingHeader.WriteLength(outputPath, output.Duration);
+			return hr;
 		}
 	}
 }

@@ -22,6 +22,15 @@ namespace AudioProc
 			DssCloseFile(handle);
 		}
 
+		/// <summary>The length (ms) alone, of a file made from others (split, join).</summary>
+		internal static void WriteLength(string path, uint length)
+		{
+			uint handle;
+			if (DssOpenFileW(out handle, path) != 0) return;
+			DssSetRecTimeLength(handle, length);
+			DssCloseFile(handle);
+		}
+
 		private static ushort[] Time(DateTime t)
 		{
 			return new ushort[] { (ushort)t.Year, (ushort)t.Month, (ushort)t.Day, (ushort)t.Hour, (ushort)t.Minute, (ushort)t.Second };

@@ -61,6 +61,7 @@ namespace AudioProc
 				output.Trailer = source.Trailer;
 				hr = output.Save(sorted[i].Value);
 				if (hr != Hr.S_OK) return hr;
+				RecordingHeader.WriteLength(sorted[i].Value, output.Duration);
 				if (!Report((uint)(95 * (i + 1) / sorted.Count))) return Hr.S_FALSE;
 			}
 			return Hr.S_OK;

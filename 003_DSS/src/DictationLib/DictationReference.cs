@@ -12,6 +12,7 @@ namespace DSS.DictationLib
 	/// Read-only view of a work item. The hiding "new" getters remove the setters from this type's
 	/// surface, but the base setters can still be reached through a WorkItemProperties reference.
 	/// </summary>
+	[Serializable]
 	public class DictationReference : WorkItemProperties
 	{
 		#region Delegate

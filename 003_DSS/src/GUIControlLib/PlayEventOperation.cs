@@ -49,6 +49,7 @@ namespace DSS.GUIControlLib
 				base.ControlPanel = value;
 				if (value != null)
 				{
+					value.SetInsert(this.player != null && this.player.InsertRecording);
 					value.PlayClick += delegate { PlayStop(); };
 					value.StopClick += delegate { Stop(); };
 					value.RecClick += delegate

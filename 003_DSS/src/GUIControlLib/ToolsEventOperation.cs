@@ -321,6 +321,7 @@ namespace DSS.GUIControlLib
 			OptionManager option = manager.OptionManager;
 			CfgUsGeneral general = manager.CfgGeneral;
 			CfgWfDownload download = manager.CfgDownload;
+			CfgWfDirectRecording directRecording = manager.CfgDirectRecording;
 			if (general == null || download == null) return;
 			ArrayList mails, ftps;
 			option.GetCfgMfEmailProfileList(out mails);
@@ -336,6 +337,7 @@ namespace DSS.GUIControlLib
 			ArrayList settings = new ArrayList();
 			settings.Add(general);
 			settings.Add(download);
+			settings.Add(directRecording);
 			List<CfgMfEmailProfile> mailList = new List<CfgMfEmailProfile>();
 			List<CfgMfEmailProfileDetail> details = new List<CfgMfEmailProfileDetail>();
 			foreach (CfgMfEmailProfile profile in mails ?? new ArrayList()) mailList.Add(profile);
@@ -356,6 +358,7 @@ namespace DSS.GUIControlLib
 			{
 				option.SetCfgUsGeneral(general);
 				option.SetCfgWfDownload(download);
+				option.SetCfgWfDirectRecording(directRecording);
 				for (int i = 0; i < mailList.Count; i++)
 				{
 					mailList[i].clsDetail = details[i];

@@ -40,6 +40,8 @@ namespace DSS.PlayerLib
 
 		internal static string ChangeExtension(string path, string extension)
 		{
+			// 大文字小文字だけ違う拡張子ならそのまま(.WAV を .wav にすると別のファイルになる)
+			if (string.Equals(Path.GetExtension(path), extension, StringComparison.OrdinalIgnoreCase)) return path;
 			return Path.ChangeExtension(path, extension);
 		}
 
