@@ -1,5 +1,5 @@
-// Stand-in: what the audio engine writes into the header of the file it records (start and end time, length),
-// through the header library (DssFormat.dll). The maker's licence id is not written.
+// Stand-in: what the audio engine writes into the header of the file it records (start and end time, length)
+// and of the files it splits or joins (length), through the header library (DssFormat.dll). The maker's licence id is not written.
 using System;
 using System.Runtime.InteropServices;
 

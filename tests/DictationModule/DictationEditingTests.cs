@@ -25,6 +25,14 @@ namespace DSSSuite.Tests.DictationModule
 
 		string PathOf(string name) { return Path.Combine(run.FolderPath("FolderA"), name); }
 
+		/// <summary>A dictation of the maker's recorder in folder A, its name upper-case as some recorders write it.</summary>
+		string UpperCaseWave(string prefix)
+		{
+			string name = prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant() + ".WAV";
+			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), name);
+			return name;
+		}
+
 		static DssHeaderInfo Header(string path)
 		{
 			using (DssHeaderControl header = DssHeaderControl.GetHeaderControl(path, false))
@@ -35,20 +43,28 @@ namespace DSSSuite.Tests.DictationModule
 			}
 		}
 
-		/// <summary>Edit Dictation opens the dictation for editing; Rec with INS on inserts into it and Stop saves it (a new file was made instead).</summary>
+		/// <summary>
+		/// Edit Dictation opens the .WAV dictation for editing; Rec with INS on inserts into it and Stop saves it (a new file was
+		/// made instead; then a .wav beside it); a new playback control window shows INS on (it showed it off).
+		/// </summary>
 		[Fact]
 		public void EditDictation_InsertRecording_IsSavedIntoTheDictation()
 		{
-			string name = module.Record();
+			string name = UpperCaseWave("ED");
 			long before = new FileInfo(PathOf(name)).Length;
-			string[] files = run.Files("FolderA");
 			run.Select("FolderA", name);
+			string[] files = run.Files("FolderA");
 			run.Click("EditDictationMenuItem_Click");
 			Assert.True(Wait(() => run.State().StartsWith("player=Stop")), run.State());
 			// the recording buttons are on the playback control window's bar (the main window's bar hides them)
 			run.Click("switchToPlaybackControlWindowMenuItem_Click");
 			Assert.True(Wait(() => run.Value("Visible") == "False"), "no playback control window");
 			run.PressPanel("insertOverButton");
+			Assert.True(run.CloseForm("PlaybackControlWindow"));
+			Assert.True(Wait(() => run.Value("Visible") == "True"), "the main window did not come back");
+			run.Click("switchToPlaybackControlWindowMenuItem_Click");
+			Assert.True(Wait(() => run.Value("Visible") == "False"), "no playback control window");
+			Assert.True(run.InsertShown());
 			run.PressPanel("recButton");
 			Assert.True(run.WaitFor("Recording"), run.State());
 			Thread.Sleep(1000);
@@ -60,12 +76,13 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.True(run.CloseForm("PlaybackControlWindow"));
 		}
 
-		/// <summary>VC in an edited dictation records a verbal comment; the second press ends it and it is saved into the header (the button did nothing).</summary>
+		/// <summary>VC in an edited .WAV dictation records a verbal comment; the second press ends it and it is saved into its header (the button did nothing; then into a .wav beside it).</summary>
 		[Fact]
 		public void VerbalCommentButton_RecordsACommentThatIsSaved()
 		{
-			string name = module.Record();
+			string name = UpperCaseWave("VC");
 			run.Select("FolderA", name);
+			string[] files = run.Files("FolderA");
 			run.Click("EditDictationMenuItem_Click");
 			Assert.True(Wait(() => run.State().StartsWith("player=Stop")), run.State());
 			// the recording buttons are on the playback control window's bar (the main window's bar hides them)
@@ -86,6 +103,7 @@ namespace DSSSuite.Tests.DictationModule
 					return optional.VerbalComments != null && optional.VerbalComments.Length == 1;
 				}
 			}), "no verbal comment in the header");
+			Assert.Equal(files.OrderBy(f => f), run.Files("FolderA").OrderBy(f => f));
 		}
 
 		/// <summary>An index mark inserted while playing is in the dictation's header once playing stops (the header write was skipped).</summary>
@@ -101,6 +119,24 @@ namespace DSSSuite.Tests.DictationModule
 			run.Click("playStopMenuItem_Click");
 			Assert.True(run.WaitFor("NotPlay"), run.State());
 			Assert.True(Wait(() => Header(PathOf(name)).IndexMarks.Length == 1), "no index mark in the header");
+		}
+
+		/// <summary>New dictations are recorded in the shipped format, PCM 8 kHz, or in the one entered in Tools > Options (none was shipped, and Options had no such setting).</summary>
+		[Fact]
+		public void NewDictation_TakesTheRecordingFormatOfTheOptions()
+		{
+			Assert.Equal(8000, BitConverter.ToInt32(File.ReadAllBytes(PathOf(module.Record())), 24));
+			run.Click("optionsMenuItem_Click");
+			Assert.Equal("OK", run.EditSetting("uiAudioFormat", (uint)OptionManagement.AudioFormat.PCM1600kHz16bitMono));
+			try
+			{
+				Assert.Equal(16000, BitConverter.ToInt32(File.ReadAllBytes(PathOf(module.Record())), 24));
+			}
+			finally
+			{
+				run.Click("optionsMenuItem_Click");
+				run.EditSetting("uiAudioFormat", (uint)OptionManagement.AudioFormat.PCM800kHz16bitMono);
+			}
 		}
 
 		/// <summary>A new recording is listed with its length and creation date (the engine wrote neither).</summary>
@@ -122,6 +158,22 @@ namespace DSSSuite.Tests.DictationModule
 			run.SplitAt(500);
 			run.Click("splitMenuItem_Click");
 			Assert.True(Wait(() => run.Files("FolderA").Count(f => f.StartsWith(stem + "_")) == 2), string.Join(",", run.Files("FolderA")));
+		}
+
+		/// <summary>Dictation/Instruction Comment Mode switches the edited dictation to its instruction comment and back (it never switched back).</summary>
+		[Fact]
+		public void InstructionCommentMode_SwitchesToTheCommentAndBack()
+		{
+			string stem = "IC" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), stem + ".wav");
+			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), stem + "_i.wav");
+			run.Select("FolderA", stem + ".wav");
+			run.Click("EditDictationMenuItem_Click");
+			Assert.True(Wait(() => run.State().StartsWith("player=Stop")), run.State());
+			run.Click("dictationInstructionCommentModeMenuItem_Click");
+			Assert.True(Wait(() => run.InstructionCommentPlay()), "not switched to the comment");
+			run.Click("dictationInstructionCommentModeMenuItem_Click");
+			Assert.True(Wait(() => !run.InstructionCommentPlay()), "not switched back to the dictation");
 		}
 
 		/// <summary>Fast forward while playing cues; a second click ends cueing and playing goes on.</summary>
@@ -176,6 +228,29 @@ namespace DSSSuite.Tests.DictationModule
 				((Button)typeof(DSS.GUIControlLib.ControlPanel).GetField(button, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Work.PlayEvent.ControlPanel)).PerformClick()));
 		}
 
+		/// <summary>Whether the playback bar shows INS on.</summary>
+		public bool InsertShown()
+		{
+			return Ui(() => ((Button)typeof(DSS.GUIControlLib.ControlPanel).GetField("insertOverButton", BindingFlags.Instance | BindingFlags.NonPublic)
+				.GetValue(Work.PlayEvent.ControlPanel)).BackColor == System.Drawing.SystemColors.Highlight);
+		}
+
+		public bool InstructionCommentPlay()
+		{
+			return Ui(() => Work.PlayEvent.Player.IsInstructionCommentPlay());
+		}
+
+		/// <summary>The listed length (ms) of the dictation.</summary>
+		public int Length(string type, string file)
+		{
+			return Ui(() =>
+			{
+				Work.ViewEvent.Refresh();
+				Select(type, file);
+				return (int)Work.SelectedDictation.RecordingTime;
+			});
+		}
+
 		/// <summary>Closes and lets go of the window's player, as closing the window does; the next command makes a new one.</summary>
 		public void ClosePlayer()
 		{
@@ -192,6 +267,43 @@ namespace DSSSuite.Tests.DictationModule
 				var d = Work.SelectedDictation;
 				return d == null ? null : "recent=" + ((DateTime.Now - d.CreatedDate).Duration() < TimeSpan.FromDays(1)) + " long=" + (d.RecordingTime >= 1000);
 			});
+		}
+	}
+
+	/// <summary>The dictation module's end and next start, in a window of its own.</summary>
+	public class DictationRestartTests : IClassFixture<DictationWindowFixture>
+	{
+		readonly DictationWindowFixture fixture;
+
+		public DictationRestartTests(DictationWindowFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		/// <summary>The parts Split adds are in the folder cache saved at the end and listed at the next start (the cache was not saved: the folder showed empty until Refresh).</summary>
+		[Fact]
+		public void Split_PartsAreListedAtTheNextStart()
+		{
+			WindowRunner run = fixture.Run;
+			string name = new DictationModuleTests(fixture).Record();
+			string stem = Path.GetFileNameWithoutExtension(name);
+			run.Select("FolderA", name);
+			run.SplitAt(500);
+			run.Click("splitMenuItem_Click");
+			Assert.True(DictationModuleTests.Wait(() => run.Files("FolderA").Count(f => f.StartsWith(stem + "_")) == 2), string.Join(",", run.Files("FolderA")));
+			run = fixture.Restart();
+			Assert.Equal(2, run.Listed("FolderA").Count(f => f.StartsWith(stem + "_")));
+		}
+	}
+
+	public partial class WindowRunner
+	{
+		/// <summary>The files the list shows for the folder, as the window holds them (not read again).</summary>
+		public string[] Listed(string type)
+		{
+			SelectFolder(type);
+			return Ui(() => Work.GetCurrentContentListPaneView().Rows.Cast<DataGridViewRow>().Select(r => r.Tag as DSS.DictationLib.DictationReference)
+				.Where(d => d != null).Select(d => d.FileName).ToArray());
 		}
 	}
 }

@@ -238,9 +238,6 @@ namespace DSSSuite.Tests.TranscriptionModule
 			main.clsTbEmailFtp.uiEnabled = 1;
 			main.clsTbStandard.uiStartTranscription = 1;
 			main.clsTbStandard.uiChangeStatus = 1;
-			OptionManagement.CfgWfDirectRecording direct = options.CfgDirectRecording;
-			direct.uiAudioFormat = (uint)OptionManagement.AudioFormat.PCM800kHz16bitMono;
-			options.OptionManager.SetCfgWfDirectRecording(direct);
 			OptionManagement.CfgWfTransctiption transcription;
 			options.OptionManager.GetCfgWfTransctiption(out transcription);
 			transcription.uiOpenWordProcessor = (uint)OptionManagement.CfgWfOpenWordProcessor.OPEN;
