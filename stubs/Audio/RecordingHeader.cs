@@ -1,5 +1,5 @@
-// Stand-in: what the audio engine writes into the header of the file it records (start and end time, length),
-// through the header library (DssFormat.dll). The maker's licence id is not written.
+// Stand-in: what the audio engine writes into the header of the file it records (start and end time, length)
+// and of the files it splits or joins (length), through the header library (DssFormat.dll). The maker's licence id is not written.
 using System;
 using System.Runtime.InteropServices;
 
@@ -18,6 +18,15 @@ namespace AudioProc
 				DssSetRecStartDateTime(handle, Time(start));
 			}
 			DssSetRecEndDateTime(handle, Time(end));
+			DssSetRecTimeLength(handle, length);
+			DssCloseFile(handle);
+		}
+
+		/// <summary>The length (ms) alone, of a file made from others (split, join).</summary>
+		internal static void WriteLength(string path, uint length)
+		{
+			uint handle;
+			if (DssOpenFileW(out handle, path) != 0) return;
 			DssSetRecTimeLength(handle, length);
 			DssCloseFile(handle);
 		}
