@@ -30,7 +30,7 @@ namespace DSS.DeviceOperation
 		public ClassicSystemInfo classicSystemInfo;
 	}
 
-	/// <summary>System3 data: the general setting (Media) and the work types (WorkTypes, by commas) from the recorder's settings.</summary>
+	/// <summary>System3 data: the general setting (Media) and the work types (WorkTypes, by commas) from the recorder's settings, and the properties of its seven voice folders.</summary>
 	public class System3Info
 	{
 		public FolderPropertyList FolderProperties;
@@ -40,6 +40,20 @@ namespace DSS.DeviceOperation
 		internal System3Info(string folder)
 		{
 			this.folder = folder;
+			// DSS_FLDA..G: enabled, unlocked, not encrypted, no work type assigned
+			int count = StorageDevice.VOICE_FOLDERS.Length;
+			FolderProperties = new FolderPropertyList();
+			FolderProperties.numOfEntry = count;
+			FolderProperties.folderNameList = (string[])StorageDevice.VOICE_FOLDERS.Clone();
+			FolderProperties.folderPropertyList = new EnableSetting[count];
+			FolderProperties.folderPropertyLockSettingList = new LockSetting[count];
+			FolderProperties.encryptionflgList = new OnOffSetting[count];
+			FolderProperties.assignedWorkTypeList = new int[count];
+			for (int i = 0; i < count; i++)
+			{
+				FolderProperties.folderPropertyList[i] = EnableSetting.Enabled;
+				FolderProperties.assignedWorkTypeList[i] = -1;
+			}
 		}
 
 		public DeviceResult GetFolderPropertyList(out FolderPropertyList list) { list = FolderProperties; return Result(list); }

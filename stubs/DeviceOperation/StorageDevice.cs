@@ -11,7 +11,7 @@ namespace DSS.DeviceOperation
 	/// </summary>
 	public class StorageDevice
 	{
-		private static readonly string[] VOICE_FOLDERS = { "DSS_FLDA", "DSS_FLDB", "DSS_FLDC", "DSS_FLDD", "DSS_FLDE", "DSS_FLDF", "DSS_FLDG" };
+		internal static readonly string[] VOICE_FOLDERS = { "DSS_FLDA", "DSS_FLDB", "DSS_FLDC", "DSS_FLDD", "DSS_FLDE", "DSS_FLDF", "DSS_FLDG" };
 		private const string SD_FOLDER = "SD";
 
 		/// <summary>ODI system data (the recorder's settings kept in its folder).</summary>

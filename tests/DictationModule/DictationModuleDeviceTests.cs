@@ -37,6 +37,33 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.Equal("JOHN", RecorderSetting("AuthorID"));
 		}
 
+		/// <summary>Upload of two dictations and Delete of one on a recorder that Device Settings gave work types (the module ended: the recorder reported no folder properties).</summary>
+		[Fact]
+		public void UploadAndDeleteOnTheRecorder_WithWorkTypes()
+		{
+			string[] names = { "UPL0001.DSS", "UPL0002.DSS" };
+			foreach (string name in names) File.Copy(Path.Combine(run.FolderPath("FolderA"), Record()), Path.Combine(run.FolderPath("FolderA"), name));
+			ConnectTheRecorder();
+			run.Click("deviceSettingsMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("LETTER,MEMO"));
+			Assert.True(Wait(() => RecorderSetting("WorkTypes") == "LETTER,MEMO"), RecorderSetting("WorkTypes"));
+			// out of storage mode and back: the module reads the recorder's folders and work types again
+			run.Click("changeDeviceModeMenuItem_Click");
+			Assert.True(Wait(() => RecorderSetting("Mode") == "0"), RecorderSetting("Mode"));
+			run.Click("changeDeviceModeMenuItem_Click");
+			Assert.True(Wait(() => RecorderSetting("Mode") == "1"), RecorderSetting("Mode"));
+			run.Select("FolderA", names);
+			run.ChooseFolder("FolderA");
+			run.Click("uploadSelectedFilesMenuItem_Click");
+			string onRecorder = Path.Combine(Recorder, "DSS_FLDA");
+			Assert.True(Wait(() => names.All(n => File.Exists(Path.Combine(onRecorder, n)))), string.Join(",", Directory.GetFiles(onRecorder)));
+			run.SelectOnRecorder(names[0]);
+			run.Click("deleteMenuItem_Click");
+			Assert.True(Wait(() => !File.Exists(Path.Combine(onRecorder, names[0]))), string.Join(",", Directory.GetFiles(onRecorder)));
+			Assert.True(File.Exists(Path.Combine(onRecorder, names[1])));
+			Assert.Contains("recorder=True", run.State());
+		}
+
 		[Fact]
 		public void ChangeDeviceMode_SwitchesTheRecorderOutOfStorageModeAndBack()
 		{
