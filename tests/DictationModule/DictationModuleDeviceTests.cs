@@ -39,7 +39,7 @@ namespace DSSSuite.Tests.DictationModule
 
 		/// <summary>Upload of two dictations and Delete of one on a recorder that Device Settings gave work types (the module ended: the recorder reported no folder properties).</summary>
 		[Fact]
-		public void UploadAndDeleteOnTheRecorder_WithWorkTypes()
+		public void UploadTwoAndDeleteOne_OnARecorderWithWorkTypes()
 		{
 			string[] names = { "UPL0001.DSS", "UPL0002.DSS" };
 			foreach (string name in names) File.Copy(Path.Combine(run.FolderPath("FolderA"), Record()), Path.Combine(run.FolderPath("FolderA"), name));
@@ -62,6 +62,9 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.True(Wait(() => !File.Exists(Path.Combine(onRecorder, names[0]))), string.Join(",", Directory.GetFiles(onRecorder)));
 			Assert.True(File.Exists(Path.Combine(onRecorder, names[1])));
 			Assert.Contains("recorder=True", run.State());
+			// the next tests find a PC folder chosen anew (choosing the one still chosen leaves the recorder's list) and no copy on the recorder for their download
+			run.SelectFolder("FolderB");
+			File.Delete(Path.Combine(onRecorder, names[1]));
 		}
 
 		[Fact]

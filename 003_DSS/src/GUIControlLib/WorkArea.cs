@@ -377,6 +377,12 @@ namespace DSS.GUIControlLib
 		private void SetDeviceFolders(DeviceFolderStatusChangedEventArgs e, bool connected)
 		{
 			object key = (object)e.TargetDevice ?? this;
+			// 中身が変わったフォルダだけの通知(アップロードなど): ツリーはそのまま、一覧だけ読み直す
+			if (e.statusChangeType == FolderStatusChangedType.SizeChagne)
+			{
+				RefreshList();
+				return;
+			}
 			if (connected && e.TargetFolders != null)
 			{
 				this.deviceFolders[key] = new List<FolderReference>(e.TargetFolders);
