@@ -26,11 +26,14 @@ namespace DSSSuite.Tests.DictationModule
 			return line == null ? null : line.Substring(name.Length + 1);
 		}
 
+		/// <summary>Device Settings can be opened with the shipped options (they greyed it out) and writes the recorder's settings.</summary>
 		[Fact]
 		public void DeviceSettings_ShowsAndWritesTheRecorderSettings()
 		{
 			File.AppendAllText(Path.Combine(Recorder, "SETTINGS.TXT"), "AuthorID=JOHN\n");
 			ConnectTheRecorder();
+			run.Click("deviceMenuItem_Click");
+			Assert.True(Wait(() => run.Value("deviceSettingsMenuItem.Enabled") == "True"), "Device Settings is greyed out");
 			run.Click("deviceSettingsMenuItem_Click");
 			Assert.Equal("OK", run.AnswerDialog("LETTER,MEMO"));
 			Assert.True(Wait(() => RecorderSetting("WorkTypes") == "LETTER,MEMO"), RecorderSetting("WorkTypes"));
