@@ -26,15 +26,48 @@ namespace DSSSuite.Tests.DictationModule
 			return line == null ? null : line.Substring(name.Length + 1);
 		}
 
+		/// <summary>Device Settings can be opened with the shipped options (they greyed it out) and writes the recorder's settings.</summary>
 		[Fact]
 		public void DeviceSettings_ShowsAndWritesTheRecorderSettings()
 		{
 			File.AppendAllText(Path.Combine(Recorder, "SETTINGS.TXT"), "AuthorID=JOHN\n");
 			ConnectTheRecorder();
+			run.Click("deviceMenuItem_Click");
+			Assert.True(Wait(() => run.Value("deviceSettingsMenuItem.Enabled") == "True"), "Device Settings is greyed out");
 			run.Click("deviceSettingsMenuItem_Click");
 			Assert.Equal("OK", run.AnswerDialog("LETTER,MEMO"));
 			Assert.True(Wait(() => RecorderSetting("WorkTypes") == "LETTER,MEMO"), RecorderSetting("WorkTypes"));
 			Assert.Equal("JOHN", RecorderSetting("AuthorID"));
+		}
+
+		/// <summary>Upload of two dictations and Delete of one on a recorder that Device Settings gave work types (the module ended: the recorder reported no folder properties).</summary>
+		[Fact]
+		public void UploadTwoAndDeleteOne_OnARecorderWithWorkTypes()
+		{
+			string[] names = { "UPL0001.DSS", "UPL0002.DSS" };
+			foreach (string name in names) File.Copy(Path.Combine(run.FolderPath("FolderA"), Record()), Path.Combine(run.FolderPath("FolderA"), name));
+			ConnectTheRecorder();
+			run.Click("deviceSettingsMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("LETTER,MEMO"));
+			Assert.True(Wait(() => RecorderSetting("WorkTypes") == "LETTER,MEMO"), RecorderSetting("WorkTypes"));
+			// out of storage mode and back: the module reads the recorder's folders and work types again
+			run.Click("changeDeviceModeMenuItem_Click");
+			Assert.True(Wait(() => RecorderSetting("Mode") == "0"), RecorderSetting("Mode"));
+			run.Click("changeDeviceModeMenuItem_Click");
+			Assert.True(Wait(() => RecorderSetting("Mode") == "1"), RecorderSetting("Mode"));
+			run.Select("FolderA", names);
+			run.ChooseFolder("FolderA");
+			run.Click("uploadSelectedFilesMenuItem_Click");
+			string onRecorder = Path.Combine(Recorder, "DSS_FLDA");
+			Assert.True(Wait(() => names.All(n => File.Exists(Path.Combine(onRecorder, n)))), string.Join(",", Directory.GetFiles(onRecorder)));
+			run.SelectOnRecorder(names[0]);
+			run.Click("deleteMenuItem_Click");
+			Assert.True(Wait(() => !File.Exists(Path.Combine(onRecorder, names[0]))), string.Join(",", Directory.GetFiles(onRecorder)));
+			Assert.True(File.Exists(Path.Combine(onRecorder, names[1])));
+			Assert.Contains("recorder=True", run.State());
+			// the next tests find a PC folder chosen anew (choosing the one still chosen leaves the recorder's list) and no copy on the recorder for their download
+			run.SelectFolder("FolderB");
+			File.Delete(Path.Combine(onRecorder, names[1]));
 		}
 
 		[Fact]

@@ -128,13 +128,6 @@ namespace DSSSuite.Tests.DictationModule
 			ui.Join(30000);
 		}
 
-		/// <summary>The dictations the folder's list shows once the folder is chosen in the tree (no refresh asked).</summary>
-		public string[] Listed(string type)
-		{
-			SelectFolder(type);
-			return Ui(() => Work.GetCurrentContentListPaneView().AllDictations.Select(d => d.FileName).ToArray());
-		}
-
 		/// <summary>Whether the Standard and E-mail/FTP toolbars are shown, and whether the latter lies over the former.</summary>
 		public string Toolbars()
 		{
