@@ -274,6 +274,8 @@ namespace DSS.App.DictationModule
             if (DSS.GUIControlLib.AutoUpdater.ExecuteAutoSoftwareUpdate(OptionManagement.ModuleType.DictationModule, ref this.OptionOtherData))
             {
                 DSS.GUIControlLib.Log.Output(DSS.GUIControlLib.Log.LogType.Information, "DictationModule.MainWindow", "MainWindow", "自動アップデートのためアプリケーション終了");
+                // 表示していない画面の位置・大きさは保存しない(Init で復元する前の値になる)
+                CommonMethods.ShowMainWindow = false;
                 this.Close();
                 return;
             }

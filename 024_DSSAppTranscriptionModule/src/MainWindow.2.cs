@@ -272,6 +272,8 @@ namespace DSS.App.TranscriptionModule
             if (AutoUpdater.ExecuteAutoSoftwareUpdate(ModuleType.Transcription, ref OptionOtherData))
             {
                 Log.Output(Log.LogType.kINFO, "Transcription.MainWindow", "MainWindow", "自動アップデートのためアプリケーション終了");
+                // 表示していない画面の位置・大きさは保存しない(Init で復元する前の値になる)
+                CommonMethods.ShowMainWindow = false;
                 Close();
                 return;
             }

@@ -8,6 +8,7 @@ namespace DSS.GUIControlLib
 	/// <summary>
 	/// 起動時の自動ソフトウェア更新。確認と実行は更新マネージャ(027 UpdateManagerWrapper / 026 UpdateManager)の仕事で、
 	/// ここでは自動更新の設定を見て、それを呼ぶかを決める。更新のためにアプリを閉じるときは true。
+	/// ユーザーが求めた確認(ヘルプ > 更新の確認)は設定によらず、更新マネージャの確認・「更新なし」画面つきで尋ねる。
 	/// </summary>
 	public static class AutoUpdater
 	{
@@ -18,7 +19,7 @@ namespace DSS.GUIControlLib
 		private const int cBOOT_TIMEOUT = 30000;
 		private const string cPACKAGE_NAME = "DSSPlayerPro";
 
-		public static bool ExecuteAutoSoftwareUpdate(OptionManagement.ModuleType module, ref UsrOtherSettings settings)
+		public static bool ExecuteAutoSoftwareUpdate(OptionManagement.ModuleType module, ref UsrOtherSettings settings, bool userCheck = false)
 		{
 			UtilDataManager manager = UtilDataManager.GetInstance();
 			CfgMnSoftwareUpdate update = null;
@@ -26,7 +27,7 @@ namespace DSS.GUIControlLib
 			{
 				manager.OptionManager.GetCfgMnSoftwareUpdate(out update);
 			}
-			if (update == null || update.uiValue == 0)
+			if (!userCheck && (update == null || update.uiValue == 0))
 			{
 				return false;
 			}
@@ -45,7 +46,7 @@ namespace DSS.GUIControlLib
 					Log.Output(Log.LogType.WARNING, "AutoUpdater", "ExecuteAutoSoftwareUpdate", "the update manager did not start");
 					return false;
 				}
-				return wrapper.CheckUpdate(cPACKAGE_NAME, moduleName, ManagementType.Standalone.ToString(), DSS.UtilityLib.AppEnvironment.GetApplicationVersion(), uri, false, true);
+				return wrapper.CheckUpdate(cPACKAGE_NAME, moduleName, ManagementType.Standalone.ToString(), DSS.UtilityLib.AppEnvironment.GetApplicationVersion(), uri, userCheck, !userCheck);
 			}
 		}
 	}

@@ -37,13 +37,13 @@ namespace DSS.GUIControlLib
 			MessageBox.Show(this.Owner, Glossary.GetString(2804) + "\r\nTranscription Module " + Application.ProductVersion, Glossary.GetString(2804));
 		}
 
-		/// <summary>ソフトウェアの更新を確かめる(自動更新と同じ道)。</summary>
+		/// <summary>ソフトウェアの更新を確かめる(自動更新の設定によらず、確認画面つき)。</summary>
 		public void UpdatesDictationModule()
 		{
 			UtilDataManager manager = UtilDataManager.GetInstance();
 			if (manager == null) return;
 			OptionManagement.UsrOtherSettings settings = manager.UserOtherSettings;
-			if (AutoUpdater.ExecuteAutoSoftwareUpdate(manager.Module, ref settings) && this.workArea.ParentFormMain != null)
+			if (AutoUpdater.ExecuteAutoSoftwareUpdate(manager.Module, ref settings, true) && this.workArea.ParentFormMain != null)
 			{
 				this.workArea.ParentFormMain.Close();
 			}

@@ -333,6 +333,8 @@ namespace DSS.GUIControlLib
 			option.GetCfgMfSendReceive(out sendReceive);
 			CfgWfTransctiption transcription = null;
 			if (manager.Module == OptionManagement.ModuleType.typeTM) option.GetCfgWfTransctiption(out transcription);
+			CfgMnSoftwareUpdate softwareUpdate;
+			option.GetCfgMnSoftwareUpdate(out softwareUpdate);
 			ArrayList settings = new ArrayList();
 			settings.Add(general);
 			settings.Add(download);
@@ -352,6 +354,7 @@ namespace DSS.GUIControlLib
 			settings.AddRange(ftpList);
 			if (sendReceive != null) settings.Add(sendReceive);
 			if (transcription != null) settings.Add(transcription);
+			if (softwareUpdate != null) settings.Add(softwareUpdate);
 			if (SettingsDialog.Edit(this.Owner, DSS.GUIResourceLib.Glossary.GetString(2804), settings.ToArray()))
 			{
 				option.SetCfgUsGeneral(general);
@@ -369,6 +372,7 @@ namespace DSS.GUIControlLib
 				}
 				if (sendReceive != null) option.SetCfgMfSendReceive(sendReceive);
 				if (transcription != null) option.SetCfgWfTransctiption(transcription);
+				if (softwareUpdate != null) option.SetCfgMnSoftwareUpdate(softwareUpdate);
 				if (this.FileOp != null) this.FileOp.ApplyOptionSetting();
 				this.workArea.RaiseXMLChange();
 				if (this.ProfileRefresh != null) this.ProfileRefresh();

@@ -484,16 +484,15 @@ namespace UpdateManager
         }
 
         /// <summary>
-        /// A call from another thread is queued to the UI thread and reports true at once, before
-        /// the check has actually run.
+        /// A call from another thread runs on the UI thread and reports the check's result; the
+        /// self-close is queued, as closing waits for the pipe's thread that waits here.
         /// </summary>
         public bool Stub_CheckUpdate(string packageName, string moduleName, string managementType, string currentVersion, string updateInfoUri, bool showConfirm, bool autoCheck)
         {
             if (InvokeRequired)
             {
                 CheckUpdateCommand cuc = Stub_CheckUpdate;
-                BeginInvoke(cuc, packageName, moduleName, managementType, currentVersion, updateInfoUri, showConfirm, autoCheck);
-                return true;
+                return (bool)Invoke(cuc, packageName, moduleName, managementType, currentVersion, updateInfoUri, showConfirm, autoCheck);
             }
 
             // Any incoming command cancels the pending self-close.
@@ -511,22 +510,21 @@ namespace UpdateManager
             // If the check changed nothing and no update is pending, the program closes.
             if (!isDataChange && CanAutoClose)
             {
-                Close();
+                BeginInvoke(new MethodInvoker(Close));
             }
 
             return isDataChange;
         }
 
         /// <summary>
-        /// Like CheckUpdate, a cross-thread call returns true at once whatever the later outcome.
+        /// Like CheckUpdate, a cross-thread call reports the outcome and the self-close is queued.
         /// </summary>
         private bool Stub_Execute(string updataPath, string requestAppPath, string sollatraRestartSwitch)
         {
             if (InvokeRequired)
             {
                 ExecuteCommand exc = Stub_Execute;
-                BeginInvoke(exc, updataPath, requestAppPath, sollatraRestartSwitch);
-                return true;
+                return (bool)Invoke(exc, updataPath, requestAppPath, sollatraRestartSwitch);
             }
 
             selfCloseTimer.Stop();
@@ -539,7 +537,7 @@ namespace UpdateManager
             // false.
             if (CanAutoClose)
             {
-                Close();
+                BeginInvoke(new MethodInvoker(Close));
                 return false;
             }
             else
