@@ -25,18 +25,29 @@ namespace DSSSuite.Tests.Update
 			UpdateManagerProgramTests.RequestExit();
 			UpdateManagerProgramTests.WaitFor(() => !UpdateManagerCommon.WaitForReady("100", 0), 15000);
 			// the UpdateManager the module started ends with the test: its tray icon on the same display disturbs the next tests' forms
-			foreach (string proc in Directory.GetDirectories("/proc"))
-			{
-				try { if (File.ReadAllText(proc + "/cmdline").Contains(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpdateManager.exe"))) using (Process p = Process.GetProcessById(int.Parse(Path.GetFileName(proc)))) { p.Kill(); p.WaitForExit(); } }
-				catch (Exception) { }
-			}
+			UpdateManagers(true);
 			Environment.SetEnvironmentVariable("NAMED_OBJECT_DIR", null);
 			Environment.SetEnvironmentVariable("NAMED_PIPE_DIR", null);
 			Directory.Delete(root, true);
 		}
 
+		/// <summary>Whether an UpdateManager of this build runs; kill: ends them.</summary>
+		internal static bool UpdateManagers(bool kill)
+		{
+			bool found = false;
+			foreach (string proc in Directory.GetDirectories("/proc"))
+			{
+				try { if (File.ReadAllText(proc + "/cmdline").Contains(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpdateManager.exe"))) using (Process p = Process.GetProcessById(int.Parse(Path.GetFileName(proc)))) { found = true; if (kill) { p.Kill(); p.WaitForExit(); } } }
+				catch (Exception) { }
+			}
+			return found;
+		}
+
+		static string WindowSize(string preference) { return Regex.Match(File.ReadAllText(preference), "<size [^>]*>").Value; }
+
+		/// <summary>A newer update closes the module without saving the window it never showed; with nothing newer the module stays open and UpdateManager ends.</summary>
 		[Fact]
-		public void ModuleWithAutomaticUpdateOn_GetsTheUpdateThroughUpdateManager_AndClosesForIt()
+		public void ModuleWithAutomaticUpdateOn_ClosesForANewerUpdateWithoutSavingItsWindow_AndStaysOpenWithNothingNewer()
 		{
 			string outDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
 			var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(outDir, "DictationModule.exe") + "\"") { UseShellExecute = false, WorkingDirectory = outDir };
@@ -69,10 +80,28 @@ namespace DSSSuite.Tests.Update
 					}
 					Assert.True(UpdateManagerProgramTests.WaitFor(() => File.Exists(Path.Combine(dir, "fin")), 30000));
 					Assert.Equal(body, File.ReadAllBytes(Path.Combine(dir, "setup.exe")));
+					Assert.Equal(WindowSize(Path.Combine(outDir, "DefaultPreference.xml")), WindowSize(Path.Combine(Path.GetDirectoryName(profile), "Preference.xml")));
 				}
 				finally
 				{
 					if (Directory.Exists(dir)) Directory.Delete(dir, true);
+				}
+			}
+			// the UpdateManager holding the update ends, and its ready notice with it
+			UpdateManagers(true);
+			Assert.True(UpdateManagerProgramTests.WaitFor(() => !UpdateManagerCommon.WaitForReady("100", 0), 15000));
+			using (var server = new UpdateServer())
+			{
+				server.AddModule("1.0.0.0", UpdateServer.Payload());
+				psi.EnvironmentVariables["DSS_UPDATE_INFO_URI"] = server.InfoUri;
+				using (Process module = Process.Start(psi))
+				{
+					try
+					{
+						Assert.True(UpdateManagerProgramTests.WaitFor(() => server.Requests.Contains("UpdateInfo.xml") && !UpdateManagers(false), 60000), "UpdateManager was not asked or did not end");
+						Assert.False(module.WaitForExit(3000), "the module closed with nothing newer");
+					}
+					finally { if (!module.HasExited) { module.Kill(); module.WaitForExit(); } }
 				}
 			}
 		}

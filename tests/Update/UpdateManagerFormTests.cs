@@ -160,7 +160,7 @@ namespace DSSSuite.Tests.Update
 				Assert.False(s.Check("1.0.0.0", true, false));
 				Assert.Null(s.Status(hash));
 				Assert.DoesNotContain("files/setup.exe", s.Server.Requests);
-				Assert.True(s.Form.IsDisposed);
+				Assert.True(Pump(() => s.Form.IsDisposed));
 			}
 		}
 
