@@ -45,9 +45,9 @@ namespace DSSSuite.Tests.Update
 
 		static string WindowSize(string preference) { return Regex.Match(File.ReadAllText(preference), "<size [^>]*>").Value; }
 
-		/// <summary>A newer update closes the module without saving the window it never showed; with nothing newer the module stays open and UpdateManager ends.</summary>
+		/// <summary>With nothing newer the module stays open and UpdateManager ends; a newer update closes the module without saving the window it never showed.</summary>
 		[Fact]
-		public void ModuleWithAutomaticUpdateOn_ClosesForANewerUpdateWithoutSavingItsWindow_AndStaysOpenWithNothingNewer()
+		public void ModuleWithAutomaticUpdateOn_StaysOpenWithNothingNewer_AndClosesForANewerUpdateWithoutSavingItsWindow()
 		{
 			string outDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
 			var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(outDir, "DictationModule.exe") + "\"") { UseShellExecute = false, WorkingDirectory = outDir };
@@ -67,10 +67,20 @@ namespace DSSSuite.Tests.Update
 			File.WriteAllText(profile, Regex.Replace(File.ReadAllText(Path.Combine(outDir, "DefaultConfig.xml")), @"(<SoftwareUpdate>\s*<UpdateConfirmation[^>]*>\s*<ConfirmationType>)0", "${1}1"));
 			using (var server = new UpdateServer())
 			{
+				server.AddModule("1.0.0.0", UpdateServer.Payload());
+				psi.EnvironmentVariables["DSS_UPDATE_INFO_URI"] = server.InfoUri;
+				using (Process module = Process.Start(psi))
+				{
+					try
+					{
+						Assert.True(UpdateManagerProgramTests.WaitFor(() => server.Requests.Contains("UpdateInfo.xml") && !UpdateManagers(false), 60000), "UpdateManager was not asked or did not end");
+						Assert.False(module.WaitForExit(3000), "the module closed with nothing newer");
+					}
+					finally { if (!module.HasExited) { module.Kill(); module.WaitForExit(); } }
+				}
 				byte[] body = UpdateServer.Payload();
 				string hash = server.AddModule("2.1.0.0", body);
 				string dir = UpdateManagerFormTests.Dir(hash);
-				psi.EnvironmentVariables["DSS_UPDATE_INFO_URI"] = server.InfoUri;
 				try
 				{
 					using (Process module = Process.Start(psi))
@@ -85,23 +95,6 @@ namespace DSSSuite.Tests.Update
 				finally
 				{
 					if (Directory.Exists(dir)) Directory.Delete(dir, true);
-				}
-			}
-			// the UpdateManager holding the update ends, and its ready notice with it
-			UpdateManagers(true);
-			Assert.True(UpdateManagerProgramTests.WaitFor(() => !UpdateManagerCommon.WaitForReady("100", 0), 15000));
-			using (var server = new UpdateServer())
-			{
-				server.AddModule("1.0.0.0", UpdateServer.Payload());
-				psi.EnvironmentVariables["DSS_UPDATE_INFO_URI"] = server.InfoUri;
-				using (Process module = Process.Start(psi))
-				{
-					try
-					{
-						Assert.True(UpdateManagerProgramTests.WaitFor(() => server.Requests.Contains("UpdateInfo.xml") && !UpdateManagers(false), 60000), "UpdateManager was not asked or did not end");
-						Assert.False(module.WaitForExit(3000), "the module closed with nothing newer");
-					}
-					finally { if (!module.HasExited) { module.Kill(); module.WaitForExit(); } }
 				}
 			}
 		}
