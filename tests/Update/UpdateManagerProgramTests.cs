@@ -86,7 +86,8 @@ namespace DSSSuite.Tests.Update
 				finally
 				{
 					RequestExit();
-					WaitFor(() => !UpdateManagerCommon.WaitForReady(Id, 0), 15000);
+					// the program has ended (its ready notice is withdrawn for a moment after each command)
+					WaitFor(() => !AutoUpdateTests.UpdateManagers(false), 15000);
 					if (Directory.Exists(dir)) Directory.Delete(dir, true);
 				}
 			}
