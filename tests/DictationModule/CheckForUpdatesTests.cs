@@ -34,7 +34,8 @@ namespace DSSSuite.Tests.DictationModule
 			run.Click("optionsMenuItem_Click");
 			Assert.Equal("OK", run.EditSetting("uiValue", 1u));
 			string profile = Path.Combine(root, "config", "Minoza", "DSSPlayerProR5", Environment.UserName + ".xml");
-			Assert.True(Wait(() => Regex.IsMatch(File.ReadAllText(profile), @"<SoftwareUpdate>\s*<UpdateConfirmation[^>]*>\s*<ConfirmationType>1<")));
+			// the module may be writing the profile just then
+			Assert.True(Wait(() => { try { return Regex.IsMatch(File.ReadAllText(profile), @"<SoftwareUpdate>\s*<UpdateConfirmation[^>]*>\s*<ConfirmationType>1<"); } catch (IOException) { return false; } }));
 		}
 	}
 }
