@@ -59,14 +59,14 @@ namespace DSS.UpdateManagerLibrary
 			}
 		}
 
-		/// <summary>ロガー</summary>
+		/// <summary>ロガー (LogTool の Update Manager のスイッチ Logging\UpdateManager で出力する)</summary>
 		public static IDssLog Logger
 		{
 			get
 			{
 				if (_logger == null)
 				{
-					_logger = LogManager.GetFileLogger(ComponentType.UpdateManagerLibrary);
+					_logger = LogManager.GetFileLogger(ComponentType.UpdateManager);
 				}
 				return _logger;
 			}
