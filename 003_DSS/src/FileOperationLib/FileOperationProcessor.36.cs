@@ -396,7 +396,7 @@ namespace DSS.FileOperationLib
 
 		#region フォルダ属性
 		/// <summary>
-		/// フォルダ属性をオプションへ保存する
+		/// フォルダ属性をオプションへ保存する(プロファイルのファイルまで: OptionManager の SetCfgFdFolder で)
 		/// </summary>
 		internal ResultCode UpdateFolderAttributes(FolderReference targetFolder)
 		{
@@ -415,7 +415,7 @@ namespace DSS.FileOperationLib
 			}
 			if (CopyFolderDataToOption(info, targetFolder) != ChangeFolderAttribute.None)
 			{
-				if (folderDesignFacade.SetFolder(info.Folder) != ResultCode.Success)
+				if (MyOptionmanager.SetCfgFdFolder(info.Folder) != Return.retSuccess)
 				{
 					return ResultCode.FO_SET_FOLDER_ERROR;
 				}

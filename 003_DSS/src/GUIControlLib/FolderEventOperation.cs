@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using DSS.FileOperationLib;
 using DSS.FolderLib;
@@ -72,28 +73,48 @@ namespace DSS.GUIControlLib
 			this.workArea.DictationTreeObj.RightClickedFolderRefresh();
 		}
 
-		/// <summary>フォルダの場所を変える(フォルダ設定): 新しい場所を尋ね、FileOperation へ渡す。</summary>
+		/// <summary>
+		/// フォルダの場所を変える(フォルダ設定): 新しい場所を尋ね、FileOperation へ渡す。
+		/// 通知に対応するフォルダ(Notification がある)では通知の有無も尋ね、変わったら UpdateFolderAttributes で保存する。
+		/// </summary>
 		public void FolderSettings()
 		{
 			if (this.FileOp == null || this.TreeFolder == null) return;
-			if (this.TreeFolder.TargetPath != null)
+			FolderReference folder = this.TreeFolder;
+			CheckBox notification = new CheckBox();
+			if (folder.Notification != null)
 			{
-				string path = Ask(DSS.GUIResourceLib.Glossary.GetString(1083), this.TreeFolder.TargetPath.PathIs);
+				notification.Text = DSS.GUIResourceLib.Glossary.GetString(8016);
+				notification.Dock = DockStyle.Top;
+				notification.Checked = folder.Notification.Enabled;
+				notification.Enabled = !folder.Locked && !folder.Notification.Locked;
+			}
+			if (folder.TargetPath != null)
+			{
+				string path = folder.Notification == null ? Ask(DSS.GUIResourceLib.Glossary.GetString(1083), folder.TargetPath.PathIs)
+					: Ask(DSS.GUIResourceLib.Glossary.GetString(1083), folder.TargetPath.PathIs, notification);
 				if (path == null) return;
-				this.TreeFolder.TargetPath.PathIs = path;
+				folder.TargetPath.PathIs = path;
 			}
 			CommandSpecification spec;
-			Done(this.FileOp.ChangeFolderPath(this.TreeFolder, true, out spec), "FolderSettings");
+			Done(this.FileOp.ChangeFolderPath(folder, true, out spec), "FolderSettings");
+			if (folder.Notification != null && folder.Notification.Enabled != notification.Checked)
+			{
+				folder.Notification.Enabled = notification.Checked;
+				Done(this.FileOp.UpdateFolderAttributes(folder), "FolderSettings");
+			}
 			this.workArea.RefreshFolders();
 		}
 
-		/// <summary>フォルダの名前・場所を尋ねる画面(OK なら入力、取り消しなら null)。</summary>
-		private string Ask(string title, string current)
+		/// <summary>フォルダの名前・場所を尋ねる画面(OK なら入力、取り消しなら null)。その下に出す欄も渡せる。</summary>
+		private string Ask(string title, string current, params Control[] more)
 		{
 			TextBox text = new TextBox();
 			text.Dock = DockStyle.Top;
 			text.Text = current;
-			return AskOk(title, 420, 110, text) ? text.Text : null;
+			List<Control> fields = new List<Control>(more);
+			fields.Add(text);
+			return AskOk(title, 420, 110 + 30 * more.Length, fields.ToArray()) ? text.Text : null;
 		}
 
 		public bool NewFolderCheck(bool menu) { return this.FileOp != null && this.TreeFolder != null && this.TreeFolder.FolderType != FolderType.PCRoot; }

@@ -309,7 +309,7 @@ namespace DSS.GUIControlLib
 		}
 
 		/// <summary>
-		/// オプション: 全般・ダウンロード・メールプロファイル(と詳細)・FTP プロファイル・送受信、文字起こしモジュールでは文字起こし(Word テンプレート)の設定を編集し、
+		/// オプション: 全般・ダウンロード・メールプロファイル(と詳細)・FTP プロファイル・送受信・ソフトウェア更新・通知、文字起こしモジュールでは文字起こし(Word テンプレート)の設定を編集し、
 		/// それぞれ書き戻す。プロファイルは既存のものと新しい一つ(名前を入れたら登録する)を出す。
 		/// </summary>
 		public void Options()
@@ -334,6 +334,8 @@ namespace DSS.GUIControlLib
 			if (manager.Module == OptionManagement.ModuleType.typeTM) option.GetCfgWfTransctiption(out transcription);
 			CfgMnSoftwareUpdate softwareUpdate;
 			option.GetCfgMnSoftwareUpdate(out softwareUpdate);
+			CfgWfNotification notification;
+			option.GetCfgWfNotification(out notification);
 			ArrayList settings = new ArrayList();
 			settings.Add(general);
 			settings.Add(download);
@@ -355,6 +357,7 @@ namespace DSS.GUIControlLib
 			if (sendReceive != null) settings.Add(sendReceive);
 			if (transcription != null) settings.Add(transcription);
 			if (softwareUpdate != null) settings.Add(softwareUpdate);
+			if (notification != null) settings.Add(notification);
 			ArrayList autoSubmits = FolderAutoSubmit.GetList(option);
 			settings.AddRange(autoSubmits);
 			if (SettingsDialog.Edit(this.Owner, DSS.GUIResourceLib.Glossary.GetString(2804), settings.ToArray()))
@@ -376,6 +379,7 @@ namespace DSS.GUIControlLib
 				if (sendReceive != null) option.SetCfgMfSendReceive(sendReceive);
 				if (transcription != null) option.SetCfgWfTransctiption(transcription);
 				if (softwareUpdate != null) option.SetCfgMnSoftwareUpdate(softwareUpdate);
+				if (notification != null) option.SetCfgWfNotification(notification);
 				foreach (FolderAutoSubmit autoSubmit in autoSubmits) autoSubmit.Set();
 				if (this.FileOp != null) this.FileOp.ApplyOptionSetting();
 				this.workArea.RaiseXMLChange();
