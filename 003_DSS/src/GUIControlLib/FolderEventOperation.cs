@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using DSS.FileOperationLib;
 using DSS.FolderLib;
@@ -75,46 +74,47 @@ namespace DSS.GUIControlLib
 
 		/// <summary>
 		/// フォルダの場所を変える(フォルダ設定): 新しい場所を尋ね、FileOperation へ渡す。
-		/// 通知に対応するフォルダ(Notification がある)では通知の有無も尋ね、変わったら UpdateFolderAttributes で保存する。
+		/// 通知に対応するフォルダでは通知の有無も尋ね、変わったら UpdateFolderAttributes で保存する。
 		/// </summary>
 		public void FolderSettings()
 		{
 			if (this.FileOp == null || this.TreeFolder == null) return;
-			FolderReference folder = this.TreeFolder;
-			CheckBox notification = new CheckBox();
-			if (folder.Notification != null)
+			CheckBox notification = NotificationBox(this.TreeFolder);
+			if (this.TreeFolder.TargetPath != null)
 			{
-				notification.Text = DSS.GUIResourceLib.Glossary.GetString(8016);
-				notification.Dock = DockStyle.Top;
-				notification.Checked = folder.Notification.Enabled;
-				notification.Enabled = !folder.Locked && !folder.Notification.Locked;
-			}
-			if (folder.TargetPath != null)
-			{
-				string path = folder.Notification == null ? Ask(DSS.GUIResourceLib.Glossary.GetString(1083), folder.TargetPath.PathIs)
-					: Ask(DSS.GUIResourceLib.Glossary.GetString(1083), folder.TargetPath.PathIs, notification);
+				string path = Ask(DSS.GUIResourceLib.Glossary.GetString(1083), this.TreeFolder.TargetPath.PathIs, notification);
 				if (path == null) return;
-				folder.TargetPath.PathIs = path;
+				this.TreeFolder.TargetPath.PathIs = path;
 			}
 			CommandSpecification spec;
-			Done(this.FileOp.ChangeFolderPath(folder, true, out spec), "FolderSettings");
-			if (folder.Notification != null && folder.Notification.Enabled != notification.Checked)
+			Done(this.FileOp.ChangeFolderPath(this.TreeFolder, true, out spec), "FolderSettings");
+			if (notification != null && notification.Checked != this.TreeFolder.Notification.Enabled)
 			{
-				folder.Notification.Enabled = notification.Checked;
-				Done(this.FileOp.UpdateFolderAttributes(folder), "FolderSettings");
+				this.TreeFolder.Notification.Enabled = notification.Checked;
+				Done(this.FileOp.UpdateFolderAttributes(this.TreeFolder), "FolderSettings");
 			}
 			this.workArea.RefreshFolders();
 		}
 
-		/// <summary>フォルダの名前・場所を尋ねる画面(OK なら入力、取り消しなら null)。その下に出す欄も渡せる。</summary>
-		private string Ask(string title, string current, params Control[] more)
+		/// <summary>通知の有無の欄(IsSupported.Notification が許すフォルダだけ Notification がある。ほかは null)。</summary>
+		private static CheckBox NotificationBox(FolderReference folder)
+		{
+			if (folder.Notification == null) return null;
+			CheckBox box = new CheckBox();
+			box.Text = DSS.GUIResourceLib.Glossary.GetString(8016);
+			box.Dock = DockStyle.Top;
+			box.Checked = folder.Notification.Enabled;
+			box.Enabled = !folder.Locked && !folder.Notification.Locked;
+			return box;
+		}
+
+		/// <summary>フォルダの名前・場所を尋ねる画面(OK なら入力、取り消しなら null)。below はその下に出す欄。</summary>
+		private string Ask(string title, string current, Control below = null)
 		{
 			TextBox text = new TextBox();
 			text.Dock = DockStyle.Top;
 			text.Text = current;
-			List<Control> fields = new List<Control>(more);
-			fields.Add(text);
-			return AskOk(title, 420, 110 + 30 * more.Length, fields.ToArray()) ? text.Text : null;
+			return AskOk(title, 420, below == null ? 110 : 140, below == null ? new Control[] { text } : new Control[] { below, text }) ? text.Text : null;
 		}
 
 		public bool NewFolderCheck(bool menu) { return this.FileOp != null && this.TreeFolder != null && this.TreeFolder.FolderType != FolderType.PCRoot; }
