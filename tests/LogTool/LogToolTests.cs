@@ -91,6 +91,21 @@ namespace DSSSuite.Tests.LogTool
 			Assert.False(File.Exists(deviceLog) && File.ReadAllText(deviceLog).Contains("not switched on"));
 		}
 
+		/// <summary>The Update Manager switch turns on UpdateManager.exe's log (it logged under a name that no switch sets).</summary>
+		[Fact]
+		public void UpdateManagerSwitch_MakesUpdateManagerWriteItsLog()
+		{
+			tool.SetEnable("UpdateManager", 0);
+			Assert.Contains("Update Manager=True", Run("check:Update Manager", "btnSet"));
+			// the program, started without a module, ends by itself; named objects of its own
+			var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpdateManager.exe") + "\"") { UseShellExecute = false };
+			psi.EnvironmentVariables["NAMED_OBJECT_DIR"] = Directory.CreateDirectory(Path.Combine(root, "objects")).FullName;
+			psi.EnvironmentVariables["NAMED_PIPE_DIR"] = Path.Combine(root, "pipes");
+			using (Process manager = Process.Start(psi))
+				if (!manager.WaitForExit(60000)) { manager.Kill(); manager.WaitForExit(); }
+			Assert.Contains("\t[INFO]\tUpdateManagerModel\t", File.ReadAllText(Path.Combine(logs, "UpdateManager.log")));
+		}
+
 		[Fact]
 		public void ResetAll_TurnsEverySwitchOff()
 		{

@@ -89,6 +89,18 @@ namespace DSSSuite.Tests.RegCodec
 			Assert.Equal(16, newLog.Split('\n').Count(l => l.Contains("Filter registration : registration OK.")));
 		}
 
+		/// <summary>From what seed-registry.sh writes (it wrote no Version, no codec folder) and the stand-in filters the build puts in out/Filter.</summary>
+		[Fact]
+		public void Seeded_RegistersCodecAndTheShippedFilters()
+		{
+			string outDir = AppDomain.CurrentDomain.BaseDirectory;
+			using (var seed = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("bash", "\"" + Path.Combine(outDir, "..", "020_OptionManagement", "seed-registry.sh") + "\" \"" + outDir + "\"") { UseShellExecute = false }))
+				Assert.True(seed.WaitForExit(60000) && seed.ExitCode == 0);
+			string newLog;
+			Assert.Equal("Minoza Codec/Filter registration was successful.", Run(out newLog));
+			Assert.Equal(Filters.Select(f => Path.Combine(outDir, "Filter", f + ".dll")).OrderBy(p => p), tool.Names(@"SOFTWARE\Stubs\regsvr32").OrderBy(p => p));
+		}
+
 		[Fact]
 		public void FailingFilter_ReportsFailureAfterTryingTheRest()
 		{
