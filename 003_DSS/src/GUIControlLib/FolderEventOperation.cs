@@ -72,28 +72,49 @@ namespace DSS.GUIControlLib
 			this.workArea.DictationTreeObj.RightClickedFolderRefresh();
 		}
 
-		/// <summary>フォルダの場所を変える(フォルダ設定): 新しい場所を尋ね、FileOperation へ渡す。</summary>
+		/// <summary>
+		/// フォルダの場所を変える(フォルダ設定): 新しい場所を尋ね、FileOperation へ渡す。
+		/// 通知に対応するフォルダでは通知の有無も尋ね、変わったら UpdateFolderAttributes で保存する。
+		/// </summary>
 		public void FolderSettings()
 		{
 			if (this.FileOp == null || this.TreeFolder == null) return;
+			CheckBox notification = NotificationBox(this.TreeFolder);
 			if (this.TreeFolder.TargetPath != null)
 			{
-				string path = Ask(DSS.GUIResourceLib.Glossary.GetString(1083), this.TreeFolder.TargetPath.PathIs);
+				string path = Ask(DSS.GUIResourceLib.Glossary.GetString(1083), this.TreeFolder.TargetPath.PathIs, notification);
 				if (path == null) return;
 				this.TreeFolder.TargetPath.PathIs = path;
 			}
 			CommandSpecification spec;
 			Done(this.FileOp.ChangeFolderPath(this.TreeFolder, true, out spec), "FolderSettings");
+			if (notification != null && notification.Checked != this.TreeFolder.Notification.Enabled)
+			{
+				this.TreeFolder.Notification.Enabled = notification.Checked;
+				Done(this.FileOp.UpdateFolderAttributes(this.TreeFolder), "FolderSettings");
+			}
 			this.workArea.RefreshFolders();
 		}
 
-		/// <summary>フォルダの名前・場所を尋ねる画面(OK なら入力、取り消しなら null)。</summary>
-		private string Ask(string title, string current)
+		/// <summary>通知の有無の欄(IsSupported.Notification が許すフォルダだけ Notification がある。ほかは null)。</summary>
+		private static CheckBox NotificationBox(FolderReference folder)
+		{
+			if (folder.Notification == null) return null;
+			CheckBox box = new CheckBox();
+			box.Text = DSS.GUIResourceLib.Glossary.GetString(8016);
+			box.Dock = DockStyle.Top;
+			box.Checked = folder.Notification.Enabled;
+			box.Enabled = !folder.Locked && !folder.Notification.Locked;
+			return box;
+		}
+
+		/// <summary>フォルダの名前・場所を尋ねる画面(OK なら入力、取り消しなら null)。below はその下に出す欄。</summary>
+		private string Ask(string title, string current, Control below = null)
 		{
 			TextBox text = new TextBox();
 			text.Dock = DockStyle.Top;
 			text.Text = current;
-			return AskOk(title, 420, 110, text) ? text.Text : null;
+			return AskOk(title, 420, below == null ? 110 : 140, below == null ? new Control[] { text } : new Control[] { below, text }) ? text.Text : null;
 		}
 
 		public bool NewFolderCheck(bool menu) { return this.FileOp != null && this.TreeFolder != null && this.TreeFolder.FolderType != FolderType.PCRoot; }
