@@ -853,7 +853,7 @@ namespace DSS.FileOperationLib
 			{
 				return ResultCode.InvalidArgument;
 			}
-			if (((IOptionManager)optionManager).SetCfgFdFolder(cfgFolder) != Return.retSuccess)
+			if (optionManager.SetCfgFdFolder(cfgFolder) != Return.retSuccess)
 			{
 				return ResultCode.FO_SET_FOLDER_ERROR;
 			}

@@ -156,8 +156,7 @@ namespace DSS.GUIControlLib
 		public void UploadFiles()
 		{
 			if (!HasSelection || DeviceFolders.Count == 0) return;
-			FolderReference target = this.workArea.FolderSelector != null
-				? this.workArea.FolderSelector("Upload", DeviceFolders) : DeviceFolders[0];
+			FolderReference target = SelectFolder(DSS.GUIResourceLib.Glossary.GetStringReplace(1651), DeviceFolders);
 			if (target == null) return;
 			CommandSpecification spec;
 			Done(this.FileOp.UploadToDevice(this.Folder, this.Selected, target, out spec), "UploadFiles");

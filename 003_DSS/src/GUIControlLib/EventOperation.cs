@@ -87,17 +87,18 @@ namespace DSS.GUIControlLib
 			return result == ResultCode.Sucess;
 		}
 
-		/// <summary>PC のフォルダを一つ選ばせる(取り消しなら null)。</summary>
-		protected FolderReference SelectFolder(string title)
+		/// <summary>PC のフォルダ(folders を渡せばその中)を一つ選ばせる(取り消しなら null)。</summary>
+		protected FolderReference SelectFolder(string title, List<FolderReference> folders = null)
 		{
+			folders = folders ?? this.workArea.DictationTreeObj.AllFolders;
 			FolderSelectorDelegate selector = this.workArea.FolderSelector;
 			if (selector != null)
 			{
-				return selector(title, this.workArea.DictationTreeObj.AllFolders);
+				return selector(title, folders);
 			}
 			ListBox list = new ListBox();
 			list.Dock = DockStyle.Fill;
-			foreach (FolderReference folder in this.workArea.DictationTreeObj.AllFolders)
+			foreach (FolderReference folder in folders)
 			{
 				if (folder.FolderType != FolderType.PCRoot)
 				{

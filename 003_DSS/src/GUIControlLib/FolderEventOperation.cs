@@ -78,7 +78,7 @@ namespace DSS.GUIControlLib
 			if (this.FileOp == null || this.TreeFolder == null) return;
 			if (this.TreeFolder.TargetPath != null)
 			{
-				string path = Ask(DSS.GUIResourceLib.Glossary.GetString(1083), this.TreeFolder.TargetPath.PathIs);
+				string path = Ask(DSS.GUIResourceLib.Glossary.GetStringReplace(1083), this.TreeFolder.TargetPath.PathIs);
 				if (path == null) return;
 				this.TreeFolder.TargetPath.PathIs = path;
 			}

@@ -112,10 +112,14 @@ namespace DSS.GUIControlLib
 			this.helpEvent = new HelpEventOperation(this);
 			this.workGroupEvent = new WorkGroupEventOperation(this);
 
-			this.dictationTree.ChangeFolder += this.dictationTree_ChangeFolder;
-			this.dictationTree.Tree.AfterSelect += delegate(object sender, TreeViewEventArgs e)
+			// PC のツリーで選んだら、一覧を読む前に録音機のツリーの選択をやめる(ChangeFolder は下の AfterSelect より先に来る)
+			this.dictationTree.ChangeFolder += delegate
 			{
 				this.deviceTreeSelected = false;
+				this.dictationTree_ChangeFolder();
+			};
+			this.dictationTree.Tree.AfterSelect += delegate(object sender, TreeViewEventArgs e)
+			{
 				if (this.afterSelectEvent != null)
 				{
 					this.afterSelectEvent(sender, e);

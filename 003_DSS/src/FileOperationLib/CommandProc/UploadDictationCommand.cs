@@ -372,7 +372,8 @@ namespace DSS.FileOperationLib.CommandProc
                                     WorkItemProperties pcWorkItem = new WorkItemProperties(pc_wi);
                                     pcWorkItem.FolderPath = Path.GetDirectoryName(destFilePath);
                                     pcWorkItem.FileName = Path.GetFileName(destFilePath);
-                                    if (destFolder != null)
+                                    // Only a cache already filled is added to; an empty one is read whole from the device at the next listing.
+                                    if (destFolder != null && destFolder.WorkItems.Count > 0)
                                     {
                                         lock (destFolder.workItemSync)
                                         {
@@ -551,7 +552,7 @@ namespace DSS.FileOperationLib.CommandProc
                         WorkItemProperties pcWorkItem = new WorkItemProperties(pc_wi);
                         pcWorkItem.FolderPath = Path.GetDirectoryName(destFilePath);
                         pcWorkItem.FileName = Path.GetFileName(destFilePath);
-                        if (destFolder != null)
+                        if (destFolder != null && destFolder.WorkItems.Count > 0)
                         {
                             lock (destFolder.workItemSync)
                             {
