@@ -301,7 +301,18 @@ namespace DSSSuite.Tests.DictationModule
 		/// <summary>The files the list shows for the folder, as the window holds them (not read again).</summary>
 		public string[] Listed(string type)
 		{
-			SelectFolder(type);
+			// in one call on the window's thread: nothing queued runs between the choice and the reading
+			return Ui(() => { SelectFolder(type); return Rows(); });
+		}
+
+		/// <summary>The files the list shows for the recorder's folder (0: its first), as the window holds them.</summary>
+		public string[] ListedOnRecorder(int folder)
+		{
+			return Ui(() => { Work.DeviceTreeObj.Tree.SelectedNode = Work.DeviceTreeObj.Tree.TopNode.Nodes[folder]; return Rows(); });
+		}
+
+		string[] Rows()
+		{
 			return Ui(() => Work.GetCurrentContentListPaneView().Rows.Cast<DataGridViewRow>().Select(r => r.Tag as DSS.DictationLib.DictationReference)
 				.Where(d => d != null).Select(d => d.FileName).ToArray());
 		}

@@ -70,6 +70,52 @@ namespace DSSSuite.Tests.DictationModule
 			File.Delete(Path.Combine(onRecorder, names[1]));
 		}
 
+		/// <summary>A PC folder clicked right after a recorder folder is listed, and Delete there deletes the PC file (the recorder's list stayed).</summary>
+		[Fact]
+		public void PcFolderAfterRecorderFolder_IsListedAndDeleteDeletesThePcFile()
+		{
+			string name = Record();
+			ConnectTheRecorder();
+			run.SelectFolder("FolderB");
+			run.ListedOnRecorder(1);
+			Assert.Contains(name, run.Listed("FolderA"));
+			run.Select("FolderA", name);
+			run.Click("deleteMenuItem_Click");
+			Assert.True(Wait(() => !run.Files("FolderA").Contains(name)), string.Join(",", run.Files("FolderA")));
+		}
+
+		/// <summary>Upload of two into a recorder folder not listed before lists all its files (only the two uploaded were listed).</summary>
+		[Fact]
+		public void UploadTwo_IntoAnUnlistedRecorderFolder_ListsAllItsFiles()
+		{
+			string[] names = { "UPB0001.DSS", "UPB0002.DSS" };
+			string recorded = Path.Combine(run.FolderPath("FolderA"), Record()), onRecorder = Path.Combine(Recorder, "DSS_FLDB");
+			foreach (string name in names) File.Copy(recorded, Path.Combine(run.FolderPath("FolderA"), name));
+			File.Copy(recorded, Path.Combine(onRecorder, "OLD0001.DSS"));
+			ConnectTheRecorder();
+			run.Select("FolderA", names);
+			run.ChooseFolder("FolderB");
+			run.Click("uploadSelectedFilesMenuItem_Click");
+			Assert.True(Wait(() => names.All(n => File.Exists(Path.Combine(onRecorder, n)))), string.Join(",", Directory.GetFiles(onRecorder)));
+			Assert.True(Wait(() => names.Concat(new[] { "OLD0001.DSS" }).All(run.ListedOnRecorder(1).Contains)), string.Join(",", run.ListedOnRecorder(1)));
+			// the next tests find a PC folder chosen anew
+			run.SelectFolder("FolderB");
+		}
+
+		/// <summary>Upload asks for the recorder's folder (it took the first) and puts the file into the one chosen.</summary>
+		[Fact]
+		public void Upload_AsksForTheRecorderFolder()
+		{
+			string name = "UPC0001.DSS";
+			File.Copy(Path.Combine(run.FolderPath("FolderA"), Record()), Path.Combine(run.FolderPath("FolderA"), name));
+			ConnectTheRecorder();
+			run.Select("FolderA", name);
+			run.ChooseFolder(null);
+			run.Click("uploadSelectedFilesMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("DSS_FLDB"));
+			Assert.True(Wait(() => File.Exists(Path.Combine(Recorder, "DSS_FLDB", name))), string.Join(",", Directory.GetFiles(Path.Combine(Recorder, "DSS_FLDB"))));
+		}
+
 		[Fact]
 		public void ChangeDeviceMode_SwitchesTheRecorderOutOfStorageModeAndBack()
 		{

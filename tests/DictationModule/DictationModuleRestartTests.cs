@@ -100,6 +100,26 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.Equal(path, fixture.Run.FolderPath("FolderB"));
 		}
 
+		/// <summary>Folder Settings (titled without '&') moves Folder B to another folder; after a restart B is there and lists its dictation (the move was never saved).</summary>
+		[Fact]
+		public void FolderSettingsMove_IsKeptAtTheNextStart()
+		{
+			WindowRunner run = fixture.Run;
+			string moved = Path.Combine(fixture.Root, "movedB");
+			Directory.CreateDirectory(moved);
+			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderB"), "oscar.wav");
+			Assert.True(Wait(() => run.Listed("FolderB").Contains("oscar.wav")));
+			run.Click("folderSettingsMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog(moved));
+			Assert.True(Wait(() => run.FolderPath("FolderB") == moved), run.FolderPath("FolderB"));
+			fixture.Restart();
+			run = fixture.Run;
+			Assert.Equal(moved, run.FolderPath("FolderB"));
+			Assert.True(Wait(() => run.Listed("FolderB").Contains("oscar.wav")), string.Join(",", run.Listed("FolderB")));
+			run.Click("folderSettingsMenuItem_Click");
+			Assert.StartsWith("Folder Settings|", run.CloseDialog());
+		}
+
 		/// <summary>View > Information Window, left shown, is shown again at the next start (it was saved, never restored).</summary>
 		[Fact]
 		public void InformationWindow_IsShownAgainAtTheNextStart()

@@ -118,6 +118,7 @@ namespace DSS.GUIControlLib
 				this.deviceTreeSelected = false;
 				this.dictationTree_ChangeFolder();
 			};
+			this.dictationTree.Tree.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { ListChosenNode(e, this.dictationTree.Tree, false); };
 			this.dictationTree.Tree.AfterSelect += delegate(object sender, TreeViewEventArgs e)
 			{
 				if (this.afterSelectEvent != null)
@@ -130,6 +131,7 @@ namespace DSS.GUIControlLib
 				this.deviceTreeSelected = true;
 				this.dictationTree_ChangeFolder();
 			};
+			this.deviceTree.Tree.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { ListChosenNode(e, this.deviceTree.Tree, true); };
 			this.contentsList.CurrentView.CellClick += delegate(object sender, DataGridViewCellEventArgs e)
 			{
 				if (this.cellClickEvent != null)
@@ -450,6 +452,16 @@ namespace DSS.GUIControlLib
 		{
 			this.information.ShowDictation(SelectedDictation);
 			this.information.InformationList.SetDictations(SelectedDictations);
+		}
+
+		/// <summary>選んだままのフォルダをクリックしたとき(AfterSelect は来ない)も、もう一方のツリーのあとならその一覧に戻す。</summary>
+		private void ListChosenNode(TreeNodeMouseClickEventArgs e, TreeView tree, bool device)
+		{
+			if (e.Button == MouseButtons.Left && this.deviceTreeSelected != device && e.Node == tree.SelectedNode)
+			{
+				this.deviceTreeSelected = device;
+				this.dictationTree_ChangeFolder();
+			}
 		}
 
 		private void dictationTree_ChangeFolder()
