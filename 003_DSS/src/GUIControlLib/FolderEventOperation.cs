@@ -82,7 +82,7 @@ namespace DSS.GUIControlLib
 			CheckBox notification = NotificationBox(this.TreeFolder);
 			if (this.TreeFolder.TargetPath != null)
 			{
-				string path = Ask(DSS.GUIResourceLib.Glossary.GetString(1083), this.TreeFolder.TargetPath.PathIs, notification);
+				string path = Ask(DSS.GUIResourceLib.Glossary.GetStringReplace(1083), this.TreeFolder.TargetPath.PathIs, notification);
 				if (path == null) return;
 				this.TreeFolder.TargetPath.PathIs = path;
 			}
