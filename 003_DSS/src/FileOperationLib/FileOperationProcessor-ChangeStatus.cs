@@ -91,7 +91,7 @@ namespace DSS.FileOperationLib
                         folder.ChangeItem(preDictationRef, Folder.EventType.Innner);
                         SyncNotify notify = new SyncNotify();
                         notify.ChangedItemNotice();
-                        return ResultCode.MAINCOMMAND_FAIL_WHEN_STATUS_IS_EDIT;
+                        return ResultCode.CANCELED;
                     }
                     else
                     {
@@ -110,7 +110,7 @@ namespace DSS.FileOperationLib
                     string strMessage1 = string.Format(ResourceString, dictationRef.FileName, dictationRef.TypistID);
                     if (System.Windows.Forms.MessageBox.Show(strMessage1, Glossary.GetString(2784), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation) == DialogResult.No)
                     {
-                        return ResultCode.MAINCOMMAND_FAIL_WHEN_STATUS_IS_EDIT;
+                        return ResultCode.CANCELED;
                     }
                 }
 

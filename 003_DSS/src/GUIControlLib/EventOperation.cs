@@ -66,25 +66,83 @@ namespace DSS.GUIControlLib
 			get { return this.workArea.ParentFormMain ?? (IWin32Window)this.workArea; }
 		}
 
-		/// <summary>非同期のファイル操作が終わったら一覧を読み直す。</summary>
+		/// <summary>非同期のファイル操作が終わったら、失敗したファイルがあれば知らせ(どの操作グループにも繋がるので、ファイルの操作から一度だけ)、一覧を読み直す。</summary>
 		public void ComandSpecEvent(object sender, AsyncCommandCompletedEventArgs e)
 		{
 			if (this.workArea.IsHandleCreated && this.workArea.InvokeRequired)
 			{
-				this.workArea.BeginInvoke(new MethodInvoker(this.workArea.RefreshList));
+				this.workArea.BeginInvoke(new AsyncCommandCompletedEventHandler(this.ComandSpecEvent), sender, e);
 			}
 			else
 			{
+				if (e != null && this == this.workArea.FileEvent && (e.ErrorDictaions != null || e.ErrorDocuments != null))
+				{
+					ShowErrors(e.ResultCode, e.ErrorDictaions, e.ErrorDocuments);
+				}
 				this.workArea.RefreshList();
 			}
 		}
 
-		/// <summary>失敗した結果を記録し、一覧を読み直す。成功なら true。</summary>
-		protected bool Done(ResultCode result, string operation)
+		/// <summary>いまの操作の失敗をもう知らせたか(同期エラーの通知から、その操作が終わるまで)。</summary>
+		private static bool errorShown;
+
+		/// <summary>
+		/// 失敗した結果を記録し、一覧を読み直す。成功なら true。失敗は、同期エラーの通知で知らせていなければ
+		/// 結果を target(失敗したファイル・フォルダの名前)と共に知らせる(利用者の取り消しは失敗ではない)。
+		/// </summary>
+		protected bool Done(ResultCode result, string operation, string target = null)
 		{
 			Log.Output(result == ResultCode.Sucess ? Log.LogType.INFO : Log.LogType.WARNING, GetType().Name, operation, result.ToString());
+			if (result != ResultCode.Sucess && result != ResultCode.CANCELED && !errorShown)
+			{
+				ShowError(target == null ? result.ToString() : target + ": " + result);
+			}
 			this.workArea.RefreshList();
 			return result == ResultCode.Sucess;
+		}
+
+		/// <summary>失敗したファイルごとに理由を一行で知らせる(状態で断られたなら用語集 3057、ほかは結果)。</summary>
+		protected void ShowErrors(ResultCode result, List<ERROR_DICTATION> dictations, List<ERROR_DOCUMENT> documents)
+		{
+			List<string> lines = new List<string>();
+			foreach (ERROR_DICTATION d in dictations ?? new List<ERROR_DICTATION>()) lines.Add(Reason(d.code, d.dictation));
+			foreach (ERROR_DOCUMENT d in documents ?? new List<ERROR_DOCUMENT>()) lines.Add(Reason(d.code, d.document));
+			ShowError(lines.Count == 0 ? result.ToString() : string.Join("\n", lines.ToArray()));
+		}
+
+		private static string Reason(ResultCode code, WorkItemProperties item)
+		{
+			return IsStatusRefusal(code)
+				? string.Format(Glossary.GetString(3057), item.FileName, DSS.CommonGUILib.ChangeStatusCommonDialog.GetStatusText(item.DictationStatus))
+				: item.FileName + ": " + code;
+		}
+
+		private static bool IsStatusRefusal(ResultCode code)
+		{
+			switch (code)
+			{
+				case ResultCode.AlreadyUsedFailure:
+				case ResultCode.TranscriptionProcessByOtherUserFailure:
+				case ResultCode.TranscriptionResumableByOtherUserFailure:
+				case ResultCode.TranscriptionFinishedByOtherUserFailure:
+				case ResultCode.RecognitionProcessByOtherUserFailure:
+				case ResultCode.RecognitionResumableByOtherUserFailure:
+				case ResultCode.RecognitionFinishedByOtherUserFailure:
+				case ResultCode.RecognitionResultReceiveUndoneByOtherUserFailure:
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>失敗を一度知らせる。この操作の Done は重ねて知らせない(操作の後で知らせた印を消す)。</summary>
+		private void ShowError(string text)
+		{
+			MessageBox.Show(this.Owner, text, Glossary.GetString(9105), MessageBoxButtons.OK, MessageBoxIcon.Error);
+			errorShown = true;
+			if (this.workArea.IsHandleCreated)
+			{
+				this.workArea.BeginInvoke(new MethodInvoker(delegate { errorShown = false; }));
+			}
 		}
 
 		/// <summary>PC のフォルダを一つ選ばせる(取り消しなら null)。</summary>

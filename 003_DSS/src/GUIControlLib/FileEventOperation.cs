@@ -383,10 +383,14 @@ namespace DSS.GUIControlLib
 		public bool ExitCheck() { return true; }
 		#endregion
 
-		/// <summary>同期のファイル操作が失敗したとき、失敗したファイルを知らせる。</summary>
+		/// <summary>同期のファイル操作が失敗したとき、失敗したファイルとその理由を知らせる。</summary>
 		public void SyncComandErrorEvent(object sender, SyncCommandErrorEventArgs e)
 		{
 			Log.Output(Log.LogType.WARNING, "FileEventOperation", "SyncComandErrorEvent", e == null ? string.Empty : e.ToString());
+			if (e != null)
+			{
+				ShowErrors(e.ResultCode, e.ErrorDictaions, e.ErrorDocuments);
+			}
 			this.workArea.RefreshList();
 		}
 

@@ -83,7 +83,7 @@ namespace DSS.GUIControlLib
 				this.TreeFolder.TargetPath.PathIs = path;
 			}
 			CommandSpecification spec;
-			Done(this.FileOp.ChangeFolderPath(this.TreeFolder, true, out spec), "FolderSettings");
+			Done(this.FileOp.ChangeFolderPath(this.TreeFolder, true, out spec), "FolderSettings", DictationTreeView.NameOf(this.TreeFolder));
 			this.workArea.RefreshFolders();
 		}
 
