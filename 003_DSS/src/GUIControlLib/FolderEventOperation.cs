@@ -87,11 +87,11 @@ namespace DSS.GUIControlLib
 				this.TreeFolder.TargetPath.PathIs = path;
 			}
 			CommandSpecification spec;
-			Done(this.FileOp.ChangeFolderPath(this.TreeFolder, true, out spec), "FolderSettings");
+			Done(this.FileOp.ChangeFolderPath(this.TreeFolder, true, out spec), "FolderSettings", DictationTreeView.NameOf(this.TreeFolder));
 			if (notification != null && notification.Checked != this.TreeFolder.Notification.Enabled)
 			{
 				this.TreeFolder.Notification.Enabled = notification.Checked;
-				Done(this.FileOp.UpdateFolderAttributes(this.TreeFolder), "FolderSettings");
+				Done(this.FileOp.UpdateFolderAttributes(this.TreeFolder), "FolderSettings", DictationTreeView.NameOf(this.TreeFolder));
 			}
 			this.workArea.RefreshFolders();
 		}
