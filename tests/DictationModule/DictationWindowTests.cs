@@ -281,10 +281,11 @@ namespace DSSSuite.Tests.DictationModule
 			});
 		}
 
-		/// <summary>The saved preference files of the module's profile under the test's root.</summary>
+		/// <summary>The saved preference files of the module's profile under the test's root ("" while the module is writing one).</summary>
 		public string SavedPreference(string root)
 		{
-			return string.Concat(Directory.GetFiles(root, "*Preference.xml", SearchOption.AllDirectories).Select(File.ReadAllText));
+			try { return string.Concat(Directory.GetFiles(root, "*Preference.xml", SearchOption.AllDirectories).Select(File.ReadAllText)); }
+			catch (IOException) { return ""; }
 		}
 
 		public string ColumnVisibleAfterRefresh(int column)
