@@ -139,6 +139,37 @@ namespace DSSSuite.Tests.DictationModule
 			}
 		}
 
+		/// <summary>Split writes and Convert offers the format entered in Tools > Options after a recording (they kept the one of the player's last recording).</summary>
+		[Fact]
+		public void SplitAndConvert_AfterARecording_TakeTheFormatOfTheOptions()
+		{
+			string name = module.Record();
+			string stem = Path.GetFileNameWithoutExtension(name);
+			Func<string, int> rate = f => BitConverter.ToInt32(File.ReadAllBytes(PathOf(f)), 24);
+			run.Click("optionsMenuItem_Click");
+			Assert.Equal("OK", run.EditSetting("uiAudioFormat", (uint)OptionManagement.AudioFormat.PCM1600kHz16bitMono));
+			try
+			{
+				run.Select("FolderA", name);
+				run.SplitAt(500);
+				run.Click("splitMenuItem_Click");
+				Assert.True(Wait(() => run.Files("FolderA").Count(f => f.StartsWith(stem + "_")) == 2), string.Join(",", run.Files("FolderA")));
+				Assert.All(run.Files("FolderA").Where(f => f.StartsWith(stem + "_")), f => Assert.Equal(16000, rate(f)));
+				string[] before = run.Files("FolderA");
+				run.Select("FolderA", name);
+				run.Click("ConvertDictationMenuItem_Click");
+				Assert.Equal("OK", run.AnswerDialog());
+				string made = null;
+				Assert.True(Wait(() => (made = run.Files("FolderA").Except(before).FirstOrDefault()) != null), string.Join(",", run.Files("FolderA")));
+				Assert.True(Wait(() => rate(made) == 16000), made);
+			}
+			finally
+			{
+				run.Click("optionsMenuItem_Click");
+				run.EditSetting("uiAudioFormat", (uint)OptionManagement.AudioFormat.PCM800kHz16bitMono);
+			}
+		}
+
 		/// <summary>A new recording is listed with its length and creation date (the engine wrote neither).</summary>
 		[Fact]
 		public void NewDictation_IsListedWithItsLengthAndDate()
@@ -293,6 +324,32 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.True(DictationModuleTests.Wait(() => run.Files("FolderA").Count(f => f.StartsWith(stem + "_")) == 2), string.Join(",", run.Files("FolderA")));
 			run = fixture.Restart();
 			Assert.Equal(2, run.Listed("FolderA").Count(f => f.StartsWith(stem + "_")));
+		}
+
+		/// <summary>An edited and saved dictation's instruction comment stays out of the list, then and at the next start (it was listed as a dictation of its own).</summary>
+		[Fact]
+		public void EditDictation_Saved_ItsInstructionCommentIsNotListed()
+		{
+			WindowRunner run = fixture.Run;
+			string stem = "ICE" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), stem + ".wav");
+			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), stem + "_i.wav");
+			run.Select("FolderA", stem + ".wav");
+			run.Click("EditDictationMenuItem_Click");
+			Assert.True(DictationModuleTests.Wait(() => run.State().StartsWith("player=Stop")), run.State());
+			run.Click("switchToPlaybackControlWindowMenuItem_Click");
+			Assert.True(DictationModuleTests.Wait(() => run.Value("Visible") == "False"), "no playback control window");
+			run.PressPanel("recButton");
+			Assert.True(run.WaitFor("Recording"), run.State());
+			Thread.Sleep(1000);
+			run.PressPanel("stopButton");
+			Assert.True(run.WaitFor("NotRecording"), run.State());
+			Assert.True(run.CloseForm("PlaybackControlWindow"));
+			run.Click("refreshMenuItem_Click");
+			Thread.Sleep(2000);
+			Assert.DoesNotContain(stem + "_i.wav", run.Listed("FolderA"));
+			run = fixture.Restart();
+			Assert.DoesNotContain(stem + "_i.wav", run.Listed("FolderA"));
 		}
 	}
 

@@ -642,6 +642,8 @@ namespace DSS.FileOperationLib
 
 					if (fileSysInfos != null && fileSysInfos.Length > 0)
 					{
+						// 名前順に読み、本体をその指示用コメント(*_i)より先に登録する(ディレクトリの並びは名前順とは限らない)
+						Array.Sort(fileSysInfos, (a, b) => string.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase));
 						lock (PCFolderRootSync)
 						{
 							// コメントファイル(*.wav)の処理のために使用。

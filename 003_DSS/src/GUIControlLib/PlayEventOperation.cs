@@ -96,8 +96,9 @@ namespace DSS.GUIControlLib
 					OnStateChanged();
 				};
 				this.player.UpdateInstructionCommentPlay += delegate { this.playButtonEventOperation.RaiseInstructionCommentPlay(); };
-				TakeRecordingFormat(this.player);
 			}
+			// Options で変えた形式を、新規録音・分割・結合・変換が読む前に取り込む
+			TakeRecordingFormat(this.player);
 			return this.player;
 		}
 
@@ -134,7 +135,6 @@ namespace DSS.GUIControlLib
 		{
 			Player p = GetPlayer();
 			CloseCurrent();
-			TakeRecordingFormat(p);
 			ResultCode result = p.NewDictation(folder, null);
 			if (result == ResultCode.Success)
 			{
