@@ -935,6 +935,7 @@ namespace DSS.App.TranscriptionModule
             // 
             // playbackControlPanel
             // 
+            this._tspiControlPanel.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this._tspiControlPanel.Name = "_tspiControlPanel";
             this._tspiControlPanel.Overflow = System.Windows.Forms.ToolStripItemOverflow.Never;
             this.playbackControlPanel.CanOverflow = false;

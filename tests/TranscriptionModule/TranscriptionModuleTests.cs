@@ -85,6 +85,13 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Assert.Contains("list=True", shown);
 		}
 
+		/// <summary>The first start with the shipped options shows the playback bar beside the toolbars (it lay hidden under the panes).</summary>
+		[Fact]
+		public void FirstStart_ShowsThePlaybackBar()
+		{
+			Assert.Contains("playbackBar=shown", run.Describe());
+		}
+
 		[Fact]
 		public void StartAudioCapture_RecordsIntoTheFolder_AndASecondClickSaves()
 		{
@@ -535,8 +542,11 @@ namespace DSSSuite.Tests.TranscriptionModule
 			{
 				var menu = (MenuStrip)Field("menuStrip1");
 				var bars = (ToolStripPanel)Field("toolStripPanel1");
+				var bar = (ToolStrip)Field("playbackControlPanel");
 				return "menus=" + string.Join(",", menu.Items.Cast<ToolStripItem>().Select(i => i.Text.Replace("&", "")))
 					+ " toolbars=" + string.Join(",", bars.Controls.Cast<Control>().Select(c => c.Name))
+					// shown: visible within the toolbar area and over no other toolbar
+					+ " playbackBar=" + (bar.Visible && bar.Bottom <= bars.Height && !bars.Controls.Cast<Control>().Any(c => c != bar && c.Visible && c.Bounds.IntersectsWith(bar.Bounds)) ? "shown" : "hidden")
 					+ " title=" + window.Text
 					+ " list=" + (Work.GetCurrentContentListPaneView() != null && Work.GetCurrentContentListPaneView().Visible);
 			});
