@@ -101,12 +101,13 @@ namespace DSS.GUIControlLib
 			return result == ResultCode.Sucess;
 		}
 
-		/// <summary>失敗したファイルごとに理由を一行で知らせる(状態で断られたなら用語集 3057、ほかは結果)。</summary>
+		/// <summary>失敗したファイルごとに理由を一行で知らせる(状態で断られたなら用語集 3057、ほかは結果。利用者の取り消しは知らせない)。</summary>
 		protected void ShowErrors(ResultCode result, List<ERROR_DICTATION> dictations, List<ERROR_DOCUMENT> documents)
 		{
 			List<string> lines = new List<string>();
-			foreach (ERROR_DICTATION d in dictations ?? new List<ERROR_DICTATION>()) lines.Add(Reason(d.code, d.dictation));
-			foreach (ERROR_DOCUMENT d in documents ?? new List<ERROR_DOCUMENT>()) lines.Add(Reason(d.code, d.document));
+			foreach (ERROR_DICTATION d in dictations ?? new List<ERROR_DICTATION>()) if (d.code != ResultCode.CANCELED) lines.Add(Reason(d.code, d.dictation));
+			foreach (ERROR_DOCUMENT d in documents ?? new List<ERROR_DOCUMENT>()) if (d.code != ResultCode.CANCELED) lines.Add(Reason(d.code, d.document));
+			if (lines.Count == 0 && (result == ResultCode.Sucess || result == ResultCode.CANCELED)) return;
 			ShowError(lines.Count == 0 ? result.ToString() : string.Join("\n", lines.ToArray()));
 		}
 
