@@ -125,12 +125,21 @@ namespace DSSSuite.Tests.DictationModule
 		[Fact]
 		public void NewDictation_TakesTheRecordingFormatOfTheOptions()
 		{
-			Assert.Equal(8000, BitConverter.ToInt32(File.ReadAllBytes(PathOf(module.Record())), 24));
+			Assert.Equal(8000, SampleRate(module.Record()));
+			WithOptionsFormat16k(() => Assert.Equal(16000, SampleRate(module.Record())));
+		}
+
+		/// <summary>The sample rate in the WAV header of a file of Folder A.</summary>
+		int SampleRate(string name) { return BitConverter.ToInt32(File.ReadAllBytes(PathOf(name)), 24); }
+
+		/// <summary>Runs the test with PCM 16 kHz entered in Tools > Options, then enters the shipped PCM 8 kHz again.</summary>
+		void WithOptionsFormat16k(Action test)
+		{
 			run.Click("optionsMenuItem_Click");
 			Assert.Equal("OK", run.EditSetting("uiAudioFormat", (uint)OptionManagement.AudioFormat.PCM1600kHz16bitMono));
 			try
 			{
-				Assert.Equal(16000, BitConverter.ToInt32(File.ReadAllBytes(PathOf(module.Record())), 24));
+				test();
 			}
 			finally
 			{
@@ -145,29 +154,21 @@ namespace DSSSuite.Tests.DictationModule
 		{
 			string name = module.Record();
 			string stem = Path.GetFileNameWithoutExtension(name);
-			Func<string, int> rate = f => BitConverter.ToInt32(File.ReadAllBytes(PathOf(f)), 24);
-			run.Click("optionsMenuItem_Click");
-			Assert.Equal("OK", run.EditSetting("uiAudioFormat", (uint)OptionManagement.AudioFormat.PCM1600kHz16bitMono));
-			try
+			WithOptionsFormat16k(() =>
 			{
 				run.Select("FolderA", name);
 				run.SplitAt(500);
 				run.Click("splitMenuItem_Click");
 				Assert.True(Wait(() => run.Files("FolderA").Count(f => f.StartsWith(stem + "_")) == 2), string.Join(",", run.Files("FolderA")));
-				Assert.All(run.Files("FolderA").Where(f => f.StartsWith(stem + "_")), f => Assert.Equal(16000, rate(f)));
+				Assert.All(run.Files("FolderA").Where(f => f.StartsWith(stem + "_")), f => Assert.Equal(16000, SampleRate(f)));
 				string[] before = run.Files("FolderA");
 				run.Select("FolderA", name);
 				run.Click("ConvertDictationMenuItem_Click");
 				Assert.Equal("OK", run.AnswerDialog());
 				string made = null;
 				Assert.True(Wait(() => (made = run.Files("FolderA").Except(before).FirstOrDefault()) != null), string.Join(",", run.Files("FolderA")));
-				Assert.True(Wait(() => rate(made) == 16000), made);
-			}
-			finally
-			{
-				run.Click("optionsMenuItem_Click");
-				run.EditSetting("uiAudioFormat", (uint)OptionManagement.AudioFormat.PCM800kHz16bitMono);
-			}
+				Assert.True(Wait(() => SampleRate(made) == 16000), made);
+			});
 		}
 
 		/// <summary>A new recording is listed with its length and creation date (the engine wrote neither).</summary>
