@@ -244,8 +244,8 @@ namespace DSS.App.TranscriptionModule
             for (uint counter = 0; counter < this.StandardToolbar.Items.Count; ++counter)
             {
                 // Items with empty text, such as separators, take part in no match but still take
-                // up a position.
-                if (this.StandardToolbar.Items[(int)counter].Text != "")
+                // up a position. Buttons that RestoreToolBar hid are read as not shown.
+                if (this.StandardToolbar.Items[(int)counter].Text != "" && this.StandardToolbar.Items[(int)counter].Available)
                 {
                     int i = 0;
                     // When no menu entry has the same text, i ends equal to the menu's item count,
@@ -376,9 +376,10 @@ namespace DSS.App.TranscriptionModule
             // and not positions among buttons.
             for (uint counter = 0; counter < editToolbar.Items.Count; ++counter)
             {
-                // Only ToolStripButton items are matched. Any other item type is ignored here.
+                // Only ToolStripButton items are matched. Any other item type, and a button that
+                // RestoreToolBar hid, is ignored here.
                 ToolStripButton item = editToolbar.Items[(int)counter] as ToolStripButton;
-                if (item == null)
+                if (item == null || !item.Available)
                 {
                     continue;
                 }
@@ -434,10 +435,11 @@ namespace DSS.App.TranscriptionModule
             optionMainData.clsTbEmailFtp.uiSubmitFtp = 0u;
             optionMainData.clsTbEmailFtp.uiSendAndReceive = 0u;
             // Unlike the other readers, this one does not filter items by type or by empty text.
-            // Any item whose text equals a menu entry's text is counted, and the order is its
-            // index in Items.
+            // Any shown item whose text equals a menu entry's text is counted, and the order is
+            // its index in Items.
             for (uint counter = 0; counter < this.MailToolbar.Items.Count; ++counter)
             {
+                if (!this.MailToolbar.Items[(int)counter].Available) continue;
                 int i = 0;
                 for (i = 0; i < this.emailFtpContextMenuStrip.Items.Count; i++)
                 {

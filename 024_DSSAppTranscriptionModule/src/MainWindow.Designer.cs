@@ -938,6 +938,7 @@ namespace DSS.App.TranscriptionModule
             this._tspiControlPanel.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this._tspiControlPanel.Name = "_tspiControlPanel";
             this._tspiControlPanel.Overflow = System.Windows.Forms.ToolStripItemOverflow.Never;
+            this._tspiControlPanel.Size = new System.Drawing.Size(560, 30);
             this.playbackControlPanel.CanOverflow = false;
             this.playbackControlPanel.Dock = System.Windows.Forms.DockStyle.None;
             this.playbackControlPanel.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -945,6 +946,7 @@ namespace DSS.App.TranscriptionModule
             this.playbackControlPanel.Location = new System.Drawing.Point(3, 29);
             this.playbackControlPanel.Name = "playbackControlPanel";
             this.playbackControlPanel.Padding = new System.Windows.Forms.Padding(0, 3, 1, 0);
+            this.playbackControlPanel.Size = new System.Drawing.Size(572, 36);
             // 
             // toolStripPanel1 (the toolbars and the playback bar)
             // 

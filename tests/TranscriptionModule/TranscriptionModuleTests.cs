@@ -18,9 +18,9 @@ namespace DSSSuite.Tests.TranscriptionModule
 	public sealed class TranscriptionWindowFixture : IDisposable
 	{
 		public readonly string Root = Path.Combine(Path.GetTempPath(), "dss-tm-" + Guid.NewGuid().ToString("N"));
-		readonly AppDomain domain;
+		AppDomain domain;
 		readonly string home = Environment.GetEnvironmentVariable("HOME");
-		public readonly TranscriptionRunner Run;
+		public TranscriptionRunner Run;
 
 		public TranscriptionWindowFixture()
 		{
@@ -29,9 +29,23 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
 			Environment.SetEnvironmentVariable("HOME", Path.Combine(Root, "home"));
+			Start();
+		}
+
+		void Start()
+		{
 			domain = AppDomain.CreateDomain("TranscriptionModule", null, AppDomain.CurrentDomain.SetupInformation);
 			Run = (TranscriptionRunner)domain.CreateInstanceAndUnwrap(typeof(TranscriptionRunner).Assembly.FullName, typeof(TranscriptionRunner).FullName);
 			Run.Start(AppDomain.CurrentDomain.BaseDirectory, Root);
+		}
+
+		/// <summary>File > Exit, then the next start with the same profile.</summary>
+		public TranscriptionRunner Restart()
+		{
+			Run.Exit();
+			AppDomain.Unload(domain);
+			Start();
+			return Run;
 		}
 
 		public void Dispose()
@@ -549,6 +563,49 @@ namespace DSSSuite.Tests.TranscriptionModule
 					+ " playbackBar=" + (bar.Visible && bar.Bottom <= bars.Height && !bars.Controls.Cast<Control>().Any(c => c != bar && c.Visible && c.Bounds.IntersectsWith(bar.Bounds)) ? "shown" : "hidden")
 					+ " title=" + window.Text
 					+ " list=" + (Work.GetCurrentContentListPaneView() != null && Work.GetCurrentContentListPaneView().Visible);
+			});
+		}
+	}
+	/// <summary>The transcription module's toolbars at its first start and at the next, after File > Exit.</summary>
+	[Collection("TranscriptionWindow")]
+	public class TranscriptionToolbarTests
+	{
+		readonly TranscriptionWindowFixture fixture;
+
+		public TranscriptionToolbarTests(TranscriptionWindowFixture fixture) { this.fixture = fixture; }
+
+		/// <summary>
+		/// Each toolbar shows whole and over no other, and the playback bar holds its buttons whole, at the first start and
+		/// after File > Exit (the e-mail toolbar lay over the standard toolbar, which came back with its hidden buttons;
+		/// the bar's buttons were cut to 19 px).
+		/// </summary>
+		[Fact]
+		public void Toolbars_AreWholeAtTheFirstAndTheNextStart()
+		{
+			Assert.Equal("whole", fixture.Run.Toolbars());
+			Assert.Equal("whole", fixture.Restart().Toolbars());
+		}
+	}
+
+	public partial class TranscriptionRunner
+	{
+		/// <summary>File > Exit; waits until the window's thread has ended.</summary>
+		public void Exit()
+		{
+			Click("exitMenuItem_Click");
+			ui.Join(30000);
+		}
+
+		/// <summary>"whole", or the toolbars that lie over another and the playback bar's controls that are cut.</summary>
+		public string Toolbars()
+		{
+			return Ui(() =>
+			{
+				var bars = ((ToolStripPanel)Field("toolStripPanel1")).Controls.Cast<Control>().Where(c => c.Visible).ToList();
+				Control panel = ((ToolStripControlHost)((ToolStrip)Field("playbackControlPanel")).Items[0]).Control;
+				var faults = bars.Where(a => bars.Any(b => b != a && b.Bounds.IntersectsWith(a.Bounds))).Select(c => c.Name)
+					.Concat(All(panel).Where(c => c.Visible && c.Bottom > c.Parent.Height).Select(c => "cut " + c.Name)).ToList();
+				return faults.Count == 0 ? "whole" : string.Join(",", faults);
 			});
 		}
 	}

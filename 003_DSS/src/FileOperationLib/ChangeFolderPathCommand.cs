@@ -197,6 +197,7 @@ namespace DSS.FileOperationLib
                 // allFileCount is shared across all targets, so the bar covers the whole job
                 // rather than each folder.
                 copyCallback = new CopyCallback(allFileCount, null);
+                commandResult = ResultCode.Success;
                 foreach (FolderReference target in targetFolders)
                 {
                     if (afterOptionSetting)
@@ -207,10 +208,11 @@ namespace DSS.FileOperationLib
                     }
                     else
                     {
-                        FileOperation.Instance.Processor.ChangeFolderPathForProperty(target, afterOptionSetting, movetFiles, copyCallback, out commandSpecific, false);
+                        // A failed result is kept, so the window's Done reports it.
+                        ResultCode result = FileOperation.Instance.Processor.ChangeFolderPathForProperty(target, afterOptionSetting, movetFiles, copyCallback, out commandSpecific, false);
+                        if (result != ResultCode.Success) commandResult = result;
                     }
                 }
-                commandResult = ResultCode.Success;
             }
             catch (Exception ex)
             {

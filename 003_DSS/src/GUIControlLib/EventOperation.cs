@@ -176,7 +176,7 @@ namespace DSS.GUIControlLib
 			return ((FolderItem)list.SelectedItem).Folder;
 		}
 
-		/// <summary>入力欄(上から順)と OK ボタンだけの固定枠の画面を出す(OK で閉じたら true)。</summary>
+		/// <summary>入力欄(上から順)と OK・キャンセルボタンの固定枠の画面を出す(OK で閉じたら true。キャンセル・Esc なら false)。</summary>
 		protected bool AskOk(string title, int width, int height, params Control[] fields)
 		{
 			using (Form dialog = new Form())
@@ -189,9 +189,16 @@ namespace DSS.GUIControlLib
 				ok.Text = "OK";
 				ok.Dock = DockStyle.Bottom;
 				ok.DialogResult = DialogResult.OK;
+				Button cancel = new Button();
+				cancel.Text = "Cancel";
+				cancel.Dock = DockStyle.Bottom;
+				cancel.DialogResult = DialogResult.Cancel;
+				dialog.Height += cancel.Height;
 				dialog.Controls.AddRange(fields);
 				dialog.Controls.Add(ok);
+				dialog.Controls.Add(cancel);
 				dialog.AcceptButton = ok;
+				dialog.CancelButton = cancel;
 				return dialog.ShowDialog(this.Owner) == DialogResult.OK;
 			}
 		}
