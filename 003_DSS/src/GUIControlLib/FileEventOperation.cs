@@ -38,7 +38,7 @@ namespace DSS.GUIControlLib
 
 		#region 新規口述
 		/// <summary>新規口述の保存先: 選んだ PC のフォルダ(フォルダ A-G・録音トレイ)、それ以外ならフォルダ A。</summary>
-		private FolderReference RecordingFolder()
+		internal FolderReference RecordingFolder()
 		{
 			FolderReference folder = this.workArea.DictationTreeObj.SelectedFolder;
 			if (folder != null && folder.TargetPath != null && (folder.FolderType == FolderType.RecordingTray

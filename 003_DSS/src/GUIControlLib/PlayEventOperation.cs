@@ -375,10 +375,10 @@ namespace DSS.GUIControlLib
 			MessageBox.Show(this.Owner, text.ToString(), DSS.GUIResourceLib.Glossary.GetString(2804));
 		}
 
-		/// <summary>口述指示コメントの再生と本文の再生を切り替える。</summary>
+		/// <summary>口述指示コメントの再生と本文の再生を切り替える(編集中ならコメントがなくても切り替え、コメントを録音できる)。</summary>
 		public void DictationInstructionCommentMode()
 		{
-			if (this.player != null && this.player.HasInstructionComment())
+			if (this.player != null && this.player.IsExecuteChangeInstructionCommentPlay())
 			{
 				this.player.ChangeInstructionCommentPlay(!this.player.IsInstructionCommentPlay());
 			}
@@ -415,7 +415,7 @@ namespace DSS.GUIControlLib
 		public bool InsertIndexMarkCheck() { return this.playButtonEventOperation.IsExecuteAddIndexMark(); }
 		public bool DeleteIndexMarkCheck() { return this.playButtonEventOperation.IsExecuteRemoveIndexMark(); }
 		public bool ViewAllIndexMarkCheck() { return Opened; }
-		public bool DictationInstructionCheck() { return Opened && this.player.HasInstructionComment(); }
+		public bool DictationInstructionCheck() { return Opened && this.player.IsExecuteChangeInstructionCommentPlay(); }
 		public bool IntroScanCheck() { return this.workArea.ContentsListsGridlines.CurrentView.Rows.Count > 0; }
 		public bool VolumeUpCheck() { return true; }
 		public bool VolumeDownCheck() { return true; }

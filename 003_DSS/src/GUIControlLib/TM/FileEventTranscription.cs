@@ -57,7 +57,7 @@ namespace DSS.GUIControlLib
 				&& workArea.SelectedDictations.Count == 1 && !workArea.PlayEvent.IsRecording;
 		}
 
-		/// <summary>録音取り込み: 止まっていれば今のフォルダへ録音を始め、録音中なら止めて保存する。</summary>
+		/// <summary>録音取り込み: 止まっていれば新規口述と同じフォルダへ録音を始め、録音中なら止めて保存する。</summary>
 		public static void StartAudioCapture(this FileEventOperation fileEvent)
 		{
 			WorkArea workArea = Owner(fileEvent);
@@ -67,14 +67,14 @@ namespace DSS.GUIControlLib
 			}
 			else if (fileEvent.StartAudioCaptureCheck())
 			{
-				workArea.PlayEvent.StartRecording(workArea.CurrentFolder);
+				workArea.PlayEvent.StartRecording(fileEvent.RecordingFolder());
 			}
 		}
 
 		public static bool StartAudioCaptureCheck(this FileEventOperation fileEvent)
 		{
 			WorkArea workArea = Owner(fileEvent);
-			return workArea != null && AppCoreModule.GetFileOperation() != null && workArea.CurrentFolder != null;
+			return workArea != null && AppCoreModule.GetFileOperation() != null && fileEvent.RecordingFolder() != null;
 		}
 	}
 }
