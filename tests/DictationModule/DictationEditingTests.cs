@@ -249,6 +249,29 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.Contains(made, run.Files("FolderA"));
 			Assert.DoesNotContain(run.Files("FolderA"), f => f.EndsWith(".dss", StringComparison.OrdinalIgnoreCase));
 		}
+
+		/// <summary>With the recorder on a volume of its own (a tmpfs, as the README sets it up), Move to folder and Delete of a dictation whose job data was edited take its .xml along (with the recorder on the profile's volume every PC folder was a recorder folder, and the .xml stayed).</summary>
+		[Fact]
+		public void MoveAndDelete_WithTheRecorderOnItsOwnVolume_LeaveNoXml()
+		{
+			string recorder = Path.Combine("/dev/shm", "dss-dm-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(recorder, "DSS_FLDA"));
+			run.ConnectRecorder(recorder);
+			Assert.True(run.WaitFor("Recorder"), run.State());
+			string name = module.Record(), xml = name + ".xml";
+			run.Select("FolderA", name);
+			run.Click("editJobDataMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("AUTHOR9"));
+			Assert.True(Wait(() => File.Exists(PathOf(xml))), "no .xml");
+			run.ChooseFolder("FolderF");
+			run.Click("moveToFolderMenuItem_Click");
+			Assert.True(Wait(() => File.Exists(Path.Combine(run.FolderPath("FolderF"), xml)) && !File.Exists(PathOf(xml))), string.Join(",", run.Files("FolderA")));
+			run.Select("FolderF", name);
+			run.Click("deleteMenuItem_Click");
+			Assert.True(Wait(() => !Directory.GetFiles(run.FolderPath("FolderF")).Any(f => Path.GetFileName(f).StartsWith(name))), string.Join(",", Directory.GetFiles(run.FolderPath("FolderF"))));
+			run.ConnectRecorder(null);
+			Directory.Delete(recorder, true);
+		}
 	}
 
 	public partial class WindowRunner
