@@ -240,11 +240,11 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.True(Wait(() => run.Author("FolderA", made) != null), made + " is not listed");
 			Assert.Equal(DssLicenseID.MINOZA, Header(PathOf(made)).LicenseID);
 
-			// the engine makes no DSS: its error ends the conversion; the window and the source stay, nothing is written
+			// the engine makes no DSS: its error ends the conversion and is shown; the window and the source stay, nothing is written
 			run.Select("FolderA", made);
 			run.Click("ConvertDictationMenuItem_Click");
 			Assert.Equal("OK", run.AnswerDialog("DSS63kbps8kHzMonoLP"));
-			Thread.Sleep(2000);
+			Assert.Contains("ERROR_CONTINUE", run.CloseDialog());
 			Assert.StartsWith("player=", run.State());
 			Assert.Contains(made, run.Files("FolderA"));
 			Assert.DoesNotContain(run.Files("FolderA"), f => f.EndsWith(".dss", StringComparison.OrdinalIgnoreCase));
