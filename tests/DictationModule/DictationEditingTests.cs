@@ -54,22 +54,14 @@ namespace DSSSuite.Tests.DictationModule
 			long before = new FileInfo(PathOf(name)).Length;
 			run.Select("FolderA", name);
 			string[] files = run.Files("FolderA");
-			run.Click("EditDictationMenuItem_Click");
-			Assert.True(Wait(() => run.State().StartsWith("player=Stop")), run.State());
-			// the recording buttons are on the playback control window's bar (the main window's bar hides them)
-			run.Click("switchToPlaybackControlWindowMenuItem_Click");
-			Assert.True(Wait(() => run.Value("Visible") == "False"), "no playback control window");
+			DictationModuleTests.EditInPlaybackControlWindow(run);
 			run.PressPanel("insertOverButton");
 			Assert.True(run.CloseForm("PlaybackControlWindow"));
 			Assert.True(Wait(() => run.Value("Visible") == "True"), "the main window did not come back");
 			run.Click("switchToPlaybackControlWindowMenuItem_Click");
 			Assert.True(Wait(() => run.Value("Visible") == "False"), "no playback control window");
 			Assert.True(run.InsertShown());
-			run.PressPanel("recButton");
-			Assert.True(run.WaitFor("Recording"), run.State());
-			Thread.Sleep(1000);
-			run.PressPanel("stopButton");
-			Assert.True(run.WaitFor("NotRecording"), run.State());
+			DictationModuleTests.RecordOnPanel(run, "recButton", "stopButton", 1000);
 			// a second of 8 kHz 16-bit audio is 16000 bytes
 			Assert.True(Wait(() => new FileInfo(PathOf(name)).Length > before + 8000), new FileInfo(PathOf(name)).Length + " <= " + before);
 			Assert.Equal(files.OrderBy(f => f), run.Files("FolderA").OrderBy(f => f));
@@ -83,16 +75,8 @@ namespace DSSSuite.Tests.DictationModule
 			string name = UpperCaseWave("VC");
 			run.Select("FolderA", name);
 			string[] files = run.Files("FolderA");
-			run.Click("EditDictationMenuItem_Click");
-			Assert.True(Wait(() => run.State().StartsWith("player=Stop")), run.State());
-			// the recording buttons are on the playback control window's bar (the main window's bar hides them)
-			run.Click("switchToPlaybackControlWindowMenuItem_Click");
-			Assert.True(Wait(() => run.Value("Visible") == "False"), "no playback control window");
-			run.PressPanel("recVerbalButton");
-			Assert.True(run.WaitFor("Recording"), run.State());
-			Thread.Sleep(800);
-			run.PressPanel("recVerbalButton");
-			Assert.True(run.WaitFor("NotRecording"), run.State());
+			DictationModuleTests.EditInPlaybackControlWindow(run);
+			DictationModuleTests.RecordOnPanel(run, "recVerbalButton", "recVerbalButton", 800);
 			Assert.True(run.CloseForm("PlaybackControlWindow"));
 			Assert.True(Wait(() =>
 			{
@@ -359,15 +343,8 @@ namespace DSSSuite.Tests.DictationModule
 			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), stem + ".wav");
 			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), stem + "_i.wav");
 			run.Select("FolderA", stem + ".wav");
-			run.Click("EditDictationMenuItem_Click");
-			Assert.True(DictationModuleTests.Wait(() => run.State().StartsWith("player=Stop")), run.State());
-			run.Click("switchToPlaybackControlWindowMenuItem_Click");
-			Assert.True(DictationModuleTests.Wait(() => run.Value("Visible") == "False"), "no playback control window");
-			run.PressPanel("recButton");
-			Assert.True(run.WaitFor("Recording"), run.State());
-			Thread.Sleep(1000);
-			run.PressPanel("stopButton");
-			Assert.True(run.WaitFor("NotRecording"), run.State());
+			DictationModuleTests.EditInPlaybackControlWindow(run);
+			DictationModuleTests.RecordOnPanel(run, "recButton", "stopButton", 1000);
 			Assert.True(run.CloseForm("PlaybackControlWindow"));
 			run.Click("refreshMenuItem_Click");
 			Thread.Sleep(2000);

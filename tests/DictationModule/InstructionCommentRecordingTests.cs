@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using Xunit;
 
 namespace DSSSuite.Tests.DictationModule
@@ -26,17 +25,10 @@ namespace DSSSuite.Tests.DictationModule
 			string stem = "NC" + Guid.NewGuid().ToString("N").Substring(0, 8);
 			DSSSuite.Tests.Transfer.TransferRunner.WriteWave(run.FolderPath("FolderA"), stem + ".wav");
 			run.Select("FolderA", stem + ".wav");
-			run.Click("EditDictationMenuItem_Click");
-			Assert.True(Wait(() => run.State().StartsWith("player=Stop")), run.State());
-			run.Click("switchToPlaybackControlWindowMenuItem_Click");
-			Assert.True(Wait(() => run.Value("Visible") == "False"), "no playback control window");
+			DictationModuleTests.EditInPlaybackControlWindow(run);
 			run.PressPanel("instructionCommentButton");
 			Assert.True(Wait(() => run.InstructionCommentPlay()), "not switched to the comment");
-			run.PressPanel("recButton");
-			Assert.True(run.WaitFor("Recording"), run.State());
-			Thread.Sleep(2000);
-			run.PressPanel("stopButton");
-			Assert.True(run.WaitFor("NotRecording"), run.State());
+			DictationModuleTests.RecordOnPanel(run, "recButton", "stopButton", 2000);
 			Assert.True(run.CloseForm("PlaybackControlWindow"));
 			run = fixture.Restart();
 			Assert.DoesNotContain(stem + "_i.wav", run.Listed("FolderA"));
