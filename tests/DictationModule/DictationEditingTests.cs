@@ -155,6 +155,42 @@ namespace DSSSuite.Tests.DictationModule
 			});
 		}
 
+		/// <summary>Split with the player at the dictation's end asks the position: both parts have a length, together the dictation's (the end was taken, and the second part was empty).</summary>
+		[Fact]
+		public void Split_WithThePlayerAtTheEnd_AsksThePosition()
+		{
+			string name = module.Record();
+			string stem = Path.GetFileNameWithoutExtension(name);
+			run.Select("FolderA", name);
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("Play") && run.WaitFor("NotPlay"), run.State());
+			run.SplitAt(500);
+			run.Click("splitMenuItem_Click");
+			Assert.True(Wait(() => run.Files("FolderA").Count(f => f.StartsWith(stem + "_")) == 2), string.Join(",", run.Files("FolderA")));
+			int[] lengths = run.Files("FolderA").Where(f => f.StartsWith(stem + "_")).Select(f => run.Length("FolderA", f)).ToArray();
+			Assert.All(lengths, l => Assert.True(l > 0));
+			Assert.Equal(run.Length("FolderA", name), lengths.Sum());
+		}
+
+		/// <summary>The playback control window of an edited dictation shows its whole time text (it took the main bar's width and cut the time).</summary>
+		[Fact]
+		public void PlaybackControlWindow_ShowsTheWholeTime()
+		{
+			run.Select("FolderA", UpperCaseWave("PT"));
+			DictationModuleTests.EditInPlaybackControlWindow(run);
+			Assert.True(run.TimeShown(), "the time is cut");
+			Assert.True(run.CloseForm("PlaybackControlWindow"));
+		}
+
+		/// <summary>Convert's dialog is titled without the menu text's & (it read "Co&nvert").</summary>
+		[Fact]
+		public void ConvertDictation_TitleHasNoAmpersand()
+		{
+			run.Select("FolderA", UpperCaseWave("CT"));
+			run.Click("ConvertDictationMenuItem_Click");
+			Assert.StartsWith("Convert|", run.CloseDialog());
+		}
+
 		/// <summary>A new recording is listed with its length and creation date (the engine wrote neither).</summary>
 		[Fact]
 		public void NewDictation_IsListedWithItsLengthAndDate()
@@ -265,6 +301,16 @@ namespace DSSSuite.Tests.DictationModule
 		{
 			window.BeginInvoke((MethodInvoker)(() =>
 				((Button)typeof(DSS.GUIControlLib.ControlPanel).GetField(button, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Work.PlayEvent.ControlPanel)).PerformClick()));
+		}
+
+		/// <summary>Whether the playback bar's time text lies whole within its window.</summary>
+		public bool TimeShown()
+		{
+			return Ui(() =>
+			{
+				var time = (Label)typeof(DSS.GUIControlLib.ControlPanel).GetField("time", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Work.PlayEvent.ControlPanel);
+				return time.Right <= time.FindForm().ClientSize.Width;
+			});
 		}
 
 		/// <summary>Whether the playback bar shows INS on.</summary>

@@ -118,6 +118,14 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Assert.True(Wait(() => run.Files().Except(before).Any()), run.State());
 		}
 
+		/// <summary>Closing the playback control window shows the main window again (it stayed hidden, and the module ran on with no window).</summary>
+		[Fact]
+		public void PlaybackControlWindow_Closed_ShowsTheMainWindow()
+		{
+			run.Click("switchToPlaybackControlWindowMenuItem_Click");
+			Assert.True(run.ClosePlaybackControlWindow(), "the main window did not come back");
+		}
+
 		[Fact]
 		public void PlayStop_PlaysTheSelectedDictation_AndStopsIt()
 		{
@@ -594,6 +602,12 @@ namespace DSSSuite.Tests.TranscriptionModule
 		{
 			Click("exitMenuItem_Click");
 			ui.Join(30000);
+		}
+
+		/// <summary>Closes the playback control window, as its close box does: whether the main window then shows.</summary>
+		public bool ClosePlaybackControlWindow()
+		{
+			return Ui(() => { Application.OpenForms.Cast<Form>().First(f => f.Name == "PlaybackControlWindow").Close(); return window.Visible; });
 		}
 
 		/// <summary>"whole", or the toolbars that lie over another and the playback bar's controls that are cut.</summary>

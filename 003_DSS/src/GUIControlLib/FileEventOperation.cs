@@ -127,7 +127,7 @@ namespace DSS.GUIControlLib
 				}
 			}
 			formats.SelectedIndex = values.IndexOf(current);
-			if (!AskOk(Glossary.GetString(1071), 320, 100, formats) || formats.SelectedIndex < 0)
+			if (!AskOk(Glossary.GetString(1071).Replace("&", string.Empty), 320, 100, formats) || formats.SelectedIndex < 0)
 			{
 				return OptionManagement.AudioFormat.None;
 			}
@@ -187,7 +187,7 @@ namespace DSS.GUIControlLib
 			DictationReference dictation = this.Selected[0];
 			PlayEventOperation play = this.workArea.PlayEvent;
 			int position;
-			if (play.Player != null && string.Equals(play.OpenedPath, dictation.FilePath, StringComparison.OrdinalIgnoreCase) && play.Player.Position > 0)
+			if (play.Player != null && string.Equals(play.OpenedPath, dictation.FilePath, StringComparison.OrdinalIgnoreCase) && play.Player.Position > 0 && play.Player.Position < play.Player.Duration)
 			{
 				position = play.Player.Position;
 				play.Stop();
@@ -213,7 +213,7 @@ namespace DSS.GUIControlLib
 			label.Dock = DockStyle.Top;
 			NumericUpDown seconds = new NumericUpDown();
 			seconds.Dock = DockStyle.Top;
-			seconds.Maximum = Math.Max(1, dictation.RecordingTime / 1000);
+			seconds.Maximum = Math.Max(1, (dictation.RecordingTime - 1) / 1000);
 			seconds.Value = Math.Max(1, dictation.RecordingTime / 2000);
 			return AskOk(Glossary.GetString(1309), 300, 120, seconds, label) ? (int)seconds.Value * 1000 : 0;
 		}

@@ -75,7 +75,8 @@ namespace DSS.GUIControlLib
 			window.StartPosition = FormStartPosition.CenterScreen;
 			window.TopMost = true;
 			ControlPanel panel = new ControlPanel();
-			window.ClientSize = panel.Size;
+			// 見えるボタン・スライダ・時間が一列に全部入る幅にする
+			window.ClientSize = new System.Drawing.Size(panel.Controls[0].PreferredSize.Width, panel.Height);
 			panel.Dock = DockStyle.Fill;
 			window.Controls.Add(panel);
 			play.ControlPanel = panel;
@@ -84,6 +85,7 @@ namespace DSS.GUIControlLib
 				// メインの再生バーのボタンはつないであるので、基底の設定で戻すだけにする(二重につながない)
 				((EventOperation)play).ControlPanel = mainPanel;
 				play.UpdatePanel();
+				this.workArea.ShowAll();
 				this.workArea.RaisePlayBackFormClose();
 			};
 			this.workArea.HideAll();
