@@ -371,7 +371,7 @@ namespace DSSSuite.Tests.DictationModule
 
 		string[] Rows()
 		{
-			return Ui(() => Work.GetCurrentContentListPaneView().Rows.Cast<DataGridViewRow>().Select(r => r.Tag as DSS.DictationLib.DictationReference)
+			return Ui(() => Work.GetCurrentContentListPaneView().Rows.Cast<DataGridViewRow>().Select(r => r.Tag as DSS.DictationLib.WorkItemProperties)
 				.Where(d => d != null).Select(d => d.FileName).ToArray());
 		}
 	}

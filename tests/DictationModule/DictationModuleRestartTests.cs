@@ -131,6 +131,45 @@ namespace DSSSuite.Tests.DictationModule
 			Assert.Equal("True", fixture.Run.Value("informationWindowMenuItem.Checked"));
 		}
 
+		/// <summary>
+		/// A mail profile for tester entered in Options; Receive takes a mailed .txt and .doc into My Document, which lists
+		/// both (it listed no documents); Open Document is offered for the .txt and opens it without an error; Delete takes
+		/// the .doc and its .xml away; the next start lists what was left.
+		/// </summary>
+		[Fact]
+		public void ReceivedDocuments_AreListedOpenedAndDeleted_AndListedAfterARestart()
+		{
+			DSSSuite.Tests.Mail.MailServers.EnsureUp();
+			WindowRunner run = fixture.Run;
+			run.Click("optionsMenuItem_Click");
+			Assert.Equal("OK", run.EditOptions("CfgMfEmailProfile#-1.strProfileName=tester", "CfgMfEmailProfile#-1.uiProtocol=2",
+				"CfgMfEmailProfile#-1.uiProfileDefault=1", "CfgMfEmailProfile#-1.strAddress=tester@localhost",
+				"CfgMfEmailProfile#-1.strServerInformationIncomming=127.0.0.1", "CfgMfEmailProfile#-1.strAccountName=tester",
+				"CfgMfEmailProfile#-1.strPassword=tester-pw", "CfgMfEmailProfileDetail#-1.uiPortSettingPOPPort=10143"));
+			string stem = "RCV" + Guid.NewGuid().ToString("N").Substring(0, 8), text = stem + ".txt", doc = stem + ".doc";
+			foreach (string name in new[] { text, doc })
+			{
+				File.WriteAllText(Path.Combine(fixture.Root, name), "received " + name);
+				DSSSuite.Tests.TranscriptionModule.TranscriptionModuleReceiveTests.MailTo("tester", Path.Combine(fixture.Root, name));
+			}
+			run.Click("sendAndReceiveCheck_Click", "receiveStripMenuItem");
+			Assert.True(Wait(() => new[] { text, doc }.All(run.Listed("MyDocument").Contains)), string.Join(",", run.Listed("MyDocument")));
+			run.Select("MyDocument", text);
+			run.Click("fileMenuItem_Click");
+			Assert.Equal("True", run.Value("openDocumentMenuItem.Enabled"));
+			run.Click("openDocumentMenuItem_Click");
+			Assert.True(run.NoDialog());
+			run.Select("MyDocument", doc);
+			run.Click("deleteMenuItem_Click");
+			string folder = run.FolderPath("MyDocument");
+			Assert.True(Wait(() => !run.Listed("MyDocument").Contains(doc) && !File.Exists(Path.Combine(folder, doc + ".xml"))),
+				string.Join(",", Directory.GetFiles(folder)));
+			string[] kept = run.Listed("MyDocument");
+			Assert.Contains(text, kept);
+			fixture.Restart();
+			Assert.True(Wait(() => fixture.Run.Listed("MyDocument").SequenceEqual(kept)), string.Join(",", fixture.Run.Listed("MyDocument")));
+		}
+
 		/// <summary>The very first start shows the E-mail/FTP toolbar beside the Standard one (it lay under it).</summary>
 		[Fact]
 		public void FirstStart_ShowsTheMailToolbarBesideTheStandardOne()

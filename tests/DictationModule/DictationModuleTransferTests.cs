@@ -190,6 +190,18 @@ namespace DSSSuite.Tests.DictationModule
 		}
 	}
 
+	public partial class WindowRunner
+	{
+		/// <summary>
+		/// In the open settings dialog, sets each "Type#i.setting=value" (the i-th tab of that settings type, counted from
+		/// the end when negative) from its text as the grid does, and presses OK.
+		/// </summary>
+		public string EditOptions(params string[] edits)
+		{
+			return TransferWindowRunner.EditOptionsOf(window, edits);
+		}
+	}
+
 	/// <summary>The window runner with the Options dialog's tabs and the mail options read back.</summary>
 	public class TransferWindowRunner : WindowRunner
 	{
@@ -198,15 +210,6 @@ namespace DSSSuite.Tests.DictationModule
 		T Ui<T>(Func<T> f) { return (T)Window.Invoke(f); }
 
 		static OptionManagement.OptionManager Options { get { return DSS.GUIControlLib.UtilDataManager.GetInstance().OptionManager; } }
-
-		/// <summary>
-		/// In the open settings dialog, sets each "Type#i.setting=value" (the i-th tab of that settings type, counted from
-		/// the end when negative) from its text as the grid does, and presses OK.
-		/// </summary>
-		public string EditOptions(params string[] edits)
-		{
-			return EditOptionsOf(Window, edits);
-		}
 
 		/// <summary>
 		/// EditOptions on the settings dialog over the given window (the transcription module's tests use it too); again

@@ -64,16 +64,24 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Assert.True(DSSSuite.Tests.DictationModule.DictationModuleTests.Wait(() => run.InboxFiles().Contains(name)), name + " not received; " + run.Status());
 		}
 
-		/// <summary>The mail the dictation module's Send makes of a dictation (subject, text, the file attached), to the account "other".</summary>
+		/// <summary>A wave dictation mailed to the account "other".</summary>
 		static void MailToOther(string name)
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "dss-tmr-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
+			MailTo("other", DSSSuite.Tests.Transfer.TransferRunner.WriteWave(folder, name));
+			Directory.Delete(folder, true);
+		}
+
+		/// <summary>The mail the dictation module's Send makes of a file (subject, text, the file attached), to the account.</summary>
+		internal static void MailTo(string account, string file)
+		{
+			string name = Path.GetFileName(file);
 			var body = new BodyBuilder { TextBody = "(See attached file: " + name + ")" };
-			body.Attachments.Add(DSSSuite.Tests.Transfer.TransferRunner.WriteWave(folder, name));
+			body.Attachments.Add(file);
 			var message = new MimeMessage { Subject = name, Body = body.ToMessageBody() };
 			message.From.Add(MailboxAddress.Parse("tester@localhost"));
-			message.To.Add(MailboxAddress.Parse("other@localhost"));
+			message.To.Add(MailboxAddress.Parse(account + "@localhost"));
 			using (var client = new SmtpClient())
 			{
 				client.Connect("127.0.0.1", 10025, SecureSocketOptions.None);
@@ -81,7 +89,6 @@ namespace DSSSuite.Tests.TranscriptionModule
 				client.Send(message);
 				client.Disconnect(true);
 			}
-			Directory.Delete(folder, true);
 		}
 	}
 

@@ -185,8 +185,26 @@ namespace DSSSuite.Tests.TranscriptionModule
 		public void ToolItemEnable_EnablesTheDictationButtonsOnlyWithASelection()
 		{
 			string name = Arrive();
-			Assert.Equal("ChangeStatus=True StartTranscription=True", run.Buttons(name));
-			Assert.Equal("ChangeStatus=False StartTranscription=False", run.Buttons(null));
+			Assert.Equal("ChangeStatusButton=True StartTranscriptionButton=True", run.Buttons(name, "ChangeStatusButton", "StartTranscriptionButton"));
+			Assert.Equal("ChangeStatusButton=False StartTranscriptionButton=False", run.Buttons(null, "ChangeStatusButton", "StartTranscriptionButton"));
+		}
+
+		/// <summary>A document put into My Document is listed there (the document folders listed no documents).</summary>
+		[Fact]
+		public void MyDocument_ListsTheDocumentPutIntoIt()
+		{
+			string name = run.ArriveDocument();
+			Assert.True(Wait(() => run.Rows().StartsWith("MyDocument: ") && run.Rows().Contains(name)), run.Rows());
+		}
+
+		/// <summary>Open Document and Delete are enabled for a chosen document of My Document, and not with nothing chosen.</summary>
+		[Fact]
+		public void ToolItemEnable_EnablesOpenDocumentAndDeleteOnlyWithADocumentChosen()
+		{
+			string name = run.ArriveDocument();
+			Assert.True(Wait(() => run.Rows().Contains(name)), run.Rows());
+			Assert.Equal("OpenDocumentButton=True DeleteButton=True", run.Buttons(name, "OpenDocumentButton", "DeleteButton"));
+			Assert.Equal("OpenDocumentButton=False DeleteButton=False", run.Buttons(null, "OpenDocumentButton", "DeleteButton"));
 		}
 
 		[Fact]
@@ -386,6 +404,15 @@ namespace DSSSuite.Tests.TranscriptionModule
 
 		public string[] Files() { return FilesIn(PathOf(DSS.FileOperationLib.FolderType.FolderA)); }
 
+		/// <summary>A text document written into My Document, which is then chosen in the tree.</summary>
+		public string ArriveDocument()
+		{
+			string name = "doc" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt";
+			File.WriteAllText(Path.Combine(PathOf(DSS.FileOperationLib.FolderType.MyDocument), name), "typed");
+			Ui(() => Work.DictationTreeObj.SelectFolder(DSS.FileOperationLib.FolderType.MyDocument));
+			return name;
+		}
+
 		public string[] OutboxFiles()
 		{
 			return Ui(() => Work.DictationTreeObj.AllFolders.Where(f => f.FolderType == DSS.FileOperationLib.FolderType.DictationEmail || f.FolderType == DSS.FileOperationLib.FolderType.DictationOutBox).SelectMany(f => FilesIn(f.TargetPath.PathIs)).ToArray());
@@ -408,7 +435,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 		public string Rows()
 		{
 			return Ui(() => (Work.CurrentFolder == null ? "no folder" : Work.CurrentFolder.FolderType.ToString()) + ": "
-				+ string.Join(",", Work.GetCurrentContentListPaneView().Rows.Cast<DataGridViewRow>().Select(r => r.Tag == null ? "?" : ((DSS.DictationLib.DictationReference)r.Tag).FileName)));
+				+ string.Join(",", Work.GetCurrentContentListPaneView().Rows.Cast<DataGridViewRow>().Select(r => r.Tag == null ? "?" : ((DSS.DictationLib.WorkItemProperties)r.Tag).FileName)));
 		}
 
 		bool SelectRow(string file)
@@ -417,7 +444,7 @@ namespace DSSSuite.Tests.TranscriptionModule
 			list.ClearSelection();
 			foreach (DataGridViewRow row in list.Rows)
 			{
-				var d = row.Tag as DSS.DictationLib.DictationReference;
+				var d = row.Tag as DSS.DictationLib.WorkItemProperties;
 				if (d != null && d.FileName == file) { row.Selected = true; return true; }
 			}
 			return false;
@@ -448,15 +475,14 @@ namespace DSSSuite.Tests.TranscriptionModule
 			return d == null || d.LinkFilePath == null ? "" : d.LinkFilePath;
 		}
 
-		/// <summary>The enabled state ToolItem_Enable gives two standard toolbar buttons with the file (or nothing) selected.</summary>
-		public string Buttons(string file)
+		/// <summary>The enabled state ToolItem_Enable gives the toolbar buttons with the file (or nothing) selected.</summary>
+		public string Buttons(string file, params string[] buttons)
 		{
 			return Ui(() =>
 			{
 				if (file == null) Work.GetCurrentContentListPaneView().ClearSelection(); else SelectRow(file);
 				window.GetType().GetMethod("ToolItem_Enable", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
-				return "ChangeStatus=" + ((ToolStripItem)Field("ChangeStatusButton")).Enabled
-					+ " StartTranscription=" + ((ToolStripItem)Field("StartTranscriptionButton")).Enabled;
+				return string.Join(" ", buttons.Select(b => b + "=" + ((ToolStripItem)Field(b)).Enabled));
 			});
 		}
 

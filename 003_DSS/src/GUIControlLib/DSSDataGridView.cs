@@ -124,11 +124,11 @@ namespace DSS.GUIControlLib
 			}
 		}
 
-		/// <summary>一覧の行を、ディクテーションの並びで置き直す(選択は同じファイルに戻す)。</summary>
-		public void SetDictations(IList<DictationReference> dictations)
+		/// <summary>一覧の行を、ディクテーション(文書フォルダなら文書)の並びで置き直す(選択は同じファイルに戻す)。</summary>
+		public void SetDictations(IEnumerable<WorkItemProperties> dictations)
 		{
 			List<string> selected = new List<string>();
-			foreach (DictationReference d in this.SelectedDictations)
+			foreach (WorkItemProperties d in SelectedItems<WorkItemProperties>())
 			{
 				selected.Add(d.FilePath);
 			}
@@ -137,7 +137,7 @@ namespace DSS.GUIControlLib
 			{
 				return;
 			}
-			foreach (DictationReference dictation in dictations)
+			foreach (WorkItemProperties dictation in dictations)
 			{
 				int index = this.Rows.Add(RowValues(dictation));
 				this.Rows[index].Tag = dictation;
@@ -146,7 +146,7 @@ namespace DSS.GUIControlLib
 			ApplySort();
 		}
 
-		private static object[] RowValues(DictationReference d)
+		private static object[] RowValues(WorkItemProperties d)
 		{
 			return new object[]
 			{
@@ -167,18 +167,26 @@ namespace DSS.GUIControlLib
 		/// <summary>選択しているディクテーション(上から順)。</summary>
 		public List<DictationReference> SelectedDictations
 		{
-			get
+			get { return SelectedItems<DictationReference>(); }
+		}
+
+		/// <summary>選択している文書(上から順)。</summary>
+		public List<DocumentReference> SelectedDocuments
+		{
+			get { return SelectedItems<DocumentReference>(); }
+		}
+
+		private List<T> SelectedItems<T>() where T : WorkItemProperties
+		{
+			List<T> list = new List<T>();
+			foreach (DataGridViewRow row in this.Rows)
 			{
-				List<DictationReference> list = new List<DictationReference>();
-				foreach (DataGridViewRow row in this.Rows)
+				if (row.Selected && row.Tag is T)
 				{
-					if (row.Selected && row.Tag is DictationReference)
-					{
-						list.Add((DictationReference)row.Tag);
-					}
+					list.Add((T)row.Tag);
 				}
-				return list;
 			}
+			return list;
 		}
 
 		/// <summary>全行のディクテーション。</summary>

@@ -53,11 +53,15 @@ namespace DSS.GUIControlLib
 			Done(this.FileOp.PasteFile(this.Folder, files, effect, out spec), "Paste");
 		}
 
+		/// <summary>選んだディクテーション(文書フォルダなら文書)を削除する。</summary>
 		public void Delete()
 		{
-			if (!HasSelection) return;
+			List<DocumentReference> documents = this.SelectedDocuments;
+			if (!HasSelection && documents.Count == 0) return;
 			CommandSpecification spec;
-			Done(this.FileOp.DeleteDictation(this.Folder, this.Selected, (Control.ModifierKeys & Keys.Shift) != 0, out spec), "Delete");
+			bool shift = (Control.ModifierKeys & Keys.Shift) != 0;
+			Done(documents.Count > 0 ? this.FileOp.DeleteDocument(this.Folder, documents, shift, out spec)
+				: this.FileOp.DeleteDictation(this.Folder, this.Selected, shift, out spec), "Delete");
 		}
 
 		public void SelectAll()
@@ -82,7 +86,7 @@ namespace DSS.GUIControlLib
 		public bool CutCheck() { return HasSelection; }
 		public bool CopyCheck() { return HasSelection; }
 		public bool PasteCheck() { return this.FileOp != null && this.Folder != null && Clipboard.ContainsFileDropList(); }
-		public bool DeleteCheck() { return HasSelection; }
+		public bool DeleteCheck() { return HasSelection || this.SelectedDocuments.Count > 0; }
 		public bool SelectAllCheck() { return this.workArea.GetCurrentView().Rows.Count > 0; }
 		public bool CopyToFolderCheck() { return HasSelection; }
 		public bool MoveToFolderCheck() { return HasSelection; }

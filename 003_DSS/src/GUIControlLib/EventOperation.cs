@@ -61,6 +61,12 @@ namespace DSS.GUIControlLib
 			get { return this.FileOp != null && this.Folder != null && this.Selected.Count == 1; }
 		}
 
+		/// <summary>文書フォルダで選んでいる文書。</summary>
+		protected List<DocumentReference> SelectedDocuments
+		{
+			get { return this.workArea.SelectedDocuments; }
+		}
+
 		protected IWin32Window Owner
 		{
 			get { return this.workArea.ParentFormMain ?? (IWin32Window)this.workArea; }

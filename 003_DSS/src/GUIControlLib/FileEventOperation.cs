@@ -162,18 +162,21 @@ namespace DSS.GUIControlLib
 
 		public bool ImportDictationCheck() { return this.FileOp != null && this.Folder != null; }
 
+		/// <summary>選んだディクテーション(文書フォルダなら文書)を、選ばせたフォルダへ書き出す。</summary>
 		public void ExportDictation()
 		{
-			if (!HasSelection) return;
+			List<DocumentReference> documents = this.SelectedDocuments;
+			if (!HasSelection && documents.Count == 0) return;
 			using (FolderBrowserDialog dialog = new FolderBrowserDialog())
 			{
 				if (dialog.ShowDialog(this.Owner) != DialogResult.OK) return;
 				CommandSpecification spec;
-				Done(this.FileOp.ExportFile(this.Folder, this.Selected, dialog.SelectedPath, false, DSS.FileOperationLib.CommandParams.DeleteKinds.MoveToRecycleBox, out spec), "ExportDictation");
+				Done(documents.Count > 0 ? this.FileOp.ExportFile(this.Folder, documents, dialog.SelectedPath, false, out spec)
+					: this.FileOp.ExportFile(this.Folder, this.Selected, dialog.SelectedPath, false, DSS.FileOperationLib.CommandParams.DeleteKinds.MoveToRecycleBox, out spec), "ExportDictation");
 			}
 		}
 
-		public bool ExportDictationCheck() { return HasSelection; }
+		public bool ExportDictationCheck() { return HasSelection || this.SelectedDocuments.Count > 0; }
 		#endregion
 
 		#region 分割・結合
@@ -263,14 +266,20 @@ namespace DSS.GUIControlLib
 		#endregion
 
 		#region 文書
+		/// <summary>選んだディクテーションの関連文書、または文書フォルダで選んだ文書を開く。</summary>
 		public void OpenDocument()
 		{
-			if (!HasOneSelection) return;
 			CommandSpecification spec;
+			if (this.SelectedDocuments.Count == 1)
+			{
+				Done(this.FileOp.OpenDocument(this.Folder, this.SelectedDocuments[0], out spec), "OpenDocument");
+				return;
+			}
+			if (!HasOneSelection) return;
 			Done(this.FileOp.OpenDocument(this.Folder, this.Selected[0], out spec), "OpenDocument");
 		}
 
-		public bool OpenDocumentCheck() { return HasOneSelection && !string.IsNullOrEmpty(this.Selected[0].LinkFilePath); }
+		public bool OpenDocumentCheck() { return RemoveAssociationWithDocumentCheck(false) || this.SelectedDocuments.Count == 1; }
 
 		public void AssociateWithDocument()
 		{
@@ -292,7 +301,7 @@ namespace DSS.GUIControlLib
 			Done(this.FileOp.RemoveAssociateDocument(this.Folder, this.Selected[0], out spec), "RemoveAssociationWithDocument");
 		}
 
-		public bool RemoveAssociationWithDocumentCheck(bool menu) { return OpenDocumentCheck(); }
+		public bool RemoveAssociationWithDocumentCheck(bool menu) { return HasOneSelection && !string.IsNullOrEmpty(this.Selected[0].LinkFilePath); }
 		#endregion
 
 		#region ジョブデータ・状態

@@ -410,12 +410,13 @@ namespace DSS.GUIControlLib
 			}
 		}
 
-		/// <summary>選んだフォルダのディクテーションで一覧を作り直す。</summary>
+		/// <summary>選んだフォルダのディクテーション(文書フォルダなら文書)で一覧を作り直す。</summary>
 		public void RefreshList()
 		{
 			FileOperation fileOperation = AppCoreModule.GetFileOperation();
 			FolderReference folder = CurrentFolder;
 			List<DictationReference> dictations = null;
+			List<DocumentReference> documents = null;
 			this.contentsList.Isupdate = true;
 			try
 			{
@@ -431,9 +432,16 @@ namespace DSS.GUIControlLib
 							filter = null;
 						}
 					}
-					fileOperation.GetAllDictations(folder, filter, out dictations);
+					if (folder.FolderType >= FolderType.DocumentTray && folder.FolderType <= FolderType.DocumentFTP)
+					{
+						fileOperation.GetAllDocuments(folder, filter, out documents);
+					}
+					else
+					{
+						fileOperation.GetAllDictations(folder, filter, out dictations);
+					}
 				}
-				this.contentsList.CurrentView.SetDictations(dictations);
+				this.contentsList.CurrentView.SetDictations(documents ?? (IEnumerable<WorkItemProperties>)dictations);
 			}
 			finally
 			{
@@ -499,6 +507,11 @@ namespace DSS.GUIControlLib
 		public List<DictationReference> SelectedDictations
 		{
 			get { return this.contentsList.CurrentView.SelectedDictations; }
+		}
+
+		public List<DocumentReference> SelectedDocuments
+		{
+			get { return this.contentsList.CurrentView.SelectedDocuments; }
 		}
 
 		public DSSDataGridView GetCurrentView()
