@@ -157,11 +157,18 @@ namespace DSS.GUIControlLib
 				DSS.CommonGUILib.ChangeStatusCommonDialog.GetStatusText(d.DictationStatus),
 				d.PriorityStatus.ToString(),
 				TimeSpan.FromMilliseconds(Math.Max(0, d.RecordingTime)).ToString(@"hh\:mm\:ss"),
-				d.CreatedDate == DateTime.MinValue ? string.Empty : d.CreatedDate.ToString("yyyy/MM/dd HH:mm:ss"),
+				DateText(d),
 				d.FileSize.ToString(),
 				d.JobNumber.ToString(),
 				d.Notes,
 			};
+		}
+
+		/// <summary>作成日時。作成日時を持たない文書(受け取った文書など)は、フォルダに入った日時。</summary>
+		private static string DateText(WorkItemProperties d)
+		{
+			DateTime date = d.CreatedDate == DateTime.MinValue && d is DocumentReference ? d.LastMovedDate : d.CreatedDate;
+			return date == DateTime.MinValue ? string.Empty : date.ToString("yyyy/MM/dd HH:mm:ss");
 		}
 
 		/// <summary>選択しているディクテーション(上から順)。</summary>
