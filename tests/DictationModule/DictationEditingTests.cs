@@ -402,11 +402,11 @@ namespace DSSSuite.Tests.DictationModule
 
 	public partial class WindowRunner
 	{
-		/// <summary>The files the list shows for the folder, as the window holds them (not read again).</summary>
-		public string[] Listed(string type)
+		/// <summary>The files the list shows for the folder (or that column of their rows), as the window holds them (not read again).</summary>
+		public string[] Listed(string type, DSS.GUIControlLib.DSSDataGridView.ColumnType column = DSS.GUIControlLib.DSSDataGridView.ColumnType.FileName)
 		{
 			// in one call on the window's thread: nothing queued runs between the choice and the reading
-			return Ui(() => { SelectFolder(type); return Rows(); });
+			return Ui(() => { SelectFolder(type); return Rows(column); });
 		}
 
 		/// <summary>The files the list shows for the recorder's folder (0: its first), as the window holds them.</summary>
@@ -415,10 +415,10 @@ namespace DSSSuite.Tests.DictationModule
 			return Ui(() => { Work.DeviceTreeObj.Tree.SelectedNode = Work.DeviceTreeObj.Tree.TopNode.Nodes[folder]; return Rows(); });
 		}
 
-		string[] Rows()
+		string[] Rows(DSS.GUIControlLib.DSSDataGridView.ColumnType column = DSS.GUIControlLib.DSSDataGridView.ColumnType.FileName)
 		{
-			return Ui(() => Work.GetCurrentContentListPaneView().Rows.Cast<DataGridViewRow>().Select(r => r.Tag as DSS.DictationLib.WorkItemProperties)
-				.Where(d => d != null).Select(d => d.FileName).ToArray());
+			return Ui(() => Work.GetCurrentContentListPaneView().Rows.Cast<DataGridViewRow>().Where(r => r.Tag is DSS.DictationLib.WorkItemProperties)
+				.Select(r => (string)r.Cells[(int)column].Value).ToArray());
 		}
 	}
 }

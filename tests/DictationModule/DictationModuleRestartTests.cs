@@ -132,37 +132,44 @@ namespace DSSSuite.Tests.DictationModule
 		}
 
 		/// <summary>
-		/// A mail profile for tester entered in Options; Receive takes a mailed .txt and .doc into My Document, which lists
-		/// both (it listed no documents); Open Document is offered for the .txt and opens it without an error; Delete takes
-		/// the .doc and its .xml away; the next start lists what was left.
+		/// A wave dictation imported into Folder D (which makes .wav a received document's extension) and a mail profile for
+		/// tester entered in Options; Receive takes a mailed .txt and .wav into My Document, which lists both with a date (it
+		/// listed no documents); Open Document is offered for the .txt and opens it without an error; Delete takes the .wav
+		/// and its .xml away; the next start lists what was left.
 		/// </summary>
 		[Fact]
 		public void ReceivedDocuments_AreListedOpenedAndDeleted_AndListedAfterARestart()
 		{
 			DSSSuite.Tests.Mail.MailServers.EnsureUp();
 			WindowRunner run = fixture.Run;
+			string stem = "RCV" + Guid.NewGuid().ToString("N").Substring(0, 8), text = stem + ".txt", wav = stem + ".wav";
+			string wave = DSSSuite.Tests.Transfer.TransferRunner.WriteWave(fixture.Root, wav);
+			run.SelectFolder("FolderD");
+			run.Click("importDictationMenuItem_Click");
+			Assert.Equal("OK", run.AnswerDialog("", wave));
+			Assert.True(Wait(() => run.Listed("FolderD").Contains(wav)) && run.NoDialog(), string.Join(",", run.Listed("FolderD")));
 			run.Click("optionsMenuItem_Click");
 			Assert.Equal("OK", run.EditOptions("CfgMfEmailProfile#-1.strProfileName=tester", "CfgMfEmailProfile#-1.uiProtocol=2",
 				"CfgMfEmailProfile#-1.uiProfileDefault=1", "CfgMfEmailProfile#-1.strAddress=tester@localhost",
 				"CfgMfEmailProfile#-1.strServerInformationIncomming=127.0.0.1", "CfgMfEmailProfile#-1.strAccountName=tester",
 				"CfgMfEmailProfile#-1.strPassword=tester-pw", "CfgMfEmailProfileDetail#-1.uiPortSettingPOPPort=10143"));
-			string stem = "RCV" + Guid.NewGuid().ToString("N").Substring(0, 8), text = stem + ".txt", doc = stem + ".doc";
-			foreach (string name in new[] { text, doc })
+			File.WriteAllText(Path.Combine(fixture.Root, text), "received " + text);
+			foreach (string file in new[] { Path.Combine(fixture.Root, text), wave })
 			{
-				File.WriteAllText(Path.Combine(fixture.Root, name), "received " + name);
-				DSSSuite.Tests.TranscriptionModule.TranscriptionModuleReceiveTests.MailTo("tester", Path.Combine(fixture.Root, name));
+				DSSSuite.Tests.TranscriptionModule.TranscriptionModuleReceiveTests.MailTo("tester", file);
 			}
 			run.Click("sendAndReceiveCheck_Click", "receiveStripMenuItem");
-			Assert.True(Wait(() => new[] { text, doc }.All(run.Listed("MyDocument").Contains)), string.Join(",", run.Listed("MyDocument")));
+			Assert.True(Wait(() => new[] { text, wav }.All(run.Listed("MyDocument").Contains)), string.Join(",", run.Listed("MyDocument")));
+			Assert.DoesNotContain("", run.Listed("MyDocument", DSS.GUIControlLib.DSSDataGridView.ColumnType.CreatedDate));
 			run.Select("MyDocument", text);
 			run.Click("fileMenuItem_Click");
 			Assert.Equal("True", run.Value("openDocumentMenuItem.Enabled"));
 			run.Click("openDocumentMenuItem_Click");
 			Assert.True(run.NoDialog());
-			run.Select("MyDocument", doc);
+			run.Select("MyDocument", wav);
 			run.Click("deleteMenuItem_Click");
 			string folder = run.FolderPath("MyDocument");
-			Assert.True(Wait(() => !run.Listed("MyDocument").Contains(doc) && !File.Exists(Path.Combine(folder, doc + ".xml"))),
+			Assert.True(Wait(() => !run.Listed("MyDocument").Contains(wav) && !File.Exists(Path.Combine(folder, wav + ".xml"))),
 				string.Join(",", Directory.GetFiles(folder)));
 			string[] kept = run.Listed("MyDocument");
 			Assert.Contains(text, kept);
