@@ -270,9 +270,10 @@ namespace DSS.GUIControlLib
 		public void OpenDocument()
 		{
 			CommandSpecification spec;
-			if (this.SelectedDocuments.Count == 1)
+			List<DocumentReference> documents = this.SelectedDocuments;
+			if (documents.Count == 1)
 			{
-				Done(this.FileOp.OpenDocument(this.Folder, this.SelectedDocuments[0], out spec), "OpenDocument");
+				Done(this.FileOp.OpenDocument(this.Folder, documents[0], out spec), "OpenDocument");
 				return;
 			}
 			if (!HasOneSelection) return;

@@ -432,7 +432,7 @@ namespace DSS.GUIControlLib
 							filter = null;
 						}
 					}
-					if (folder.FolderType >= FolderType.DocumentTray && folder.FolderType <= FolderType.DocumentFTP)
+					if (fileOperation.Processor.GetFoldersTargetFileType(folder.FolderType) == FoldersTargetFile.Document)
 					{
 						fileOperation.GetAllDocuments(folder, filter, out documents);
 					}
