@@ -133,9 +133,9 @@ namespace DSSSuite.Tests.DictationModule
 
 		/// <summary>
 		/// A wave dictation imported into Folder D (which makes .wav a received document's extension) and a mail profile for
-		/// tester entered in Options; Receive takes a mailed .txt and .wav into My Document, which lists both with a date (it
-		/// listed no documents); Open Document is offered for the .txt and opens it without an error; Delete takes the .wav
-		/// and its .xml away; the next start lists what was left.
+		/// tester entered in Options; Receive takes a mailed .txt (as it was sent: a header block was written into it) and .wav
+		/// into My Document, which lists both with a date (it listed no documents); Open Document is offered for the .txt and
+		/// opens it without an error; Delete takes the .wav and its .xml away; the next start lists what was left.
 		/// </summary>
 		[Fact]
 		public void ReceivedDocuments_AreListedOpenedAndDeleted_AndListedAfterARestart()
@@ -169,6 +169,7 @@ namespace DSSSuite.Tests.DictationModule
 			run.Select("MyDocument", wav);
 			run.Click("deleteMenuItem_Click");
 			string folder = run.FolderPath("MyDocument");
+			Assert.Equal("received " + text, File.ReadAllText(Path.Combine(folder, text)));
 			Assert.True(Wait(() => !run.Listed("MyDocument").Contains(wav) && !File.Exists(Path.Combine(folder, wav + ".xml"))),
 				string.Join(",", Directory.GetFiles(folder)));
 			string[] kept = run.Listed("MyDocument");

@@ -215,6 +215,17 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Assert.Equal("OpenDocumentButton=False DeleteButton=False", run.Buttons(null, "OpenDocumentButton", "DeleteButton"));
 		}
 
+		/// <summary>Submit by E-mail of a chosen document of My Document puts it into the Document Tray's E-mail box, whence Send takes documents (it stayed disabled).</summary>
+		[Fact]
+		public void SubmitForEmail_PutsTheChosenDocumentIntoTheDocumentTraysEmailBox()
+		{
+			string name = run.ArriveDocument();
+			Assert.True(Wait(() => run.Rows().Contains(name)), run.Rows());
+			Assert.Equal("SubmitEMailSplitButton=True", run.Buttons(name, "SubmitEMailSplitButton"));
+			Assert.NotEqual("no profile", run.SubmitWithFirstProfile());
+			Assert.True(Wait(() => run.FilesOf(DSS.FileOperationLib.FolderType.DocumentEMail).Contains(name)), run.Rows());
+		}
+
 		[Fact]
 		public void ToolItemEnable_KeepsTheInlineEditSetting()
 		{
@@ -411,6 +422,8 @@ namespace DSSSuite.Tests.TranscriptionModule
 		}
 
 		public string[] Files() { return FilesIn(PathOf(DSS.FileOperationLib.FolderType.FolderA)); }
+
+		public string[] FilesOf(DSS.FileOperationLib.FolderType type) { return FilesIn(PathOf(type)); }
 
 		/// <summary>A text document written into My Document, which is then chosen in the tree.</summary>
 		public string ArriveDocument()

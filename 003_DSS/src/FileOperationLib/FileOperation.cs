@@ -680,7 +680,7 @@ namespace DSS.FileOperationLib
         }
         public ResultCode ReservationOfEMail(FolderReference parentFolder, List<DocumentReference> documentList, string profileName, out CommandSpecification commandSpec)
         {
-            return this.Processor.ReservationDocument(parentFolder, documentList, FolderType.DictationEmail, out commandSpec);
+            return this.Processor.ReservationDocument(parentFolder, documentList, FolderType.DocumentEMail, out commandSpec);
         }
 
         /// <summary>
@@ -697,7 +697,7 @@ namespace DSS.FileOperationLib
 
         public ResultCode ReservationOfFTP(FolderReference parentFolder, List<DocumentReference> documentList, out CommandSpecification commandSpec)
         {
-            return this.Processor.ReservationDocument(parentFolder, documentList, FolderType.DictationFTP, out commandSpec);
+            return this.Processor.ReservationDocument(parentFolder, documentList, FolderType.DocumentFTP, out commandSpec);
         }
 
         public ResultCode ChangeDictationPriorityLevel(DictationReference targetDictationRef, int priorityLevel, out CommandSpecification commandSpec)

@@ -156,10 +156,20 @@ namespace DSS.GUIControlLib
 		#endregion
 
 		#region メール/FTP 送信の予約
-		/// <summary>選んだディクテーションを、メールプロファイルと宛先(聞く)で送るよう送信トレイへ入れる。</summary>
+		/// <summary>選んだ文書。文書の送信箱(文書トレイのメール・FTP)を持つ TM だけが文書を送る(DM では空)。</summary>
+		private List<DocumentReference> SubmitDocuments
+		{
+			get
+			{
+				UtilDataManager manager = UtilDataManager.GetInstance();
+				return manager != null && manager.Module == OptionManagement.ModuleType.typeTM ? this.SelectedDocuments : new List<DocumentReference>();
+			}
+		}
+
+		/// <summary>選んだディクテーション(TM の文書フォルダなら文書)を、メールプロファイルと宛先(聞く)で送るよう送信トレイへ入れる。</summary>
 		public void SubmitForEmail(string profileName)
 		{
-			if (!HasSelection) return;
+			if (!SubmitForEmailCheck()) return;
 			UtilDataManager manager = UtilDataManager.GetInstance();
 			CfgMfEmailProfile profile = null;
 			if (manager == null || manager.OptionManager.GetCfgMfEmailProfile(manager.OptionManager.GetCfgMfEmailProfileNameToId(profileName), out profile) != Return.retSuccess || profile == null) return;
@@ -167,13 +177,16 @@ namespace DSS.GUIControlLib
 			to.Dock = DockStyle.Top;
 			if (!AskOk(DSS.GUIResourceLib.Glossary.GetStringReplace(1102) + " (" + profileName + ")", 360, 100, to) || to.Text.Trim().Length == 0) return;
 			List<DictationReference> selected = this.Selected;
+			List<DocumentReference> documents = this.SubmitDocuments;
+			IEnumerable<WorkItemProperties> items = documents.Count > 0 ? (IEnumerable<WorkItemProperties>)documents : selected;
 			List<string> names = new List<string>();
-			foreach (DictationReference d in selected) names.Add(d.FileName);
+			foreach (WorkItemProperties d in items) names.Add(d.FileName);
 			EMailData mail = new EMailData(profile.uiProfileId, profile.strProfileName, new List<string>(to.Text.Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries)),
 				new List<string>(), new List<string>(), profile.strAddress, string.Join(", ", names.ToArray()), string.Empty, Guid.NewGuid());
-			foreach (DictationReference d in selected) d.SendReservationInfo = new Delivery(mail, null, DateTime.Now, d.FolderPath);
+			foreach (WorkItemProperties d in items) d.SendReservationInfo = new Delivery(mail, null, DateTime.Now, d.FolderPath);
 			CommandSpecification spec;
-			Done(this.FileOp.ReservationOfEMail(this.Folder, selected, profileName, out spec), "SubmitForEmail");
+			Done(documents.Count > 0 ? this.FileOp.ReservationOfEMail(this.Folder, documents, profileName, out spec)
+				: this.FileOp.ReservationOfEMail(this.Folder, selected, profileName, out spec), "SubmitForEmail");
 		}
 
 		/// <summary>既定(一覧の先頭)のメールプロファイルで送信トレイへ入れる。</summary>
@@ -197,12 +210,12 @@ namespace DSS.GUIControlLib
 			return string.Empty;
 		}
 
-		public bool SubmitForEmailCheck() { return HasSelection; }
+		public bool SubmitForEmailCheck() { return HasSelection || this.SubmitDocuments.Count > 0; }
 
-		/// <summary>選んだディクテーションを、選ばせた FTP プロファイルで送るよう送信トレイへ入れる。</summary>
+		/// <summary>選んだディクテーション(TM の文書フォルダなら文書)を、選ばせた FTP プロファイルで送るよう送信トレイへ入れる。</summary>
 		public void SubmitForFTP()
 		{
-			if (!HasSelection) return;
+			if (!SubmitForFTPCheck()) return;
 			UtilDataManager manager = UtilDataManager.GetInstance();
 			ArrayList profiles;
 			if (manager == null || manager.OptionManager.GetCfgMfFTPProfileList(out profiles) != Return.retSuccess || profiles == null || profiles.Count == 0) return;
@@ -215,12 +228,13 @@ namespace DSS.GUIControlLib
 			foreach (CfgMfFTPProfile item in profiles) if (item.strProfileName == names.Text) profile = item;
 			if (profile == null) return;
 			List<DictationReference> selected = this.Selected;
-			foreach (DictationReference d in selected) d.SendReservationInfo = new Delivery(null, new FTPData(profile.uiProfileId, profile.strProfileName), DateTime.Now, d.FolderPath);
+			List<DocumentReference> documents = this.SubmitDocuments;
+			foreach (WorkItemProperties d in documents.Count > 0 ? (IEnumerable<WorkItemProperties>)documents : selected) d.SendReservationInfo = new Delivery(null, new FTPData(profile.uiProfileId, profile.strProfileName), DateTime.Now, d.FolderPath);
 			CommandSpecification spec;
-			Done(this.FileOp.ReservationOfFTP(this.Folder, selected, out spec), "SubmitForFTP");
+			Done(documents.Count > 0 ? this.FileOp.ReservationOfFTP(this.Folder, documents, out spec) : this.FileOp.ReservationOfFTP(this.Folder, selected, out spec), "SubmitForFTP");
 		}
 
-		public bool SubmitForFTPCheck() { return HasSelection; }
+		public bool SubmitForFTPCheck() { return HasSelection || this.SubmitDocuments.Count > 0; }
 		#endregion
 
 		#region ホットキー

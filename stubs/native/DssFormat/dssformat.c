@@ -138,9 +138,23 @@ static file_t *get(uint32_t h)
 	return &files[h - 1];
 }
 
+/* a file of unknown format without the block is no dictation (a received document, say): it has no header to
+ * write (DssHeaderControl.HasHeader counts it as one without), and is left as it is */
+static int save_field(const file_t *f)
+{
+	FILE *h;
+	long old;
+	if (f->r.FileFormat == F_UNKNOWN && (h = fopen(f->path, "rb")) != NULL) {
+		old = block_size(h, NULL);
+		fclose(h);
+		if (old == 0) return R_NO_HEADER;
+	}
+	return save(f->path, &f->r);
+}
+
 /* every Set writes the block back at once, so a later open (in this or another process) reads it */
 #define SETTER(body) do { file_t *f_ = get(handle); if (f_ == NULL) return R_INVALID_PARAM; \
-	{ record_t *r = &f_->r; body; } return save(f_->path, &f_->r); } while (0)
+	{ record_t *r = &f_->r; body; } return save_field(f_); } while (0)
 #define GETTER(body) do { file_t *f_ = get(handle); if (f_ == NULL) return R_INVALID_PARAM; \
 	{ record_t *r = &f_->r; body; } return R_SUCCESS; } while (0)
 
@@ -275,7 +289,7 @@ int DssInsertIndexMark(uint32_t handle, uint32_t pos)
 	for (i = 0; i < n; i++) if (f->r.h.IndexMarks[i] == pos) return R_NOT_INSERTED;
 	for (i = n; i > 0 && f->r.h.IndexMarks[i - 1] > pos; i--) f->r.h.IndexMarks[i] = f->r.h.IndexMarks[i - 1];
 	f->r.h.IndexMarks[i] = pos;
-	return save(f->path, &f->r);
+	return save_field(f);
 }
 int DssDeleteIndexMark(uint32_t handle, uint32_t pos)
 {
@@ -287,7 +301,7 @@ int DssDeleteIndexMark(uint32_t handle, uint32_t pos)
 	if (i == n) return R_NOT_DELETED;
 	for (; i + 1 < N_INDEX; i++) f->r.h.IndexMarks[i] = f->r.h.IndexMarks[i + 1];
 	f->r.h.IndexMarks[N_INDEX - 1] = 0xFFFFFFFFu;
-	return save(f->path, &f->r);
+	return save_field(f);
 }
 
 /* option items: all slots, an empty name means unused */
@@ -325,7 +339,7 @@ int DssInsertVerbalComment(uint32_t handle, const DSSVERBALCOMMENT *c)
 	if (n >= N_VERBAL) return R_NOT_INSERTED;
 	for (i = n; i > 0 && f->r.o.VerbalComments[i - 1].StartTime > c->StartTime; i--) f->r.o.VerbalComments[i] = f->r.o.VerbalComments[i - 1];
 	f->r.o.VerbalComments[i] = *c;
-	return save(f->path, &f->r);
+	return save_field(f);
 }
 int DssDeleteVerbalComment(uint32_t handle, uint32_t pos)
 {
@@ -337,7 +351,7 @@ int DssDeleteVerbalComment(uint32_t handle, uint32_t pos)
 	if (i == n) return R_NOT_DELETED;
 	for (; i + 1 < N_VERBAL; i++) f->r.o.VerbalComments[i] = f->r.o.VerbalComments[i + 1];
 	f->r.o.VerbalComments[N_VERBAL - 1].StartTime = f->r.o.VerbalComments[N_VERBAL - 1].EndTime = 0xFFFFFFFFu;
-	return save(f->path, &f->r);
+	return save_field(f);
 }
 
 /* DssEncryptW / DssDecryptW (DssCryptMulti): the audio part (everything before the header block) is
