@@ -126,6 +126,22 @@ namespace DSSSuite.Tests.TranscriptionModule
 			Assert.True(run.ClosePlaybackControlWindow(), "the main window did not come back");
 		}
 
+		/// <summary>The playback control window of a playing dictation shows the buttons of the main window's bar and no others (it showed all, the recording ones too).</summary>
+		[Fact]
+		public void PlaybackControlWindow_ShowsTheButtonsOfTheMainBar()
+		{
+			Arrive();
+			run.Click("playStopMenuItem_Click");
+			Assert.True(run.WaitFor("Play"), run.State());
+			string main = run.PanelButtons();
+			run.Click("switchToPlaybackControlWindowMenuItem_Click");
+			string window = run.PanelButtons();
+			Assert.True(run.ClosePlaybackControlWindow(), "the main window did not come back");
+			run.Click("Stop_Click");
+			Assert.True(run.WaitFor("NotPlay"), run.State());
+			Assert.Equal(main, window);
+		}
+
 		[Fact]
 		public void PlayStop_PlaysTheSelectedDictation_AndStopsIt()
 		{
@@ -634,6 +650,13 @@ namespace DSSSuite.Tests.TranscriptionModule
 		public bool ClosePlaybackControlWindow()
 		{
 			return Ui(() => { Application.OpenForms.Cast<Form>().First(f => f.Name == "PlaybackControlWindow").Close(); return window.Visible; });
+		}
+
+		/// <summary>The buttons that the playback bar in use shows.</summary>
+		public string PanelButtons()
+		{
+			return Ui(() => string.Join(",", typeof(DSS.GUIControlLib.ControlPanel).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+				.Where(f => f.FieldType == typeof(Button) && ((Button)f.GetValue(Work.PlayEvent.ControlPanel)).Visible).Select(f => f.Name)));
 		}
 
 		/// <summary>"whole", or the toolbars that lie over another and the playback bar's controls that are cut.</summary>

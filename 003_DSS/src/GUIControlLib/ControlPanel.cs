@@ -83,7 +83,7 @@ namespace DSS.GUIControlLib
 
 		private Button NewButton(string text, EventHandler click)
 		{
-			Button button = new Button();
+			Button button = new ChosenButton();
 			button.Text = text;
 			button.Size = new Size(34, 24);
 			button.Margin = new Padding(1);
@@ -115,6 +115,32 @@ namespace DSS.GUIControlLib
 		public bool ShowTransciribeBarButton { set { this.transcribeBarButton.Visible = value; } }
 		public bool ShowInstructionCommentButton { set { this.instructionCommentButton.Visible = value; } }
 		public bool ShowStopButton { set { this.stopButton.Visible = value; } }
+
+		/// <summary>モジュールが Show* で選んだ表示を覚えるボタン(Visible はバーが隠れていると false になる)。</summary>
+		private class ChosenButton : Button
+		{
+			public bool Chosen = true;
+
+			protected override void SetVisibleCore(bool value)
+			{
+				this.Chosen = value;
+				base.SetVisibleCore(value);
+			}
+		}
+
+		/// <summary>
+		/// main のモジュールが隠したボタンを、このバーでも隠す。recording なら録音のボタン(録音・VC・停止・INS・IC)は残す:
+		/// 編集で開いたディクテーションへは、再生コントロールウィンドウのこれらのボタンで録音する。
+		/// </summary>
+		public void HideButtonsHiddenIn(ControlPanel main, bool recording)
+		{
+			Control[] recordingButtons = { this.recButton, this.recVerbalButton, this.stopButton, this.insertOverButton, this.instructionCommentButton };
+			for (int i = 0; i < this.panel.Controls.Count; i++)
+			{
+				ChosenButton chosen = main.panel.Controls[i] as ChosenButton;
+				if (chosen != null && !chosen.Chosen) this.panel.Controls[i].Visible = recording && Array.IndexOf(recordingButtons, this.panel.Controls[i]) >= 0;
+			}
+		}
 
 		public ProcessCmdKeyToDivertDelegate ProcessCmdKeyToDivert
 		{

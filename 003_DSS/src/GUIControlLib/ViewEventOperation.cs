@@ -75,6 +75,8 @@ namespace DSS.GUIControlLib
 			window.StartPosition = FormStartPosition.CenterScreen;
 			window.TopMost = true;
 			ControlPanel panel = new ControlPanel();
+			// メインの再生バーと同じボタンにする(編集で開いたディクテーションには録音のボタンも残す)
+			panel.HideButtonsHiddenIn(mainPanel, play.Player != null && play.Player.OpenMode == DSS.PlayerLib.OpenMode.Edit);
 			// 見えるボタン・スライダ・時間が一列に全部入る幅にする
 			window.ClientSize = new System.Drawing.Size(panel.Controls[0].PreferredSize.Width, panel.Height);
 			panel.Dock = DockStyle.Fill;
