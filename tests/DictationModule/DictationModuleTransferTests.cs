@@ -219,12 +219,15 @@ namespace DSSSuite.Tests.DictationModule
 		{
 			var watch = Stopwatch.StartNew();
 			Form dialog = null;
+			string answer = null;
 			while (watch.ElapsedMilliseconds < 15000)
 			{
-				string answer = (string)window.Invoke(new Func<string>(() =>
+				answer = (string)window.Invoke(new Func<string>(() =>
 				{
-					dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
-					if (dialog == null) return null;
+					Form open = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
+					// the dialog answered last time may close only now
+					if (open == null) return answer;
+					dialog = open;
 					var grids = dialog.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls.OfType<PropertyGrid>().Single().SelectedObject).ToList();
 					foreach (string edit in edits)
 					{

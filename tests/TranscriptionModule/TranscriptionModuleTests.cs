@@ -665,11 +665,11 @@ namespace DSSSuite.Tests.TranscriptionModule
 			return Ui(() => { Application.OpenForms.Cast<Form>().First(f => f.Name == "PlaybackControlWindow").Close(); return window.Visible; });
 		}
 
-		/// <summary>The buttons that the playback bar in use shows.</summary>
+		/// <summary>The buttons that the playback bar in use shows, with their text.</summary>
 		public string PanelButtons()
 		{
 			return Ui(() => string.Join(",", typeof(DSS.GUIControlLib.ControlPanel).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
-				.Where(f => f.FieldType == typeof(Button) && ((Button)f.GetValue(Work.PlayEvent.ControlPanel)).Visible).Select(f => f.Name)));
+				.Where(f => f.FieldType == typeof(Button) && ((Button)f.GetValue(Work.PlayEvent.ControlPanel)).Visible).Select(f => f.Name + " " + ((Button)f.GetValue(Work.PlayEvent.ControlPanel)).Text)));
 		}
 
 		/// <summary>"whole", or the toolbars that lie over another and the playback bar's controls that are cut.</summary>

@@ -432,6 +432,7 @@ namespace DSS.GUIControlLib
 			if (this.ControlPanel != null && this.player != null && this.player.OpenMode != OpenMode.None)
 			{
 				this.ControlPanel.SetPosition(this.player.Position, this.player.Duration);
+				this.ControlPanel.SetState(this.player.State);
 			}
 		}
 
