@@ -133,7 +133,7 @@ namespace DSSSuite.Tests.DictationModule
 
 		/// <summary>
 		/// A wave dictation imported into Folder D (which makes .wav a received document's extension) and a mail profile for
-		/// tester entered in Options; Receive takes a mailed .txt (as it was sent: a header block was written into it) and .wav
+		/// tester entered in Options; Receive takes a mailed .txt (as it was sent, where a header block was appended to it) and .wav
 		/// into My Document, which lists both with a date (it listed no documents); Open Document is offered for the .txt and
 		/// opens it without an error; Delete takes the .wav and its .xml away; the next start lists what was left.
 		/// </summary>
