@@ -133,7 +133,7 @@ namespace DSSSuite.Tests.DictationModule
 
 		/// <summary>
 		/// A wave dictation imported into Folder D (which makes .wav a received document's extension) and a mail profile for
-		/// tester entered in Options; Receive takes a mailed .txt (as it was sent, where a header block was appended to it) and .wav
+		/// tester entered in Options; Receive takes a mailed .txt (byte for byte as it was sent) and .wav
 		/// into My Document, which lists both with a date (it listed no documents); Open Document is offered for the .txt and
 		/// opens it without an error; Delete takes the .wav and its .xml away; the next start lists what was left.
 		/// </summary>
@@ -145,6 +145,8 @@ namespace DSSSuite.Tests.DictationModule
 			string stem = "RCV" + Guid.NewGuid().ToString("N").Substring(0, 8), text = stem + ".txt", wav = stem + ".wav";
 			string wave = DSSSuite.Tests.Transfer.TransferRunner.WriteWave(fixture.Root, wav);
 			run.SelectFolder("FolderD");
+			// Mono's file dialog opens in the folder it showed last, or on the desktop where that is gone; without either it shows a box and waits
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
 			run.Click("importDictationMenuItem_Click");
 			Assert.Equal("OK", run.AnswerDialog("", wave));
 			Assert.True(Wait(() => run.Listed("FolderD").Contains(wav)) && run.NoDialog(), string.Join(",", run.Listed("FolderD")));
