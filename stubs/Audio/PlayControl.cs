@@ -320,6 +320,9 @@ namespace AudioProc
 			{
 				if (audio == null) return Hr.AP_E_FILE_NOT_OPEN;
 				StopMoving();
+				// The header block written into the file since it was opened (comments, marks, job data) is kept.
+				PcmAudio onDisk;
+				if (PcmAudio.Load(filePath, out onDisk) == Hr.S_OK) audio.Trailer = onDisk.Trailer;
 				hr = audio.Save(path);
 				if (hr == Hr.S_OK && recStart != DateTime.MinValue)
 				{

@@ -18,6 +18,16 @@ namespace DSSSuite.Tests.Core
 			}
 		}
 
+		public static bool HasMakerId(string path)
+		{
+			using (DssHeaderControl header = DssHeaderControl.GetHeaderControl(path, false))
+			{
+				DssHeaderInfo info;
+				header.GetHeaderInfo(out info);
+				return info.LicenseID == DssLicenseID.MINOZA;
+			}
+		}
+
 		/// <summary>The recording start (the header library's own call).</summary>
 		public static void StampRecordingStart(string path)
 		{

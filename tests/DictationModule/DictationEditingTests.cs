@@ -78,16 +78,34 @@ namespace DSSSuite.Tests.DictationModule
 			DictationModuleTests.EditInPlaybackControlWindow(run);
 			DictationModuleTests.RecordOnPanel(run, "recVerbalButton", "recVerbalButton", 800);
 			Assert.True(run.CloseForm("PlaybackControlWindow"));
-			Assert.True(Wait(() =>
-			{
-				using (DssHeaderControl header = DssHeaderControl.GetHeaderControl(PathOf(name), false))
-				{
-					DssOptionalInfo optional;
-					header.GetOptionalHeaderInfo(out optional);
-					return optional.VerbalComments != null && optional.VerbalComments.Length == 1;
-				}
-			}), "no verbal comment in the header");
+			Assert.True(Wait(() => VerbalComments(PathOf(name)) == 1), "no verbal comment in the header");
 			Assert.Equal(files.OrderBy(f => f), run.Files("FolderA").OrderBy(f => f));
+		}
+
+		/// <summary>A verbal comment stays in the header when more is recorded into the dictation before it is closed (the save wrote back the header read at the open).</summary>
+		[Fact]
+		public void VerbalComment_StaysInTheHeader_WhenMoreIsRecordedInTheSameEdit()
+		{
+			string name = UpperCaseWave("VK");
+			run.Select("FolderA", name);
+			DictationModuleTests.EditInPlaybackControlWindow(run);
+			DictationModuleTests.RecordOnPanel(run, "recVerbalButton", "recVerbalButton", 800);
+			Assert.True(Wait(() => VerbalComments(PathOf(name)) == 1), "no verbal comment in the header");
+			long before = new FileInfo(PathOf(name)).Length;
+			DictationModuleTests.RecordOnPanel(run, "recButton", "stopButton", 1000);
+			Assert.True(Wait(() => new FileInfo(PathOf(name)).Length > before), "the recording was not saved");
+			Assert.True(run.CloseForm("PlaybackControlWindow"));
+			Assert.Equal(1, VerbalComments(PathOf(name)));
+		}
+
+		static int VerbalComments(string path)
+		{
+			using (DssHeaderControl header = DssHeaderControl.GetHeaderControl(path, false))
+			{
+				DssOptionalInfo optional;
+				header.GetOptionalHeaderInfo(out optional);
+				return optional.VerbalComments == null ? 0 : optional.VerbalComments.Length;
+			}
 		}
 
 		/// <summary>An index mark inserted while playing is in the dictation's header once playing stops (the header write was skipped).</summary>

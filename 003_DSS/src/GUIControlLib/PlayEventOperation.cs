@@ -63,7 +63,7 @@ namespace DSS.GUIControlLib
 					value.InstructionCommentClick += delegate { DictationInstructionCommentMode(); };
 					value.RewClick += delegate { Rewind(); };
 					value.FFClick += delegate { FastForward(); };
-					value.PositionChanged += delegate { if (this.player != null && this.player.OpenMode != OpenMode.None) this.player.Position = value.Position; };
+					value.PositionChanged += delegate { if (this.player != null && this.player.OpenMode != OpenMode.None) { this.player.Position = value.Position; UpdatePanel(); } };
 				}
 			}
 		}
@@ -263,6 +263,17 @@ namespace DSS.GUIControlLib
 			ResultCode result = this.player.Play();
 			Log.Output(Log.LogType.INFO, "PlayEventOperation", "PlayStop", result.ToString());
 			OnStateChanged();
+		}
+
+		/// <summary>止まっていて、選んだディクテーションとは別のものを開いていれば、選んだものを開く(ボタンが働くものをそろえる)。</summary>
+		internal void OpenSelected()
+		{
+			DictationReference dictation = this.workArea.SelectedDictation;
+			if (dictation != null && this.openedPath != null && !IsRecording && this.player.State != PlayerState.Play
+				&& !string.Equals(dictation.FilePath, this.openedPath, StringComparison.OrdinalIgnoreCase))
+			{
+				Open(dictation);
+			}
 		}
 
 		internal bool Open(DictationReference dictation)

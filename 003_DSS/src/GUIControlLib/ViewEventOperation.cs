@@ -68,6 +68,8 @@ namespace DSS.GUIControlLib
 		{
 			PlayEventOperation play = this.workArea.PlayEvent;
 			ControlPanel mainPanel = ((EventOperation)play).ControlPanel;
+			// 窓の題名(メイン画面の、選んだディクテーション)とボタンが働くディクテーションをそろえる
+			play.OpenSelected();
 			Form window = new Form();
 			window.Name = "PlaybackControlWindow";
 			window.Text = this.workArea.ParentFormMain == null ? string.Empty : this.workArea.ParentFormMain.Text;
