@@ -95,7 +95,7 @@ namespace DSS.GUIControlLib
 					}
 					OnStateChanged();
 				};
-				this.player.UpdateInstructionCommentPlay += delegate { this.playButtonEventOperation.RaiseInstructionCommentPlay(); };
+				this.player.UpdateInstructionCommentPlay += delegate { UpdatePanel(); this.playButtonEventOperation.RaiseInstructionCommentPlay(); };
 			}
 			// Options で変えた形式を、新規録音・分割・結合・変換が読む前に取り込む
 			TakeRecordingFormat(this.player);

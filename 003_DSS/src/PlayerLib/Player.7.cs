@@ -121,11 +121,13 @@ namespace DSS.PlayerLib
 				verbalCommentPosition = int.MinValue ;
 
 				// Listeners get the duration, position, index marks and verbal comments of the new
-				// target, because all of these differ between the main dictation and the comment.
+				// target, because all of these differ between the main dictation and the comment,
+				// and then the switch itself.
 				this.CallUpdateDuration( this.Duration ) ;
 				this.CallUpdatePosition( this.Position ) ;
 				this.CallUpdateIndexMark() ;
 				this.CallUpdateVerbalComment() ;
+				this.CallUpdateInstructionCommentPlay() ;
 
 				result = ResultCode.SUCCESS ;
 
