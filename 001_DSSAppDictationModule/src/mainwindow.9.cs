@@ -421,7 +421,7 @@ namespace DSS.App.DictationModule
                 }
 
                 //規定のプロファイルが取れなかったときはDefaultを探す
-                foreach (OptionManagement.CfgMfEmailProfile item in list)
+                foreach (OptionManagement.CfgMfEmailProfile item in (list ?? new ArrayList()))
                 {
                     // Only the first profile with uiProfileDefault == 1 is taken.
                     if ((item != null) && (item.uiProfileDefault == 1))
