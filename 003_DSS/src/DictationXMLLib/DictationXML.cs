@@ -3164,7 +3164,7 @@ namespace DSS.DictationXMLLib
                 }
                 else
                 {
-                    logInfo = nodeText.Substring(SendPos[i], (SendPos[i + 1] - SendPos[i]) + 1);
+                    logInfo = nodeText.Substring(SendPos[i], SendPos[i + 1] - SendPos[i]);
                 }
 
                 string logInfoUpper = logInfo.ToUpper();
