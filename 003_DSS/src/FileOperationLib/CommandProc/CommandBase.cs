@@ -250,21 +250,23 @@ namespace DSS.FileOperationLib.CommandProc
             if (join == true)
             {
                 //プログレスウインドウ表示スレッドが終了するまで待機
-                if (myProgressWaitThread != null)
+                Thread progressThread = myProgressWaitThread;
+                if (progressThread != null)
                 {
-                    Logging.Warn(className, "SafeAbort", string.Format("myProgressWaitThread(Name:{0}) を終了待機します", myProgressWaitThread.Name));
+                    Logging.Warn(className, "SafeAbort", string.Format("myProgressWaitThread(Name:{0}) を終了待機します", progressThread.Name));
                     // Waits for the poller first; it exits within about 100 ms of the abort flag.
-                    myProgressWaitThread.Join();
+                    progressThread.Join();
                     Logging.Warn(className, "SafeAbort", "myProgressWaitThread が終了しました");
                 }
 
                 //処理スレッドが終了するまで待機
-                if (myCommandThread != null)
+                Thread commandThread = myCommandThread;
+                if (commandThread != null)
                 {
-                    Logging.Warn(className, "SafeAbort", string.Format("myCommandThread(Name:{0}) を終了待機します", myCommandThread.Name));
+                    Logging.Warn(className, "SafeAbort", string.Format("myCommandThread(Name:{0}) を終了待機します", commandThread.Name));
                     // Blocks until ThreadFunc returns, so it must not be called from the command
                     // thread itself or it would wait forever.
-                    myCommandThread.Join();
+                    commandThread.Join();
                     Logging.Warn(className, "SafeAbort", "myCommandThread が終了しました");
                 }
             }
