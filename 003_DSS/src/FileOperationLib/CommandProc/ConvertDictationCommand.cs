@@ -463,8 +463,10 @@ namespace DSS.FileOperationLib.CommandProc
                                 }
 
                                 // The source leaves the folder list whichever delete kind was
-                                // chosen. Linked items are cleared for a permanent delete and
-                                // pointed at the recycled copy otherwise.
+                                // chosen, once it has been deleted or recycled. Linked items are
+                                // cleared for a permanent delete and pointed at the recycled copy
+                                // otherwise.
+                                if (res == ResultCode.SUCCESS)
                                 lock (srcFolder.workItemSync)
                                 {
                                     srcFolder.DeleteItem(sourceItem, Folder.EventType.Innner);
