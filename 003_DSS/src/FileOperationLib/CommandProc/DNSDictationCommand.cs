@@ -369,6 +369,7 @@ namespace DSS.FileOperationLib.CommandProc
                             // Decrementing i makes the next pass read the item that moved into
                             // slot i.
                             trgtItemList.Remove(trgtItemList[i]);
+                            encryptPswList.RemoveAt(i);
                             // Without this decrement, the item after each failure would be
                             // skipped.
                             --i;
@@ -453,6 +454,7 @@ namespace DSS.FileOperationLib.CommandProc
                     catch (Exception ex)
                     {
                         Logging.Error(className, "DnsStart", string.Empty, ex);
+                        ret = ResultCode.FAILURE_DNS_INCOMPLETE_RECOGNITION;
                     }
 
                     // Disposed before the folder is deleted so the engine no longer holds the WAV
