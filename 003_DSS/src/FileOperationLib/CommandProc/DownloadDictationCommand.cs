@@ -528,7 +528,7 @@ namespace DSS.FileOperationLib.CommandProc
 								normal_output = true;
 							}
 
-							Logging.Debug(className, nameof(GetDownloadDicataionItem), string.Format("通常のDL先( {0} ) は {1}", downloadParam.DestFolderList[i].FolderType, normal_output));
+							Logging.Debug(className, nameof(GetDownloadDicataionItem), string.Format("通常のDL先( {0} ) は {1}", i < downloadParam.DestFolderList.Count ? (object)downloadParam.DestFolderList[i].FolderType : string.Empty, normal_output));
 						}
 						else
 						{
@@ -650,7 +650,8 @@ namespace DSS.FileOperationLib.CommandProc
 					}
 
 					Folder foundFolder = null;
-					GetDestFolder(downloadParam, folderIndex, destDictation.AuthorID, out foundFolder, out destFolderRef);
+					FolderReference foundFolderRef = null;
+					GetDestFolder(downloadParam, folderIndex, destDictation.AuthorID, out foundFolder, out foundFolderRef);
 
 					// Watching is suspended only on the current destination and backup folders, so
 					// the app's own writes do not trigger change events. The previous folders are
@@ -668,6 +669,7 @@ namespace DSS.FileOperationLib.CommandProc
 						}
 
 						destFolder = foundFolder;
+						destFolderRef = foundFolderRef;
 
 						destFolder.SuspendWatch();
 
@@ -1307,6 +1309,23 @@ namespace DSS.FileOperationLib.CommandProc
 			// バックアップ
 
 			bool deleteTempFile = true;
+			// An existing destination item that the user chose to overwrite (same name as destPath)
+			// is removed before the move; a destination file that still exists is reported as
+			// already existing.
+			if ( ( !bUseConvertedFile || !destFolderRef.AutoConversion.OriginalDeletion ) &&
+				 result == ResultCode.SUCCESS && File.Exists(destFile))
+			{
+				WorkItemProperties existingItem = FileOperationProcessor.GetWorkItemPropertiesFromCache(destFolder, destFile);
+				if (existingItem != null && destFile.ToUpper() == destPath.ToUpper())
+				{
+					FileOperationUtilities.DeleteItemFileSet(existingItem);
+					overwriteItem = existingItem;
+				}
+				if (File.Exists(destFile))
+				{
+					result = ResultCode.FILE_ALREADY_EXIST;
+				}
+			}
 			// Moving into place is skipped when the destination file already exists or an earlier
 			// step failed; the temp file is then deleted below.
 			if ( ( !bUseConvertedFile || !destFolderRef.AutoConversion.OriginalDeletion ) &&
@@ -1800,7 +1819,7 @@ namespace DSS.FileOperationLib.CommandProc
 							// effectiveCount. This relies on SortDictationSelect only swapping
 							// inside each folder's run, so every folder's items stay contiguous
 							// and in source-folder order.
-							for (int j = 0; j < effectiveCount[i]; j++)
+							for (int j = 0; j < (i < effectiveCount.Count ? effectiveCount[i] : 0); j++)
 							{
 								if (selection[index].Select == true)
 								{
