@@ -340,7 +340,6 @@ namespace DSS.FileOperationLib.CommandProc
             if (dwResult != ResultCode.SUCCESS)
             {
               isCanceled = true;
-              break;
             }
             if (dwResult == ResultCode.SUCCESS)
             {
@@ -371,9 +370,9 @@ namespace DSS.FileOperationLib.CommandProc
 
 
               // Removing the current item and decrementing wk keeps the index on the next item.
-              // This branch is only reached when the result is SUCCESS, because any failure breaks
-              // out of the loop above.
+              // A failed item has its status reset and its error recorded before the next item.
               processItemList.Remove(processItemList[wk]);
+              passwordList.RemoveAt(wk);
               wk--;
               continue;
             }
@@ -399,7 +398,9 @@ namespace DSS.FileOperationLib.CommandProc
           }
 
           //STEP3’の後始末
-          foreach (WorkItemProperties wavItem in processItemList)
+          // Only the copies that STEP 1 placed in Temp are deleted; without them the items are
+          // the user's own dictations.
+          foreach (WorkItemProperties wavItem in (dest != null ? processItemList : new List<WorkItemProperties>()))
           {
             if (System.IO.File.Exists(wavItem.FilePath))
             {
