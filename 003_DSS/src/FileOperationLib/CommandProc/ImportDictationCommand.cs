@@ -31,6 +31,8 @@ namespace DSS.FileOperationLib.CommandProc
 		
 		private string fileName = "";
 
+		private bool importSkipped;
+
 		private long processMax = 1;
 		private long processCurrent;
 
@@ -243,9 +245,12 @@ namespace DSS.FileOperationLib.CommandProc
 
 											if (isCanceled)
 											{
-												// This leaves the switch-free block and the using,
-												// not the file loop. The loop ends on the next pass
-												// through the IsCanceled check at its top.
+												// This leaves the using and the file loop, so the
+												// watch is resumed first.
+												if (srcFolder != null)
+												{
+													srcFolder.ResumeWatch();
+												}
 												break;
 											}
 
@@ -334,7 +339,7 @@ namespace DSS.FileOperationLib.CommandProc
 
 							if (code == (ResultCode)0)
 							{
-								bool deleteOrg = cParam.OriginalDelete;
+								bool deleteOrg = cParam.OriginalDelete && !importSkipped;
 
 								if (deleteOrg)
 								{
@@ -528,12 +533,15 @@ namespace DSS.FileOperationLib.CommandProc
 				string outputPath = auto.OutputPath;
                 bool anableToOverwrite = true;
                 bool isSelfOverwrite = false;
+                importSkipped = false;
 
                 // If the source and output are the same file, importing is allowed only when the
                 // file is being overwritten by itself. Otherwise this file is skipped.
                 if (FileOperation.Instance.Processor.IsSameFile(workItem.FilePath, outputPath, destinationFolderReference, out isSelfOverwrite))
                 {
                     anableToOverwrite = isSelfOverwrite;
+                    // Only a source that is the output file itself has no other copy to keep.
+                    importSkipped = !isSelfOverwrite && string.Compare(workItem.FilePath, outputPath, true) == 0;
                 }
 
 				if(anableToOverwrite)
@@ -574,6 +582,7 @@ namespace DSS.FileOperationLib.CommandProc
 	                    {
 	                        //cancel
                             anableToOverwrite = false;
+                            importSkipped = true;
 	                    }
 					}
 
@@ -582,8 +591,8 @@ namespace DSS.FileOperationLib.CommandProc
 
                 if (!anableToOverwrite)
                 {
-                    // A skipped file returns success. The caller then treats it as imported and
-                    // may add its original to the delete list.
+                    // A skipped file returns success. The caller sees importSkipped and keeps
+                    // its original out of the delete list when no imported copy exists.
                     return (ResultCode)0;
                 }
 
