@@ -200,7 +200,7 @@ namespace DSS.FileOperationLib.CommandProc
                         // When an identical file already exists at a different output path, only
                         // the local copy is deleted. exec_item stays null, so on success the item
                         // is just removed from the list.
-                        if (isSame == true && string.Compare(item.Item.FilePath, fileCopy.OutputPath) != 0)
+                        if (isSame == true && string.Compare(item.Item.FilePath, fileCopy.OutputPath, StringComparison.OrdinalIgnoreCase) != 0)
                         {
                             ret = FileOperationUtilities.DeleteItemFileSet(item.Item);
                             err_item.code = ret;
