@@ -231,8 +231,10 @@ namespace DSS.FileOperationLib.CommandProc
 			editJob.Style = styleType;
 			editJob.Password = password;
 
-			// Player settings are applied here, so player must already exist; it is created only
-			// by the OpenDictation handler. Speed is stored in percent, e.g. 150 becomes 1.5.
+			// Player settings are applied here, so the OpenDictation handler is run first when no
+			// player exists yet. Speed is stored in percent, e.g. 150 becomes 1.5.
+			if (player == null)
+				editJob_OpenDictation(editJob, null);
 			if (UsrOtherData.UsrOtherSettings != null)
 			{
 				player.SpeakerVolume = (int)UsrOtherData.UsrOtherSettings.uiVolume;
