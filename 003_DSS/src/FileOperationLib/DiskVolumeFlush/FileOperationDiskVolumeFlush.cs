@@ -10,7 +10,7 @@ namespace DSS.FileOperationLib.DiskVolumeFlush
     class FileOperationDiskVolumeFlush
     {
 
-        [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
+        [DllImport("kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
         static extern int CreateFile(
                     string lpFileName,      // ファイル名
                     DesiredAccess dwDesiredAccess,    // アクセスの種類
@@ -20,7 +20,7 @@ namespace DSS.FileOperationLib.DiskVolumeFlush
                     FlagsAndAttributes dwFlagsAndAttributes,    // ファイル属性の設定
                     int hTemplateFile      // テンプレートファイルのハンドル
                 );
-        [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
+        [DllImport("kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
         static extern bool DeviceIoControl(
             int hDevice,                    // 対象デバイスへのハンドル
             DeviceIoControlAttr iocontrol,        // 制御コード
@@ -62,7 +62,7 @@ namespace DSS.FileOperationLib.DiskVolumeFlush
                                 , 0, CreationDisposition.OPEN_EXISTING, 0, 0);
                 if (iDevice == -1)
                 {
-                    return GetLastError();
+                    return Marshal.GetLastWin32Error();
                 }
 
                 //ボリュームをロック
@@ -76,12 +76,12 @@ namespace DSS.FileOperationLib.DiskVolumeFlush
                     {
                         // An unlock failure is reported even though the lock, and with it the
                         // flush, succeeded.
-                        result = GetLastError();
+                        result = Marshal.GetLastWin32Error();
                     }
                 }
                 else
                 {
-                    result = GetLastError();
+                    result = Marshal.GetLastWin32Error();
                 }
             }
             finally
