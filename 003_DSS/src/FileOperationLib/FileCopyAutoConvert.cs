@@ -1307,6 +1307,7 @@ namespace DSS.FileOperationLib
         catch (Exception e)
         {
           DSS.FileOperationLib.Log.Logging.Error(className, "CopyWithProcessHelper", "to management folder", e);
+          result = FileOperationResult.Error;
         }
         finally
         {
@@ -1368,6 +1369,7 @@ namespace DSS.FileOperationLib
         catch (Exception e)
         {
           DSS.FileOperationLib.Log.Logging.Error(className, "CopyWithProcessHelper", "to unmanaged folder", e);
+          result = FileOperationResult.Error;
         }
       }
 
