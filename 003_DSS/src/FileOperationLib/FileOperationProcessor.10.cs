@@ -349,10 +349,10 @@ namespace DSS.FileOperationLib
                 && additionalExtensyons != "")
             {
                 // 追加拡張子を解析する
-                addExt = additionalExtensyons.Split(new char[] { ';' });
+                addExt = additionalExtensyons.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 // Each entry is normalized to upper case with a leading dot, e.g. "*.wav" or "wav"
-                // both become ".WAV". An empty entry, as from "wav;" or ";;", makes the index 0
-                // check throw IndexOutOfRangeException.
+                // both become ".WAV". Empty entries, as from "wav;" or ";;", are dropped by the
+                // split.
                 for (int i = 0; i < addExt.Length; i++)
                 {
                     addExt[i] = addExt[i].TrimStart(new char[] { '*' });	//先頭の * を削除
@@ -397,11 +397,11 @@ namespace DSS.FileOperationLib
             }
 
             // ドキュメント拡張子解析＆ドライバ拡張子を設定画面表示用に追加
-            String[] aExt = extensyons.Split(new char[] { ';' });
+            String[] aExt = extensyons.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < aExt.Length; i++)
             {
                 aExt[i] = aExt[i].TrimStart(new char[] { '*' });	//先頭の * を削除
-                // An empty entry between separators throws here, as in the dictation parser.
+                // Empty entries between separators were dropped by the split, as in the dictation parser.
                 if (aExt[i][0] != '.')					            //'.'で始まっているかをチェック
                 {
                     aExt[i] = aExt[i].Insert(0, ".");	            //'.'で始まってない場合は追加する
@@ -886,9 +886,8 @@ namespace DSS.FileOperationLib
                         return (uint)FolderTypeDefine.CfgFolderFinishedFiles;
 
                     case Define.FolderType.Backup:
-                        // In the dictation module Backup maps to FILE_ATTRIBUTE_DIRECTORY, not
-                        // CfgFolderBackup, while the reverse mapping reads CfgFolderBackup, so
-                        // Backup does not round-trip in this module.
+                        // In the dictation module Backup maps to FILE_ATTRIBUTE_DIRECTORY, which has
+                        // the value of CfgFolderBackup (16), so the reverse mapping reads it as Backup.
                         return FILE_ATTRIBUTE_DIRECTORY;
 
                     case Define.FolderType.RecycleBox:
