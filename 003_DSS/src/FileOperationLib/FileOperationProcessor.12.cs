@@ -651,9 +651,9 @@ namespace DSS.FileOperationLib
             }
 
             // 通知状態
+            destCfgFolder.uiNotifiacation = srcCfgFolder.uiNotifiacation;
             destCfgFolder.strNotifiacationGroup = srcCfgFolder.strNotifiacationGroup;
-            // Only the notification lock owner is copied; the notification on/off value stays as
-            // the destination had it.
+            // The notification on/off value and its lock owner are both copied from the source.
             destCfgFolder.strNotifiacationUser = srcCfgFolder.strNotifiacationUser;
 
             // オーナーシップ情報
