@@ -515,7 +515,7 @@ namespace DSS.FileOperationLib
 
             if (bIsCheckPass)
             {
-                if (srcFolder.FolderType == FolderType.SubFolder || CheckFileExistInFolder(srcFolder))
+                if (srcFolder.FolderType == FolderType.SubFolder && CheckFileExistInFolder(srcFolder))
                 {
                     m_nInvalidMessageID = 3240;
                     bIsCheckPass = false;
