@@ -1416,9 +1416,8 @@ namespace DSS.FileOperationLib
                         if (resultCode == ResultCode.OK)
                         {
                             bool dummy;
-                            // This runs with checkFilePath, which is built from the original file
-                            // name, not the name finally written.
-                            UpdateLinkedItemTargetFile(dictationRef, checkFilePath, out dummy);
+                            // This runs with the path of the file finally written in the outbox.
+                            UpdateLinkedItemTargetFile(dictationRef, Path2.Combine(outFolder.TargetPath, fileName), out dummy);
                             // The source item is removed from the parent folder only after the
                             // copy returned OK. A failed copy leaves the source in place.
                             parentFolder.DeleteItem(dictationRef, Folder.EventType.Innner);
