@@ -899,6 +899,8 @@ namespace DSS.FileOperationLib
 
 						wip.RecordingTime = headerControl.RecTimeLength;
 
+						headerControl.Dispose();
+
 						DictationXML dictationXML = new DictationXML(filePath);
 						dictationXML.Lock();
 						if ( dictationXML.LoadFromManageFile() )
