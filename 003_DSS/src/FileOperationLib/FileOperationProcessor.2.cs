@@ -735,10 +735,9 @@ namespace DSS.FileOperationLib
                     {
                         // Notes count as equal when the stored notes begin with the header notes,
                         // so a longer record note whose start matches the header is kept. This
-                        // reads workItem.Notes even when it is null and the header notes are
-                        // non-empty.
+                        // compares the prefix only when both notes are non-empty.
                         if ((string.IsNullOrEmpty(workItem.Notes) != string.IsNullOrEmpty(info2.Notes))
-                            || workItem.Notes.IndexOf(info2.Notes) != 0)
+                            || (!string.IsNullOrEmpty(workItem.Notes) && workItem.Notes.IndexOf(info2.Notes) != 0))
                         {
                             workItem.Notes = info2.Notes;
                             changed = true;
