@@ -231,9 +231,12 @@ namespace DSS.FileOperationLib
                 {
                     if (shiftFiles)
                     {
-                        // The result of MyChangeFolderPath is ignored here. A failed facade path
-                        // change is therefore not reported through ret.
-                        MyChangeFolderPath(myfolderManageInfo.FolderType, afterPath, targetFolderRefPath, ref subChanged);
+                        // A failed facade path change is reported through ret and ends the change here.
+                        ret = MyChangeFolderPath(myfolderManageInfo.FolderType, afterPath, targetFolderRefPath, ref subChanged);
+                        if (ret != ResultCode.SUCCESS)
+                        {
+                            goto PostProcess;
+                        }
                     }
                     else
                     {
@@ -674,7 +677,9 @@ namespace DSS.FileOperationLib
             {
                 // When the new folder lies inside the old one, it is skipped here. Otherwise the
                 // loop would copy the target into itself and keep recursing.
-                if (folder == newFolderPath)
+                if (string.Equals(Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar),
+                    Path.GetFullPath(newFolderPath).TrimEnd(Path.DirectorySeparatorChar),
+                    StringComparison.OrdinalIgnoreCase))
                 {
                     continue;
                 }
