@@ -461,6 +461,8 @@ namespace DSS.FileOperationLib
 
                     //ディレクトリの監視を中断する
                     sourceFolder.SuspendWatch();
+                    try
+                    {
 
                     // The && binds tighter than the ||, so this reads as "an offline network
                     // folder, or a missing file". A missing local file alone also gives
@@ -478,19 +480,28 @@ namespace DSS.FileOperationLib
                         DSS.DictationXMLLib.DictationXML manageFile = new DSS.DictationXMLLib.DictationXML(targetDictationRef.IDString);
                         //ロックしてから取得
                         manageFile.Lock();
-                        manageFile.LoadFromManageFile();
+                        try
+                        {
+                            manageFile.LoadFromManageFile();
 
-                        // ここで「マネージファイル」情報と「ヘッダ」情報が更新される。
-                        retValue = this.UpdateDictationInfo(targetDictationRef, after, manageFile, out moveForDevice, out resetDictationKind, fromEditJobData, out headerRet);
-
-                        manageFile.Unlock();
+                            // ここで「マネージファイル」情報と「ヘッダ」情報が更新される。
+                            retValue = this.UpdateDictationInfo(targetDictationRef, after, manageFile, out moveForDevice, out resetDictationKind, fromEditJobData, out headerRet);
+                        }
+                        finally
+                        {
+                            manageFile.Unlock();
+                        }
                         // This runs only on the branch where the file was reached and the edit was
                         // attempted.
                         this.DeviceFlush(sourceItem);
                     }
 
-                    DssHeaderControl.EnableThrowException = oldCheckValue;
-                    sourceFolder.ResumeWatch();
+                    }
+                    finally
+                    {
+                        DssHeaderControl.EnableThrowException = oldCheckValue;
+                        sourceFolder.ResumeWatch();
+                    }
                 }
             }
 
