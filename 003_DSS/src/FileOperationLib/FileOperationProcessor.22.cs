@@ -641,6 +641,7 @@ namespace DSS.FileOperationLib
 
                         ejQueue.Enqueue(ej);
                     }
+                    newWorkItem.EditHistory = ejQueue;
                 }
 
                 newWorkItem.ForwardDate = srcDictation.ForwardDate;
