@@ -371,7 +371,7 @@ namespace DSS.FileOperationLib
 							// With reply encryption the output path is known only after the
 							// decrypting copy is set up, so the sequential name is derived again
 							// from copy.OutputPath and AutoRename is enabled.
-							if (sentItemProperties.ReplyEncryption != null) {
+							if ((sentItemProperties != null) && (sentItemProperties.ReplyEncryption != null)) {
 								//排他がいる。比較・パスワード代入・比較・実際のクリエイトで違う処理となる。
 								copy.DecryptPassword = sentItemProperties.ReplyEncryption.Password;
 
