@@ -401,20 +401,23 @@ namespace DSS.FileOperationLib
                                     }
 
                                     // GNItems stays null if the copied item's management data
-                                    // could not be loaded or saved, so these status and log calls
-                                    // rely on that step having succeeded.
-                                    if (GNItems.RecognitionDone)
+                                    // could not be loaded or saved, so the status calls are
+                                    // skipped in that case.
+                                    if (GNItems != null)
                                     {
-                                        // #360 認識結果付きだったら認識終了で設定する。
-                                        FileOperationUtilities.ChangeDictationProcessStatus(GNItems, DictationProcess.RECOGNIZED, DictationStatus.RECEIVED, false, true);
-                                    }
-                                    else
-                                    {
-                                        FileOperationUtilities.ChangeDictationProcessStatus(GNItems, DictationProcess.NONE, DictationStatus.RECEIVED, false, true);
-                                    }
+                                        if (GNItems.RecognitionDone)
+                                        {
+                                            // #360 認識結果付きだったら認識終了で設定する。
+                                            FileOperationUtilities.ChangeDictationProcessStatus(GNItems, DictationProcess.RECOGNIZED, DictationStatus.RECEIVED, false, true);
+                                        }
+                                        else
+                                        {
+                                            FileOperationUtilities.ChangeDictationProcessStatus(GNItems, DictationProcess.NONE, DictationStatus.RECEIVED, false, true);
+                                        }
 
-                                    // ボイスフォルダの処理
-                                    SetVoiceFolderItem(GNItems);
+                                        // ボイスフォルダの処理
+                                        SetVoiceFolderItem(GNItems);
+                                    }
 
                                     FileOperation.Instance.Processor.OperationLog.ItemReceived(mnItem, tmpFolder,
                                             GNItems != null ? GNItems.ReceiveInfo : null);
@@ -701,12 +704,15 @@ namespace DSS.FileOperationLib
                                 // ロックは解除しとく
                                 gnXml.Unlock();
                             }
-                            FileOperationUtilities.ChangeDictationProcessStatus(GNItems, DictationProcess.NONE, DictationStatus.RECEIVED, false, true);
+                            if (GNItems != null)
+                            {
+                                FileOperationUtilities.ChangeDictationProcessStatus(GNItems, DictationProcess.NONE, DictationStatus.RECEIVED, false, true);
 
-                            // ボイスフォルダの処理
-                            SetVoiceFolderItem(GNItems);
+                                // ボイスフォルダの処理
+                                SetVoiceFolderItem(GNItems);
+                            }
 
-                            if (MyModuleType == ModuleType.DocumentModule)
+                            if (MyModuleType == ModuleType.DocumentModule && GNItems != null)
                             {
                                 FolderReference recoverySentItemsFolderRef = null;
                                 GetFolderFromType(FolderType.SentItem);
