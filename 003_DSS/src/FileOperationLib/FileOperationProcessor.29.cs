@@ -260,6 +260,8 @@ namespace DSS.FileOperationLib
             Cursor.Current = Cursors.WaitCursor;
 
             OptionUsing clsOptionUsing = new OptionUsing();
+            try
+            {
 
             List<CfgFdFolder> removeFolders = new List<CfgFdFolder>();
             CfgFdFolder[] sortRemoveFolders = null;
@@ -641,11 +643,19 @@ namespace DSS.FileOperationLib
 
             // The subfolder request is used up by this pass whether or not each step succeeded.
             subFolderRequest = null;
-
+            }
+            catch
+            {
+                Cursor.Current = oldCursor;
+                throw;
+            }
+            finally
+            {
             if (clsOptionUsing != null)
             {
                 clsOptionUsing.Dispose();
                 clsOptionUsing = null;
+            }
             }
 
             UpdateAccessCheckFolder();
