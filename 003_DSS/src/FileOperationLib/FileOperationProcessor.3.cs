@@ -669,14 +669,16 @@ namespace DSS.FileOperationLib
                 if (cancelButton)
                 {
                     // Watching is suspended on both folders so the tool's own file changes do not
-                    // raise external-change events. Both are resumed after Execute, but an
-                    // exception thrown in between skips the resume.
+                    // raise external-change events. Both are resumed after Execute, even when an
+                    // exception is thrown in between.
                     destFolder.SuspendWatch();
                     if (sourceFolder != null)
                     {
                         sourceFolder.SuspendWatch();
                     }
 
+                    try
+                    {
                     WorkItemProperties deleteEncItem = null;
                     result = proc.Execute(copy, out newItem, out deleteEncItem, isEndTranscription);
                     if (result == ResultCode.SUCCESS) //return "success"
@@ -746,10 +748,14 @@ namespace DSS.FileOperationLib
                         }
                     }
 
+                    }
+                    finally
+                    {
                     destFolder.ResumeWatch();
                     if (sourceFolder != null)
                     {
                         sourceFolder.ResumeWatch();
+                    }
                     }
 
                     Logging.FailedError(result, CLASSNAME, "CopyToManageFolder", result.ToString());
@@ -757,9 +763,9 @@ namespace DSS.FileOperationLib
             }
             catch (Exception e)
             {
-                // Exceptions are logged but not mapped to an error code, so the caller receives
-                // the last result value.
+                // Exceptions are logged and reported to the caller as an abnormal termination.
                 Logging.Error(CLASSNAME, "CopyToManageFolder", string.Empty, e);
+                result = ResultCode.ABNORMAL_TERMINATED;
             }
 
             return result;
@@ -888,9 +894,11 @@ namespace DSS.FileOperationLib
                         // so its workflow state matches the original.
                         DictationXML dicXml = new DictationXML(newItem.FilePath, newItem.ObjectKind);
 
-                        // The dictation XML stays locked while it is loaded and saved. An
-                        // exception in between leaves it locked.
+                        // The dictation XML stays locked while it is loaded and saved, and is
+                        // unlocked even if an exception occurs in between.
                         dicXml.Lock();
+                        try
+                        {
 
                         if (dicXml.LoadFromManageFile())
                         {
@@ -904,7 +912,11 @@ namespace DSS.FileOperationLib
                             dicXml.Save(newItem);
                         }
 
+                        }
+                        finally
+                        {
                         dicXml.Unlock();
+                        }
                         FileOperation.Instance.Processor.OperationLog.ItemConverted(workItem, newItem.FileName);
                         
                         lock (destFolder.workItemSync)
