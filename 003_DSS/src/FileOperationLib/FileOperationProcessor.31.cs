@@ -162,7 +162,7 @@ namespace DSS.FileOperationLib
 
                 // The recording tray watch is suspended so that files created or copied below are
                 // not picked up as external changes. Every early return after this point must
-                // resume it. The returns inside the inner lock and on Excution_Stop do not.
+                // resume it. The returns inside the inner lock and on Excution_Stop do so as well.
                 localRecordingFolder.SuspendWatch();
 
                 if (targetDictation == null)
@@ -237,6 +237,7 @@ namespace DSS.FileOperationLib
                             if (!asFolder.WorkItems.TryGetValue(targetDictation.IDString, out newDictation) || newDictation == null)
                             {
                                 Logging.Error(CLASSNAME, "GetEditableDictation", "Get item:" + Logging.Str(targetDictation.IDString));
+                                localRecordingFolder.ResumeWatch();
                                 return ResultCode.FolderOperationProcessor_GetTargetFolderError;
                             }
 
@@ -286,6 +287,7 @@ namespace DSS.FileOperationLib
                                 {
                                     Logging.Info(CLASSNAME, "GetEditableDictation", "Resolve filenameによる処理中断");
                                     editableDictation = null;
+                                    localRecordingFolder.ResumeWatch();
                                     return ResultCode.Excution_Stop;
                                 }
                                 else if (resolveRet == FileOperationUtilities.ResolveFileAction.Overwrite)
