@@ -179,11 +179,9 @@ namespace DSS.FileOperationLib
                 }
                 else
                 {
-                    // Bit 0x02 set means the MyDocument folder was created and registered just
-                    // above; the new item is added to the folder only when that bit is clear, so
-                    // an existing folder gets the item explicitly here.
-                    if ((notifyChanged & 0x02) == 0)
-                        folderMyDoumentMgd.AddItem(createdItem, FolderLib.Folder.EventType.Innner);
+                    // The new item is added to the folder explicitly, whether the MyDocument
+                    // folder was just registered above or was already managed.
+                    folderMyDoumentMgd.AddItem(createdItem, FolderLib.Folder.EventType.Innner);
                     // Short wait so the file is written before watching resumes.
                     System.Threading.Thread.Sleep(50);
                 }
@@ -300,11 +298,12 @@ namespace DSS.FileOperationLib
 
 		    DictationLib.WorkItemProperties pDestinationItem = null;
 		    DictationLib.WorkItemProperties pSourceItem = null;
-		    // On copy failure an empty string is returned and both folders stay suspended, since
-		    // the resume calls come later.
+		    // On copy failure an empty string is returned after both folders resume watching.
 		    if (fileCopy.Execute(false, out pDestinationItem, out pSourceItem) != ResultCode.Success)
 		    {
 		        //**失敗はそのまま
+		        documentsFolderManaged.ResumeWatch();
+		        folderMyDocument.ResumeWatch();
 		        return ret;
 		    }
 		    // The returned path is that of the copy in MyDocument.
