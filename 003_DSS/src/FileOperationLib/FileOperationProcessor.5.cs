@@ -203,9 +203,9 @@ namespace DSS.FileOperationLib
                 return -1;
             }
             // activeDriveNo must be below the reported volume count, and the name array must not
-            // be longer than that count; this lets later loops index targetDrives up to volumeNum
+            // be shorter than that count; this lets later loops index targetDrives up to volumeNum
             // - 1.
-            if ((long)activeDriveNo >= (long)volumeNum || targetDrives.Length > (long)volumeNum)
+            if ((long)activeDriveNo >= (long)volumeNum || targetDrives.Length < (long)volumeNum)
             {
                 Logging.Error(CLASSNAME, "GetValidDeviceFolderPath", "drive range over");
                 return -1;
