@@ -137,10 +137,9 @@ namespace DSS.FileOperationLib
 
                             if (!string.IsNullOrEmpty(key))
                             {
-                                // Dictionary.Add requires a key not already present. The cache is
-                                // refilled only on this path, which runs when it was empty, so
-                                // each key is added once per fill.
-                                folder.WorkItems.Add(key, item);
+                                // The indexer replaces an entry already present, so a key added by
+                                // another fill or shared by two items does not throw.
+                                folder.WorkItems[key] = item;
                             }
                         }
                     }
@@ -598,6 +597,8 @@ namespace DSS.FileOperationLib
             DssHeaderControl.EnableThrowException = false;
             // With exceptions disabled, GetHeaderControl may return null. Every later use of dss
             // is guarded, except on the isHeaderError path, which returns first when it is null.
+            try
+            {
             using (DssHeaderControl dss = DssHeaderControl.GetHeaderControl(fileInfo.FullName, false))
             {
                 // ヘッダエラー処理
@@ -819,8 +820,14 @@ namespace DSS.FileOperationLib
                         // Lock and Unlock bracket SaveAll, so the management file is written as
                         // one locked operation.
                         dictUtil.Lock();
-                        dictUtil.SaveAll(workItem);
-                        dictUtil.Unlock();
+                        try
+                        {
+                            dictUtil.SaveAll(workItem);
+                        }
+                        finally
+                        {
+                            dictUtil.Unlock();
+                        }
 
                         // フォルダのXMLファイルに情報を吐き出す
                         if (rwFolderXml)
@@ -833,6 +840,11 @@ namespace DSS.FileOperationLib
                 {
                     Logging.Error(CLASSNAME, "MakeNewDictationProperty", string.Empty, e);
                 }
+            }
+            }
+            finally
+            {
+                DssHeaderControl.EnableThrowException = dsscState;
             }
             return ret;
         }
@@ -976,9 +988,9 @@ namespace DSS.FileOperationLib
                             workItem.CompletedDate = workItem.CreatedDate + _dur;
                             workItem.DictationProcess = DictationProcess.None;
                             workItem.DictationStatus = DictationStatus.Prepared;
-                            // The file counts as locked only when its attributes are exactly
-                            // ReadOnly. A combination such as ReadOnly | Archive does not match.
-                            workItem.IsLocked = (attributes == FileAttributes.ReadOnly);
+                            // The file counts as locked whenever its ReadOnly attribute is set,
+                            // including combinations such as ReadOnly | Archive.
+                            workItem.IsLocked = ((attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly);
                             workItem.PriorityLevel = 7;
                         }
                         workItem.RecordingTime = dss.RecTimeLength;
