@@ -42,8 +42,8 @@ namespace DSS.FileOperationLib
             bool ret = false;
 
             // The header library's throw flag is static and shared; it is switched off here so a
-            // bad header yields null or a None format instead of an exception. It is put back only
-            // on the success path below, so an early return or a caught exception leaves it off.
+            // bad header yields null or a None format instead of an exception. It is put back on
+            // the success path, on the early return and in the catch below.
             bool oldset = DSS.DssFormat.DssHeaderControl.EnableThrowException;
             DSS.DssFormat.DssHeaderControl.EnableThrowException = false;
             using (DSS.DssFormat.DssHeaderControl header = DSS.DssFormat.DssHeaderControl.GetHeaderControl(fileInfo.FullName, false))
@@ -54,6 +54,7 @@ namespace DSS.FileOperationLib
                     // item at all; otherwise an item is still built from file system data alone.
                     if (header == null || header.FileFormat == DssFormat.DssFileFormat.None)
                     {
+                        DSS.DssFormat.DssHeaderControl.EnableThrowException = oldset;
                         return false;
                     }
                 }
@@ -208,17 +209,24 @@ namespace DSS.FileOperationLib
                     if (outputManageFile)
                     {
                         // The management file is locked for the whole write; if SaveAll throws,
-                        // Unlock is skipped and the exception is only logged, while ret is already
-                        // true.
+                        // the lock is still released and the exception is only logged, while ret
+                        // is already true.
                         DictationXMLLib.DictationXML mXml = new DSS.DictationXMLLib.DictationXML(fileInfo.FullName, workItem.ObjectKind);
 
                         mXml.Lock();
-                        mXml.SaveAll(workItem);
-                        mXml.Unlock();
+                        try
+                        {
+                            mXml.SaveAll(workItem);
+                        }
+                        finally
+                        {
+                            mXml.Unlock();
+                        }
                     }
                 }
                 catch (Exception ex)
                 {
+                    DSS.DssFormat.DssHeaderControl.EnableThrowException = oldset;
                     Logging.Error(CLASSNAME, "MakeNewDictationPropertyWithoutIndex", "", ex);
                 }
             }
@@ -279,6 +287,7 @@ namespace DSS.FileOperationLib
                 {
                     if (header == null || header.FileFormat == DssFormat.DssFileFormat.None)
                     {
+                        DSS.DssFormat.DssHeaderControl.EnableThrowException = oldset;
                         return false;
                     }
                 }
@@ -338,9 +347,9 @@ namespace DSS.FileOperationLib
                             workItem.CompletedDate = workItem.CreatedDate + recsupan;
                             workItem.DictationProcess = DictationProcess.Unknown;
                             workItem.DictationStatus = DictationStatus.New;
-                            // This compares the whole attribute set, so a file that is read-only
-                            // plus any other flag is not treated as locked.
-                            workItem.IsLocked = (attr == System.IO.FileAttributes.ReadOnly);
+                            // Only the read-only flag is tested, so other attribute flags do not
+                            // affect the lock state.
+                            workItem.IsLocked = ((attr & System.IO.FileAttributes.ReadOnly) == System.IO.FileAttributes.ReadOnly);
                             workItem.PriorityLevel = 7;
                         }
                         workItem.RecordingTime = header.RecTimeLength;
@@ -419,6 +428,7 @@ namespace DSS.FileOperationLib
                 }
                 catch (Exception ex)
                 {
+                    DSS.DssFormat.DssHeaderControl.EnableThrowException = oldset;
                     Logging.Error(CLASSNAME, "MakeNewDictationPropertyWithoutIndex_DeviceVpn", "", ex);
                 }
             }
@@ -520,8 +530,14 @@ namespace DSS.FileOperationLib
             {
                 DSS.DictationXMLLib.DictationXML mXml = new DSS.DictationXMLLib.DictationXML(fileInfo.FullName, workItem.ObjectKind);
                 mXml.Lock();
-                mXml.SaveAll(workItem);
-                mXml.Unlock();
+                try
+                {
+                    mXml.SaveAll(workItem);
+                }
+                finally
+                {
+                    mXml.Unlock();
+                }
             }
             return true;
         }
@@ -555,6 +571,8 @@ namespace DSS.FileOperationLib
             {
                 DictationXML mXml = new DictationXML(fileInfo.FullName);
                 mXml.Lock();
+                try
+                {
                 if (mXml.LoadFromManageFile(out workItem)
                     && workItem.ObjectKind == WorkItemKind.Dictation)
                 {
@@ -647,7 +665,11 @@ namespace DSS.FileOperationLib
                 {
                     workItem = null;
                 }
-                mXml.Unlock();
+                }
+                finally
+                {
+                    mXml.Unlock();
+                }
 
                 // The merges run after Unlock and receive workItem even when it is null.
                 if (readHeader)
@@ -710,6 +732,8 @@ namespace DSS.FileOperationLib
             {
                 DictationXML mXml = new DictationXML(fileInfo.FullName);
                 mXml.Lock();
+                try
+                {
                 if (mXml.LoadFromManageFile(out workItem)
                     && workItem.ObjectKind == WorkItemKind.Document)
                 {
@@ -752,7 +776,11 @@ namespace DSS.FileOperationLib
                 {
                     workItem = null;
                 }
-                mXml.Unlock();
+                }
+                finally
+                {
+                    mXml.Unlock();
+                }
 
                 if (workItem != null)
                 {
@@ -799,8 +827,14 @@ namespace DSS.FileOperationLib
             {
                 DictationXML mXml = new DictationXML(fileInfo.FullName, workItem.ObjectKind);
                 mXml.Lock();
-                mXml.SaveAll(workItem);
-                mXml.Unlock();
+                try
+                {
+                    mXml.SaveAll(workItem);
+                }
+                finally
+                {
+                    mXml.Unlock();
+                }
             }
 
             return true;
@@ -943,15 +977,21 @@ namespace DSS.FileOperationLib
                 {
                     DictationXML mXml = new DictationXML(workItem.FilePath, workItem.ObjectKind);
                     mXml.Lock();
-                    // When the management file fails to load nothing is saved, but Success is
-                    // still returned.
-                    if (mXml.LoadFromManageFile())
+                    try
                     {
-                        mXml.IsEncrypted = workItem.IsEncrypted;
-                        mXml.ValidateDictationXML("CheckEncryptStatus");
-                        mXml.Save(workItem);
+                        // When the management file fails to load nothing is saved, but Success is
+                        // still returned.
+                        if (mXml.LoadFromManageFile())
+                        {
+                            mXml.IsEncrypted = workItem.IsEncrypted;
+                            mXml.ValidateDictationXML("CheckEncryptStatus");
+                            mXml.Save(workItem);
+                        }
                     }
-                    mXml.Unlock();
+                    finally
+                    {
+                        mXml.Unlock();
+                    }
                 }
                 result = ResultCode.Success;
             }
