@@ -39,7 +39,10 @@ namespace DSS.FileOperationLib
             FileOperation.Instance.Processor.UpdateLinkedItemTargetFile(dictation, string.Empty, out bResult);
 
             DictationXMLLib.DictationXML manageFile = null;
+            bool locked = false;
 
+            try
+            {
             //管理ファイルを更新する場合は管理ファイルの取得を行う
             if (updateManageFile)
             {
@@ -47,6 +50,7 @@ namespace DSS.FileOperationLib
                 // Save, so no other writer can change it between the read and the write.
                 manageFile = new DictationXMLLib.DictationXML(document.FilePath, DictationXMLLib.WorkItemKind.Document);
                 manageFile.Lock();
+                locked = true;
                 // Loading first keeps every field that the copy steps below do not touch; only the
                 // copied fields are replaced before saving.
                 manageFile.LoadFromManageFile();
@@ -80,7 +84,14 @@ namespace DSS.FileOperationLib
                 // lock is held through the write.
                 manageFile.ValidateDictationXML("OverwriteDocumentFromDictation");
                 manageFile.Save(document);
-                manageFile.Unlock();
+            }
+            }
+            finally
+            {
+                if (locked)
+                {
+                    manageFile.Unlock();
+                }
             }
 
             return true;
@@ -103,7 +114,10 @@ namespace DSS.FileOperationLib
             Log.Logging.Debug(CLASSNAME, "UpdateDocumentFromDictation", Log.Logging.Args(document.FileName, dictation.FileName));
 
             DictationXMLLib.DictationXML manageFile = null;
+            bool locked = false;
 
+            try
+            {
             //管理ファイルを更新する場合は管理ファイルの取得を行う
             if (true)
             {
@@ -111,6 +125,7 @@ namespace DSS.FileOperationLib
                 // unlike OverwriteDocumentFromDictation, where that is optional.
                 manageFile = new DictationXMLLib.DictationXML(document.FilePath, DictationXMLLib.WorkItemKind.Document);
                 manageFile.Lock();
+                locked = true;
                 manageFile.LoadFromManageFile();
             }
 
@@ -126,7 +141,14 @@ namespace DSS.FileOperationLib
             {
                 manageFile.ValidateDictationXML("UpdateDocumentFromDictation");
                 manageFile.Save(document);
-                manageFile.Unlock();
+            }
+            }
+            finally
+            {
+                if (locked)
+                {
+                    manageFile.Unlock();
+                }
             }
 
             return true;
@@ -416,7 +438,10 @@ namespace DSS.FileOperationLib
             Log.Logging.Debug(CLASSNAME, "RemoveDocumentInfoOfDictationLink", Log.Logging.Args(document.FileName, updateManageFile));
 
             DictationXMLLib.DictationXML manageFile = null;
+            bool locked = false;
 
+            try
+            {
             //管理ファイルを更新する場合は管理ファイルの取得を行う
             if (updateManageFile)
             {
@@ -424,6 +449,7 @@ namespace DSS.FileOperationLib
                 // load, and the file is unlocked only after Save.
                 manageFile = new DictationXMLLib.DictationXML(document.FilePath, DictationXMLLib.WorkItemKind.Document);
                 manageFile.Lock();
+                locked = true;
                 manageFile.LoadFromManageFile();
             }
 
@@ -448,7 +474,14 @@ namespace DSS.FileOperationLib
             {
                 manageFile.ValidateDictationXML("RemoveDocumentInfoOfDictationLink");
                 manageFile.Save(document);
-                manageFile.Unlock();
+            }
+            }
+            finally
+            {
+                if (locked)
+                {
+                    manageFile.Unlock();
+                }
             }
 
             return true;
