@@ -497,7 +497,7 @@ namespace DSS.FileOperationLib
             }
 
             DictationLib.WorkItemProperties linkWorkitem = GetWorkItemPropertiesFromCache(parentFolderInstance, targetDictationItem.LinkFilePath);
-            if (targetDictationItem == null)
+            if (linkWorkitem == null)
             {
                 return ResultCode.InvalidProperty;
             }
