@@ -241,6 +241,8 @@ namespace DSS.FileOperationLib
 			// until the Set at the end, and a second tick that arrives meanwhile returns at once
 			// instead of overlapping.
 			autoCleanProcEvent.Reset();
+			try
+			{
 			// The first pass runs one minute after start; every later pass waits an hour, because
 			// the interval is widened on the first tick and never set back.
 			autoCleanTimer.Interval = 3600000.0;//interval = 1000mSec * 60 * 60 = 1 Hour
@@ -456,10 +458,13 @@ namespace DSS.FileOperationLib
 					}
 				}
 			}
-			// Set is reached only when the pass runs to the end, since the per-item catch does not
-			// cover the folder loop; if anything else throws, the event stays reset, later ticks
-			// return at once, and StopAutoCleanAndPurge waits forever.
-			autoCleanProcEvent.Set();
+			}
+			finally
+			{
+				// Set runs however the pass ends, so later ticks and StopAutoCleanAndPurge are
+				// not held up by a pass that threw.
+				autoCleanProcEvent.Set();
+			}
 		}
 
 
@@ -893,15 +898,21 @@ namespace DSS.FileOperationLib
 				return;
 			}
 			monitorProcEvent.Reset();
-			// Example: ticks at minutes 1, 6, 11 run the check, because the count is reset to 0
-			// and then raised to 1 each time.
-			if (_OverdueCount == 5)
+			try
 			{
-				NoticeOverdueDictation();
-				_OverdueCount = 0;
+				// Example: ticks at minutes 1, 6, 11 run the check, because the count is reset to 0
+				// and then raised to 1 each time.
+				if (_OverdueCount == 5)
+				{
+					NoticeOverdueDictation();
+					_OverdueCount = 0;
+				}
+				_OverdueCount++;
 			}
-			_OverdueCount++;
-			monitorProcEvent.Set();
+			finally
+			{
+				monitorProcEvent.Set();
+			}
 		}
 
 		/// <summary>
