@@ -120,9 +120,10 @@ namespace DSS.FileOperationLib
 					}
 					catch (Exception e)
 					{
-						// An exception is only logged. result is not changed, so the caller still
-						// gets Success and the view is still notified.
+						// An exception is logged and reported as DSS_ERR_FOLDER_TREE, so the view
+						// is not notified.
 						Logging.Error(CLASSNAME, "ChangeDictationAuthorID", "", e);
+						result = ResultCode.DSS_ERR_FOLDER_TREE;
 					}
 					ParentFolder.ResumeWatch();
 				}
@@ -597,6 +598,7 @@ namespace DSS.FileOperationLib
 					catch (Exception e)
 					{
 						Logging.Error(CLASSNAME, "ChangeDictationOptionItems", "", e);
+						result = ResultCode.DSS_ERR_FOLDER_TREE;
 					}
 					ParentFolder.ResumeWatch();
 				}
