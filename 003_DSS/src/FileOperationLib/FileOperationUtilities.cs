@@ -2204,6 +2204,7 @@ namespace DSS.FileOperationLib
             catch (System.Exception ex)
             {
                 Log.Logging.Error(className, "DeleteItemFileSet", string.Empty, ex);
+                return ResultCode.INTERNAL_EXCEPTION;
             }
             return ResultCode.SUCCESS;
 
@@ -2274,6 +2275,8 @@ namespace DSS.FileOperationLib
 				if (fr != null)
 				{
 					backupFolder.SuspendWatch();
+					try
+					{
 
 					WorkItemProperties resultWorkItem = null;
 					WorkItemProperties inforderWorkItem = null;
@@ -2303,6 +2306,8 @@ namespace DSS.FileOperationLib
 						// The management file is locked around load, edit and save, so other
 						// writers cannot interleave with the backup stamp.
 						dxml.Lock();
+						try
+						{
 						if (dxml.LoadFromManageFile())
 						{
 							dxml.BackupDate = resultWorkItem.BackupDate;
@@ -2310,7 +2315,11 @@ namespace DSS.FileOperationLib
 							dxml.ValidateDictationXML("BackupItem");
 							dxml.Save(resultWorkItem);
 						}
+						}
+						finally
+						{
                         dxml.Unlock();
+						}
 
                         // The folder's item collection is shared. The add is made under its sync
                         // lock.
@@ -2318,10 +2327,15 @@ namespace DSS.FileOperationLib
                         {
 							backupFolder.AddItem(resultWorkItem, Folder.EventType.Innner);
 						}
+						ret = ResultCode.SUCCESS;
 					}
-					// Only reached when no exception occurs. An exception skips this line and the
-					// folder stays suspended.
+					}
+					finally
+					{
+					// Runs whether or not an exception occurs, so the folder watch is always
+					// resumed.
 					backupFolder.ResumeWatch();
+					}
 				}
 			}
 			catch (System.Exception ex)
@@ -2694,6 +2708,8 @@ namespace DSS.FileOperationLib
                         //保管場所（OutBox以外）に移動した場合は、リセットして送信できるようにする。
                         DictationXML dxml = new DictationXML(llDestDicatationFi);
                         dxml.Lock();
+                        try
+                        {
                         if (dxml.LoadFromManageFile())
                         {
                             //Moveの時はGUIDはそのまま引き継ぐ、Copyの時は新規にする。
@@ -2785,7 +2801,11 @@ namespace DSS.FileOperationLib
 								}
                             }
                         }
+                        }
+                        finally
+                        {
                         dxml.Unlock();
+                        }
                     }
                 }
                 catch (System.Exception ex)
@@ -2857,7 +2877,8 @@ namespace DSS.FileOperationLib
         /// Retrying variant of the item copy. The dictation is moved outright. The comment, work
         /// document and management file are always copied. When a move succeeds as a whole, those
         /// copied sources are deleted. On any failure, the destination copies already made are
-        /// deleted. In this variant the work document keeps its own file name at the destination.
+        /// deleted, and a dictation that was moved outright is moved back. In this variant the
+        /// work document keeps its own file name at the destination.
         /// </summary>
         internal static ResultCode CopyItemFileSet_Retry(WorkItemProperties targetItem, string destPath, string destFileName, FileCopyWithProgress.CopyCallback callback, bool move)
         {
@@ -3281,7 +3302,8 @@ namespace DSS.FileOperationLib
                 else
                 {
                     // Rollback path. Destination copies are deleted in the same order they were
-                    // made, and only those flagged as done.
+                    // made, and only those flagged as done. A dictation whose source is gone after
+                    // a move is moved back instead of deleted.
                     Boolean lbRet = false;
                     int lnRetryCount = 0;
 
@@ -3353,7 +3375,14 @@ namespace DSS.FileOperationLib
                         {
                             if (copyedDicatationFoFlag)
                             {
-                                File.Delete(llDestDicatationFi);
+                                if (move && !File.Exists(llDicatationFi))
+                                {
+                                    File.Move(llDestDicatationFi, llDicatationFi);
+                                }
+                                else
+                                {
+                                    File.Delete(llDestDicatationFi);
+                                }
                             }
                             lbRet = false;
                         }
