@@ -408,6 +408,7 @@ namespace DSS.FolderLib
             {
                 this.autoEncryption = new FolderAttributes.AutoEncryption();
             }
+            if (srcFolderBase.EncryptionFormat != null) this.encryptionFormat = new FolderAttributes.EncryptionFormat(srcFolderBase.EncryptionFormat);
             if (srcFolderBase.Password != null) this.password = new FolderAttributes.Password(srcFolderBase.Password);
             else if (this.myFolderType == FolderType.CustomFolder || this.myFolderType == FolderType.SubFolder)
             {
