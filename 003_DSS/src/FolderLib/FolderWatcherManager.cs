@@ -719,8 +719,8 @@ namespace DSS.FolderLib
                 {
                     // 何もしない
                 }
-                // Retired WatchInfo entries still in terminateList are not disposed here; only the
-                // active ones in folderList are.
+                // Retired WatchInfo entries still in terminateList are disposed below, together
+                // with the active ones in folderList.
                 watchEventThread = null;
             }
 
@@ -740,6 +740,18 @@ namespace DSS.FolderLib
                 }
                 folderList.Clear();
                 pauseFolderList.Clear();
+                foreach (WatchInfo wi in terminateList)
+                {
+                    try
+                    {
+                        wi.Dispose();
+                    }
+                    catch (Exception e)
+                    {
+                        // 何もしない
+                    }
+                }
+                terminateList.Clear();
             }
         }
 
@@ -1262,11 +1274,14 @@ namespace DSS.FolderLib
                         WatcherEvent waitEventArgs = null;
                         try
                         {
-                            // eventQueue is read here without lockQueue, while OnFileWatchChanged
+                            // eventQueue is read here under lockQueue, as OnFileWatchChanged
                             // and RemoveFolder change or replace it under that lock.
-                            if (eventQueue.Count > 0)
+                            lock (lockQueue)
                             {
-                                waitEventArgs = eventQueue.Dequeue();
+                                if (eventQueue.Count > 0)
+                                {
+                                    waitEventArgs = eventQueue.Dequeue();
+                                }
                             }
                             if (waitEventArgs == null)
                             {
@@ -1329,10 +1344,9 @@ namespace DSS.FolderLib
                         }
                         catch (Exception e)
                         {
-                            // waitEventArgs is still null when Dequeue itself throws, so this
-                            // logging line can throw too; that exception would reach the outer
-                            // catch and end the thread.
-                            Logging.Error(className, "WatchEventThread", waitEventArgs.FullPath, e);
+                            // waitEventArgs is still null when Dequeue itself throws, so an empty
+                            // path is logged in that case.
+                            Logging.Error(className, "WatchEventThread", waitEventArgs == null ? string.Empty : waitEventArgs.FullPath, e);
                         }
                     }
                 }
