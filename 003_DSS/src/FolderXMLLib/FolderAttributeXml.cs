@@ -43,8 +43,8 @@ namespace DSS.FolderXMLLib
         #region Public Method
         public bool Load()
         {
-            // Both flags are cleared before reading. A missing or unreadable file therefore leaves
-            // both false, and Load still returns true.
+            // Both flags are cleared before reading. A missing file therefore leaves both false,
+            // and Load still returns true; an unreadable file makes Load return false.
             this.attrEncrypt = false;
             this.attrOwnership = false;
 
@@ -85,6 +85,7 @@ namespace DSS.FolderXMLLib
                 }
                 catch (Exception)
                 {
+                    return false;
                 }
             }
             return true;
