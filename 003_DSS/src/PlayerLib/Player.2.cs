@@ -85,6 +85,12 @@ namespace DSS.PlayerLib
                             // disk is deleted instead, so an empty comment never stays attached.
                             if (duration > 0)
                             {
+                                // commentFile is null again when an earlier save found the comment empty.
+                                if (commentFile == null)
+                                {
+                                    commentFile = new PlayerFilePath();
+                                    commentFile.CurrentPath = FileUtil.GetNewInstructionCommentPath(mainFile.CurrentPath);
+                                }
                                 commentFile.CurrentPath = FileUtil.ChangeExtension(commentFile.CurrentPath, extension);
                                 IRecControl objInstructionRecControl = (IRecControl)this.objInstructionPlayControl;
                                 this.objProcessRecControl = objInstructionRecControl;
@@ -95,12 +101,12 @@ namespace DSS.PlayerLib
                             }
                             else
                             {
-                                // The comment control exists but holds no audio. commentFile is
-                                // kept here, unlike in the else branch below, so commentFile stays
-                                // non-null at the associate step.
+                                // The comment control exists but holds no audio. As in the else
+                                // branch below, the file is deleted and commentFile is set to null.
                                 if (commentFile.CurrentPath != null)
                                 {
                                     DeleteFile(commentFile.CurrentPath);
+                                    commentFile = null;
                                 }
                             }
                         }
