@@ -47,7 +47,7 @@ namespace DSS.PlayerLib
 				// not still playing or recording when objCurrentPlayControl is reassigned.
 				this.Stop() ;
 
-				if( !this.IsInstructionCommentPlay() )
+				if( commentPlay )
 				{
 					// alternate to instruction comment
 					if( objInstructionPlayControl == null )
