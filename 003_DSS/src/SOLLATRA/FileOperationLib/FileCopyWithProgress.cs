@@ -139,7 +139,7 @@ namespace DSS.FileOperationLib
             {
                 Logging.Error(className, "Copy", string.Empty, e);
                 // Any failure while opening, reading or writing ends the copy here.
-                // OperationSuccess stays false, so cleanup below removes the destination.
+                // OperationSuccess stays false, so cleanup below removes the destination if it was created.
                 retcode = ResultCode.UNKNOWN_ERROR;
             }
             finally
@@ -161,7 +161,17 @@ namespace DSS.FileOperationLib
             // 最後まで書き込めなかった場合はファイル削除
             if (!OperationSuccess)
             {
-                File.Delete(dest);
+                if (writeStream != null)
+                {
+                    try
+                    {
+                        File.Delete(dest);
+                    }
+                    catch (Exception e)
+                    {
+                        Logging.Error(className, "Copy", "出力ファイルの削除に失敗", e);
+                    }
+                }
             }
             else if (!File.Exists(dest))
             {
