@@ -309,7 +309,7 @@ namespace DSS.UtilityLib
                 {
                     // This is a prefix match, so a file or subfolder under a registered folder
                     // uses that folder's status.
-                    if (inPath.IndexOf(pair.Key) == 0)
+                    if (inPath == pair.Key || inPath.IndexOf(pair.Key + Path.DirectorySeparatorChar) == 0)
                     {
                         // The longest matching key wins. For example, with "c:\a" and "c:\a\b"
                         // registered, "c:\a\b\x" uses the "c:\a\b" entry.
@@ -610,9 +610,8 @@ namespace DSS.UtilityLib
                     try
                     {
                         result.Access = Directory.Exists(folderPath);
-                        // This reads the outer isOnline field, not the result. It can only be
-                        // false if a change happens while the probe is running.
-                        if (!isOnline)
+                        // A missing folder is created, as the local and polling checks do.
+                        if (!result.Access)
                         {
                             if (Directory.CreateDirectory(folderPath) != null)
                             {
