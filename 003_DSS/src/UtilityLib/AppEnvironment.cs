@@ -333,10 +333,10 @@ namespace DSS.UtilityLib
                 else if (major == 6)
                 {
                     ret = IEVersion.InternetExplorer6;
-                    // SP2 needs both release 3790 or above and update 3959 or above. For example
-                    // 6.0.3790.3959 gives SP2, while 6.0.2900.2180 gives SP1 through the 2800
-                    // test.
-                    if (release >= 3790 && update >= 3959)
+                    // SP2 needs release 2900 with update 2180 or above, or release 3790 or above
+                    // with update 3959 or above. For example 6.0.2900.2180 and 6.0.3790.3959 give
+                    // SP2.
+                    if ((release == 2900 && update >= 2180) || (release >= 3790 && update >= 3959))
                     {
                         ret |= IEVersion.SP2;
                     }
