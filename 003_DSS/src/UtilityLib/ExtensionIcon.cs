@@ -92,16 +92,16 @@ namespace DSS.UtilityLib
 			ExtensionIconInfo cache = GetCacheIcon(ext);
 			if( cache != null )
 			{
-				// A hit returns the cached instance itself, not a clone, so the caller must not
-				// dispose it or the cache entry breaks.
+				// A hit returns a clone of the cached instance, so the caller owns it and must
+				// dispose it.
 				if( large == false && cache.small != null )
 				{
-					dest = cache.small;
+					dest = (Icon)cache.small.Clone();
 					return ResultCode.SUCCESS;
 				}
 				else if( large == true && cache.large != null )
 				{
-					dest = cache.large;
+					dest = (Icon)cache.large.Clone();
 					return ResultCode.SUCCESS;
 				}
 			}
@@ -155,8 +155,7 @@ namespace DSS.UtilityLib
 						}
 						iconList.Add(cache);
 					}
-					// On a fresh fetch the caller gets its own clone, unlike on a cache hit, where
-					// the shared instance is returned.
+					// On a fresh fetch the caller gets its own clone, as on a cache hit.
 					dest = (Icon)tmp.Clone();
 					rc = ResultCode.SUCCESS;
 				}
