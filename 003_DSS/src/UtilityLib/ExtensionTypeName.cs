@@ -48,8 +48,8 @@ namespace DSS.UtilityLib
             try
             {
                 // USEFILEATTRIBUTES lets the shell answer from the extension alone, so no file
-                // needs to exist. Passing ICON also asks for an icon handle.
-                SHGFI fi = (SHGFI.ICON | SHGFI.TYPENAME | SHGFI.SMALLICON | SHGFI.USEFILEATTRIBUTES);
+                // needs to exist. No icon handle is requested, so none has to be released.
+                SHGFI fi = (SHGFI.TYPENAME | SHGFI.SMALLICON | SHGFI.USEFILEATTRIBUTES);
                 SHFILEINFO shfi = new SHFILEINFO();
                 Win32.SHGetFileInfo(strExt, 0, ref shfi, (uint)Marshal.SizeOf(shfi), fi);
 
