@@ -31,6 +31,10 @@ namespace DSS.UtilityLib
 
 			using (JobNumberFile file = new JobNumberFile(GetPath()))
 			{
+				if (!file.IsOpen)
+				{
+					return ResultCode.VALUE_ERR;
+				}
 				for(int i=0; i<count; i++ )
 				{
 					// The file stays open without sharing across the whole loop, so a batch is
@@ -64,6 +68,10 @@ namespace DSS.UtilityLib
 
 			using (JobNumberFile file = new JobNumberFile(GetPath()))
 			{
+				if (!file.IsOpen)
+				{
+					return ResultCode.VALUE_ERR;
+				}
 				for(int i=0; i<count; i++ )
 				{
 					file.IncremanetJobNo();
@@ -86,6 +94,10 @@ namespace DSS.UtilityLib
 
 			using (JobNumberFile file = new JobNumberFile(GetPath()))
 			{
+				if (!file.IsOpen)
+				{
+					return ResultCode.VALUE_ERR;
+				}
 				file.IncremanetJobNo();
 				file.IncremanetSerialNo();
 				jobNo = (int)file.JobNo;
@@ -105,6 +117,10 @@ namespace DSS.UtilityLib
 
 			using (JobNumberFile file = new JobNumberFile(GetPath()))
 			{
+				if (!file.IsOpen)
+				{
+					return ResultCode.VALUE_ERR;
+				}
 				file.IncremanetJobNo();
 				jobNo = (int)file.JobNo;
 			}
@@ -329,6 +345,11 @@ namespace DSS.UtilityLib
 			/// シリアル番号を取得する
 			/// </summary>
 			public uint SerialNo { get { return serialNo; } }
+
+			/// <summary>
+			/// ファイルが開かれているかを取得する
+			/// </summary>
+			public bool IsOpen { get { return stream != null; } }
 
 
 			/// <summary>
