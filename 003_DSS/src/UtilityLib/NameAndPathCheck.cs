@@ -645,9 +645,8 @@ namespace DSS.UtilityLib
 
             if (!string.IsNullOrEmpty(targetPath))
             {
-                // The normalized result is thrown away here, so targetPath is compared as it was
-                // given, while the folder paths are normalized.
-                FolderPathPlastic(targetPath, true);
+                // targetPath is normalized the same way as the folder paths before comparison.
+                targetPath = FolderPathPlastic(targetPath, true);
 
                 string offlinePath;
                 optionmanager.Alias2Dir(DictationModuleOfflineBasePath, out offlinePath);
@@ -680,7 +679,7 @@ namespace DSS.UtilityLib
 
             if (!string.IsNullOrEmpty(targetPath))
             {
-                FolderPathPlastic(targetPath, false);
+                targetPath = FolderPathPlastic(targetPath, false);
 
                 string offlinePath;
                 optionmanager.Alias2Dir(DictationModuleOfflineBasePath, out offlinePath);
@@ -713,7 +712,7 @@ namespace DSS.UtilityLib
 
             // The configured path must equal the target exactly, but a target that only contains
             // the offline path is enough for a match.
-            if (path.Equals(pathOn) || path.Contains(pathOff))
+            if (path.Equals(pathOn) || path.Contains(FolderPathPlastic(pathOff, false)))
             {
                 isExsits = true;
             }
