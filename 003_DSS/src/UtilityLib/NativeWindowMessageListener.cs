@@ -71,9 +71,8 @@ namespace DSS.UtilityLib
 				{
 					if( this.WindowMessage != null )
 					{
-						// On 64-bit the IntPtr to uint cast throws OverflowException if the value
-						// does not fit in 32 bits.
-						WindowMessageEventArgs	arg = new WindowMessageEventArgs((uint)m.Msg, (uint)(IntPtr)m.WParam, (uint)(IntPtr)m.LParam );
+						// On 64-bit only the low 32 bits of WParam and LParam are passed on.
+						WindowMessageEventArgs	arg = new WindowMessageEventArgs((uint)m.Msg, unchecked((uint)m.WParam.ToInt64()), unchecked((uint)m.LParam.ToInt64()) );
 
 						this.WindowMessage(this, arg);
 					}
