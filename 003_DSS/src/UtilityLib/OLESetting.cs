@@ -49,8 +49,8 @@ namespace DSS.UtilityLib
         try
           {
           RegistryKey HKCU = Registry.CurrentUser;
-          // The key is opened but never created, so if it does not exist the setting is not saved.
-          RegistryKey olKey = HKCU.OpenSubKey( RegKey, true );
+          // The key is created if it does not exist, and opened for writing.
+          RegistryKey olKey = HKCU.CreateSubKey( RegKey );
           if( olKey != null )
             {
             olKey.SetValue( RegOleLink, (UInt32)value, RegistryValueKind.DWord );
