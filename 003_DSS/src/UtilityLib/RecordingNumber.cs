@@ -97,6 +97,11 @@ namespace DSS.UtilityLib
         {
         get { return this.NextNumber( this.recNo, MinRecordingNo, MaxRecordingNo ); }
         }
+      /// <summary>ファイルオープン済みか</summary>
+      public bool IsOpened
+        {
+        get { return this.stream != null; }
+        }
 
       /// <summary>
       /// ファイルオープン
@@ -111,7 +116,14 @@ namespace DSS.UtilityLib
             {
             // FileShare.None keeps the file exclusive from open until dispose, so no other process
             // can read or advance the number in between.
-            this.stream = File.Open( this.filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None );
+            try
+              {
+              this.stream = File.Open( this.filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None );
+              }
+            catch( IOException )
+              {
+              if( i == 0 ) { throw; }
+              }
             if (this.stream != null)
               {
               break;
@@ -230,6 +242,11 @@ namespace DSS.UtilityLib
       recordingNo = new Int32[count];
       using( RecordingNumberFile rf = new RecordingNumberFile( GetPath() ) )
         {
+        if( !rf.IsOpened )
+          {
+          recordingNo = new Int32[0];
+          return ResultCode.Failed_Except;
+          }
         // All numbers come from one open of the file, so they are consecutive. Example: stored 41
         // and count 3 give 42, 43, 44 and leave 44 stored.
         for( int i = 0 ; i < count ; i++ )
@@ -254,6 +271,10 @@ namespace DSS.UtilityLib
       recordingNo = 0;
       using( RecordingNumberFile rf = new RecordingNumberFile( GetPath() ) )
         {
+        if( !rf.IsOpened )
+          {
+          return ResultCode.Failed_Except;
+          }
         rf.IncremanetRecordingNo();
         recordingNo = (int)rf.RecordingNo;
         }
