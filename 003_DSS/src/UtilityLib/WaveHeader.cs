@@ -98,7 +98,7 @@ namespace DSS.UtilityLib
         return;
         }
 
-      BinaryReader br = new BinaryReader( File.Open( filepath, FileMode.Open ) );
+      BinaryReader br = new BinaryReader( File.Open( filepath, FileMode.Open, FileAccess.Read, FileShare.Read ) );
 
       try
         {
