@@ -48,8 +48,8 @@ namespace DSS.WorkflowLib
         /// <param name="option"></param>
         public ComposeFileName(OptionManager option)
         {
-            // May be null; GetWorkTypeIDObject and GetFileName check for that, but GetAuthorID and
-            // GetPriority call it directly.
+            // May be null; GetWorkTypeIDObject, GetAuthorID and GetFileName check for that, but
+            // GetPriority calls it directly.
             this.optionManager = option;
         }
 
@@ -82,7 +82,7 @@ namespace DSS.WorkflowLib
             // オプションから著者ID情報を取得し、最初のAuthorIDを返す
 
             CfgWfAuthor author = null;
-            optionManager.GetCfgWfAuthor(out author);
+            if (optionManager != null) { optionManager.GetCfgWfAuthor(out author); }
             if (author == null) { return GetCorrectAuthorIDFromUserName(); }
 
             if (author.arrAuthorIDList.Count == 0)
