@@ -196,7 +196,10 @@ namespace DSS.WorkflowLib
                 while (!IsFinal)
                 {
                     if (cancelFlag)
+                    {
+                        retVal = ResultCode.Unknown;
                         break;
+                    }
 
                     // ǂݍ֖
                     int rawSize = fsRead.Read(rawBase, 0, CryptProcessSize);
@@ -227,7 +230,7 @@ namespace DSS.WorkflowLib
                             }
 
                             // ݌
-                            fsWrite = new FileStream(destPath, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None);
+                            fsWrite = new FileStream(destPath, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
                         }
 
                         fsWrite.Write(rawBase, 0, (int)size);
@@ -282,6 +285,7 @@ namespace DSS.WorkflowLib
             }
             catch(Exception)
             {
+                retVal = ResultCode.FileAccessError;
                 // V(ETC)OɎ^
             }
 
