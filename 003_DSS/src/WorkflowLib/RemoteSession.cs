@@ -149,6 +149,7 @@ namespace DSS.WorkflowLib
 			{
                 ClientControlWrapper.UnregisterSessionNotifyFunc(callback);
 				ClientControlWrapper.Terminate();
+				registerFunc = false;
 			}
 			callback = null;
 			if (invokeControl != null)
@@ -156,6 +157,7 @@ namespace DSS.WorkflowLib
 				invokeControl.Dispose();
 				invokeControl = null;
 			}
+			GC.SuppressFinalize(this);
 		}
 
 		/// <summary>
