@@ -508,14 +508,25 @@ namespace DSS.FTP
                         }
                     }
 
-                    // Removes any existing file at the target first. Its result is overwritten
-                    // unchecked, so a missing target is not an error; only the rename result
+                    // Moves any existing file at the target aside first and puts it back if the
+                    // rename fails; a missing target is not an error. Only the rename result
                     // decides success.
-                    iRes = FtpClient.DeleteFile( m_hClient, newFileName ); // リネーム前に削除
+                    bool sameName = 0 == String.Compare( oldFileName, newFileName, true );
+                    string backupFileName = newFileName + ".bak";
+                    bool backedUp = !sameName && FtpClient.RenameFile( m_hClient, newFileName, backupFileName ) != -1; // リネーム前に退避
                     iRes = FtpClient.RenameFile( m_hClient, oldFileName, newFileName ); // リネーム
                     if ( iRes == -1 )
                     {
-                        throw new RalroVelException( EnumRALROVELResult.EFTPPutFileRenameError );
+                        RalroVelException renameError = new RalroVelException( EnumRALROVELResult.EFTPPutFileRenameError );
+                        if ( backedUp )
+                        {
+                            FtpClient.RenameFile( m_hClient, backupFileName, newFileName );
+                        }
+                        throw renameError;
+                    }
+                    if ( backedUp )
+                    {
+                        FtpClient.DeleteFile( m_hClient, backupFileName );
                     }
                 }
                 ret = EnumRALROVELResult.EFTPNormal;
