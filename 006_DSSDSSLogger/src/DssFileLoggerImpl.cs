@@ -310,7 +310,10 @@ namespace DSS.DSSLogger
 			// The text is formatted outside the lock, so the lock is held only for the file I/O.
 			lock(lockObj)
 			{
-				fileWriter.WriteLine(writeMessage);
+				if(fileWriter != null)
+				{
+					fileWriter.WriteLine(writeMessage);
+				}
 			}
 			if(setting.EnableTrace)
 			{
@@ -326,7 +329,10 @@ namespace DSS.DSSLogger
 
 			lock(lockObj)
 			{
-				fileWriter.WriteLine(writeMessage);
+				if(fileWriter != null)
+				{
+					fileWriter.WriteLine(writeMessage);
+				}
 			}
 			if(setting.EnableTrace)
 			{
@@ -345,7 +351,10 @@ namespace DSS.DSSLogger
 
 			lock(lockObj)
 			{
-				fileWriter.WriteLines(writeMessages);
+				if(fileWriter != null)
+				{
+					fileWriter.WriteLines(writeMessages);
+				}
 			}
 
 			if(setting.EnableTrace)
