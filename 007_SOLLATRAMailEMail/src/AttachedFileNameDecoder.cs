@@ -220,7 +220,7 @@ namespace DSS.Mail.EMail
             // removed.
             string value = param.Replace("\r\n", NEWLINE).Replace("\n", NEWLINE).Replace("=\r" + " ", "");
 
-            Regex r = new Regex(@"=|[0-9A-Fa-f]{2}|.*");
+            Regex r = new Regex(@"=|[0-9A-Fa-f]{2}|.");
             m = r.Match(value);
             if (m.Success)
             {
