@@ -102,14 +102,19 @@ namespace DSS.Mail.EMail
             //下記条件
             //適当に3つ目には「B」が来る
 
+            bool decoded = false;
             if (strPart.Length > 3)
             {
                 // Index 3 is the data of the first encoded word, 1 is its charset and 2 its
                 // encoding letter; each following word sits 4 pieces further on.
                 num = 3;
-                // Only the uppercase "B" (Base64) form is decoded here; a "Q" or lowercase word
-                // stops the loop.
-                while (strPart[num - 2 + 1] == "B")
+                if (string.Equals(strPart[num - 2 + 1], "B", StringComparison.OrdinalIgnoreCase))
+                {
+                    decoded = true;
+                    builder.Append(strPart[0].EndsWith("=") ? strPart[0].Substring(0, strPart[0].Length - 1) : strPart[0]);
+                }
+                // Only the "B" (Base64) form is decoded here; a "Q" word stops the loop.
+                while (string.Equals(strPart[num - 2 + 1], "B", StringComparison.OrdinalIgnoreCase))
                 {
                     string String2;
                     byte[] b = Convert.FromBase64String(strPart[num]);
@@ -121,10 +126,15 @@ namespace DSS.Mail.EMail
                         break;
                     }
                 }
+                if (decoded && num - 3 < strPart.Length)
+                {
+                    string rest = string.Join("?", strPart, num - 3, strPart.Length - num + 3);
+                    builder.Append(rest.StartsWith("=") ? rest.Substring(1) : rest);
+                }
             }
-            // With fewer than 5 pieces the value is not a full encoded word, so the raw text is
+            // With fewer than 5 pieces, or when nothing was decoded, the raw text is
             // appended as it is.
-            if (strPart.Length < 5)
+            if (strPart.Length < 5 || !decoded)
             {
                 builder.Append(strValue); //Original
             }
