@@ -30,6 +30,7 @@ namespace DSS.Mail
 		/// <param name="message"></param>
 		public SOLLATRAMailException(string message) : base(message)
 		{
+			m_errMessage = message;
 		}
 		/// <summary>
 		/// クラスの新しいインスタンスを初期化します。
@@ -38,6 +39,7 @@ namespace DSS.Mail
 		/// <param name="innerException"></param>
 		public SOLLATRAMailException(string message, Exception innerException) : base(message, innerException)
 		{
+			m_errMessage = message;
 		}
 		/// <summary>
 		/// クラスの新しいインスタンスを初期化します。
@@ -66,8 +68,8 @@ namespace DSS.Mail
 		/// <param name="innerException"></param>
 		public SOLLATRAMailException(EnumDSSMailResult eErr, string message, Exception innerException) : base(message, innerException)
 		{
-			// -1 marks that m_errMessage holds caller text, which Message then prints in quotes
-			// before the error line.
+			// -1 marks that a result code came with caller text in m_errMessage, which Message then
+			// prints in quotes before the error line.
 			m_localerror = -1;
 			m_ErrType = eErr;
 			m_errMessage = message;
@@ -94,7 +96,7 @@ namespace DSS.Mail
 			// Cast to int because the enum's uint values are stored as their two's-complement bit
 			// pattern, for example 0xE6000010 as a negative int.
 			info.AddValue("ErrorType",(int)m_ErrType);
-			// May add null, since only the three-argument constructor sets m_errMessage.
+			// May add null, since only the constructors taking a message set m_errMessage.
 			info.AddValue("errMessage",m_errMessage);
 		}
 
@@ -103,8 +105,8 @@ namespace DSS.Mail
 	///
 		public override string Message
 		{
-			// Replaces the base message entirely, so text passed to the message-only constructors
-			// is not shown; only m_errMessage, the result code and LocalError appear.
+			// Replaces the base message entirely; only m_errMessage, the result code and
+			// LocalError appear.
 			get
 			{
 				StringBuilder sb = new StringBuilder();
