@@ -282,7 +282,7 @@ namespace GlossaryLibrary
                 return true;
             }
             // Uses the first command-line argument as the executable path, and falls back to
-            // Application.StartupPath when that argument's folder does not exist. Only the folder
+            // Application.ExecutablePath when that argument's folder does not exist. Only the folder
             // part is ever used.
             strPath = Environment.GetCommandLineArgs()[0];
             if (Directory.Exists(Path.GetDirectoryName(strPath)))
@@ -290,7 +290,7 @@ namespace GlossaryLibrary
                 return true;
             }
 
-            strPath = Application.StartupPath;
+            strPath = Application.ExecutablePath;
             if (Directory.Exists(Path.GetDirectoryName(strPath)))
             {
                 return true;
