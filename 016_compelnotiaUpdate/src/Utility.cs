@@ -70,12 +70,13 @@ namespace com.pelnotia.Update {
 
             Process process = Process.Start(info);
 
+            StringReader errorReader = new StringReader(process.StandardError.ReadToEnd());
             process.WaitForExit();
 
             if(0 != process.ExitCode) {
                 StringBuilder errorMsg = new StringBuilder();
                 String line = String.Empty;
-                while ((line = process.StandardError.ReadLine()) != null) {
+                while ((line = errorReader.ReadLine()) != null) {
                     errorMsg.AppendLine(line);
                 }
                 throw new InvalidOperationException(errorMsg.ToString());
