@@ -704,6 +704,7 @@ namespace SelsaTro
                 strSize = g.MeasureString(strResult, this.Font);
             }
 
+            g.Dispose();
             return strResult;
         }
 
@@ -1577,7 +1578,7 @@ namespace SelsaTro
             add
             {
                 // Only the most recently added handler is remembered, for SelectedRows to detach
-                // while it re-selects rows. Remove does not clear it.
+                // while it re-selects rows. Remove clears it when that handler is removed.
                 this.evntSelectionChanged = value;
                 // The custom EventHandler is wrapped in System.EventHandler. Wrapping the same
                 // instance again in remove gives an equal delegate, so the handler can be removed.
@@ -1586,6 +1587,10 @@ namespace SelsaTro
             remove
             {
                 dataGridView1.SelectionChanged -= new System.EventHandler(value);
+                if (this.evntSelectionChanged == value)
+                {
+                    this.evntSelectionChanged = null;
+                }
             }
         }
 
