@@ -942,9 +942,9 @@ namespace DSS
             String[] list = str.Split(new char[] { '(' });
             if (list.Length > 1)
             {
-                String buf = list[list.Length - 1];
+                String buf = list[list.Length - 1].TrimEnd();
                 Address = buf.TrimEnd(new char[] { ')' });
-                DispName = str.Substring(0, str.Length - (Address.Length + 2));
+                DispName = str.Substring(0, str.LastIndexOf('('));
             }
             else
             {
