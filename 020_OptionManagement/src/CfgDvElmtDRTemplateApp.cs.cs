@@ -91,8 +91,11 @@ namespace OptionManagement
                                 CfgDvButtonAssign oBtnAssign = new CfgDvButtonAssign();
                                 XmlAttributeCollection attrCollect = oBtn.Attributes;
                                 // This loop needs a non-null Attributes collection. A text or
-                                // comment node inside ButtonList returns null here and makes the
-                                // loop throw an exception.
+                                // comment node inside ButtonList returns null here and is skipped.
+                                if (null == attrCollect)
+                                {
+                                    continue;
+                                }
                                 foreach (XmlAttribute attr in attrCollect)
                                 {
                                     /// shift属性
