@@ -56,6 +56,8 @@ namespace OptionManagement
 		protected UserType userType;
 		// アプリケーション情報
 		private XmlDocument xmlApplicationStatus;
+		// ルートドキュメント内のアプリケーション情報セクションの親ノード
+		private XmlNode xmlApplicationStatusParent;
 
         /// <summary>
         /// 取得：名前
@@ -387,10 +389,11 @@ namespace OptionManagement
                 // false.
                 return;
             }
-            // The section is loaded into a separate document, so changes made through
-            // setApplicationStatusValue never reach xmlRootDoc.
+            // The section is loaded into a separate document for reading; setApplicationStatusValue
+            // writes to both the copy and xmlRootDoc.
             this.xmlApplicationStatus = new XmlDocument();
             this.xmlApplicationStatus.LoadXml(appStatus.OuterXml);
+            this.xmlApplicationStatusParent = appStatus.ParentNode;
         }
 
         /// <summary>
@@ -436,6 +439,11 @@ namespace OptionManagement
             }
 
             oTmpNode.InnerText = strValue;
+            XmlNode oRootNode = this.xmlApplicationStatusParent.SelectSingleNode("." + strTarget);
+            if (oRootNode != null)
+            {
+                oRootNode.InnerText = strValue;
+            }
             return true;
         }
     }
