@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 
 namespace OptionManagement
@@ -80,12 +81,11 @@ namespace OptionManagement
 		/// </summary>
 		public double dAutoBackSpace
 		{
-			// double.ToString and TryParse both follow the current culture, so a value written as
-			// "0,5" under one culture may fail to parse under another and then return the
-			// 2147483647 fallback.
+			// The value is read with the invariant culture first, then with the current culture; a
+			// value that parses under neither returns the 2147483647 fallback.
 			set{ setValue( strAutoBackSpaceSecondXpath,value.ToString());}
 			get{ double fTmp=0;
-			     if (!double.TryParse( getValue(strAutoBackSpaceSecondXpath),out fTmp))
+			     if (!tryParseDouble( getValue(strAutoBackSpaceSecondXpath),out fTmp))
 			     {
 			     	fTmp = int.MaxValue;
 			     }
@@ -141,7 +141,7 @@ namespace OptionManagement
 		{
 			set{ setValue( strWindingSpeedLv1rateXPath,value.ToString());}
 			get{ double fTmp=0;
-			     if (!double.TryParse( getValue(strWindingSpeedLv1rateXPath),out fTmp))
+			     if (!tryParseDouble( getValue(strWindingSpeedLv1rateXPath),out fTmp))
 			     {
 			     	// This branch is needed even though fTmp was set to 0 earlier, because a
 			     	// failed TryParse overwrites the out argument with 0 anyway.
@@ -157,13 +157,13 @@ namespace OptionManagement
 			get{ return getUintValue(strWindingSpeedLv2secondXPath );}
 		}
 		/// <summary>
-		/// Same culture-dependent parse and 0 fallback as level 1.
+		/// Same parse and 0 fallback as level 1.
 		/// </summary>
 		public double dWindingSpeedLevel2Rate
 		{
 			set{ setValue( strWindingSpeedLv2rateXPath,value.ToString());}
 			get{ double fTmp=0;
-			     if (!double.TryParse( getValue(strWindingSpeedLv2rateXPath),out fTmp))
+			     if (!tryParseDouble( getValue(strWindingSpeedLv2rateXPath),out fTmp))
 			     {
 			     	fTmp = 0;
 			     }
@@ -177,13 +177,13 @@ namespace OptionManagement
 			get{ return getUintValue(strWindingSpeedLv3secondXPath );}
 		}
 		/// <summary>
-		/// Same culture-dependent parse and 0 fallback as level 1.
+		/// Same parse and 0 fallback as level 1.
 		/// </summary>
 		public double dWindingSpeedLevel3Rate
 		{
 			set{ setValue( strWindingSpeedLv3rateXPath,value.ToString());}
 			get{ double fTmp=0;
-			     if (!double.TryParse( getValue(strWindingSpeedLv3rateXPath),out fTmp))
+			     if (!tryParseDouble( getValue(strWindingSpeedLv3rateXPath),out fTmp))
 			     {
 			     	fTmp = 0;
 			     }
@@ -197,13 +197,13 @@ namespace OptionManagement
 			get{ return getUintValue(strWindingSpeedLv4secondXPath );}
 		}
 		/// <summary>
-		/// Same culture-dependent parse and 0 fallback as level 1.
+		/// Same parse and 0 fallback as level 1.
 		/// </summary>
 		public double dWindingSpeedLevel4Rate
 		{
 			set{ setValue( strWindingSpeedLv4rateXPath,value.ToString());}
 			get{ double fTmp=0;
-			     if (!double.TryParse( getValue(strWindingSpeedLv4rateXPath),out fTmp))
+			     if (!tryParseDouble( getValue(strWindingSpeedLv4rateXPath),out fTmp))
 			     {
 			     	fTmp = 0;
 			     }
@@ -220,6 +220,12 @@ namespace OptionManagement
 			get{ return getUintValue(strWindingSpeedCUEREVIEWXPath );}
 		}
 		#endregion
+
+		private static bool tryParseDouble(string s, out double d)
+		{
+			return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d)
+				|| double.TryParse(s, out d);
+		}
 
 		#region constructors
 		/// <summary>
