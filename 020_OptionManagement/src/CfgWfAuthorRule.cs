@@ -847,9 +847,13 @@ namespace OptionManagement
             {
                 foreach(XmlNode node in xMailAddrInfoNodes) 
                 {
+                    // Whitespace or comment nodes have no attributes, so Attributes is null for
+                    // them and they are skipped.
+                    if (node.Attributes == null)
+                    {
+                        continue;
+                    }
                     CfgWfMailAddressInfo clsMailAddresInfo = new CfgWfMailAddressInfo();
-                    // Every child node counts, including whitespace or comment nodes. Those have
-                    // no attributes, so Attributes is null for them.
                     foreach (XmlAttribute atr in node.Attributes)
                     {
                         // 反映名
@@ -906,6 +910,10 @@ namespace OptionManagement
             {
                 foreach(XmlNode node in xFTPInfoNodes) 
                 {
+                    if (node.Attributes == null)
+                    {
+                        continue;
+                    }
                     CfgWfFTPInfo clsFTPInfo = new CfgWfFTPInfo();
                     foreach (XmlAttribute atr in node.Attributes)
                     {
