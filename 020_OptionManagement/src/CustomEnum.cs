@@ -700,13 +700,13 @@ namespace OptionManagement
     public enum DeviceSpeedRate
     {
         /// <summary>
-        /// x0625, x0750 and x0875 all equal 5, so these three rates cannot be told apart from the
-        /// stored value.
+        /// x0500 to x0875 are 4 to 7, matching DeviceSlowSpeed, and each rate has its own stored
+        /// value.
         /// </summary>
         x0500 = 0x0004,
         x0625 = 0x0005,
-        x0750 = 0x0005,
-        x0875 = 0x0005,
+        x0750 = 0x0006,
+        x0875 = 0x0007,
         x1125 = 0x0009,
         x1250 = 0x000A,
         x1375 = 0x000B,
