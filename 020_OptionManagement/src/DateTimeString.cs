@@ -36,9 +36,13 @@ namespace OptionManagement
             {
                 return DateTime.MinValue;
             }
-            string ss;
-            ss=timeList[2].Substring(timeList[2].LastIndexOf('.')+1);
-            timeList[2]=timeList[2].Substring(0, timeList[2].LastIndexOf('.'));
+            string ss = "0";
+            int dot = timeList[2].LastIndexOf('.');
+            if ( dot >= 0 )
+            {
+                ss=timeList[2].Substring(dot+1);
+                timeList[2]=timeList[2].Substring(0, dot);
+            }
             DateTime dt = DateTime.MinValue;
             try
             {
