@@ -440,7 +440,7 @@ namespace OptionManagement
                 {
                     cfgFdFolderTo.uiEncryptionFormat = cfgFdFolder.uiEncryptionFormat;
                 }
-                if (ApplyCheck(tblOptions1, string.Format("Folder.{0}.PEncryptionFormat.Locked", strTypeKey)))
+                if (ApplyCheck(tblOptions1, string.Format("Folder.{0}.EncryptionFormat.Locked", strTypeKey)))
                 {
                     cfgFdFolderTo.strEncryptionFormatGroup = cfgFdFolder.strEncryptionFormatGroup;
                     // ユーザーで有効化の場合は、ロックのみ有効化
@@ -1172,9 +1172,8 @@ namespace OptionManagement
                 System.Collections.Hashtable hashElementList = device.hstElementList;
                 System.Collections.ICollection keyElementCollection = hashElementList.Values;
                 bool isExist = false;
-                // A device qualifies if either element is present. The later steps then read both
-                // the "7" and "8" elements, so a device with only one of them needs the other to
-                // exist too.
+                // A device qualifies if either element is present. The later steps skip the
+                // "7" or "8" element that the device lacks.
                 foreach (object element in keyElementCollection)
                 {
                     if (element is CfgDvElmtAdmAuthorList || element is CfgDvElmtAdmWorktypeList)
@@ -1212,6 +1211,10 @@ namespace OptionManagement
             // The element under "7" is assumed to be an author list. A missing element leaves null
             // here.
             CfgDvElmtAdmAuthorList authorElement = (CfgDvElmtAdmAuthorList)elementList[cstrAuthorElementType];
+            if (authorElement == null)
+            {
+                return true;
+            }
             CfgWfAuthor wfAuthor;
             if (xnDst.GetCfgWfAuthor(out wfAuthor) != Return.RET_OK)
             {
@@ -1442,6 +1445,10 @@ namespace OptionManagement
 
             System.Collections.Hashtable elementList = device.hstElementList;
             CfgDvElmtAdmWorktypeList worktypeElement = (CfgDvElmtAdmWorktypeList)elementList[cstrWorktypeElementType];
+            if (worktypeElement == null)
+            {
+                return true;
+            }
             CfgWfWorktype wfWorktype;
             if (xnDst.GetCfgWfWorktype(out wfWorktype) != Return.RET_OK)
             {
