@@ -135,6 +135,7 @@ namespace OptionManagement
 			}
 			catch
 			{
+				return Return.retError;
 			}
 			profileVersion = "1.0.5.0";
 			SetPreferenceVersion(profileVersion);
