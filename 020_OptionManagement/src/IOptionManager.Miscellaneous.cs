@@ -1097,6 +1097,7 @@ namespace OptionManagement
 										xToCcBccList = xRuleNode.SelectNodes(XPATH_MAIL_RECEIVER_BCCLIST);
 										break;
 									default:
+										xToCcBccList = null;
 										break;
 								}
 
@@ -1153,7 +1154,7 @@ namespace OptionManagement
 
 					// A null list, which happens when no sender matched a known type, skips the
 					// copy step for this sender.
-					if (null == xToCcBccList)
+					if ((null == xToCcBccList) || retResult.Equals(Return.retError))
 					{
 						continue;
 					}
