@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Linq;
 using OptionXML;
 using DSS.DSSLogger;
 
@@ -469,7 +470,7 @@ namespace OptionManagement
 
             // The erase passes iterate the destination lists selected before the add passes.
             // Folders appended above are therefore not checked again.
-            foreach (XmlNode xmlNodeDst in xmlNodeList_Dst_Author)
+            foreach (XmlNode xmlNodeDst in xmlNodeList_Dst_Author.Cast<XmlNode>().ToList())
             {
                 XmlAttributeCollection attributeCollection = xmlNodeDst.Attributes;
 
@@ -511,7 +512,7 @@ namespace OptionManagement
             //----------- Transcription Folder -----------
             XPathExecuteSrc = "/Profile/TranscriptionInformation/FolderDesign/FolderList/Folder[@parent='{0}'][@type='{1}']";
 
-            foreach (XmlNode xmlNodeDst in xmlNodeList_Dst_Trans)
+            foreach (XmlNode xmlNodeDst in xmlNodeList_Dst_Trans.Cast<XmlNode>().ToList())
             {
                 XmlAttributeCollection attributeCollection = xmlNodeDst.Attributes;
 
