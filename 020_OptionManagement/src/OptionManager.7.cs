@@ -97,6 +97,11 @@ namespace OptionManagement
                 return false;
             }
 
+            // Reading Count loads every node of the destination lists now, so the removal passes
+            // below walk complete lists even after nodes are detached.
+            int nFtpProfileAuthorDstCount = listFtpProfileAuthorDst.Count;
+            int nFtpProfileTranscriptionDstCount = listFtpProfileTranscriptinoDst.Count;
+
             // Author Received Documentがマスタ
             bool bAuthorIndividualSettingsLocked = IsAuthorReceivedDocumentLocked(ref xmlDocDst, ref xmlDocSrc, isTerminate);
 
@@ -295,8 +300,8 @@ namespace OptionManagement
                 if (!bIsSameId)
                 {
                     string strPathTargetNode = string.Format(xpathTarget3, strIdDst);
-                    // The list was fetched before this loop, so the node can be detached from its
-                    // parent while the loop continues over the prefetched list.
+                    // Every node of the list was read before this loop, so the node can be detached
+                    // from its parent while the loop continues over the prefetched list.
                     if (IsExecuteErase(ref xmlDocDst, ref xmlDocSrc, ref xmlDocRepoLocal, strPathTargetNode, isTerminate))
                     {
                         nodeDst.ParentNode.RemoveChild(nodeDst);
@@ -639,8 +644,8 @@ namespace OptionManagement
                 else
                 {
                     // 値が同じ場合
-                    if (attrDstGroup.Value == attrRepLocalGroup.Value || attrDstFixed.Value == attrRepLocalFixed.Value
-                        || attrDstTransferLock.Value == attrRepLocalTransferLock.Value || nodeFolderNameDst.InnerXml == nodeFolderNameRepLocal.InnerXml)
+                    if (attrDstGroup.Value == attrRepLocalGroup.Value && attrDstFixed.Value == attrRepLocalFixed.Value
+                        && attrDstTransferLock.Value == attrRepLocalTransferLock.Value && nodeFolderNameDst.InnerXml == nodeFolderNameRepLocal.InnerXml)
                     {
                         nodeFolderNameDst.InnerXml = nodeFolderNameSrc.InnerXml;
                         attrDstGroup.Value = attrSrcGroup.Value;
@@ -749,7 +754,7 @@ namespace OptionManagement
             else
             {
                 // 値が同じ場合
-                if (nodeDstGroup.Value == nodeRepoLocalGroup.Value || nodeDstFixed.Value == nodeRepoLocalFixed.Value || nodeDstTransferLock.Value == nodeRepoLocalTransferLock.Value || nodeDstTransferValue.Value == nodeRepoLocalTransferValue.Value || nodeDstItem.InnerText == nodeRepoLocalItem.InnerText)
+                if (nodeDstGroup.Value == nodeRepoLocalGroup.Value && nodeDstFixed.Value == nodeRepoLocalFixed.Value && nodeDstTransferLock.Value == nodeRepoLocalTransferLock.Value && nodeDstTransferValue.Value == nodeRepoLocalTransferValue.Value && nodeDstItem.InnerText == nodeRepoLocalItem.InnerText)
                 {
                     nodeDstGroup.Value = nodeSrcGroup.Value;
                     nodeDstFixed.Value = nodeSrcFixed.Value;
@@ -959,7 +964,7 @@ namespace OptionManagement
                 else
                 {
                     // 値が同じ場合
-                    if (attrDstTransferValue.Value == attrRepLocalTransferValue.Value || nodeFolderNameDst.InnerXml == nodeFolderNameRepLocal.InnerXml)
+                    if (attrDstTransferValue.Value == attrRepLocalTransferValue.Value && nodeFolderNameDst.InnerXml == nodeFolderNameRepLocal.InnerXml)
                     {
                         nodeFolderNameDst.InnerXml = nodeFolderNameSrc.InnerXml;
                         attrDstTransferValue.Value = attrSrcTransferValue.Value;
@@ -1084,7 +1089,7 @@ namespace OptionManagement
             else
             {
                 // 値が同じ場合
-                if (attrDstTransferValue.Value == attrRepLocalTransferValue.Value || nodeDst.InnerXml == nodeRepoLocal.InnerXml)
+                if (attrDstTransferValue.Value == attrRepLocalTransferValue.Value && nodeDst.InnerXml == nodeRepoLocal.InnerXml)
                 {
                     attrDstTransferValue.Value = attrSrcTransferValue.Value;
                     nodeDst.InnerXml = nodeSrc.InnerXml;
