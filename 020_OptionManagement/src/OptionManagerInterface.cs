@@ -630,7 +630,7 @@ namespace OptionManagement
 		/// </summary>
 		/// <param name="uiId">Profile ID(この情報でリストを取り出す) </param>
 		/// <returns>true：成功、false：失敗</returns>
-		private Return RemoveCfgMfFTPProfile(uint uiId)
+		public new Return RemoveCfgMfFTPProfile(uint uiId)
 		{
 			// プロファイルの変更メソッドを呼び出す前に、事前状態情報を取得する
 			CfgMfFTPProfile clsPreObj;	// 事前情報
