@@ -321,7 +321,8 @@ namespace OptionManagement
 					int iMajor = int.Parse(strVers[0]);
 					int iMinor = int.Parse(strVers[1]);
 					int iBiled = int.Parse(strVers[2]);
-                    if ((iMajor == 5) && (iMinor == 0) && (iBiled >= 12))
+                    if ((iMajor > 5) || ((iMajor == 5) && (iMinor > 0)) ||
+                        ((iMajor == 5) && (iMinor == 0) && (iBiled >= 12)))
                     {
                         bIsReplaceVersionMin = true;
                     }
