@@ -1102,7 +1102,7 @@ namespace OptionManagement
                     objTemp.strType = xnTmp6.InnerText;
                 }
                 // プロファイル
-                System.Xml.XmlNode xnTmp7 = xnTemp.SelectSingleNode(strProfile);
+                System.Xml.XmlNode xnTmp7 = xnTemp.SelectSingleNode("@" + strProfile);
                 if (xnTmp7 != null)
                 {
                     uint uiTemp = 0;
@@ -1157,7 +1157,6 @@ namespace OptionManagement
                 newElem.SetAttribute(strProfile, org.uiProfile.ToString());
                 // The profile attribute is set here for every written entry, after the other
                 // attributes.
-                newElem.SetAttribute(strProfile, "0");
 
                 xnSrcOrg.AppendChild(newElem);
             }
