@@ -36,7 +36,16 @@ namespace OptionManagement
             }
 
             XmlNode xmlNode1 = xmlDoc1.DocumentElement;
-            return this.CompareNode(xmlNode1, xmlNode1.Name, xmlDoc2);
+            int countBefore = arrXPath.Count;
+            int result = this.CompareNode(xmlNode1, xmlNode1.Name, xmlDoc2);
+            return (result != 0 || arrXPath.Count > countBefore) ? 1 : 0;
+        }
+
+        private static string ToXPathLiteral(string value)
+        {
+            if (value.IndexOf('\'') < 0) return "'" + value + "'";
+            if (value.IndexOf('"') < 0) return "\"" + value + "\"";
+            return "concat('" + value.Replace("'", "', \"'\", '") + "')";
         }
 
         /// <summary>
@@ -231,12 +240,11 @@ namespace OptionManagement
             {
                 foreach (XmlAttribute att in xmlNode.Attributes)
                 {
-                    // Only these three attributes identify an element. Values containing an
-                    // apostrophe produce an XPath that SelectSingleNode cannot parse, and that
-                    // exception is not caught here.
+                    // Only these three attributes identify an element. Values are written as
+                    // XPath literals so that any quote characters stay inside the predicate.
                     if (att.Name == "type" || att.Name == "id" || att.Name == "name")
                     {
-                        strXPath += "[@" + att.Name + "='" + att.Value + "']";
+                        strXPath += "[@" + att.Name + "=" + ToXPathLiteral(att.Value) + "]";
                     }
                 }
             }
