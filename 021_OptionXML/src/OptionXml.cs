@@ -574,7 +574,7 @@ namespace OptionXML
 		}
 		public bool FileSave(XmlDocument xmlDoc, XMLFileSaveOption option)
 		{
-			return FileSave3(ref xmlDoc, XMLFileSaveOption.None);
+			return FileSave3(ref xmlDoc, option);
 		}
 
 		/// <summary>
@@ -674,6 +674,7 @@ namespace OptionXML
 										// The backup is copied before the overwrite. CopyStream
 										// rewinds fs, so the copy in step four still starts from
 										// offset 0.
+										if (fsBackup == null) return false;
 										CopyStream(fs, fsBackup);
 									}
 									finally
