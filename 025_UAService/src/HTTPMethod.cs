@@ -30,6 +30,7 @@ namespace UAService
         private HttpWebRequest _clsWebRequest;
         private ConnectionType _ConnTypeEnum;
         private ManualResetEvent _clsListenerDone;
+        private Decoder _clsDecoder = Encoding.UTF8.GetDecoder();
 
         #region --Helper--
         private void ListenerCallBack(IAsyncResult callListener)
@@ -77,7 +78,9 @@ namespace UAService
 
                 if (0 < readByteSize)
                 {
-                    strReturnValue = Encoding.GetEncoding(HTTPMethod._cENCODE_UTF8).GetString(readByte, 0, readByteSize);
+                    char[] readChar = new char[_clsDecoder.GetCharCount(readByte, 0, readByteSize)];
+                    int readCharSize = _clsDecoder.GetChars(readByte, 0, readByteSize, readChar, 0);
+                    strReturnValue = new string(readChar, 0, readCharSize);
                 }
             }
 
@@ -239,6 +242,7 @@ namespace UAService
 
                     string[] strSeparator = { _cEndMarkDeim };
 
+                    _clsDecoder.Reset();
                     string strReceive = ReadSocket();
 
                     if (null != strReceive)
@@ -342,7 +346,13 @@ namespace UAService
 
                             try
                             {
-                                intReadCount = stmResStream.Read(readByte, 0, HTTPMethod._cREAD_BUFFER_SIZE);
+                                MemoryStream stmBody = new MemoryStream();
+                                while (0 < (intReadCount = stmResStream.Read(readByte, 0, HTTPMethod._cREAD_BUFFER_SIZE)))
+                                {
+                                    stmBody.Write(readByte, 0, intReadCount);
+                                }
+                                readByte = stmBody.ToArray();
+                                intReadCount = readByte.Length;
                             }
                             catch (Exception EEx)
                             {
