@@ -415,7 +415,15 @@ namespace UAService
                                         }
                                         else
                                         {
-                                            ReadData.nPort = System.Convert.ToInt32(ActNode.InnerText); 
+                                            int nPortValue;
+                                            if (int.TryParse(ActNode.InnerText, out nPortValue))
+                                            {
+                                                ReadData.nPort = nPortValue;
+                                            }
+                                            else
+                                            {
+                                                bSuccessFlag = false;
+                                            }
                                         }
                                     }
                                 }
