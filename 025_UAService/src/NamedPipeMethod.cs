@@ -2,6 +2,7 @@ namespace UAService
 {
     using System;
     using System.Runtime.InteropServices;
+    using System.Security.AccessControl;
     using System.Text;
 
     /// <summary>
@@ -246,11 +247,11 @@ namespace UAService
             Close();
 
             // 名前付きパイプを作成する
-            SECURITY_DESCRIPTOR pDesc = new SECURITY_DESCRIPTOR();
-            InitializeSecurityDescriptor(ref pDesc, SECURITY_DESCRIPTOR_REVISION);
-            SetSecurityDescriptorDacl(ref pDesc, 1, (IntPtr)0, 0);
+            RawSecurityDescriptor rawDesc = new RawSecurityDescriptor("D:(A;;GA;;;SY)(A;;GA;;;BA)(A;;GA;;;S-1-3-4)(A;;0x12019b;;;AU)");
+            byte[] baDesc = new byte[rawDesc.BinaryLength];
+            rawDesc.GetBinaryForm(baDesc, 0);
 
-            GCHandle pSecureAttrib = GCHandle.Alloc(pDesc, GCHandleType.Pinned);
+            GCHandle pSecureAttrib = GCHandle.Alloc(baDesc, GCHandleType.Pinned);
             try
             {
                 SECURITY_ATTRIBUTES secureAttrib = new SECURITY_ATTRIBUTES();
