@@ -186,7 +186,6 @@ namespace UpdateManager
         private void DownloadConfirmDialog_Paint(object sender, PaintEventArgs e)
         {
             e.Graphics.DrawIcon(SystemIcons.Asterisk, 15, 9);
-            e.Graphics.Dispose();
         }
 
         /// <summary>
