@@ -590,6 +590,9 @@ namespace UpdateManager
 					
 					// アイコンの左を１ピクセルスペースを開けて、上下は中央に描く。
 					e.Graphics.DrawIcon(cellicon, row_rect.Left + 1, row_rect.Top + (cell.Size.Height - cellicon.Height) / 2);
+
+					// 再構築したアイコンを解放する
+					cellicon.Dispose();
 					
 					// 描画可能範囲データなどを戻す
 					e.Graphics.SetClip(clipbakcup);
