@@ -1057,7 +1057,7 @@ namespace UpdateManager
             {
                 MessageBox.Show(Glossary.GetString(20044), Glossary.GetString(20008), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                if (info != null)
+                if (info != null && !_list.Contains(info))
                 {
                     info.Dispose();
                 }
@@ -1136,7 +1136,7 @@ namespace UpdateManager
             {
                 ModuleInformation info = _list[i];
 
-                if (info.Hash == hash)
+                if (info.Hash == hash.ToUpper())
                 {
                     string dir = info.DirPath;
                     try
