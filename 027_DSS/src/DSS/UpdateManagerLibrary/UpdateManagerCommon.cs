@@ -162,6 +162,13 @@ namespace DSS.UpdateManagerLibrary
 
 			if (_remoteRunning != null)
 			{
+				try
+				{
+					_remoteRunning.ReleaseMutex();
+				}
+				catch (ApplicationException)
+				{
+				}
 				_remoteRunning.Close();
 				_remoteRunning = null;
 			}
@@ -291,6 +298,8 @@ namespace DSS.UpdateManagerLibrary
 
 							Logger.Info("UpdateManagerCommon", "PollingThread", "send: {0}", ret);
 
+							// 前回の完了通知を解除
+							_pipeDoneCliRecv.Reset();
 							// 戻り値を送信
 							_pipe.Write(ret + '\n');
 
