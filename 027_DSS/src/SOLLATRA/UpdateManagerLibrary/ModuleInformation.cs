@@ -585,7 +585,7 @@ namespace DSS.UpdateManagerLibrary
             // CleanupFiles also removes dat, so it is written again right after.
             _status = ModuleStatus.Suspended;
             CleanupFiles();
-            XML.Save(XmlFilePath);
+            Save(_dir);
         }
 
 		// ------------------------------------------------------
