@@ -114,6 +114,17 @@ namespace DSS.UpdateManagerLibrary
             private static extern bool CloseHandle(System.IntPtr ptrHandle);                         // 名前付きパイプのハンドル
 
             /// <summary>
+            /// PeekNamedPipeメソッド（Windows API ※MSDNを参照）
+            /// </summary>
+            [DllImport("kernel32")]
+            private static extern bool PeekNamedPipe(System.IntPtr ptrNamedPipe,               // 名前付きパイプのハンドル
+                                                     byte[] baBuffer,                          // データを受け取るバッファ
+                                                     uint uiBufferSize,                        // バッファサイズ
+                                                     System.IntPtr ptrBytesRead,               // 読み取ったバイト数
+                                                     ref int riTotalBytesAvail,                // 読み取り可能なバイト数
+                                                     System.IntPtr ptrBytesLeftThisMessage);   // メッセージの残りバイト数
+
+            /// <summary>
             /// GetLastErrorメソッド（Windows API ※MSDNを参照）
             /// </summary>
             [DllImport("kernel32")]
@@ -257,7 +268,9 @@ namespace DSS.UpdateManagerLibrary
                     while (iTryTime >= 0 ) 
                     {
                         //　読み込みが成功したらループを抜ける
-                        if ( ReadFile(this._ptrPipeHandle, baBuffer, unBufferSize, ref iReadSize, System.IntPtr.Zero) == true ) 
+                        int iAvail = 0;
+                        if ( PeekNamedPipe(this._ptrPipeHandle, null, 0, System.IntPtr.Zero, ref iAvail, System.IntPtr.Zero) == true && iAvail > 0 &&
+                             ReadFile(this._ptrPipeHandle, baBuffer, unBufferSize, ref iReadSize, System.IntPtr.Zero) == true ) 
 						{
                             // Decoded as UTF-16 LE, matching Write.
                             strRead = Encoding.Unicode.GetString(baBuffer,0,iReadSize);
@@ -281,8 +294,8 @@ namespace DSS.UpdateManagerLibrary
             public bool Write( string strWriteData )
             {
                 bool boRetWrite = false;
-                // UTF-16 takes two bytes per character here, e.g. "abc" becomes 6 bytes. The whole
-                // buffer goes to a single WriteFile call.
+                // UTF-16 takes two bytes per character here, e.g. "abc" becomes 6 bytes. WriteFile is
+                // repeated until the whole buffer has been written.
                 uint unWriteBufferCount = (uint)Encoding.Unicode.GetByteCount(strWriteData);
                 byte[] baBuffer = new byte[unWriteBufferCount];
                 baBuffer = Encoding.Unicode.GetBytes(strWriteData);
@@ -291,7 +304,20 @@ namespace DSS.UpdateManagerLibrary
                 // Without a handle, nothing is sent and false is returned.
                 if (this._ptrPipeHandle != System.IntPtr.Zero)    
                 {
-                    boRetWrite = WriteFile(this._ptrPipeHandle, baBuffer, unWriteBufferCount, ref writeRet, System.IntPtr.Zero);
+                    int iWritten = 0;
+                    boRetWrite = true;
+                    while (boRetWrite && iWritten < unWriteBufferCount)
+                    {
+                        byte[] baRest = new byte[unWriteBufferCount - iWritten];
+                        Array.Copy(baBuffer, iWritten, baRest, 0, baRest.Length);
+                        writeRet = 0;
+                        boRetWrite = WriteFile(this._ptrPipeHandle, baRest, (uint)baRest.Length, ref writeRet, System.IntPtr.Zero);
+                        iWritten += writeRet;
+                        if (boRetWrite && writeRet == 0)
+                        {
+                            Sleep(_cConnectionWaitCycle);
+                        }
+                    }
                 }
                 return boRetWrite;
             }
