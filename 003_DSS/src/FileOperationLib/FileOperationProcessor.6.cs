@@ -901,6 +901,8 @@ namespace DSS.FileOperationLib
             // 現在の例外処理状態保持
             bool dsscState = DssHeaderControl.EnableThrowException;
             DssHeaderControl.EnableThrowException = false;
+            try
+            {
             using (DssHeaderControl dss = DssHeaderControl.GetHeaderControl(file, true))
             {
                 // ヘッダエラー処理
@@ -1086,6 +1088,11 @@ namespace DSS.FileOperationLib
                 {
                     Logging.Error(CLASSNAME, "MakeNewDictationProperty_DeviceVpn", string.Empty, e);
                 }
+            }
+            }
+            finally
+            {
+                DssHeaderControl.EnableThrowException = dsscState;
             }
             return ret;
         }
