@@ -579,6 +579,8 @@ namespace DSS.FileOperationLib
             filePath.Append(newWorkItem.FileName);
 
             DSS.DssFormat.DssHeaderInfo headerInfo = default(DSS.DssFormat.DssHeaderInfo);
+            try
+            {
             using(DSS.DssFormat.DssHeaderControl headerControl = DSS.DssFormat.DssHeaderControl.GetHeaderControl(filePath.ToString(), false))
             {
                 // A missing header control, a file without a header, or a non-zero result from
@@ -602,6 +604,10 @@ namespace DSS.FileOperationLib
                         DeviceFlush(newWorkItem);
                     }
                 }
+            }
+            }
+            finally
+            {
                 DSS.DssFormat.DssHeaderControl.EnableThrowException = enableThrowException;
             }
             return true;
