@@ -382,6 +382,8 @@ namespace DSS.FileOperationLib
 
 						DssHeaderControl.EnableThrowException = false;
 
+						try
+						{
 						// Folder watching is paused so that this process's own file writes are not
 						// picked up as outside changes; the item is then reported once as an inner
 						// change.
@@ -390,7 +392,11 @@ namespace DSS.FileOperationLib
 						System.Threading.Thread.Sleep(50);
 						folderLocked.ChangeItem(dictationItem, Folder.EventType.Innner);
 						folderLocked.ResumeWatch();
-						DssHeaderControl.EnableThrowException = existingAccessToken;
+						}
+						finally
+						{
+							DssHeaderControl.EnableThrowException = existingAccessToken;
+						}
 
 						BootType bootType;
 						ResultCode result = this.SelectTemplateApprication(dictationItem, out filePath, out bootType);
