@@ -81,6 +81,15 @@ namespace DSSSuite.Tests.FileOperation
 			Assert.Contains("JOB10002.DSS", names.Split(' '));
 		}
 
+		/// <summary>An empty entry in the additional formats (a trailing ";") is skipped (the import threw on it).</summary>
+		[Fact]
+		public void Import_WithATrailingSeparatorInTheAdditionalFormats_PutsTheDictationInTheFolder()
+		{
+			run.SetAdditionalFormats("XYZ;");
+			Assert.Equal("SUCCESS", run.Import(run.MakeDictation("JOB10009.DSS"), FolderType.FolderA));
+			Assert.Equal("JOB10009.DSS", run.List(FolderType.FolderA));
+		}
+
 		[Fact]
 		public void Delete_GoesToTheRecycleBox_AndRestoreBringsItBack()
 		{
@@ -384,6 +393,14 @@ namespace DSSSuite.Tests.FileOperation
 		{
 			CommandSpecification spec;
 			return Wait(fileOperation.ImportFile(new List<string> { file }, Folder(dest), false, out spec));
+		}
+
+		public void SetAdditionalFormats(string formats)
+		{
+			UsrOtherSettings other;
+			options.GetUsrOtherSettings(out other);
+			other.strAdditionalFormat = formats;
+			options.SetUsrOtherSettings(other);
 		}
 
 		public string Paste(FolderType from, string name, FolderType to, CopyEffect effect)
