@@ -140,6 +140,17 @@ namespace DSSSuite.Tests.FileOperation
 			Assert.Contains("WHOLE.WAV", run.List(FolderType.FolderA).Split(' '), StringComparer.OrdinalIgnoreCase);
 		}
 
+		/// <summary>The parts of a split dictation keep its edit history (they kept only their own).</summary>
+		[Fact]
+		public void Split_KeepsTheEditHistoryInTheParts()
+		{
+			run.Import(run.MakeWav("JOB10010.WAV", 2), FolderType.FolderA);
+			string history = run.History(FolderType.FolderA, "JOB10010.WAV");
+			Assert.NotEqual("", history);
+			Assert.Equal("SUCCESS", run.Split(FolderType.FolderA, "JOB10010.WAV", "PART3.WAV", "PART4.WAV"));
+			Assert.StartsWith(history, run.History(FolderType.FolderA, "PART3.WAV"));
+		}
+
 		[Fact]
 		public void Recorder_DownloadTwo_UploadOne()
 		{
@@ -465,6 +476,13 @@ namespace DSSSuite.Tests.FileOperation
 			CommandSpecification spec;
 			Queue<string> names = new Queue<string>(new[] { first, second });
 			return Wait(fileOperation.SplitDictation(Folder(folder), Dictation(folder, name), names, 1000, AudioFormat.PCM1600kHz16bitMono, out spec));
+		}
+
+		/// <summary>The kinds of the dictation's edit history, oldest first.</summary>
+		public string History(FolderType folder, string name)
+		{
+			var history = Dictation(folder, name).EditHistory;
+			return history == null ? "" : string.Join(" ", history.Select(h => h.Kind.ToString()).ToArray());
 		}
 
 		public string Join(FolderType folder, string first, string second, string whole)
