@@ -189,6 +189,33 @@ namespace DSSSuite.Tests.Player
 		}
 
 		[Fact]
+		public void SavesNoEmptyInstructionCommentAndSavesOneRecordedAfterwards()
+		{
+			OnUiThread();
+			string path = Path.Combine(dir, "comment.wav");
+			using (DSS.PlayerLib.Player player = new DSS.PlayerLib.Player())
+			{
+				player.NewRecordingAudioFormat = AudioFormat.M080S16;
+				Assert.Equal(ResultCode.SUCCESS, player.NewDictationWithPath(path));
+				Assert.Equal(ResultCode.SUCCESS, player.Rec());
+				Pump(() => false, 300);
+				Assert.Equal(ResultCode.SUCCESS, player.Stop());
+				// Switching to the comment and back leaves an empty comment recorder.
+				Assert.Equal(ResultCode.SUCCESS, player.ChangeInstructionCommentPlay(true));
+				Assert.Equal(ResultCode.SUCCESS, player.ChangeInstructionCommentPlay(false));
+				Assert.Equal(ResultCode.SUCCESS, player.Save());
+				Assert.Equal(string.Empty, player.CurrentDictation.InstructionCommentName);
+
+				Assert.Equal(ResultCode.SUCCESS, player.ChangeInstructionCommentPlay(true));
+				Assert.Equal(ResultCode.SUCCESS, player.Rec());
+				Pump(() => false, 300);
+				Assert.Equal(ResultCode.SUCCESS, player.Stop());
+				Assert.Equal(ResultCode.SUCCESS, player.Save());
+				Assert.NotEqual(string.Empty, player.CurrentDictation.InstructionCommentName);
+			}
+		}
+
+		[Fact]
 		public void ConvertsAWavIntoAnotherPcmFormat()
 		{
 			string source = WriteWav("source.wav", 500);
