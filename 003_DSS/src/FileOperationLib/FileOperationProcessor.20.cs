@@ -304,9 +304,8 @@ namespace DSS.FileOperationLib
                         {
                             // 保存領域のXMLからロード
                             FolderAttributeXml attr = new FolderAttributeXml(afterPath);
-                            if (attr.IsExist)
+                            if (attr.IsExist && attr.Load())
                             {
-                                attr.Load();
                                 myfolderManageInfo.Folder.uiEncryption = attr.Encryption ? 1u : 0u;
                                 myfolderManageInfo.Folder.uiOwnership = attr.Ownership ? 1u : 0u;
                             }
