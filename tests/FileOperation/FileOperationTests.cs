@@ -91,6 +91,20 @@ namespace DSSSuite.Tests.FileOperation
 		}
 
 		[Fact]
+		public void CopyWithProgress_FromASourceInUse_LeavesTheExistingDestination()
+		{
+			string source = Path.Combine(root, "JOB10009.DSS");
+			string dest = Path.Combine(root, "JOB10009_old.DSS");
+			File.WriteAllText(source, "new");
+			File.WriteAllText(dest, "old");
+			using (new FileStream(source, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+			{
+				Assert.Equal(ResultCode.UNKNOWN_ERROR, FileCopyWithProgress.Copy(dest, source, null));
+			}
+			Assert.Equal("old", File.ReadAllText(dest));
+		}
+
+		[Fact]
 		public void Delete_GoesToTheRecycleBox_AndRestoreBringsItBack()
 		{
 			run.Import(run.MakeDictation("JOB10003.DSS"), FolderType.FolderA);
