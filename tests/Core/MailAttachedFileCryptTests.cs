@@ -75,5 +75,17 @@ namespace DSSSuite.Tests.Core
 			Assert.Equal(ResultCode.AuthenticationFailed, new MailAttachedFileCrypt().Decrypt(ref dest, source, "other"));
 			Assert.False(File.Exists(Path.Combine(dir, "rec0002.wav")));
 		}
+
+		[Fact]
+		public void OverwriteReplacesAnExistingDecryptedFile()
+		{
+			string source = Path.Combine(dir, "rec0003_OLMENC.wav");
+			File.WriteAllBytes(source, Encrypt(wave, "secret"));
+			string dest = Path.Combine(dir, "rec0003.wav");
+			File.WriteAllBytes(dest, new byte[] { 1, 2, 3 });
+
+			Assert.Equal(ResultCode.SUCCESS, new MailAttachedFileCrypt().Decrypt(ref dest, source, "secret", true));
+			Assert.Equal(wave, File.ReadAllBytes(dest));
+		}
 	}
 }
