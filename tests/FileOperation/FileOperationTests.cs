@@ -59,6 +59,13 @@ namespace DSSSuite.Tests.FileOperation
 		}
 
 		[Fact]
+		public void NewFolder_NameOfAnExistingSubFolder_IsRefused()
+		{
+			Assert.Equal("SUCCESS exists listed", run.NewSubFolder(FolderType.FolderA, "Client"));
+			Assert.Equal(ResultCode.Folder_Exist + " exists listed", run.NewSubFolder(FolderType.FolderA, "Client"));
+		}
+
+		[Fact]
 		public void Import_Copy_Move_PutTheDictationWhereAsked()
 		{
 			string file = run.MakeDictation("JOB10001.DSS");
