@@ -104,6 +104,21 @@ namespace DSSSuite.Tests.Options
 			run.Initialize();
 			Assert.Equal("Sales|", run.RenameGroup("Old", "Sales"));
 		}
+
+		[Fact]
+		public void MailAddressProfile_SurvivesSaveAndReload()
+		{
+			run.Initialize();
+			run.SetToListProfile(3);
+			Assert.Equal(Return.retSuccess, run.Initialize());
+			Assert.Equal(3u, run.FirstToListProfile());
+		}
+
+		[Fact]
+		public void DateTimeString_ReadsSecondsWithoutMilliseconds()
+		{
+			Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), DateTimeString.GetValue("2024-01-02T03:04:05"));
+		}
 	}
 
 	/// <summary>Runs inside the test's AppDomain.</summary>
@@ -184,6 +199,21 @@ namespace DSSSuite.Tests.Options
 			manager.GetCfgMfEmailProfileList(out list);
 			var p = (CfgMfEmailProfile)list[0];
 			return p.strProfileName + ":" + p.strPassword;
+		}
+
+		public void SetToListProfile(uint profile)
+		{
+			UsrOtherSettings o;
+			manager.GetUsrOtherSettings(out o);
+			o.arrSendViaEmailToList = new ArrayList { new CfgWfMailAddressInfo { strName = "a", strEmailAddress = "a@example.com", uiProfile = profile } };
+			manager.SetUsrOtherSettings(o);
+		}
+
+		public uint FirstToListProfile()
+		{
+			UsrOtherSettings o;
+			manager.GetUsrOtherSettings(out o);
+			return ((CfgWfMailAddressInfo)o.arrSendViaEmailToList[0]).uiProfile;
 		}
 
 		/// <summary>
