@@ -7,6 +7,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/ioctl.h>
 #include <sys/socket.h>
 #include <sys/stat.h>
 #include <sys/un.h>
@@ -176,6 +177,26 @@ int WriteFile(intptr_t h, const void *buffer, uint32_t toWrite, int32_t *written
 		done += (uint32_t)r;
 	}
 	if (written) *written = (int32_t)done;
+	return 1;
+}
+
+/* Looks without taking: FALSE with ERROR_BROKEN_PIPE once the other end has gone and nothing is left to read. */
+int PeekNamedPipe(intptr_t h, void *buffer, uint32_t size, int32_t *read, int32_t *avail, int32_t *left)
+{
+	pipe_t p;
+	char c;
+	int n = 0;
+	ssize_t r;
+	if (read) *read = 0;
+	if (avail) *avail = 0;
+	if (left) *left = 0;
+	if (!get_pipe(h, &p)) return (int)fail(ERROR_INVALID_HANDLE, 0);
+	if (p.fd < 0) return (int)fail(ERROR_PIPE_LISTENING, 0);
+	r = recv(p.fd, &c, 1, MSG_PEEK | MSG_DONTWAIT);
+	if (r == 0 || (r < 0 && errno != EAGAIN && errno != EWOULDBLOCK)) return (int)fail(ERROR_BROKEN_PIPE, 0);
+	if (ioctl(p.fd, FIONREAD, &n) != 0) n = 0;
+	if (avail) *avail = n;
+	if (buffer && size && n > 0) { r = recv(p.fd, buffer, size, MSG_PEEK | MSG_DONTWAIT); if (read && r > 0) *read = (int32_t)r; }
 	return 1;
 }
 
