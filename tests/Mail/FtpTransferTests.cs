@@ -57,6 +57,21 @@ namespace DSSSuite.Tests.Mail
 			Assert.Equal(EnumRALROVELResult.DFTP_SUCCESS, ftp.Disconnect());
 		}
 
+		/// <summary>A rename that fails, here from a name no longer on the server, leaves the file already at the target.</summary>
+		[Fact]
+		public void FailedRenameKeepsTheTargetFile()
+		{
+			string file = MailServers.NewFile(m_dir, ".dss");
+			string target = Guid.NewGuid().ToString("N") + "_D_" + Path.GetFileName(file);
+			var ftp = new RalroVel();
+			Assert.Equal(EnumRALROVELResult.DFTP_SUCCESS, ftp.Connect(Server()));
+			Assert.Equal(EnumRALROVELResult.DFTP_SUCCESS, ftp.Upload(file, "/" + target));
+			Assert.Equal(EnumRALROVELResult.EFTPPutFileRenameError, ftp.Rename("/" + Guid.NewGuid().ToString("N") + "_C_gone.dss", "/" + target));
+			Assert.NotNull(Listed(ftp, target));
+			Assert.Equal(EnumRALROVELResult.DFTP_SUCCESS, ftp.Delete("/" + target));
+			ftp.Disconnect();
+		}
+
 		[Fact]
 		public void ListOfMissingDirectoryFails()
 		{
