@@ -20,11 +20,11 @@ namespace DSSSuite.Tests.Mail
 		}
 
 		/// <summary>Sends a mail with the file attached through the facade, as TransferOperationExec.SendMail does.</summary>
-		static void SendWithAttachment(string file)
+		static void SendWithAttachment(string file, string subject = "dictation")
 		{
 			var mail = new DSSMail();
 			Assert.Equal(EnumDSSMailResult.DMAILR_SUCCESS, mail.Connect(EnumMailType.DMAILTYPE_SMTP, Server(MailServers.Smtp)));
-			var p = new SendMailParams { From = MailServers.Address, subject = "dictation", text = "" };
+			var p = new SendMailParams { From = MailServers.Address, subject = subject, text = "" };
 			p.to.Add(new MailAddress(MailServers.Address));
 			p.Files.Add(file);
 			Assert.Equal(EnumDSSMailResult.DMAILR_SUCCESS, mail.Send(p));
@@ -74,6 +74,23 @@ namespace DSSSuite.Tests.Mail
 
 			Assert.Equal(EnumDSSMailResult.DMAILR_SUCCESS, mail.Connect(type, Server(port)));
 			Assert.Null(Find(mail, name, before));
+			mail.Disconnect();
+		}
+
+		/// <summary>A subject with a word in Japanese goes out encoded ("=?utf-8?b?...?=" beside plain words) and comes back whole.</summary>
+		[Fact]
+		public void EncodedSubjectIsReceivedWhole()
+		{
+			DateTime before = DateTime.Now.AddMinutes(-1);
+			string file = MailServers.NewFile(Path.Combine(m_dir, "send"), ".dss");
+			SendWithAttachment(file, "Re: 口述 1");
+
+			var mail = new DSSMail();
+			Assert.Equal(EnumDSSMailResult.DMAILR_SUCCESS, mail.Connect(EnumMailType.DMAILTYPE_POP, Server(MailServers.Pop3)));
+			RecvMailParams msg = Find(mail, Path.GetFileName(file), before);
+			Assert.NotNull(msg);
+			Assert.Equal("Re: 口述 1", msg.subject);
+			Assert.Equal(EnumDSSMailResult.DMAILR_SUCCESS, mail.Deletemail(msg));
 			mail.Disconnect();
 		}
 
