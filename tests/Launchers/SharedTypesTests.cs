@@ -18,5 +18,15 @@ namespace DSSSuite.Tests.Launchers
 			Assert.Equal("Ann Lee(ann@example.org),bob@example.org(bob@example.org)", back.Serialize());
 			Assert.True(back[1] == list[1]);
 		}
+
+		/// <summary>Addresses typed one a line in Windows (CR LF) keep their name and address whole.</summary>
+		[Fact]
+		public void AddressesOneALineKeepNameAndAddress()
+		{
+			var list = new EMailAddressList();
+			list.SplitString(';', "Ann Lee(ann@example.org)\r\nbob@example.org");
+			Assert.Equal("Ann Lee", list[0].DispName);
+			Assert.Equal("ann@example.org", list[0].Address);
+		}
 	}
 }
