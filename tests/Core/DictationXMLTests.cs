@@ -60,6 +60,34 @@ namespace DSSSuite.Tests.Core
 		}
 
 		[Fact]
+		public void DeliveryHistoryWithToAndCcReadsBackTheSameAddresses()
+		{
+			string path = Path.Combine(dir, "rec0002.dss");
+			File.WriteAllBytes(path, new byte[16]);
+
+			var mail = new EMailData();
+			mail.To = new EMailAddressList(new[] { "ann@example.com", "bob@example.com" });
+			mail.Cc = new EMailAddressList(new[] { "cat@example.com" });
+			var history = new EditJobHistory();
+			history.Category = EditJobHistory.HistoryKind.Edit;
+			history.Kind = EditJobHistory.JobKind.To;
+			history.Editor = new UserInfo("HOST", "USER");
+			history.EditDate = new DateTime(2026, 1, 2, 9, 0, 0);
+			history.AdditionalValue = new Delivery { EMail = mail };
+			var item = new WorkItemProperties(WorkItemKind.Dictation);
+			item.FolderPath = dir;
+			item.FileName = "rec0002.dss";
+			item.EditHistory = new Queue<EditJobHistory>(new[] { history });
+
+			Assert.True(new DictationXML(path, WorkItemKind.Dictation).SaveAll(item));
+			WorkItemProperties read;
+			Assert.True(new DictationXML(path).LoadFromManageFile(out read));
+			Delivery delivery = (Delivery)read.EditHistory.Peek().AdditionalValue;
+			Assert.Equal(new[] { "ann@example.com", "bob@example.com" }, delivery.EMail.To.Address().ToArray());
+			Assert.Equal(new[] { "cat@example.com" }, delivery.EMail.Cc.Address().ToArray());
+		}
+
+		[Fact]
 		public void AManagementFileOfAnotherSystemIsNotRead()
 		{
 			string path = Path.Combine(dir, "other.dss");
