@@ -78,6 +78,14 @@ namespace DSSSuite.Tests.FileOperation
 		}
 
 		[Fact]
+		public void Import_MovingADictationOntoItself_KeepsIt()
+		{
+			run.Import(run.MakeDictation("JOB10009.DSS"), FolderType.FolderA);
+			Assert.Equal("SUCCESS", run.ImportMoving(FolderType.FolderA, "JOB10009.DSS", FolderType.FolderA));
+			Assert.Equal("JOB10009.DSS", run.List(FolderType.FolderA));
+		}
+
+		[Fact]
 		public void Copy_OntoAnExistingName_IsRenamedByTheResolveOption()
 		{
 			run.Import(run.MakeDictation("JOB10002.DSS"), FolderType.FolderA);
@@ -433,6 +441,17 @@ namespace DSSSuite.Tests.FileOperation
 			options.GetUsrOtherSettings(out other);
 			other.strAdditionalFormat = formats;
 			options.SetUsrOtherSettings(other);
+		}
+
+		/// <summary>Imports a dictation of a folder and deletes the original (no confirmation asked).</summary>
+		public string ImportMoving(FolderType from, string name, FolderType dest)
+		{
+			CfgWfImport import;
+			options.GetCfgWfImport(out import);
+			import.uiDeleteDisplayConfirmationDialog = 0;
+			options.SetCfgWfImport(import);
+			CommandSpecification spec;
+			return Wait(fileOperation.ImportFile(new List<string> { Dictation(from, name).FilePath }, Folder(dest), true, out spec));
 		}
 
 		public string Paste(FolderType from, string name, FolderType to, CopyEffect effect)
