@@ -858,7 +858,7 @@ namespace DSS.FileOperationLib
             // ProfileId → Profile
             Hashtable igaigaMap = new Hashtable();
             // Hashtable.Add throws if two profiles share an ID.
-            foreach (CfgMfEmailProfile pf in destinationProfileList)
+            foreach (CfgMfEmailProfile pf in (destinationProfileList ?? new ArrayList()))
             {
                 igaigaMap.Add(pf.uiProfileId, pf);
             }
