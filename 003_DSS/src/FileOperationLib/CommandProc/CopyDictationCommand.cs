@@ -1192,6 +1192,8 @@ namespace DSS.FileOperationLib.CommandProc
                 // The management file is locked for the load-and-save, and unlocked even when
                 // loading fails.
                 serverInboxXML.Lock();
+                try
+                {
                 if (serverInboxXML.LoadFromManageFile())
                 {
                     serverInboxXML.DictationProcess = newItem.DictationProcess;
@@ -1202,7 +1204,11 @@ namespace DSS.FileOperationLib.CommandProc
                     serverInboxXML.ValidateDictationXML("AddAndRemoveItem - 1");
                     serverInboxXML.Save(newItem); 
                 }
+                }
+                finally
+                {
                 serverInboxXML.Unlock();
+                }
             }
             // RecordingTray and Processing
             else if (srcFolder != null &&
@@ -1220,6 +1226,8 @@ namespace DSS.FileOperationLib.CommandProc
 
                 DictationXML serverInboxXML = new DictationXML(destPath, newItem.ObjectKind);
                 serverInboxXML.Lock();
+                try
+                {
                 if (serverInboxXML.LoadFromManageFile())
                 {
                     serverInboxXML.DictationProcess = newItem.DictationProcess;
@@ -1230,7 +1238,11 @@ namespace DSS.FileOperationLib.CommandProc
                     serverInboxXML.ValidateDictationXML("AddAndRemoveItem - 2");
                     serverInboxXML.Save(newItem);
                 }
+                }
+                finally
+                {
                 serverInboxXML.Unlock();
+                }
             }
             // end for ServerInboxXML	
 
@@ -1260,6 +1272,8 @@ namespace DSS.FileOperationLib.CommandProc
 
                         DictationXML destDME = new DictationXML(destPath, newItem.ObjectKind);
                         destDME.Lock();
+                        try
+                        {
                         if (destDME.LoadFromManageFile())
                         {
                             destDME.OriginalLocation = newItem.OriginalLocation;
@@ -1277,7 +1291,11 @@ namespace DSS.FileOperationLib.CommandProc
                             destDME.ValidateDictationXML("AddAndRemoveItem - 3");
                             destDME.Save(newItem);
                         }
+                        }
+                        finally
+                        {
                         destDME.Unlock();
+                        }
                     }
                     break;
                 case FolderType.RecordingTray:
