@@ -360,6 +360,8 @@ namespace DSS.FileOperationLib.CommandProc
                                 // The management XML is locked for the whole load-edit-save
                                 // sequence; Unlock runs whether or not the load succeeded.
                                 deletedDictationXML.Lock();
+                                try
+                                {
                                 if (deletedDictationXML.LoadFromManageFile() == true)
                                 {
                                     deletedDictationXML.FolderPath = destWi.FolderPath;
@@ -375,7 +377,11 @@ namespace DSS.FileOperationLib.CommandProc
                                     // ファイルが移動してできた直後に上書きしているので watcher は検知できていないはず
                                     deletedDictationXML.Save(destWi);
                                 }
+                                }
+                                finally
+                                {
                                 deletedDictationXML.Unlock();
+                                }
 
 
                                 if (recycleBoxFolder != null)
