@@ -352,6 +352,8 @@ namespace DSS.FileOperationLib.CommandProc
                                                     Path2.Combine(recyclePath, src_props.FileName),
                                                     src_props.ObjectKind);
                                                 file_xml.Lock();
+                                                try
+                                                {
                                                 if (file_xml.LoadFromManageFile())
                                                 {
                                                     // ファイルリストから削除された時の情報
@@ -366,7 +368,11 @@ namespace DSS.FileOperationLib.CommandProc
                                                     file_xml.ValidateDictationXML("ExportFileCommand - ThreadFunc -1");
                                                     file_xml.Save(src_props);
                                                 }
+                                                }
+                                                finally
+                                                {
                                                 file_xml.Unlock();
+                                                }
                                                 //----------------------------------------------
                                                 recycleFolder.AddItem(src_props, DSS.FolderLib.Folder.EventType.Innner);
                                                 FileOperation.Instance.Processor.UpdateLinkedItemTargetFile(item, src_props.FilePath, out _);
@@ -396,6 +402,8 @@ namespace DSS.FileOperationLib.CommandProc
                                         item.FilePath,
                                         item.ObjectKind);
                                     file_xml.Lock();
+                                    try
+                                    {
                                     if (file_xml.LoadFromManageFile())
                                     {
                                         file_xml.EditHistory = item.EditHistory;
@@ -403,7 +411,11 @@ namespace DSS.FileOperationLib.CommandProc
                                         file_xml.ValidateDictationXML("ExportFileCommand - ThreadFunc -2");
                                         file_xml.Save(item);
                                     }
+                                    }
+                                    finally
+                                    {
                                     file_xml.Unlock();
+                                    }
                                 }
                             }
                             else
