@@ -330,8 +330,14 @@ namespace DSS.FileOperationLib.CommandProc
                                 // The XML is locked only for the time it takes to save the new
                                 // item's properties.
                                 xml.Lock();
-                                xml.SaveAll(destItem);
-                                xml.Unlock();
+                                try
+                                {
+                                    xml.SaveAll(destItem);
+                                }
+                                finally
+                                {
+                                    xml.Unlock();
+                                }
                                 FileOperationUtilities.SetNewJobNumber(destItem, true, true);
                                 // Voice folder data is copied from the first source recording.
                                 FileOperation.Instance.Processor.CopyVoiceFolderItem(parameter.DictationList[0], destItem, true);
