@@ -357,8 +357,14 @@ namespace DSS.FileOperationLib.CommandProc
                                     // kept.
                                     DictationXML xml = new DictationXML(destReference.FilePath, destItem.ObjectKind);
                                     xml.Lock();
-                                    xml.SaveAll(destItem);
-                                    xml.Unlock();
+                                    try
+                                    {
+                                        xml.SaveAll(destItem);
+                                    }
+                                    finally
+                                    {
+                                        xml.Unlock();
+                                    }
 
                                     // Jobnumber set.
                                     FileOperationUtilities.SetNewJobNumber(destItem, true, true);
