@@ -539,15 +539,21 @@ namespace DSS.FileOperationLib
                                     targetWorkItemProperties.PriorityLevel = priorityLevel;
                                     DictationXML dictationXML = new DictationXML(targetDictationRef.IDString);
                                     // The XML is locked around load and save. If Save throws,
-                                    // Unlock is skipped.
+                                    // it is still unlocked.
                                     dictationXML.Lock();
+                                    try
+                                    {
                                     if (dictationXML.LoadFromManageFile())
                                     {
                                         dictationXML.PriorityLevel = targetWorkItemProperties.PriorityLevel;
                                         dictationXML.ValidateDictationXML("ChangeDictationPriorityLevel");
                                         dictationXML.Save(targetWorkItemProperties);
                                     }
+                                    }
+                                    finally
+                                    {
                                     dictationXML.Unlock();
+                                    }
                                 }
                                 this.DeviceFlush(targetWorkItemProperties);
                             }
@@ -644,13 +650,19 @@ namespace DSS.FileOperationLib
                                     targetWorkItemProperties.PriorityStatus = priority;
                                     DictationXML dictationXML = new DictationXML(targetDictationRef.IDString);
                                     dictationXML.Lock();
+                                    try
+                                    {
                                     if (dictationXML.LoadFromManageFile())
                                     {
                                         dictationXML.PriorityStatus = targetWorkItemProperties.PriorityStatus;
                                         dictationXML.ValidateDictationXML("ChangeDictationPriority");
                                         dictationXML.Save(targetWorkItemProperties);
                                     }
+                                    }
+                                    finally
+                                    {
                                     dictationXML.Unlock();
+                                    }
                                 }
                                 this.DeviceFlush(targetWorkItemProperties);
                             }
