@@ -277,6 +277,8 @@ namespace DSS.FileOperationLib
                             // LoadFromManageFile fails. The XML is saved only when the load
                             // succeeded.
                             dictationXml.Lock();
+                            try
+                            {
                             if (dictationXml.LoadFromManageFile())
                             {
                                 documentWP.TypistID = dictationWPCreateNew.TypistID;
@@ -291,7 +293,11 @@ namespace DSS.FileOperationLib
                                 dictationXml.Save(documentWP);
                             }
 
+                            }
+                            finally
+                            {
                             dictationXml.Unlock();
+                            }
                         }
                     }
                     
@@ -340,6 +346,8 @@ namespace DSS.FileOperationLib
 
                         DictationXML dictationXml = new DictationXML(dictationRef.IDString);
                         dictationXml.Lock();
+                        try
+                        {
 
                         if (dictationXml.LoadFromManageFile())
                         {
@@ -362,7 +370,11 @@ namespace DSS.FileOperationLib
                             dictationXml.Save(sourceDictationWP);
                         }
 
+                        }
+                        finally
+                        {
                         dictationXml.Unlock();
+                        }
 
                         // 音声フォルダ内の更新前の表示を消す為。
                         SetVoiceFolderItem(sourceDictationWP);
@@ -500,6 +512,8 @@ namespace DSS.FileOperationLib
                         DictationXML dictationXml = new DictationXML(dictationRef.IDString);
 
                         dictationXml.Lock();
+                        try
+                        {
                         // The stored link is cleared only when the manage file loads. The
                         // in-memory item is cleared in every case.
                         if (dictationXml.LoadFromManageFile())
@@ -509,7 +523,11 @@ namespace DSS.FileOperationLib
                             dictationXml.Save(dictationWP);
                         }
 
+                        }
+                        finally
+                        {
                         dictationXml.Unlock();
+                        }
 
                         // 音声フォルダ内の更新前の表示を消す為。
                         SetVoiceFolderItem(dictationWP);
@@ -622,6 +640,8 @@ namespace DSS.FileOperationLib
                         DictationXML dictationXml = new DictationXML(targetDocumentRef.IDString);
 
                         dictationXml.Lock();
+                        try
+                        {
                         // DictXMLのデータファイルが存在すればデータを読み込む
                         dictationXml.LoadFromManageFile();
 
@@ -668,7 +688,11 @@ namespace DSS.FileOperationLib
                         // The XML is saved from the caller's reference on every call, even when
                         // the lock state did not change.
                         dictationXml.Save(targetDocumentRef);
+                        }
+                        finally
+                        {
                         dictationXml.Unlock();
+                        }
 
                         // 属性情報に変化を与えた後は、必ずこうする
                         folder.ResumeWatch();
