@@ -357,13 +357,19 @@ namespace DSS.FileOperationLib
                                             // unlocked even if loading fails, and then the file is
                                             // left as it was.
                                             xml.Lock();
+                                            try
+                                            {
                                             if (xml.LoadFromManageFile())
                                             {
                                                 xml.FolderPath = pair.Value.FolderPath;
                                                 xml.ValidateDictationXML("UpdateSubFoldersTargetPath");
                                                 xml.Save(pair.Value);
                                             }
+                                            }
+                                            finally
+                                            {
                                             xml.Unlock();
+                                            }
 
                                             // Items are keyed by their own hash key, which may
                                             // differ from the old key once the folder path has
@@ -504,13 +510,19 @@ namespace DSS.FileOperationLib
                                             {
                                                 DictationXMLLib.DictationXML xml = new DictationXMLLib.DictationXML(pair.Value.FilePath);
                                                 xml.Lock();
+                                                try
+                                                {
                                                 if (xml.LoadFromManageFile())
                                                 {
                                                     xml.LinkFilePath = string.Empty;
                                                     xml.ValidateDictationXML("UnregistSubFolders");
                                                     xml.Save(pair.Value);
                                                 }
+                                                }
+                                                finally
+                                                {
                                                 xml.Unlock();
+                                                }
                                             }
                                         }
                                     }
