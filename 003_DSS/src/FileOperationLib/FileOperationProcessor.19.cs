@@ -289,13 +289,19 @@ namespace DSS.FileOperationLib
                                     //Update FolderPath of dictationXML
                                     DictationXML tmpDxml = new DictationXML(wpPair.Value.FilePath);
                                     tmpDxml.Lock();
+                                    try
+                                    {
                                     if (tmpDxml.LoadFromManageFile())
                                     {
                                         tmpDxml.FolderPath = wpPair.Value.FolderPath;
                                         tmpDxml.ValidateDictationXML("RenameFolder");
                                         tmpDxml.Save(wpPair.Value);
                                     }
+                                    }
+                                    finally
+                                    {
                                     tmpDxml.Unlock();
+                                    }
                                     // Items are re-keyed by their own hash key because that key
                                     // may depend on the folder path just changed.
                                     newFolder.WorkItems[wpPair.Value.GetHashKey()] = wpPair.Value;
