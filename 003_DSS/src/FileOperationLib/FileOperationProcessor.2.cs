@@ -841,8 +841,10 @@ namespace DSS.FileOperationLib
                         {
                             DSS.DictationXMLLib.DictationXML xml = new DSS.DictationXMLLib.DictationXML(workItem.FilePath);
                             // The management file is locked before it is loaded and unlocked after
-                            // saving; an exception between the two leaves it locked.
+                            // saving, even if an exception occurs between the two.
                             xml.Lock();
+                            try
+                            {
                             if (xml.LoadFromManageFile())
                             {
                                 xml.IsEncrypted = workItem.IsEncrypted;
@@ -866,7 +868,11 @@ namespace DSS.FileOperationLib
                                 xml.ValidateDictationXML("MargeDssHeaderToDictation");
                                 xml.Save(workItem);
                             }
+                            }
+                            finally
+                            {
                             xml.Unlock();
+                            }
                         }
                     }
 
@@ -1099,6 +1105,8 @@ namespace DSS.FileOperationLib
                         {
                             DSS.DictationXMLLib.DictationXML xml = new DSS.DictationXMLLib.DictationXML(workItem.FilePath);
                             xml.Lock();
+                            try
+                            {
                             if (xml.LoadFromManageFile())
                             {
                                 xml.DictationProcess = workItem.DictationProcess;
@@ -1108,7 +1116,11 @@ namespace DSS.FileOperationLib
                                 xml.ValidateDictationXML("MargeVoiceFolderToDictation");
                                 xml.Save(workItem);
                             }
+                            }
+                            finally
+                            {
                             xml.Unlock();
+                            }
                         }
                     }
 
