@@ -944,6 +944,8 @@ namespace DSS.FileOperationLib
 				{
 					DictationXML dictation = new DictationXML(workItem.FilePath);
 					dictation.Lock();
+					try
+					{
 					if (dictation.LoadFromManageFile())
 					{
 						dictation.IsEncrypted = workItem.IsEncrypted;
@@ -952,7 +954,11 @@ namespace DSS.FileOperationLib
 						dictation.ValidateDictationXML("CheckManageFileDiff");
 						dictation.Save(workItem);
 					}
+					}
+					finally
+					{
 					dictation.Unlock();
+					}
 				}
 			}
 			catch (Exception exp)
