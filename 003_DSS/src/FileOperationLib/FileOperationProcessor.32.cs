@@ -245,6 +245,8 @@ namespace DSS.FileOperationLib
                             manageHeader = new DSS.DictationXMLLib.DictationXML(Path2.Combine(savePath, saveFileName));
                             // 排他的に処理
                             manageHeader.Lock();
+                            try
+                            {
 
                             // The management file, when it loads, supplies the folder path and
                             // last moved date recorded for the copied item. Otherwise the save
@@ -258,7 +260,11 @@ namespace DSS.FileOperationLib
                             {
                                 newItem.FolderPath = savePath;
                             }
+                            }
+                            finally
+                            {
                             manageHeader.Unlock();
+                            }
 
                             FileOperation.Instance.Processor.OperationLog.ItemMoved(newItem, srcFolder, destFolder);
                         }
@@ -309,6 +315,8 @@ namespace DSS.FileOperationLib
                         //--------------------------------
                         manageHeader = new DSS.DictationXMLLib.DictationXML(savePathFileName);
                         manageHeader.Lock();
+                        try
+                        {
                         manageHeader.LoadFromManageFile();
 
                         // Standby and Finished write the new process, status, history and lock
@@ -372,7 +380,11 @@ namespace DSS.FileOperationLib
                         manageHeader.CompletedDate = newItem.CompletedDate;
                         manageHeader.ValidateDictationXML("EndEditDictation");
                         manageHeader.Save(newItem);
+                        }
+                        finally
+                        {
                         manageHeader.Unlock();
+                        }
 
                         SetVoiceFolderItem(newItem);
                     }
