@@ -495,6 +495,8 @@ namespace DSS.FileOperationLib
 
 			var dictationXml = new DictationXML(dictationItem.FilePath);
 			dictationXml.Lock();
+			try
+			{
 			dictationXml.LoadFromManageFile();
 			DssHeaderResult status = DssHeaderResult.E_SUCCESS;
 			using (DssHeaderControl hc = DssHeaderControl.GetHeaderControl(targetDictationRef.IDString, false))
@@ -583,7 +585,11 @@ namespace DSS.FileOperationLib
 				SetVoiceFolderItem(dictationItem);
 			}
 
+			}
+			finally
+			{
 			dictationXml.Unlock();
+			}
 
 				
 			this.DeviceFlush(dictationItem);
