@@ -370,13 +370,19 @@ namespace DSS.FileOperationLib
                 // The item in memory is already cleared, so the XML takes its empty name. If the
                 // load fails, nothing is saved, but the folder is still told the item changed.
                 dictationXML.Lock();
+                try
+                {
                 if (dictationXML.LoadFromManageFile())
                 {
                     dictationXML.InstructionCommentName = workItem.InstructionCommentName;
                     dictationXML.ValidateDictationXML("RemoveAssociateInstructionComment");
                     dictationXML.Save(workItem);
                 }
+                }
+                finally
+                {
                 dictationXML.Unlock();
+                }
                 folder.ChangeItem(workItem, Folder.EventType.Innner);
             }
 
