@@ -101,6 +101,8 @@ namespace DSS.FileOperationLib
 								// Lock and Unlock bracket the load and save. Dispose via using
 								// follows even if Save throws.
 								dictationXML.Lock();
+								try
+								{
 
 								// If the management file cannot be loaded, the XML record is left
 								// untouched while the cache keeps the new value.
@@ -111,7 +113,11 @@ namespace DSS.FileOperationLib
 									dictationXML.Save(targetDictation);
 								}
 
+								}
+								finally
+								{
 								dictationXML.Unlock();
+								}
 							}
 						}
 
@@ -215,6 +221,8 @@ namespace DSS.FileOperationLib
 							using (DictationXMLLib.DictationXML dictationXML = new DictationXMLLib.DictationXML(targetDictationRef.IDString))
 							{
 								dictationXML.Lock();
+								try
+								{
 
 								if (dictationXML.LoadFromManageFile())
 								{
@@ -223,7 +231,11 @@ namespace DSS.FileOperationLib
 									dictationXML.Save(targetDictation);
 								}
 
+								}
+								finally
+								{
 								dictationXML.Unlock();
+								}
 							}
 						}
 
@@ -327,6 +339,8 @@ namespace DSS.FileOperationLib
 									using (DictationXMLLib.DictationXML dictationXML = new DictationXMLLib.DictationXML(targetDictationRef.IDString))
 									{
 										dictationXML.Lock();
+										try
+										{
 
 										if (dictationXML.LoadFromManageFile())
 										{
@@ -335,7 +349,11 @@ namespace DSS.FileOperationLib
 											dictationXML.Save(targetDictation);
 										}
 
+										}
+										finally
+										{
 										dictationXML.Unlock();
+										}
 									}
 								}
 
@@ -435,6 +453,8 @@ namespace DSS.FileOperationLib
 									using (DictationXMLLib.DictationXML dictationXML = new DictationXMLLib.DictationXML(targetDictationRef.IDString))
 									{
 										dictationXML.Lock();
+										try
+										{
 
 										if (dictationXML.LoadFromManageFile())
 										{
@@ -443,7 +463,11 @@ namespace DSS.FileOperationLib
 											dictationXML.Save(targetDictation);
 										}
 
+										}
+										finally
+										{
 										dictationXML.Unlock();
+										}
 									}
 								}
 
@@ -579,6 +603,8 @@ namespace DSS.FileOperationLib
 								using (DictationXMLLib.DictationXML dictationXML = new DictationXMLLib.DictationXML(targetDictationRef.IDString))
 								{
 									dictationXML.Lock();
+									try
+									{
 
 									if (dictationXML.LoadFromManageFile())
 									{
@@ -587,7 +613,11 @@ namespace DSS.FileOperationLib
 										dictationXML.Save(targetDictation);
 									}
 
+									}
+									finally
+									{
 									dictationXML.Unlock();
+									}
 								}
 							}
 
@@ -692,6 +722,8 @@ namespace DSS.FileOperationLib
 							using (DictationXMLLib.DictationXML dictationXML = new DictationXMLLib.DictationXML(targetDictationRef.IDString))
 							{
 								dictationXML.Lock();
+								try
+								{
 
 								if (dictationXML.LoadFromManageFile())
 								{
@@ -700,7 +732,11 @@ namespace DSS.FileOperationLib
 									dictationXML.Save(targetDictation);
 								}
 
+								}
+								finally
+								{
 								dictationXML.Unlock();
+								}
 							}
 						}
 
@@ -811,6 +847,8 @@ namespace DSS.FileOperationLib
 									using (DictationXMLLib.DictationXML dictationXML = new DictationXMLLib.DictationXML(targetDictationRef.IDString))
 									{
 										dictationXML.Lock();
+										try
+										{
 
 										if (dictationXML.LoadFromManageFile())
 										{
@@ -819,7 +857,11 @@ namespace DSS.FileOperationLib
 											dictationXML.Save(targetDictation);
 										}
 
+										}
+										finally
+										{
 										dictationXML.Unlock();
+										}
 									}
 								}
 
@@ -905,6 +947,8 @@ namespace DSS.FileOperationLib
 							using (DictationXMLLib.DictationXML dictationXML = new DictationXMLLib.DictationXML(targetDictationRef.IDString))
 							{
 								dictationXML.Lock();
+								try
+								{
 
 								if (dictationXML.LoadFromManageFile())
 								{
@@ -913,7 +957,11 @@ namespace DSS.FileOperationLib
 									dictationXML.Save(targetDictation);
 								}
 
+								}
+								finally
+								{
 								dictationXML.Unlock();
+								}
 							}
 						}
 					}
