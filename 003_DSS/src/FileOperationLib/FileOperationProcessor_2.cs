@@ -241,6 +241,8 @@ namespace DSS.FileOperationLib
                         // whether or not the load worked, and the voice folder is set up again
                         // only when the load worked.
                         xmlEditor.Lock();
+                        try
+                        {
                         if (xmlEditor.LoadFromManageFile())
                         {
                             xmlEditor.DictationProcess = outputProps.DictationProcess;
@@ -252,7 +254,11 @@ namespace DSS.FileOperationLib
                             // Vocフォルダの再設定
                             SetVoiceFolderItem(outputProps);
                         }
+                        }
+                        finally
+                        {
                         xmlEditor.Unlock();
+                        }
                     }
 
                     // Drop the overwritten entry before adding the new one so the folder cache
