@@ -1871,6 +1871,8 @@ namespace DSS.TransferOperationLib
                 // The temporary copy is locked, loaded, renamed and saved. The original management
                 // file is never modified, so the queued file keeps its own name.
                 wkXml.Lock();
+                try
+                {
                 wkXml.LoadFromManageFile();
                 wkXml.VRWorkDoc = sendItemsSet.VoiceRecognizedDocument;
                 wkXml.LinkFilePath = string.Empty;
@@ -1926,7 +1928,11 @@ namespace DSS.TransferOperationLib
                 wkXml.ValidateDictationXML("CreateTempManageFile");
 
                 wkXml.Save();
+                }
+                finally
+                {
                 wkXml.Unlock();
+                }
             }
             catch (System.Exception)
             {
