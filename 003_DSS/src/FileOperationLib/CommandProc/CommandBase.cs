@@ -562,9 +562,11 @@ namespace DSS.FileOperationLib.CommandProc
                     if (save)
                     {
                         DictationXMLLib.DictationXML dictationXML = new DictationXMLLib.DictationXML(workItem.FilePath, workItem.ObjectKind);
-                        // The XML file is locked before loading and unlocked after saving; an
-                        // exception in between skips Unlock.
+                        // The XML file is locked before loading and unlocked after saving; it is
+                        // still unlocked if an exception is thrown in between.
                         dictationXML.Lock();
+                        try
+                        {
                         // If the management file cannot be loaded nothing is saved, yet the method
                         // still reports Success.
                         if (dictationXML.LoadFromManageFile())
@@ -576,7 +578,11 @@ namespace DSS.FileOperationLib.CommandProc
                             dictationXML.ValidateDictationXML("JobDataEdit");
                             dictationXML.Save(workItem);
                         }
+                        }
+                        finally
+                        {
                         dictationXML.Unlock();
+                        }
                     }
                 }
 
@@ -608,6 +614,8 @@ namespace DSS.FileOperationLib.CommandProc
             {
                 DictationXMLLib.DictationXML dictationXML = new DictationXMLLib.DictationXML(workItem.FilePath, workItem.ObjectKind);
                 dictationXML.Lock();
+                try
+                {
                 // The load result is ignored, so the update runs against whatever the XML object
                 // holds.
                 dictationXML.LoadFromManageFile();
@@ -618,7 +626,11 @@ namespace DSS.FileOperationLib.CommandProc
                 resultCode = FileOperation.Instance.Processor.UpdateDictationInfo(origItem, workItem, dictationXML,
                   out saveDictatinXMLResult, out saveManageXMLResult, true, out headerUpdateResult);
 
+                }
+                finally
+                {
                 dictationXML.Unlock();
+                }
             }
             catch (Exception ex)
             {
