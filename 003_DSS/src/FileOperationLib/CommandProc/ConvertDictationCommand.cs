@@ -439,6 +439,8 @@ namespace DSS.FileOperationLib.CommandProc
                                         // recycled item carries the same values as the cached
                                         // copy.
                                         xml.Lock();
+                                        try
+                                        {
                                         if (xml.LoadFromManageFile())
                                         {
                                             // Rewrite
@@ -453,7 +455,11 @@ namespace DSS.FileOperationLib.CommandProc
 
                                             xml.Save(destFormat);
                                         }
+                                        }
+                                        finally
+                                        {
                                         xml.Unlock();
+                                        }
                                         // process phase:unlock
 
                                         recicleBoxFolder.AddItem(destFormat, Folder.EventType.Innner);
@@ -704,8 +710,14 @@ namespace DSS.FileOperationLib.CommandProc
                 // material.
                 DictationXML xml = new DictationXML(newItem.FilePath, newItem.ObjectKind);
                 xml.Lock();
-                xml.SaveAll(newItem);
-                xml.Unlock();
+                try
+                {
+                    xml.SaveAll(newItem);
+                }
+                finally
+                {
+                    xml.Unlock();
+                }
 
                 // Jobnumber set.
                 FileOperationUtilities.SetNewJobNumber(newItem, true, true);
