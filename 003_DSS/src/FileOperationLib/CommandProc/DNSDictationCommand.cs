@@ -586,13 +586,19 @@ namespace DSS.FileOperationLib.CommandProc
                                     processItemList[0].VoiceRecognition = true; // 音声認識優先設定完了
                                     DictationXMLLib.DictationXML dicXML = new DictationXMLLib.DictationXML(processItemList[0].FilePath, processItemList[0].ObjectKind);
                                     dicXML.Lock();
+                                    try
+                                    {
                                     if (dicXML.LoadFromManageFile())
                                     {
                                         dicXML.VoiceRecognition = processItemList[0].VoiceRecognition;
                                         dicXML.ValidateDictationXML("DNSDictationCommand - speech_UpdateDSProcess");
                                         dicXML.Save(processItemList[0]);
                                     }
+                                    }
+                                    finally
+                                    {
                                     dicXML.Unlock();
+                                    }
                                 }
                                 EntryEditJob(processItemList[0], EditJobHistory.JobKind.Dictation_End);
                                 folder.ChangeItem(processItemList[0], Folder.EventType.Innner);
@@ -639,13 +645,19 @@ namespace DSS.FileOperationLib.CommandProc
             DictationXML dxml = new DictationXML(workItem.FilePath, workItem.ObjectKind);
             // The lock is held across load and save so the history is written as one unit.
             dxml.Lock();
+            try
+            {
             if (dxml.LoadFromManageFile())
             {
                 dxml.EditHistory = workItem.EditHistory;
                 dxml.ValidateDictationXML(String.Format("{0} - {1}", className, "EntryEditJob"));
                 dxml.Save(workItem);
             }
+            }
+            finally
+            {
             dxml.Unlock();
+            }
             return ResultCode.SUCCESS;
         }
     }
