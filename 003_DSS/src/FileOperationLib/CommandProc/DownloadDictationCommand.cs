@@ -1026,8 +1026,14 @@ namespace DSS.FileOperationLib.CommandProc
 
 			DictationXML dictationXML = new DictationXML(newItem.FilePath, newItem.ObjectKind);
 			dictationXML.Lock();
-			dictationXML.SaveAll(newItem);
-			dictationXML.Unlock();
+			try
+			{
+				dictationXML.SaveAll(newItem);
+			}
+			finally
+			{
+				dictationXML.Unlock();
+			}
 
 			// 作成者等の情報をコピー
 			if (downloadParam.JobDataEdit == true)
@@ -1067,9 +1073,16 @@ namespace DSS.FileOperationLib.CommandProc
 				}
 
 				DictationXML dictationXML2 = new DictationXML(destFile, newItem.ObjectKind);
+				bool ret;
 				dictationXML2.Lock();
-				bool ret = dictationXML2.SaveAll(newItem);
-				dictationXML2.Unlock();
+				try
+				{
+					ret = dictationXML2.SaveAll(newItem);
+				}
+				finally
+				{
+					dictationXML2.Unlock();
+				}
 
 				if (ret == true)
 				{
@@ -1190,8 +1203,14 @@ namespace DSS.FileOperationLib.CommandProc
 
 			DictationXML dictationXML = new DictationXML(newItem.FilePath, newItem.ObjectKind);
 			dictationXML.Lock();
-			dictationXML.SaveAll(newItem);
-			dictationXML.Unlock();
+			try
+			{
+				dictationXML.SaveAll(newItem);
+			}
+			finally
+			{
+				dictationXML.Unlock();
+			}
 
 			// 作成者等の情報をコピー
 			if (downloadParam.JobDataEdit == true)
@@ -1344,9 +1363,16 @@ namespace DSS.FileOperationLib.CommandProc
 					}
 
 					DictationXML dictationXML2 = new DictationXML(destFile, newItem.ObjectKind);
+					bool ret;
 					dictationXML2.Lock();
-					bool ret = dictationXML2.SaveAll(newItem);
-					dictationXML2.Unlock();
+					try
+					{
+						ret = dictationXML2.SaveAll(newItem);
+					}
+					finally
+					{
+						dictationXML2.Unlock();
+					}
 
 					if (ret == true)
 					{
