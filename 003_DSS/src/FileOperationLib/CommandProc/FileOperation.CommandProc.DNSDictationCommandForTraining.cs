@@ -686,13 +686,19 @@ namespace DSS.FileOperationLib.CommandProc
                   // The XML lock is held across load and save; Unlock runs whether or not the load
                   // succeeded.
                   xmlHander.Lock();
+                  try
+                  {
                   if (xmlHander.LoadFromManageFile())
                   {
                     xmlHander.VoiceRecognition = this.processItemList[0].VoiceRecognition;
                     xmlHander.ValidateDictationXML("DNSDictationCommandForTraining - speech_UpdateDSProcess");
                     xmlHander.Save(this.processItemList[0]);
                   }
+                  }
+                  finally
+                  {
                   xmlHander.Unlock();
+                  }
                 }
                 EntryEditJob(this.processItemList[0], EditJobHistory.JobKind.AbstractingFinished);
                   baseFolder.ChangeItem(this.processItemList[0], Folder.EventType.Innner);
@@ -736,13 +742,19 @@ namespace DSS.FileOperationLib.CommandProc
       workItem.EditHistory.Enqueue( job );
       DictationXML xmlHander = new DictationXML( workItem.FilePath , workItem.ObjectKind );
       xmlHander.Lock();
+      try
+      {
       if ( xmlHander.LoadFromManageFile() == true )
       {
         xmlHander.EditHistory = workItem.EditHistory;
         xmlHander.ValidateDictationXML("DNSDictationCommandForTraining - EntryEditJob");
         xmlHander.Save( workItem );
       }
+      }
+      finally
+      {
       xmlHander.Unlock();
+      }
       return ResultCode.SUCCESS;
     }
 
