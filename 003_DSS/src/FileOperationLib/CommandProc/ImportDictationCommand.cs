@@ -660,6 +660,8 @@ namespace DSS.FileOperationLib.CommandProc
 					// The management file stays locked from load to save so the history update
 					// happens as one operation.
 					dst.Lock();
+					try
+					{
 
 					if (dst.LoadFromManageFile() == true)
 					{
@@ -670,7 +672,11 @@ namespace DSS.FileOperationLib.CommandProc
 						dst.Save(copiedItem);
 					}
 
+					}
+					finally
+					{
 					dst.Unlock();
+					}
 
 					//ジョブデータ編集
 					if (!IsAborted() && !IsCanceled())
@@ -684,12 +690,18 @@ namespace DSS.FileOperationLib.CommandProc
 							//編集した内容を反映させるため、もう一度読み込んで有効にする
                             DictationXML pash = new DictationXML(copiedItem.FilePath, copiedItem.ObjectKind);
 							pash.Lock();
+							try
+							{
 							pash.LoadFromManageFile();
 							bool labelMatched = false;
 							bool readOnlyMofified = false;
 							DssHeaderResult res = DssHeaderResult.Success;
 							FileOperation.Instance.Processor.UpdateDictationInfo(copiedItem, expectedDictation, pash, out labelMatched, out readOnlyMofified, true, out res);
+							}
+							finally
+							{
 							pash.Unlock();
+							}
 
                             CustomRenameItem(ref copiedItem, workItem, param.AutoRename, param.RenameFormat, param.RenameFormatSeparator);
 						}
