@@ -689,8 +689,14 @@ namespace DSS.FileOperationLib
             }
             DSS.DictationXMLLib.DictationXML managedInfoImpl = new DSS.DictationXMLLib.DictationXML(newWorkItem.FilePath, newWorkItem.ObjectKind);
             managedInfoImpl.Lock();
-            managedInfoImpl.SaveAll(newWorkItem);
-            managedInfoImpl.Unlock();
+            try
+            {
+              managedInfoImpl.SaveAll(newWorkItem);
+            }
+            finally
+            {
+              managedInfoImpl.Unlock();
+            }
           }
         }
 
@@ -842,8 +848,14 @@ namespace DSS.FileOperationLib
         }
         DSS.DictationXMLLib.DictationXML managedInfoImpl = new DSS.DictationXMLLib.DictationXML(newWorkItem.FilePath, newWorkItem.ObjectKind);
         managedInfoImpl.Lock();
-        managedInfoImpl.SaveAll(newWorkItem);
-        managedInfoImpl.Unlock();
+        try
+        {
+          managedInfoImpl.SaveAll(newWorkItem);
+        }
+        finally
+        {
+          managedInfoImpl.Unlock();
+        }
       }
       else
       {
@@ -1289,9 +1301,16 @@ namespace DSS.FileOperationLib
             }
 
             DSS.DictationXMLLib.DictationXML managedInfoImpl = new DSS.DictationXMLLib.DictationXML(destPath, newWorkItem.ObjectKind);
+            bool saveFlag;
             managedInfoImpl.Lock();
-            bool saveFlag = managedInfoImpl.SaveAll(newWorkItem);
-            managedInfoImpl.Unlock();
+            try
+            {
+              saveFlag = managedInfoImpl.SaveAll(newWorkItem);
+            }
+            finally
+            {
+              managedInfoImpl.Unlock();
+            }
             if (saveFlag == false)
             {
               if (trashInfo == null)
@@ -1361,8 +1380,14 @@ namespace DSS.FileOperationLib
             {
               DSS.DictationXMLLib.DictationXML managedInfoImpl = new DSS.DictationXMLLib.DictationXML(destPath, newWorkItem.ObjectKind);
               managedInfoImpl.Lock();
-              managedInfoImpl.SaveAll(newWorkItem);
-              managedInfoImpl.Unlock();
+              try
+              {
+                managedInfoImpl.SaveAll(newWorkItem);
+              }
+              finally
+              {
+                managedInfoImpl.Unlock();
+              }
             }
           }
         }
