@@ -279,16 +279,21 @@ namespace DSS.FileOperationLib
                                     {
                                         DictationXML dicxml = new DictationXML(twowayPair.Value.FilePath);
                                         dicxml.Lock();
+                                        try
+                                        {
                                         // The manage file is saved only when it loads; Unlock is
-                                        // still called either way, though an exception from Save
-                                        // would skip it.
+                                        // still called either way, and also when Save throws.
                                         if (dicxml.LoadFromManageFile())
                                         {
                                             dicxml.FolderPath = twowayPair.Value.FolderPath;
                                             dicxml.ValidateDictationXML("RenameFolderFromFolderWatcher");
                                             dicxml.Save(twowayPair.Value);
                                         }
+                                        }
+                                        finally
+                                        {
                                         dicxml.Unlock();
+                                        }
                                     }
                                     // Items are re-keyed by GetHashKey after FolderPath has been
                                     // changed, in case the key depends on the folder path.
