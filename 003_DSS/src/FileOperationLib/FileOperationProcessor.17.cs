@@ -230,6 +230,8 @@ namespace DSS.FileOperationLib
 
 											DictationXML dictationXML = new DictationXML(manageFilePath);
 											dictationXML.Lock();
+											try
+											{
 											// The cached OriginalLocation changes only if the
 											// management file loads, so the cache and the file on
 											// disk stay the same; on a failed load the item keeps
@@ -249,10 +251,14 @@ namespace DSS.FileOperationLib
 												wipArray.Add(keyValue.Value);
 											}
 
-											// Unlock runs whether or not loading worked, but an
-											// exception from Save would skip both Unlock and
+											// Unlock runs whether or not loading worked, and also
+											// when Save throws; such an exception still skips
 											// ResumeWatch.
+											}
+											finally
+											{
 											dictationXML.Unlock();
+											}
 										}
 									}
 								}
@@ -424,6 +430,8 @@ namespace DSS.FileOperationLib
 							{
 								DictationXML dXML = new DictationXML(wip.FilePath);
 								dXML.Lock();
+								try
+								{
 								if ( dXML.LoadFromManageFile() )
 								{
 									// An empty newFilePath is stored as is and cuts the link on
@@ -438,7 +446,11 @@ namespace DSS.FileOperationLib
 									changed = true;
 								}
 
+								}
+								finally
+								{
 								dXML.Unlock();
+								}
 							}
 
 							folder.ResumeWatch();
@@ -757,6 +769,8 @@ namespace DSS.FileOperationLib
 
 						DictationXML dictationXML = new DictationXML(newFilePath);
 						dictationXML.Lock();
+						try
+						{
 						if ( dictationXML.LoadFromManageFile() )
 						{
 							dictationXML.JobNumber = newNumber;
@@ -764,7 +778,11 @@ namespace DSS.FileOperationLib
 							dictationXML.Save(workitem);
 						}
 
+						}
+						finally
+						{
 						dictationXML.Unlock();
+						}
 
 						// An item already in the cache is not added again, and in that case
 						// newDictationRef stays null while the method still returns true.
@@ -903,6 +921,8 @@ namespace DSS.FileOperationLib
 
 						DictationXML dictationXML = new DictationXML(filePath);
 						dictationXML.Lock();
+						try
+						{
 						if ( dictationXML.LoadFromManageFile() )
 						{
 							dictationXML.CompletedDate = wip.CompletedDate;
@@ -913,7 +933,11 @@ namespace DSS.FileOperationLib
 							result = ResultCode.Success;
 						}
 
+						}
+						finally
+						{
 						dictationXML.Unlock();
+						}
 
 						// The view and newDictationRef are updated even when the management file
 						// fails to load, but the result then stays UnknownError.
