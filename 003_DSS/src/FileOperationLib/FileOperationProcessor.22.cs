@@ -92,6 +92,8 @@ namespace DSS.FileOperationLib
                             // block.
                             DictationXML manageFile = new DictationXML(targetDictationRef.IDString);
                             manageFile.Lock();
+                            try
+                            {
                             // If the manage file cannot be loaded, nothing is saved. The in-memory
                             // CompletedDate is still changed and the method still reports Success.
                             if (manageFile.LoadFromManageFile())
@@ -103,7 +105,11 @@ namespace DSS.FileOperationLib
                                 // with the updated work item.
                                 manageFile.Save(targetFile);
                             }
+                            }
+                            finally
+                            {
                             manageFile.Unlock();
+                            }
 
                         }
                     }
@@ -557,6 +563,8 @@ namespace DSS.FileOperationLib
             {
                 DictationXML manageFile = new DictationXML(path);
                 manageFile.Lock();
+                try
+                {
                 if (manageFile.LoadFromManageFile())
                 {
                     manageFile.RecordingTime = time;
@@ -566,7 +574,11 @@ namespace DSS.FileOperationLib
                     manageFile.Save();
                     result = ResultCode.Success;
                 }
+                }
+                finally
+                {
                 manageFile.Unlock();
+                }
             }
             catch (Exception e)
             {
@@ -776,6 +788,8 @@ namespace DSS.FileOperationLib
                     DictationXML destManageFile = new DictationXML(destDictation.IDString);
 
                     destManageFile.Lock();
+                    try
+                    {
 
                     // Open the manage file.
                     if (destManageFile.LoadFromManageFile())
@@ -820,7 +834,11 @@ namespace DSS.FileOperationLib
                         destManageFile.Save(newWorkItem);
                     }
 
+                    }
+                    finally
+                    {
                     destManageFile.Unlock();
+                    }
 
                     // The device is flushed after the manage file is unlocked, so the saved files
                     // are written before the flush.
