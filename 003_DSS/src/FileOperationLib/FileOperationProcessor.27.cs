@@ -398,6 +398,7 @@ namespace DSS.FileOperationLib
 									lock (dstFolder.workItemSync) {
 										DictationXML xml = new DictationXML(srcPath);
 										xml.Lock();
+										try {
 										if (xml.LoadFromManageFile()) {
 											if (dstFolder.MyFolderType == FolderType.Forwarded) {
 												xml.ForwardDate = DateTime.Now;
@@ -449,7 +450,9 @@ namespace DSS.FileOperationLib
 												xml.LoadFromManageFile(out aNewWorkitem);
 											}
 										}
+										} finally {
 										xml.Unlock();
+										}
 									}
 
 									//元フォルダからの削除
