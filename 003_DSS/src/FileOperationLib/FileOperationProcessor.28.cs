@@ -56,6 +56,8 @@ namespace DSS.FileOperationLib
                         WorkItemProperties tmpItem = null;
                         xml = new DictationXML(dicFile);
                         xml.Lock();
+                        try
+                        {
                         // The load result is kept separately from tmpItem so that, after a fresh
                         // management file is created, the module can still tell whether the
                         // received one could not be applied.
@@ -88,12 +90,11 @@ namespace DSS.FileOperationLib
                                 }
                             }
                         }
-                        // If no item could be produced even after trying to create one, the lock
-                        // is released before skipping, because the cleanup further down is also
-                        // skipped for this entry.
+                        // If no item could be produced even after trying to create one, the entry is
+                        // skipped; the finally below releases the lock on the way out, as the cleanup
+                        // further down is also skipped for this entry.
                         if (tmpItem == null)
                         {
-                            xml.Unlock();
                             logEmailFTP.Info(CLASSNAME, "SaveReceiveFile", "管理ファイルは存在するが取得できなかった");
                             continue;
                         }
@@ -191,7 +192,11 @@ namespace DSS.FileOperationLib
 
                         // The lock is released before the management file itself is renamed, so
                         // the rename does not act on a file this object still holds locked.
+                        }
+                        finally
+                        {
                         xml.Unlock();
+                        }
 
                         string mngFileName = Path.GetFileName(mInfo.receivedFile);
                         string orgFileName = null;
@@ -221,11 +226,18 @@ namespace DSS.FileOperationLib
                         // 管理ファイル
                         WorkItemProperties mnItem = null;
                         xml = new DictationXML(orgItemFile);
+                        bool stat;
                         xml.Lock();
+                        try
+                        {
                         // FolderPath is corrected only when the load succeeds; mnItem is used
                         // further down either way.
-                        bool stat = xml.LoadFromManageFile(out mnItem);
+                        stat = xml.LoadFromManageFile(out mnItem);
+                        }
+                        finally
+                        {
                         xml.Unlock();
+                        }
                         if (stat)
                         {
                             mnItem.FolderPath = Path.GetDirectoryName(orgItemFile);
@@ -303,6 +315,8 @@ namespace DSS.FileOperationLib
                                     {
                                         DictationXML gnXml = new DictationXML(itemFilePath);
                                         gnXml.Lock();
+                                        try
+                                        {
 
                                         if (gnXml.LoadFromManageFile())
                                         {
@@ -397,7 +411,11 @@ namespace DSS.FileOperationLib
                                         }
 
                                         // ロックは解除しとく
+                                        }
+                                        finally
+                                        {
                                         gnXml.Unlock();
+                                        }
                                     }
 
                                     // GNItems stays null if the copied item's management data
@@ -607,6 +625,8 @@ namespace DSS.FileOperationLib
                                 // inside the target folder, not by the received path.
                                 DictationXML gnXml = new DictationXML(Path.Combine(tmpFolder.TargetPath, Path.GetFileName(GNItemFilePath)));
                                 gnXml.Lock();
+                                try
+                                {
 
                                 if (gnXml.LoadFromManageFile())
                                 {
@@ -702,7 +722,11 @@ namespace DSS.FileOperationLib
                                 }
 
                                 // ロックは解除しとく
+                                }
+                                finally
+                                {
                                 gnXml.Unlock();
+                                }
                             }
                             if (GNItems != null)
                             {
