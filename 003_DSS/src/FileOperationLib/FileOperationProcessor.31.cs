@@ -353,6 +353,8 @@ namespace DSS.FileOperationLib
                                 // DictationXMLファイル（管理ファイル）を取得
                                 DictationXML targetManageFile = new DictationXML(destinationFullPath);
                                 targetManageFile.Lock();
+                                try
+                                {
 
                                 // 最新の情報を取得する
                                 if (targetManageFile.LoadFromManageFile())
@@ -371,7 +373,11 @@ namespace DSS.FileOperationLib
                                     ((WorkItemProperties)editableDictation).OriginalLocation = targetDictation.FilePath;
                                 }
 
+                                }
+                                finally
+                                {
                                 targetManageFile.Unlock();
+                                }
 
                                 // New names are added to the tray. Overwrite means the tray
                                 // already listed that item, so it is changed instead, which avoids
@@ -398,13 +404,19 @@ namespace DSS.FileOperationLib
                             // 作成されたファイルにロックをかけ、XMLファイルにステータスを書き込む
                             DictationXML editableInnerFile = new DictationXML(editableDictation.FilePath);
                             editableInnerFile.Lock();
+                            try
+                            {
                             editableInnerFile.LoadFromManageFile();
                             editableInnerFile.DictationProcess = editableDictation.DictationProcess;
                             editableInnerFile.DictationStatus = editableDictation.DictationStatus;
                             editableInnerFile.EditHistory = editableDictation.EditHistory;
                             editableInnerFile.ValidateDictationXML("GetEditableDictation -2");
                             editableInnerFile.Save(editableDictation);
+                            }
+                            finally
+                            {
                             editableInnerFile.Unlock();
+                            }
                         }
 
                         // editableDictation is null here only when the item lookup failed inside
