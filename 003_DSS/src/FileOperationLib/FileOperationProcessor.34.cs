@@ -199,13 +199,19 @@ namespace DSS.FileOperationLib
 			dictationItem.LinkFilePath = filepath;
 			var dxml = new DictationXMLLib.DictationXML(dictationItem.FilePath);
 			dxml.Lock();
+			try
+			{
 			if (dxml.LoadFromManageFile())
 			{
 				dxml.LinkFilePath = dictationItem.LinkFilePath;
 				dxml.ValidateDictationXML("ReadyToTemplate");
 				dxml.Save(dictationItem);
             }
+            }
+            finally
+            {
             dxml.Unlock();
+            }
 
             //**ItemPropertyのUpdate
             dictationsFolderManaged.ChangeItem(dictationItem, FolderLib.Folder.EventType.Innner);
@@ -314,8 +320,14 @@ namespace DSS.FileOperationLib
 		    pDestinationItem.DictationStatus = DictationStatus.NotRequired;
 		    var xml = new DictationXMLLib.DictationXML(pDestinationItem.FilePath, pDestinationItem.ObjectKind);
 		    xml.Lock();
-		    xml.SaveAll(pDestinationItem);
-		    xml.Unlock();
+		    try
+		    {
+			    xml.SaveAll(pDestinationItem);
+		    }
+		    finally
+		    {
+			    xml.Unlock();
+		    }
 
 		    lock (documentsFolderManaged.workItemSync)
 		    {
@@ -449,6 +461,8 @@ namespace DSS.FileOperationLib
                                 if (dxml != null)
                                 {
                                     dxml.Lock();
+                                    try
+                                    {
                                     if (dxml.LoadFromManageFile())
                                     {
                                         workItem.TranscriptionCompletedDate = completedDate;
@@ -456,7 +470,11 @@ namespace DSS.FileOperationLib
                                         dxml.ValidateDictationXML("EndTranscription -1");
                                         dxml.Save(workItem);
                                     }
+                                    }
+                                    finally
+                                    {
                                     dxml.Unlock();
+                                    }
                                 }
 
                                 //ドキュメント情報をUpdate
@@ -533,6 +551,9 @@ namespace DSS.FileOperationLib
 
 				    wxml = new DictationXMLLib.DictationXML(fullpathToEdit);
 				    wxml.Lock();
+				    bool wxmlLocked = true;
+				    try
+				    {
                     wxml.LoadFromManageFile();	//**rebuilding時のPathは自身のPathのまま構わない
 
                     //**outOfMarch対策（RO状態でAV作成してから、本プロセス開始のパターン用）
@@ -721,6 +742,7 @@ namespace DSS.FileOperationLib
 				        }
 
 				        wxml.Unlock();
+				        wxmlLocked = false;
 
 				        //wxml.Unlock()より下に書く
 				        DeviceFlush(workItemToEdit);
@@ -730,6 +752,14 @@ namespace DSS.FileOperationLib
                         // reported now.
                         if (status != DictationStatus.Finished || dssHeaderResult != DssFormat.DssHeaderResult.Success)
 				            folderSource.ChangeItem(workItemToEdit, FolderLib.Folder.EventType.Innner);
+				    }
+				    }
+				    finally
+				    {
+				        if (wxmlLocked)
+				        {
+				            wxml.Unlock();
+				        }
 				    }
 				    //**DictationXMLのWriteを待つ
 				    System.Threading.Thread.Sleep(50);
@@ -992,6 +1022,8 @@ namespace DSS.FileOperationLib
                 // DictationXMLUpdate
                 var dxml = new DictationXMLLib.DictationXML(dictation.IDString);
                 dxml.Lock();
+                try
+                {
                 // The manage file is updated only if it loads; the item change is reported either
                 // way.
                 if (dxml.LoadFromManageFile())
@@ -1000,7 +1032,11 @@ namespace DSS.FileOperationLib
                     dxml.ValidateDictationXML("AssociateInstructionComment");
                     dxml.Save(workItem);
                 }
+                }
+                finally
+                {
                 dxml.Unlock();
+                }
 
                 // ワークアイテムをUpdate
                 folder.ChangeItem(workItem, FolderLib.Folder.EventType.Innner);
