@@ -421,9 +421,11 @@ namespace DSS.FileOperationLib
                     {
                         // 管理ファイルの修正
                         DictationXML newXML = new DictationXML(newPath);
-                        // The XML is locked while it is read and rewritten. Unlock is skipped if
-                        // an exception is thrown in between.
+                        // The XML is locked while it is read and rewritten. It is still unlocked
+                        // if an exception is thrown in between.
                         newXML.Lock();
+                        try
+                        {
                         DictationLib.WorkItemProperties newWorkitem;
                         if (newXML.LoadFromManageFile(out newWorkitem))
                         {
@@ -441,7 +443,11 @@ namespace DSS.FileOperationLib
 
                             CopyVoiceFolderItem(newWorkitem, newManage, false);
                         }
+                        }
+                        finally
+                        {
                         newXML.Unlock();
+                        }
                     }
                 }
             }
