@@ -571,6 +571,8 @@ namespace DSS.FileOperationLib
 								// writer changes it in between; Unlock runs whether or not the
 								// load succeeded.
 								fl0000XML.Lock();
+								try
+								{
 								if (fl0000XML.LoadFromManageFile())
 								{
 									fl0000XML.FolderPath = dstItem.FolderPath;
@@ -583,7 +585,11 @@ namespace DSS.FileOperationLib
 									fl0000XML.Save(dstItem);
 									SetVoiceFolderItem(dstItem);
 								}
+								}
+								finally
+								{
 								fl0000XML.Unlock();
+								}
 								//Requirement 2.2.3 Event
 								if (folderDst != null)
 								{
@@ -658,6 +664,8 @@ namespace DSS.FileOperationLib
 				}
 				DSS.DictationXMLLib.DictationXML xml = new DSS.DictationXMLLib.DictationXML(workItem.FilePath, workItem.ObjectKind);
 				xml.Lock();
+				try
+				{
 				if (xml.LoadFromManageFile())
 				{
 					xml.EncryptedLocation = workItem.EncryptedLocation;
@@ -666,7 +674,11 @@ namespace DSS.FileOperationLib
 					// then the two differ.
 					ret = xml.Save(workItem) ? ResultCode.SUCCESS : ResultCode.FileSaveError;
 				}
+				}
+				finally
+				{
 				xml.Unlock();
+				}
 			}
 			catch (Exception exp)
 			{
@@ -703,6 +715,8 @@ namespace DSS.FileOperationLib
 				{
 					DSS.DictationXMLLib.DictationXML xml = new DSS.DictationXMLLib.DictationXML(workItem.FilePath, workItem.ObjectKind);
 					xml.Lock();
+					try
+					{
 					if (xml.LoadFromManageFile())
 					{
 						// A password already stored is never overwritten; the result then stays
@@ -715,7 +729,11 @@ namespace DSS.FileOperationLib
 							ret = xml.Save(workItem) ? ResultCode.SUCCESS : ResultCode.FileSaveError;
 						}
 					}
+					}
+					finally
+					{
 					xml.Unlock();
+					}
 				}
 
 			}
