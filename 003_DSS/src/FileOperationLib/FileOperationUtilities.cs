@@ -3407,6 +3407,8 @@ namespace DSS.FileOperationLib
                         {
                             DictationXML dxml = new DictationXML(llDestDicatationFi);
                             dxml.Lock();
+                            try
+                            {
 
                             if (dxml.LoadFromManageFile())
                             {
@@ -3479,7 +3481,11 @@ namespace DSS.FileOperationLib
                                 dxml.ValidateDictationXML("CopyItemFileSet_Retry");
                                 dxml.Save(targetItem);
                             }
+                            }
+                            finally
+                            {
                             dxml.Unlock();
+                            }
                         }
                         catch (System.Exception ex)
                         {
@@ -3867,13 +3873,19 @@ namespace DSS.FileOperationLib
                 {
                     DictationXML dxml = new DictationXML(workItem.FilePath, workItem.ObjectKind);
                     dxml.Lock();
+                    try
+                    {
                     if (dxml.LoadFromManageFile())
                     {
                         dxml.JobNumber = workItem.JobNumber;
                         dxml.ValidateDictationXML("UpdateJobNumber");
                         dxml.Save(workItem);
                     }
+                    }
+                    finally
+                    {
                     dxml.Unlock();
+                    }
                 }
                 catch (System.Exception ex)
                 {
@@ -4412,8 +4424,14 @@ namespace DSS.FileOperationLib
 			{
 				DictationXML manage = new DictationXML(Path2.Combine(outfolder.TargetPath, fileName),dictationRef.ObjectKind);
 				manage.Lock();
-				manage.SaveAll(dictationRef);
-				manage.Unlock();
+				try
+				{
+					manage.SaveAll(dictationRef);
+				}
+				finally
+				{
+					manage.Unlock();
+				}
 				Log.Logging.Info(className, "ChangeSendReservationInfo", "Manage File Created as " + manageFileName);
 			}
 
@@ -4560,6 +4578,8 @@ namespace DSS.FileOperationLib
 			{
 				DictationXML dxml = new DictationXML(targetItem.FilePath, targetItem.ObjectKind);
 				dxml.Lock();
+				try
+				{
 				if (dxml.LoadFromManageFile())
 				{
 					if (dxml.DictationProcess != targetItem.DictationProcess ||
@@ -4582,7 +4602,11 @@ namespace DSS.FileOperationLib
 					// and header keep the new values.
 					ret = ResultCode.LOCKED_FILE;
 				}
+				}
+				finally
+				{
 				dxml.Unlock();
+				}
 			}
 
 			// キャッシュをフラッシュ
