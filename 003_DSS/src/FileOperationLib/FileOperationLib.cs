@@ -124,7 +124,7 @@ namespace DSS.FileOperationLib
     RecordingModule = DictationModule,
     Recorder = DictationModule,
     Dictation4 = DictationModule,
-    // the module that receives documents back (FileOperationProcessor.28, beside TranscriptionModule)
+    // the module that receives documents back (FileOperationProcessor.ReceiveFile, beside TranscriptionModule)
     DocumentModule = DictationModule,
     DigitalScopePro = TranscriptionModule,
     TMModule = TranscriptionModule,

@@ -2,7 +2,7 @@ namespace DSS.FileOperationLib
 {
 	/// <summary>
 	/// オプション(CfgFdFolder)に保存されるフォルダ設定値。
-	/// The numbers are the ones the option reader in FileOperationProcessor.11 compares against.
+	/// The numbers are the ones the option reader in FileOperationProcessor.FolderLookup compares against.
 	/// </summary>
 	internal static class optINI
 	{
