@@ -396,7 +396,7 @@ namespace DSS.App.DictationModule
 			}
 
 			// メイン画面を左上に待避していた場合に-の値が入るのでその保険
-			// #7618 メイン画面の論理位置が-3362, -15818となる場合あり
+			// メイン画面の論理位置が-3362, -15818となる場合あり
 			if(setWindowLocationX < visible_show_rectangle.Location.X)
 			{
 				setWindowLocationX = visible_show_rectangle.Location.X;

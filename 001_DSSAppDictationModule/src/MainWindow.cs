@@ -447,7 +447,7 @@ namespace DSS.App.DictationModule
         }
         #endregion
 
-        #region fall back issue 1620 and looking for bugs 426
+        #region Wizard
         /// <summary>
         /// ウィザード
         /// </summary>

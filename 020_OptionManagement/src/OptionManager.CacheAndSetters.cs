@@ -877,7 +877,6 @@ namespace OptionManagement
         #endregion
 
         #region "Method:SetCfgMnViewableOptions"
-        /// <remarks>2011.12.29 DSS STEP2 対応</remarks>
         public new Return SetCfgMnViewableOptions(CfgMnViewableOptions clsObj)
         {
             // A failure here is logged with the workgroup error text.

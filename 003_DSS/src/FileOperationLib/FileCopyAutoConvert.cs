@@ -274,7 +274,7 @@ namespace DSS.FileOperationLib
             // Import and export must not carry link or voice-recognition paths, because they would
             // point to files on the source side.
             workItem.LinkFilePath = string.Empty;
-            //課題――20DF046319 (ワークフローサーバー) リンクデータファイルを含むタスクをエクスポート、インポートすると編集ソフトでリンクされている音声が変わってしまう。
+            //ワークフローサーバー: リンクデータファイルを含むタスクをエクスポート、インポートすると編集ソフトでリンクされている音声が変わってしまう。
             workItem.VRWorkDoc= string.Empty;
           }
         }
@@ -820,7 +820,7 @@ namespace DSS.FileOperationLib
         newWorkItem.FileName = Path.GetFileName(destPath);
         newWorkItem.InstructionCommentName = (destICPath != null) ? Path.GetFileName(destICPath) 
                                                                         : "";
-        #region 共同開発（課題――20DF046319 (ワークフローサーバー) リンクデータファイルを含むタスクをエクスポート、インポートすると
+        #region 共同開発（ワークフローサーバー: リンクデータファイルを含むタスクをエクスポート、インポートすると
         //編集ソフトでリンクされている音声が変わってしまう。）
         newWorkItem.VRWorkDoc = string.IsNullOrEmpty(destVRTempDocPath) ? "" : destVRTempDocPath;
         #endregion
@@ -1040,7 +1040,7 @@ namespace DSS.FileOperationLib
 
      
         #region 【ここでリンク情報（共同開発）】
-        //課題――20DF046319 (ワークフローサーバー) リンクデータファイルを含むタスクをエクスポート、インポートすると
+        //ワークフローサーバー: リンクデータファイルを含むタスクをエクスポート、インポートすると
         //編集ソフトでリンクされている音声が変わってしまう。
         newWorkItem.VRWorkDoc = string.IsNullOrEmpty(destVRTempDocPath) ? string.Empty : destVRTempDocPath;
         #endregion
@@ -1141,7 +1141,7 @@ namespace DSS.FileOperationLib
 
       newWorkItemTemp.InstructionCommentName = (destICPath != null) ? Path.GetFileName(destICPath)
                                                                         : "";
-      #region 共同開発（課題――20DF046319）
+      #region 共同開発
       newWorkItemTemp.VRWorkDoc = string.IsNullOrEmpty(destVRTempDocPath) ? string.Empty : destVRTempDocPath;
       #endregion
 

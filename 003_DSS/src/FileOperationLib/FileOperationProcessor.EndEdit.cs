@@ -146,7 +146,7 @@ namespace DSS.FileOperationLib
                 // 移動先フォルダと移動元フォルダが異なる場合
                 bool moveFlag = (folderPathSrc.ToUpper().CompareTo(savePath.ToUpper()) != 0);
 
-                // #9488 対応 Ver.1.0.2 'PCの増設・移行直後コピー不能になっていたのを修正
+                // Ver.1.0.2 'PCの増設・移行直後コピー不能になっていたのを修正
                 // 移動先がデバイスフォルダ場合にデバイスフォルダのオフライン状態に影響されずネットワークフォルダ判定できる
                 bool deviceFolderFlag = IsDeviceFolder(savePath); // デバイスフォルダじゃないかを判定 
 
@@ -163,7 +163,7 @@ namespace DSS.FileOperationLib
                 // 入力履歴の登録と初回アイコンの作成
                 if(newDictation)
                 {
-                    // 新規作成の場合は確定先へ移動するのでその履歴を登録　#100220
+                    // 新規作成の場合は確定先へ移動するのでその履歴を登録
                     FileOperation.Instance.Processor.OperationLog.ItemCreated(newItem, srcFolder);
                 }
                 else
@@ -186,7 +186,7 @@ namespace DSS.FileOperationLib
                 // 移動先フォルダと移動元フォルダが異なる場合
                 if(moveFlag && (deviceFolderFlag == false))
                 {
-                    // #9488 対応 Ver.1.0.2 'PCの増設・移行直後コピー不能になっていたのを修正
+                    // Ver.1.0.2 'PCの増設・移行直後コピー不能になっていたのを修正
                     // デバイスフォルダ以外はファイル中にロックチェックのためのマネージリザーブ予約を行う 2010/01/20
                     // ファイル編集中に矛盾しないための予約ファイル生成処理
                     string ManageFilePath = FileOperationUtilities.GetManagementResvFileName(savePathFileName);
@@ -224,7 +224,7 @@ namespace DSS.FileOperationLib
 
                     // For a device folder nothing is copied. The item's file set is deleted, and
                     // below it is only removed from the source list.
-                    if(deviceFolderFlag) //デバイスフォルダの場合はファイルセットを削除する #9994 #9852
+                    if(deviceFolderFlag) //デバイスフォルダの場合はファイルセットを削除する
                     {
                         FileOperationUtilities.DeleteItemFileSet(newItem);
                     }
@@ -475,7 +475,7 @@ namespace DSS.FileOperationLib
                         {
                             saveFileName = newItem2.FileName;
 
-                            // #9842 変換後のデータを削除(終了と削除マーク) Ver. 1.0.2
+                            // 変換後のデータを削除(終了と削除マーク) Ver. 1.0.2
                             destFolder.DeleteItem(newItem, Folder.EventType.Innner);
 
                             // 変換後のデータを再登録

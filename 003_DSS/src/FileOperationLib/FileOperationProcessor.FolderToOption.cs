@@ -124,7 +124,7 @@ namespace DSS.FileOperationLib
             if (srcFolder.FolderType == FolderType.CustomFolder || srcFolder.FolderType == FolderType.SubFolder)
             {
                 //使用 alias name
-                folderInfo = folderDesignFacade.GetFolder(srcFolder.TargetPath.PathIs); //#2370
+                folderInfo = folderDesignFacade.GetFolder(srcFolder.TargetPath.PathIs);
             }
             else
             {
@@ -141,7 +141,7 @@ namespace DSS.FileOperationLib
             // check files in folder
             if (!IsVirtualFolder(folderInfo.InnerType))
             {
-                Folder realFolder = GetFolder(folderInfo.FolderPath); //#2370
+                Folder realFolder = GetFolder(folderInfo.FolderPath);
                 if (realFolder != null)
                 {
                     if (realFolder.WorkItems != null)
@@ -795,10 +795,10 @@ namespace DSS.FileOperationLib
                         if ((findFileData.dwFileAttributes & FILE_ATTRIBUTE_DIRECTORY) == FILE_ATTRIBUTE_DIRECTORY)
                         {
                             //is directory
-							//碰到目錄就跳過 //#11385, #16112
+							//碰到目錄就跳過
                             if (findFileData.cFileName == ".")
                             {
-                                //#16112 當檔名為(.)時，法取得【建立日期】...
+                                //當檔名為(.)時，法取得【建立日期】...
                                 createDate = DateTime.FromFileTime(FILETIMEtoLong(findFileData.ftCreationTime));
                             }
                         }

@@ -676,7 +676,7 @@ namespace DSS.FileOperationLib
 											}
 										}
 
-										// Phase 5対応で一時ファイルを処理対象外にする
+										// 一時ファイルを処理対象外にする
 										if (fileSys.Name.Length >= 2
 												&& fileSys.Name.Substring(0, 2) == OFFICE_TEMP_FILE_HEAD)
 										{

@@ -383,7 +383,7 @@ namespace DSS.FileOperationLib
             folderDesignFacade.RegisterAllSubFolders(baseFolder.FolderType);
 
 
-            //#128102 Win版でオフラインのネットワークフォルダ直下に実体フォルダが作成されます
+            //Win版でオフラインのネットワークフォルダ直下に実体フォルダが作成されます
             if (baseFolder.SubFolders.Count > 0)
             {
                 DSS.FolderLib.FolderReference parentFolderRef = null;
@@ -606,7 +606,7 @@ namespace DSS.FileOperationLib
                 || !FileOperation.Instance.Processor.IsR4Compatible)
                 return false;
 
-            //#128011対応 Device対象外
+            //Device対象外
             if (workItem.FileFormat != DSS.DssFormat.DssFileFormat.DS1
                 && workItem.FileFormat != DSS.DssFormat.DssFileFormat.ITC)
             {
@@ -1085,7 +1085,7 @@ namespace DSS.FileOperationLib
 
                         }
                         else
-                        {   //#128144対応 リンク先がなくなったらVoiceFolderのリンクファイルを更新
+                        {   //リンク先がなくなったらVoiceFolderのリンクファイルを更新
                             // Otherwise the voice folder's link wins, including an empty one, so a
                             // removed link is copied into the record.
                             workItem.LinkFilePath = myFolder.LinkFilePath;

@@ -117,7 +117,7 @@ namespace DSS.FileOperationLib
                                     if (string.Compare(tmpFileName, originalFileName, true) != 0)
                                     {
                                         string tmpFullPath = Path.Combine(Path.GetDirectoryName(info.receivedFile), originalFileName);
-                                        // #123 GUID形式のファイル名だったのでファイル名を元に戻す
+                                        // GUID形式のファイル名だったのでファイル名を元に戻す
                                         if (File.Exists(tmpFullPath))
                                         {
                                             File.Delete(tmpFullPath);
@@ -139,7 +139,7 @@ namespace DSS.FileOperationLib
                                     if (string.Compare(tmpFileName, originalFileName, true) != 0)
                                     {
                                         string tmpFullPath = Path.Combine(Path.GetDirectoryName(info.receivedFile), originalFileName);
-                                        // #123 GUID形式のファイル名だったのでファイル名を元に戻す
+                                        // GUID形式のファイル名だったのでファイル名を元に戻す
                                         if (File.Exists(tmpFullPath))
                                         {
                                             File.Delete(tmpFullPath);
@@ -159,7 +159,7 @@ namespace DSS.FileOperationLib
                                     if (string.Compare(tmpFileName, originalFileName, true) != 0)
                                     {
                                         string tmpFullPath = Path.Combine(Path.GetDirectoryName(info.receivedFile), originalFileName);
-                                        // #123 GUID形式のファイル名だったのでファイル名を元に戻す
+                                        // GUID形式のファイル名だったのでファイル名を元に戻す
                                         if (File.Exists(tmpFullPath))
                                         {
                                             File.Delete(tmpFullPath);
@@ -206,7 +206,7 @@ namespace DSS.FileOperationLib
                         if (string.Compare(mngFileName, orgFileName) != 0)
                         {
                             string tmpFullPath = Path.Combine(Path.GetDirectoryName(mInfo.receivedFile), orgFileName);
-                            // #123 GUID形式のファイル名だったのでファイル名を元に戻す
+                            // GUID形式のファイル名だったのでファイル名を元に戻す
                             if (File.Exists(tmpFullPath))
                             {
                                 File.Delete(tmpFullPath);
@@ -425,7 +425,7 @@ namespace DSS.FileOperationLib
                                     {
                                         if (GNItems.RecognitionDone)
                                         {
-                                            // #360 認識結果付きだったら認識終了で設定する。
+                                            // 認識結果付きだったら認識終了で設定する。
                                             FileOperationUtilities.ChangeDictationProcessStatus(GNItems, DictationProcess.RECOGNIZED, DictationStatus.RECEIVED, false, true);
                                         }
                                         else
@@ -531,7 +531,7 @@ namespace DSS.FileOperationLib
                         if (string.Compare(tmpFileName, orgFileName, true) != 0)
                         {
                             string tmpFullPath = Path.Combine(Path.GetDirectoryName(info.receivedFile), orgFileName);
-                            // #123 GUID形式のファイル名だったのでファイル名を元に戻す
+                            // GUID形式のファイル名だったのでファイル名を元に戻す
                             if (File.Exists(tmpFullPath))
                             {
                                 File.Delete(tmpFullPath);

@@ -142,7 +142,7 @@ namespace DSS.FileOperationLib
                         // skips the item.
                         if (sourceFolder.MyFolderType == FolderType.RecycleBox)
                         {
-                            // リサイクルボックスの場合は、上書きのみ Redmine#32591 (ダイアログ歪み対策)
+                            // リサイクルボックスの場合は、上書きのみ (ダイアログ歪み対策)
                             DialogResult result = MessageBox.Show(
                                 String.Format(Glossary.GetString(1333), Path.GetFileName(checkFile)),
                                 Glossary.GetStringReplace(1671),
@@ -266,7 +266,7 @@ namespace DSS.FileOperationLib
                     // folder's item lock so no reader sees a half-updated list.
                     lock (destFolder.workItemSync)
                     {
-                        // Redmine#5712 : 上書き指示が行われたWorkItemの管理情報を取り除く
+                        // 上書き指示が行われたWorkItemの管理情報を取り除く
                         if (deleteItem != null)
                         {
                             destFolder.DeleteItem(deleteItem, DSS.FolderLib.Folder.EventType.Innner);
@@ -464,7 +464,7 @@ namespace DSS.FileOperationLib
                     
                     lock (destFolder.workItemSync)
                     {
-                        // Redmine#5712 : 上書き指示が行われたWorkItemの管理情報を取り除く
+                        // 上書き指示が行われたWorkItemの管理情報を取り除く
                         if (deleteItem != null)
                         {
                             destFolder.DeleteItem(deleteItem, DSS.FolderLib.Folder.EventType.Innner);
@@ -531,7 +531,7 @@ namespace DSS.FileOperationLib
                 DictationReference item = dictRef;
                 // The item is loaded again from its latest state before checking, so the checks
                 // see its current status and not the one held by the caller.
-                GetLatestDictation(ref item);//Redmine#5593
+                GetLatestDictation(ref item);
 
                 // The command checks and the instruction-comment checks must both pass. A failure
                 // goes into errorList and the user is told once, after the loop.

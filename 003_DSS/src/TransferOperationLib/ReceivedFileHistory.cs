@@ -109,10 +109,10 @@ namespace DSS.TransferOperationLib
 
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.Indent = true;
-                //Shift-JIS → UTF-8 レビュー指摘 2011-08-29;
+                //Shift-JIS → UTF-8
                 settings.Encoding = Encoding.UTF8;
                 
-                //UTF-8へ変更 レビュー指摘 2011-08-29
+                //UTF-8へ変更
                 using (XmlWriter writer = XmlWriter.Create(FilePath, settings))
                 {
                     xmlSerializer.Serialize(writer, history);
