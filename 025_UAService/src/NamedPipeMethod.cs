@@ -106,11 +106,6 @@ namespace UAService
         private const uint ERROR_PIPE_CONNECTED = 535;
 
         /// <summary>
-        /// InitializeSecurityDescriptor用
-        /// </summary>
-        private const uint SECURITY_DESCRIPTOR_REVISION = 1;
-
-        /// <summary>
         /// ルート名称(_strNamedPipeが入力されていないときは、これがパイプ名となる)
         /// </summary>
         private const string _cNAMED_PIPE_ROOT = @"\\.\pipe\";
@@ -196,30 +191,12 @@ namespace UAService
         [DllImport("kernel32")]
         private static extern void Sleep(UInt32 uiTime);
 
-        [DllImport("advapi32.dll", SetLastError = true)]
-        private static extern bool InitializeSecurityDescriptor(ref SECURITY_DESCRIPTOR pSecurityDescriptor, UInt32 dwRevision);
-
-        [DllImport("advapi32.dll", SetLastError = true)]
-        private static extern bool SetSecurityDescriptorDacl(ref SECURITY_DESCRIPTOR pSecurityDescriptor, Int32 bDaclPresent, IntPtr pDacl, Int32 bDaclDefaulted);
-
         [StructLayout(LayoutKind.Sequential)]
         public struct SECURITY_ATTRIBUTES
         {
             public Int32 nLength;
             public IntPtr lpSecurityDescriptor;
             public Int32 bInheritHandle;
-        }
-
-        [StructLayout(LayoutKind.Sequential)]
-        public struct SECURITY_DESCRIPTOR
-        {
-            public byte revision;
-            public byte size;
-            public short control;
-            public IntPtr owner;
-            public IntPtr group;
-            public IntPtr sacl;
-            public IntPtr dacl;
         }
 
         /// <summary>
