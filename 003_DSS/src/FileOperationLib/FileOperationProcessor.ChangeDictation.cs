@@ -245,6 +245,7 @@ namespace DSS.FileOperationLib
 					catch (Exception e)
 					{
 						Logging.Error(CLASSNAME, "ChangeDictationWorkTypeID", "", e);
+						result = ResultCode.DSS_ERR_FOLDER_TREE;
 					}
 					ParentFolder.ResumeWatch();
 				}
@@ -365,6 +366,7 @@ namespace DSS.FileOperationLib
 					catch (Exception e)
 					{
 						Logging.Error(CLASSNAME, "ChangeDictationIndexMarks", "", e);
+						result = ResultCode.DSS_ERR_FOLDER_TREE;
 					}
 					ParentFolder.ResumeWatch();
 				}
@@ -479,6 +481,7 @@ namespace DSS.FileOperationLib
 					catch (Exception e)
 					{
 						Logging.Error(CLASSNAME, "ChangeDictationVerbalComments", "", e);
+						result = ResultCode.DSS_ERR_FOLDER_TREE;
 					}
 					ParentFolder.ResumeWatch();
 				}
@@ -746,6 +749,7 @@ namespace DSS.FileOperationLib
 					catch (Exception e)
 					{
 						Logging.Error(CLASSNAME, "ChangeDictationNotes", "", e);
+						result = ResultCode.DSS_ERR_FOLDER_TREE;
 					}
 					ParentFolder.ResumeWatch();
 				}
@@ -873,6 +877,7 @@ namespace DSS.FileOperationLib
 					catch (Exception e)
 					{
 						Logging.Error(CLASSNAME, "ChangeDictationPlaybackPosition", "", e);
+						result = ResultCode.DSS_ERR_FOLDER_TREE;
 					}
 					ParentFolder.ResumeWatch();
 				}
@@ -968,6 +973,7 @@ namespace DSS.FileOperationLib
 					catch (Exception e)
 					{
 						Logging.Error(CLASSNAME, "ChangeDictationRecordingTime", "", e);
+						result = ResultCode.DSS_ERR_FOLDER_TREE;
 					}
 					ParentFolder.ResumeWatch();
 				}
