@@ -141,6 +141,8 @@ namespace DSS.FileOperationLib.CommandProc
                     // 排他して一括処理
                     // ロックしないと、変更を加える時にNotifyする Folder の親フォルダと、変更検知を受け取って変更する時の親フォルダがずれる
                     folder.SuspendWatch();
+                    try
+                    {
 
 
                     // ドキュメント削除
@@ -189,7 +191,11 @@ namespace DSS.FileOperationLib.CommandProc
                     Interlocked.Increment(ref this.progresCurrent);
                     UpdateProgressNotify();
 
+                    }
+                    finally
+                    {
                     folder.ResumeWatch();
+                    }
                 } // ～foreach（ドキュメントループ）
 
             } // ～lock(FileOperation.Instance.Processor.PCFolderRootSync)
