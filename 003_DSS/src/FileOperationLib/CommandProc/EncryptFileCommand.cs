@@ -313,6 +313,8 @@ namespace DSS.FileOperationLib.CommandProc
                             // outside events. It resumes afterwards even when the user declines to
                             // overwrite.
                             oprFolder.SuspendWatch();
+                            try
+                            {
 
                             //共通変換処理
                             FileCopyAutoConvert convert
@@ -425,7 +427,11 @@ namespace DSS.FileOperationLib.CommandProc
                                 Logging.FailedError(ret, className, "ThreadFunc", ret.ToString());
                             }
 
+                            }
+                            finally
+                            {
                             oprFolder.ResumeWatch();
+                            }
                         }
 
                         Interlocked.Increment(ref currentItem);
