@@ -208,6 +208,8 @@ namespace DSS.FileOperationLib.CommandProc
 
                         // フォルダ監視を抑制する
                         source_folder.SuspendWatch();
+                        try
+                        {
 
                         FileCopyAutoConvert fileCopy = new FileCopyAutoConvert(new DSS.FolderLib.FolderReference(args.DestFolder, FolderType.Unknown), item);
                         fileCopy.UpdateProgress = FileCopyProgress;
@@ -292,6 +294,8 @@ namespace DSS.FileOperationLib.CommandProc
 
                                             // フォルダ監視を抑制する
                                             recycleFolder.SuspendWatch();
+                                            try
+                                            {
 
                                             DSS.FolderLib.FolderReference folder_ref = new DSS.FolderLib.FolderReference(recyclePath, recycleFolder.MyFolderType);
                                             DSS.DictationLib.WorkItemProperties src_props = null;
@@ -378,7 +382,11 @@ namespace DSS.FileOperationLib.CommandProc
                                                 FileOperation.Instance.Processor.UpdateLinkedItemTargetFile(item, src_props.FilePath, out _);
                                             }
 
+                                            }
+                                            finally
+                                            {
                                             recycleFolder.ResumeWatch();
+                                            }
 
                                         }
                                     }
@@ -441,8 +449,12 @@ namespace DSS.FileOperationLib.CommandProc
                                 "ThreadFunc",
                                 ret.ToString());
                         }
+                        }
+                        finally
+                        {
                         // フォルダ監視抑制を解除する
                         source_folder.ResumeWatch();
+                        }
 
                         // The counter advances for skipped items too, so later items' progress
                         // starts from the correct base of current*100.
