@@ -196,6 +196,8 @@ namespace DSS.FileOperationLib.CommandProc
                         // registered. Every path after this point resumes it before leaving: the
                         // cancel path below and the normal path further down.
                         folder.SuspendWatch();
+                        try
+                        {
 
                         WorkItemProperties oldItem = null;
                         // The extension comes from the chosen audio format and from whether the
@@ -373,7 +375,11 @@ namespace DSS.FileOperationLib.CommandProc
                         UpdateProgressNotify();
                         
 
+                        }
+                        finally
+                        {
                         folder.ResumeWatch();
+                        }
 
                         isAborted = IsAborted(); //キャンセル判定
                         if (isAborted)
