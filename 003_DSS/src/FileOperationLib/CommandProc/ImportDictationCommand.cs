@@ -139,6 +139,8 @@ namespace DSS.FileOperationLib.CommandProc
 							// imported, and resumed at the end of the loop body.
 							srcFolder.SuspendWatch();
 						}
+						try
+						{
 
 						fileName = System.IO.Path.GetFileName(path);
 						// ファイル名表示、初期化のため通知する
@@ -381,9 +383,13 @@ namespace DSS.FileOperationLib.CommandProc
 							Logging.Warn(className, "ThreadFunc", "workItem is null");
 						}
 
+						}
+						finally
+						{
 						if (srcFolder != null)
 						{
 							srcFolder.ResumeWatch();
+						}
 						}
 
 						Interlocked.Increment(ref currentItem);
