@@ -165,6 +165,8 @@ namespace DSS.FileOperationLib.CommandProc
                         }
 
                         folder.SuspendWatch();
+                        try
+                        {
                         // When the finished-move succeeds, the item is done. continue skips the
                         // progress increment and the result log for this item.
                         if (FileOperation.Instance.Processor.MoveDictationOnFinished(item.Item.FolderPath, item.Item, item.FolderPath, false) == (ResultCode)0)
@@ -273,7 +275,11 @@ namespace DSS.FileOperationLib.CommandProc
                             errItemList.Add(err_item);
                         }
 
+                        }
+                        finally
+                        {
                         folder.ResumeWatch();
+                        }
                     }
 
                     Log.Logging.FailedError(ret, className, "ThreadFunc", ((ResultCode)ret).ToString());
@@ -438,11 +444,17 @@ namespace DSS.FileOperationLib.CommandProc
                                 if (current_items.Count > 0)
                                 {
                                     parentFolder.SuspendWatch();
+                                    try
+                                    {
                                     foreach (KeyValuePair<string, DSS.DictationLib.WorkItemProperties> item in current_items)
                                     {
                                         parentFolder.AddItem(item.Value, DSS.FolderLib.Folder.EventType.Innner);
                                     }
+                                    }
+                                    finally
+                                    {
                                     parentFolder.ResumeWatch();
+                                    }
                                 }
                             }
                             FileOperation.Instance.Processor.SetManagedFolder(parentFolder);
