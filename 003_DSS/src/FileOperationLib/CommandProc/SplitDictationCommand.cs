@@ -215,6 +215,8 @@ namespace DSS.FileOperationLib.CommandProc
 
                     #region split
                     {
+                        try
+                        {
                         string[] fileNames = args.FileNames.ToArray();
                         WorkItemProperties[] oldItem = new WorkItemProperties[2];
                         List<string> alreadyAssumedFiles = new List<string>();
@@ -401,7 +403,11 @@ namespace DSS.FileOperationLib.CommandProc
 
                         #region Resume watch
 
+                        }
+                        finally
+                        {
                         folder.ResumeWatch();
+                        }
 
                         #endregion
 
