@@ -252,13 +252,15 @@ namespace DSS.FileOperationLib.CommandProc
 
                     // File watching is paused so the new file and the deletions are not picked up
                     // as outside changes; the model is updated directly further down. Every path
-                    // that reaches this point resumes the watch after the convert region, except
-                    // the recycle-box break below.
+                    // that reaches this point resumes the watch after the convert region, also
+                    // the recycle-box break below and an exception thrown in between.
                     srcFolder.SuspendWatch();
                     if (destFolder != null)
                     {
                         destFolder.SuspendWatch();
                     }
+                    try
+                    {
 
                     #endregion
 
@@ -385,11 +387,13 @@ namespace DSS.FileOperationLib.CommandProc
                                     {
                                         Logging.Error(className, "ThreadFunc", "Get folder:" + Logging.Str(recicleBoxPath));
                                         // A missing recycle box ends the whole loop, and this
-                                        // item's folder watches stay suspended.
+                                        // item's folder watches are resumed on the way out.
                                         break;
                                     }
 
                                     recicleBoxFolder.SuspendWatch();
+                                    try
+                                    {
 
                                     FolderReference recicleBox = new FolderReference(recicleBoxPath, recicleBoxFolder.MyFolderType);
 
@@ -465,7 +469,11 @@ namespace DSS.FileOperationLib.CommandProc
                                         recicleBoxFolder.AddItem(destFormat, Folder.EventType.Innner);
                                     }
 
+                                    }
+                                    finally
+                                    {
                                     recicleBoxFolder.ResumeWatch();
+                                    }
                                 }
 
                                 // The source leaves the folder list whichever delete kind was
@@ -512,10 +520,14 @@ namespace DSS.FileOperationLib.CommandProc
 
                     #region Resume watch
 
+                    }
+                    finally
+                    {
                     srcFolder.ResumeWatch();
                     if (destFolder != null)
                     {
                         destFolder.ResumeWatch();
+                    }
                     }
 
                     #endregion
