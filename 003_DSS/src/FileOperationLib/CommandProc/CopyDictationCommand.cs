@@ -471,6 +471,8 @@ namespace DSS.FileOperationLib.CommandProc
                 srcFolder.SuspendWatch();
                 workItem = FileOperationProcessor.GetWorkItemPropertiesFromCache(srcFolder, filePath);
             }
+            try
+            {
 
             // The item properties come first from the source folder cache, then from the
             // management file next to the dictation, and last from the audio file itself.
@@ -819,10 +821,14 @@ namespace DSS.FileOperationLib.CommandProc
                 }
             }
 
+            }
+            finally
+            {
             destFolder.ResumeWatch();
             if( srcFolder != null )
             {
                 srcFolder.ResumeWatch();
+            }
             }
 
             Interlocked.Increment(ref currentItem);
@@ -862,6 +868,8 @@ namespace DSS.FileOperationLib.CommandProc
                 srcFolder.SuspendWatch();
                 workItem = FileOperationProcessor.GetWorkItemPropertiesFromCache(srcFolder, filePath);
             }
+            try
+            {
 
             if (workItem == null)
             {
@@ -993,11 +1001,15 @@ namespace DSS.FileOperationLib.CommandProc
                 }
             }
 
+            }
+            finally
+            {
             // Unlike the PC path, no auto-send, conversion or targetItemArray entries are produced
             // here.
             if( srcFolder != null )
             {
                 srcFolder.ResumeWatch();
+            }
             }
 
             Interlocked.Increment(ref currentItem);
@@ -1035,6 +1047,8 @@ namespace DSS.FileOperationLib.CommandProc
                 // This item has target item(server) infomation.
                 workItem = FileOperationProcessor.GetWorkItemPropertiesFromCache( srcFolder, filePath );
             }
+            try
+            {
 
             if( workItem != null ) {
                 WorkItemProperties newItem = null;
@@ -1123,8 +1137,12 @@ namespace DSS.FileOperationLib.CommandProc
                 }
             }
 
+            }
+            finally
+            {
             if( srcFolder != null ) {
                 srcFolder.ResumeWatch();
+            }
             }
 
             Interlocked.Increment(ref currentItem);
