@@ -304,6 +304,8 @@ namespace DSS.FileOperationLib.CommandProc
                         if (string.IsNullOrEmpty(password) == false || string.IsNullOrEmpty(oriPassword) == false)
                         {
                             oprFolder.SuspendWatch();
+                            try
+                            {
 
                             //共通変換処理
                             FileCopyAutoConvert convert
@@ -478,7 +480,11 @@ namespace DSS.FileOperationLib.CommandProc
                                 Logging.FailedError(ret, className, "ThreadFunc", ret.ToString());
                             }
 
+                            }
+                            finally
+                            {
                             oprFolder.ResumeWatch();
+                            }
 
                             // Unlike encryption, an abort or cancel seen after the conversion
                             // leaves the loop at once, before currentItem is advanced.
