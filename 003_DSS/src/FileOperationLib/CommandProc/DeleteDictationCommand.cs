@@ -253,6 +253,8 @@ namespace DSS.FileOperationLib.CommandProc
                 // 排他して一括処理
                 // ロックしないと、変更を加える時にNotifyする Folder の親フォルダと、変更検知を受け取って変更する時の親フォルダがずれる
                 folder.SuspendWatch();
+                try
+                {
 
 
                 // 移動先(ごみ箱を削除対象とした場合はnull)
@@ -263,7 +265,7 @@ namespace DSS.FileOperationLib.CommandProc
                     if (recycleBoxFolder == null || recycleBoxFolder.WorkItems == null)
                     {
                         Logging.Error(className, "DeleteDictationFileFromPC", "Get folder:" + Logging.Str(recycleBoxPath));
-                        // This return leaves the source folder with its watch suspended.
+                        // This return resumes the source folder's watch on the way out.
                         return false;
                     }
 
@@ -421,10 +423,14 @@ namespace DSS.FileOperationLib.CommandProc
                     }
                 }
 
+                }
+                finally
+                {
                 folder.ResumeWatch();
                 if (recycleBoxFolder != null)
                 {
                     recycleBoxFolder.ResumeWatch();
+                }
                 }
 
                 // Counted only when the item was processed, whether or not the deletion itself
