@@ -500,6 +500,8 @@ namespace DSS.FileOperationLib
 				// File watching is paused so the deletes and copies made here don't come back as
 				// outside change events; each path that leaves after this point must resume it.
 				folderSrc.SuspendWatch();
+				try
+				{
 				if (deleteKinds == CommandParams.DeleteKinds.MoveToRecycleBox)
 				{
 					folderDst = FileOperation.Instance.Processor.GetFolderFromType(FolderType.RecycleBox);
@@ -627,10 +629,14 @@ namespace DSS.FileOperationLib
 				{
 					Monitor.Exit(syncobj2);
 				}
+				}
+				finally
+				{
 				folderSrc.ResumeWatch();
 				if (folderDst != null)
 				{
 					folderDst.ResumeWatch();
+				}
 				}
 			}
 			finally
@@ -1009,6 +1015,8 @@ namespace DSS.FileOperationLib
 			// Watching is paused while items are flagged, so the change events raised here don't
 			// come back as outside edits.
 			folderSentItem.SuspendWatch();
+			try
+			{
 			object syncobj;
 			Monitor.Enter(syncobj = folderSentItem.workItemSync);
 			try
@@ -1031,7 +1039,11 @@ namespace DSS.FileOperationLib
 			{
 				Monitor.Exit(syncobj);
 			}
+			}
+			finally
+			{
 			folderSentItem.ResumeWatch();
+			}
 		}
 
 		/// <summary>
