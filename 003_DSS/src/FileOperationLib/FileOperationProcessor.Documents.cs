@@ -185,6 +185,8 @@ namespace DSS.FileOperationLib
                         // built here, so the folder watcher does not build its own item for the
                         // same file. ResumeWatch below runs on every outcome of the copy.
                         folder.SuspendWatch();
+                        try
+                        {
                         res = ResultCode.Successed;
                         using (FileAccessAuthority authority = FileAccessAuthority.GetAuthority(dstFile))
                         {
@@ -224,7 +226,11 @@ namespace DSS.FileOperationLib
                                 }
                             }
                         }
+                        }
+                        finally
+                        {
                         folder.ResumeWatch();
+                        }
                         if (res != ResultCode.Successed)
                         {
                             goto End;
@@ -245,6 +251,8 @@ namespace DSS.FileOperationLib
                     }
                     #endregion
                     folder.SuspendWatch();
+                    try
+                    {
                     #region そこに並んでいるファイルや文書の中から見つけられない場合
                     lock (folder.workItemSync)
                     {
@@ -307,7 +315,11 @@ namespace DSS.FileOperationLib
                     // documentWPの属性参照を中止しても時間差が発生し、食い違うケースがあるので、 
                     // 中断しないようにする
                     Thread.Sleep(50);
+                    }
+                    finally
+                    {
                     folder.ResumeWatch();
+                    }
                     #endregion
                     if (res != ResultCode.Successed)
                         goto End;
@@ -324,6 +336,8 @@ namespace DSS.FileOperationLib
                     }
 
                     folderSrc.SuspendWatch();
+                    try
+                    {
 
                     // 処理対象であるdictationWPの取得
                     lock (folderSrc.workItemSync)
@@ -384,7 +398,11 @@ namespace DSS.FileOperationLib
                 End3:
                     // 属性情報に変化を与えた後は、必ずこうするルールにする（通知を検知後、属性参照処理が入るため、ロックを中断しない）
                     Thread.Sleep(50);
+                    }
+                    finally
+                    {
                     folderSrc.ResumeWatch();
+                    }
                     if (res != ResultCode.Successed)
                         goto End;
                     #endregion
@@ -502,6 +520,8 @@ namespace DSS.FileOperationLib
                             goto End;
                         }
                         folder.SuspendWatch();
+                        try
+                        {
 
                         // The old path is kept here because the field is cleared next, and the
                         // path is still needed to find the document folder and its item.
@@ -532,8 +552,12 @@ namespace DSS.FileOperationLib
                         // 音声フォルダ内の更新前の表示を消す為。
                         SetVoiceFolderItem(dictationWP);
 
+                        }
+                        finally
+                        {
                         // 属性情報に変化を与えた後は、必ずこうするルールにする（通知を検知後、属性参照処理が入るため、ロックを中断しない）
                         folder.ResumeWatch();
+                        }
                         if (res != ResultCode.Successed)
                             goto End;
                         #endregion
@@ -637,6 +661,8 @@ namespace DSS.FileOperationLib
                         // which is compared with the state the caller requested.
                         docOld = new DocumentReference(documentWP);
                         folder.SuspendWatch();
+                        try
+                        {
                         DictationXML dictationXml = new DictationXML(targetDocumentRef.IDString);
 
                         dictationXml.Lock();
@@ -694,8 +720,12 @@ namespace DSS.FileOperationLib
                         dictationXml.Unlock();
                         }
 
+                        }
+                        finally
+                        {
                         // 属性情報に変化を与えた後は、必ずこうする
                         folder.ResumeWatch();
+                        }
                     }
                 }
             }
