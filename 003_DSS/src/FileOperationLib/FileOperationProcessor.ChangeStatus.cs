@@ -760,16 +760,22 @@ namespace DSS.FileOperationLib
                         else
                         {
                             folder.SuspendWatch();
+                            try
+                            {
                             // The actual write is delegated to FileOperationUtilities. The voice
                             // folder item is refreshed only when that write succeeds. Unlike the
-                            // priority methods, there is no try block here, so an exception would
-                            // leave the watch suspended.
+                            // priority methods, an exception is not caught here, but the watch is
+                            // still resumed.
                             resultCode = FileOperationUtilities.ChangeDictationProcessStatus(targetWorkItemProperties, process, status, true, true);
                             if (resultCode == ResultCode.SUCCESS)
                             {
                                 SetVoiceFolderItem(targetWorkItemProperties);
                             }
+                            }
+                            finally
+                            {
                             folder.ResumeWatch();
+                            }
                         }
                     }
                 }
