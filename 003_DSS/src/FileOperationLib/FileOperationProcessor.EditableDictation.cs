@@ -300,12 +300,15 @@ namespace DSS.FileOperationLib
 
                                 //日付が設定されるタイミングを遅らせる必要がある為、asImport中の日付書換動作を抑制する
                                 asFolder.SuspendWatch();
+                                bool isFromDevice;
+                                try
+                                {
 
                                 FolderReference localRecordingFolderReference = new FolderReference(localRecordingFolder.TargetPath, FolderType.RecordingTray);
 
                                 //デバイス経由じゃないからファイルを移動してAS/PCフォルダからアイテム削除する必要
 
-                                bool isFromDevice = IsDeviceFolder(newDictation.FilePath);
+                                isFromDevice = IsDeviceFolder(newDictation.FilePath);
 
                                 // Device files go through conversion to WMA, with AutoRename
                                 // following the user's rename choice. Other files keep their
@@ -342,7 +345,11 @@ namespace DSS.FileOperationLib
                                     fileCopyOpe.Execute(false, out workitem, out oldItem);
                                 }
 
+                                }
+                                finally
+                                {
                                 asFolder.ResumeWatch();
+                                }
 
                                 if (!isFromDevice)
                                 {
