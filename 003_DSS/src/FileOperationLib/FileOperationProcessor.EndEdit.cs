@@ -179,8 +179,11 @@ namespace DSS.FileOperationLib
                     srcFolder.SuspendWatch();
                 }
                 destFolder.SuspendWatch();
+                ResultCode result;
+                try
+                {
 
-                ResultCode result = ResultCode.Succeeded;
+                result = ResultCode.Succeeded;
                 //管理用予約ファイルパス
                 System.IO.FileInfo manageFileInfo = null;
                 // 移動先フォルダと移動元フォルダが異なる場合
@@ -397,10 +400,14 @@ namespace DSS.FileOperationLib
                     manageFileInfo.Delete();
                     manageFileInfo = null;
                 }
+                }
+                finally
+                {
                 destFolder.ResumeWatch();
                 if(moveFlag)
                 {
                     srcFolder.ResumeWatch();
+                }
                 }
                 // Returning here skips the list updates, backup, encryption and the change notice.
                 if(result != ResultCode.Succeeded)
@@ -695,9 +702,15 @@ namespace DSS.FileOperationLib
                 // external change events.
                 srcFolder.SuspendWatch();
                 destFolder.SuspendWatch();
+                try
+                {
                 result = MoveDictationOnStatusFinished(targetItem, ref srcFolder, ref destFolder, isEndTranscription);
+                }
+                finally
+                {
                 destFolder.ResumeWatch();
                 srcFolder.ResumeWatch();
+                }
             }
             return result;
         }
@@ -803,6 +816,8 @@ namespace DSS.FileOperationLib
                 }
                 srcFolder.SuspendWatch();
                 destFolder.SuspendWatch();
+                try
+                {
                 if(targetItemArray == null)
                 {
                     // The values are copied into a new list before the loop, because moving items
@@ -818,8 +833,12 @@ namespace DSS.FileOperationLib
                         moved = true;
                     }
                 }
+                }
+                finally
+                {
                 destFolder.ResumeWatch();
                 srcFolder.ResumeWatch();
+                }
             }
 
             if(bNotify && moved)
@@ -875,12 +894,18 @@ namespace DSS.FileOperationLib
                     }
                     srcFolder.SuspendWatch();
                     destFolder.SuspendWatch();
+                    try
+                    {
                     if(MoveDictationOnStatusFinished(item, ref srcFolder, ref destFolder, false) == ResultCode.Succeeded)
                     {
                         moved = true;
                     }
+                    }
+                    finally
+                    {
                     destFolder.ResumeWatch();
                     srcFolder.ResumeWatch();
+                    }
                 }
             }
 
