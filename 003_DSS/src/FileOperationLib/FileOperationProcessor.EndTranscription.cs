@@ -108,6 +108,8 @@ namespace DSS.FileOperationLib
             // Watching is suspended so creating the file does not raise a watcher event for a file
             // this method adds itself.
             folderMyDoumentMgd.SuspendWatch();
+            try
+            {
 			// The file access authority is held for the whole creation so nothing else opens the
 			// new file while it is being written.
 			using (DictationLib.FileAccessAuthority cloze = DictationLib.FileAccessAuthority.GetAuthority(filepath))
@@ -186,14 +188,20 @@ namespace DSS.FileOperationLib
                     System.Threading.Thread.Sleep(50);
                 }
 			}
+            }
+            finally
+            {
             // Watching resumes on both success and failure so the folder is never left suspended.
             folderMyDoumentMgd.ResumeWatch();
+            }
 
             if (ret != ResultCode.Success)
                 return ret;
             
 			//音声ファイルの情報を書き換え
             dictationsFolderManaged.SuspendWatch();
+            try
+            {
 			// The cached item gets the link first, then it is copied into the manage file, which
 			// is saved only if it loaded.
 			dictationItem.LinkFilePath = filepath;
@@ -222,7 +230,11 @@ namespace DSS.FileOperationLib
             //**作成待ち
             System.Threading.Thread.Sleep(50);
 
+            }
+            finally
+            {
             dictationsFolderManaged.ResumeWatch();
+            }
             // Bit 0x02 is set on every successful return, so after success the caller always sees
             // a document change regardless of whether the folder was created.
             notifyChanged |= 0x02;
@@ -293,6 +305,8 @@ namespace DSS.FileOperationLib
 		    //**MyDocumentへコピー
 		    documentsFolderManaged.SuspendWatch();
 		    folderMyDocument.SuspendWatch();
+		    try
+		    {
 
 		    // No progress callback and an Unknown format, so the file is copied without
 		    // conversion.
@@ -347,8 +361,12 @@ namespace DSS.FileOperationLib
 		        // MyDocument lock is held.
 		        UpdateLinkedItemTargetFile(itemToMove, pDestinationItem.FilePath, out doChange);
 		    }
+		    }
+		    finally
+		    {
 		    documentsFolderManaged.ResumeWatch();
 		    folderMyDocument.ResumeWatch();
+		    }
 
 		    var snc = new SyncNotify();
 		    snc.ChangedItemNotice();
@@ -442,6 +460,8 @@ namespace DSS.FileOperationLib
                     {
                         //ドキュメントSuspend
                         folderDoc.SuspendWatch();
+                        try
+                        {
                         lock (folderDoc.workItemSync)
                         {
                             DictationLib.WorkItemProperties workItem = null;
@@ -485,8 +505,12 @@ namespace DSS.FileOperationLib
                         //**DictationXMLのWriteを待つ
                         System.Threading.Thread.Sleep(50);
 
+                        }
+                        finally
+                        {
                         //ドキュメントResume
                         folderDoc.ResumeWatch();
+                        }
 
                         //ドキュメントに通知
                         var snc = new SyncNotify();
@@ -542,6 +566,8 @@ namespace DSS.FileOperationLib
 		             */
 		            DssFormat.DssHeaderControl.EnableThrowException = false;
 		            folderSource.SuspendWatch();
+		            try
+		            {
 
                     //編集終了日や編集者情報をTranscriptionHistoryにCommit
 		            DictationXMLLib.DictationXML wxml = null;
@@ -763,7 +789,11 @@ namespace DSS.FileOperationLib
 				    }
 				    //**DictationXMLのWriteを待つ
 				    System.Threading.Thread.Sleep(50);
+				    }
+				    finally
+				    {
 				    folderSource.ResumeWatch();
+				    }
 		        }
 
 		        //フォルダ移動して、Status書き換え
@@ -865,6 +895,8 @@ namespace DSS.FileOperationLib
 							else
 							{
 								folderDoc.SuspendWatch();
+								try
+								{
 								lock (folderDoc.workItemSync)
                                 {
 						            if (!folderDoc.WorkItems.TryGetValue(targetDictationRef.LinkFilePath, out workItem) || workItem == null)
@@ -888,7 +920,11 @@ namespace DSS.FileOperationLib
                                 //DictationXMLのWriteを待つ
                                 System.Threading.Thread.Sleep(50);
 
+                                }
+                                finally
+                                {
                                 folderDoc.ResumeWatch();
+                                }
                             }
 
                             // A notice is sent only when the document was found and updated
