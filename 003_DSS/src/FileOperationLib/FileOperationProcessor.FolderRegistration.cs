@@ -142,6 +142,8 @@ namespace DSS.FileOperationLib
             // フォルダが変更された WorkItem 情報の追加
             bool result = true;
             makeFolder.SuspendWatch();
+            try
+            {
 
             // All work items are loaded while watching is suspended, so changes seen during the
             // load are not handled twice. Watching resumes at the end on every path through the
@@ -200,7 +202,11 @@ namespace DSS.FileOperationLib
 
             }
 
+            }
+            finally
+            {
             makeFolder.ResumeWatch();
+            }
             //処理結果
             if (result == false)
             {
