@@ -67,6 +67,8 @@ namespace DSS.FileOperationLib
 						if ( folder.WorkItems != null )
 						{
 							folder.SuspendWatch();
+							try
+							{
 							foreach ( KeyValuePair<string, WorkItemProperties> keyValue in folder.WorkItems )
 							{
 								if ( string.IsNullOrEmpty(keyValue.Value.OriginalLocation) == false )
@@ -93,7 +95,11 @@ namespace DSS.FileOperationLib
 								}
 							}
 
+							}
+							finally
+							{
 							folder.ResumeWatch();
+							}
 						}
 
 						// ChangeItem runs only after ResumeWatch and after the enumeration, so the
@@ -201,6 +207,8 @@ namespace DSS.FileOperationLib
 						if ( folder.WorkItems != null )
 						{
 							folder.SuspendWatch();
+							try
+							{
 							foreach ( KeyValuePair<string, WorkItemProperties> keyValue in folder.WorkItems )
 							{
 								if ( string.IsNullOrEmpty(keyValue.Value.OriginalLocation) == false )
@@ -252,8 +260,7 @@ namespace DSS.FileOperationLib
 											}
 
 											// Unlock runs whether or not loading worked, and also
-											// when Save throws; such an exception still skips
-											// ResumeWatch.
+											// when Save throws; ResumeWatch then runs as well.
 											}
 											finally
 											{
@@ -264,7 +271,11 @@ namespace DSS.FileOperationLib
 								}
 							}
 
+							}
+							finally
+							{
 							folder.ResumeWatch();
+							}
 						}
 
 						if ( wipArray != null )
@@ -361,6 +372,8 @@ namespace DSS.FileOperationLib
 						if ( folder.WorkItems != null )
 						{
 							folder.SuspendWatch();
+							try
+							{
 							foreach ( KeyValuePair<string, WorkItemProperties> keyValue in folder.WorkItems )
 							{
 								bool chg = false;
@@ -381,7 +394,11 @@ namespace DSS.FileOperationLib
 								}
 							}
 
+							}
+							finally
+							{
 							folder.ResumeWatch();
+							}
 						}
 					}
 				}
@@ -424,6 +441,8 @@ namespace DSS.FileOperationLib
 						if ( folder.WorkItems != null )
 						{
 							folder.SuspendWatch();
+							try
+							{
 
 							WorkItemProperties wip = GetWorkItemPropertiesFromCache(folder, newFolderPath);
 							if ( wip != null )
@@ -453,7 +472,11 @@ namespace DSS.FileOperationLib
 								}
 							}
 
+							}
+							finally
+							{
 							folder.ResumeWatch();
+							}
 						}
 					}
 				}
@@ -530,6 +553,8 @@ namespace DSS.FileOperationLib
 
 					// 対象フォルダウォッチを停止（フォルダ内の変更が誤検出されるのを防止）
 					folder.SuspendWatch();
+					try
+					{
 
 					// The file set is moved while the watcher is suspended; on failure the watch
 					// is resumed before returning so the folder is not left unwatched.
@@ -550,7 +575,11 @@ namespace DSS.FileOperationLib
 						updatedWorkItem.InstructionCommentName = FileOperationUtilities.GetInstructionCommentFileName(newFileName);
 					}
 
+					}
+					finally
+					{
 					folder.ResumeWatch();
+					}
 
 					// VoiceFolderに関する情報を更新
 					FileOperation.Instance.Processor.CopyVoiceFolderItem(wip, updatedWorkItem, false);
