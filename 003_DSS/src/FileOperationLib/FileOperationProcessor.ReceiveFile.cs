@@ -272,6 +272,8 @@ namespace DSS.FileOperationLib
                             // so the watcher does not pick up half-created items. It is resumed on
                             // both the success and failure paths below.
                             tmpFolder.SuspendWatch();
+                            try
+                            {
 
                             string dest = string.Empty;
                             StringBuilder src = new StringBuilder(tmpFolder.TargetPath);
@@ -466,9 +468,13 @@ namespace DSS.FileOperationLib
                                 }
                             }
 
+                            }
+                            finally
+                            {
                             if (tmpFolder != null)
                             {
                                 tmpFolder.ResumeWatch();
+                            }
                             }
                         }
 
@@ -591,6 +597,8 @@ namespace DSS.FileOperationLib
                                     DSSLicenseIDCheck.None);
                         }
                         tmpFolder.SuspendWatch();
+                        try
+                        {
 
                         string dest = string.Empty;
                         StringBuilder src = new StringBuilder(tmpFolder.TargetPath);
@@ -760,9 +768,13 @@ namespace DSS.FileOperationLib
                             }
                         }
 
+                        }
+                        finally
+                        {
                         if (tmpFolder != null)
                         {
                             tmpFolder.ResumeWatch();
+                        }
                         }
 
                         // 合致ファイルを削除
