@@ -73,6 +73,8 @@ namespace DSS.FileOperationLib
                 // changes. Every path that leaves the loop for an item resumes its target. The
                 // source is resumed after the loop.
                 sourceFolder.SuspendWatch();
+                try
+                {
 
                 bool autoRename = false;
                 // The auto-rename option does not apply to the recycle box, which always asks the
@@ -122,6 +124,8 @@ namespace DSS.FileOperationLib
                         continue;
                     }
                     destFolder.SuspendWatch();
+                    try
+                    {
 
                     // ファイル操作クラス
                     FileCopyAutoConvert formulateWorkItemCopy =
@@ -297,9 +301,17 @@ namespace DSS.FileOperationLib
 
                     isItemMoved = true;
 
+                    }
+                    finally
+                    {
                     destFolder.ResumeWatch();
+                    }
                 }
+                }
+                finally
+                {
                 sourceFolder.ResumeWatch();
+                }
             }
 
             // Other views are told to refresh only if at least one item was actually restored.
@@ -359,6 +371,8 @@ namespace DSS.FileOperationLib
                 }
 
                 sourceFolder.SuspendWatch();
+                try
+                {
 
                 bool autoRename = false;
                 CfgWfGeneral entity = null;
@@ -401,6 +415,8 @@ namespace DSS.FileOperationLib
                         continue;
                     }
                     destFolder.SuspendWatch();
+                    try
+                    {
 
                     // ファイル操作クラス
                     FileCopyAutoConvert formulateWorkItemCopy =
@@ -475,9 +491,17 @@ namespace DSS.FileOperationLib
                     }
                     isItemMoved = true;
 
+                    }
+                    finally
+                    {
                     destFolder.ResumeWatch();
+                    }
                 }
+                }
+                finally
+                {
                 sourceFolder.ResumeWatch();
+                }
             }
 
             if (isItemMoved)
