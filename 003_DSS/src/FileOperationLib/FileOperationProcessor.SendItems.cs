@@ -320,6 +320,7 @@ namespace DSS.FileOperationLib
 
 						//-------------------------
 						srcFolder.SuspendWatch();
+						try {
 
 						WorkItemProperties sentItemProperties = null;
 
@@ -356,6 +357,7 @@ namespace DSS.FileOperationLib
 							// management XML rewritten. This keeps the watchers from reacting to
 							// these changes, and both are resumed further down.
 							dstFolder.SuspendWatch();
+							try {
 
 							//move from auto file name change
 							string srcPath = string.Empty;
@@ -486,18 +488,22 @@ namespace DSS.FileOperationLib
 								}
 							}
 
+							} finally {
 							// Folder Watch再開
 							if (dstFolder != null)
 								dstFolder.ResumeWatch();
+							}
 						} else {
 							// This error is kept for the rest of the call. Later successes only
 							// overwrite FUNCTION_NOT_EXECUTED.
 							retVal = ResultCode.FILEOPERATION_FOLDERNAME_ERROR;
 						}
 
+						} finally {
 						// Folder Watch再開
 						if (srcFolder != null) {
 							srcFolder.ResumeWatch();
+						}
 						}
 
 						// A single change notice is sent per processed item, after both watchers
