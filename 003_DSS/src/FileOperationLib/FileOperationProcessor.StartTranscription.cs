@@ -388,10 +388,16 @@ namespace DSS.FileOperationLib
 						// picked up as outside changes; the item is then reported once as an inner
 						// change.
 						folderLocked.SuspendWatch();
+						try
+						{
 						this.UpdateManagedFileForStartTranscription(targetDictationRef, transcriptionist, dtNow, ref notifyChanged, ref dictationItem);
 						System.Threading.Thread.Sleep(50);
 						folderLocked.ChangeItem(dictationItem, Folder.EventType.Innner);
+						}
+						finally
+						{
 						folderLocked.ResumeWatch();
+						}
 						}
 						finally
 						{
