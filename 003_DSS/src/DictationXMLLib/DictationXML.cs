@@ -1343,6 +1343,22 @@ namespace DSS.DictationXMLLib
             return bRet;
         }
 
+        /// <summary>
+        /// Saves like SaveAll while holding the lock, which is released even when saving throws.
+        /// </summary>
+        internal bool SaveAllLocked(WorkItemProperties workItem)
+        {
+            Lock();
+            try
+            {
+                return SaveAll(workItem);
+            }
+            finally
+            {
+                Unlock();
+            }
+        }
+
         internal bool SaveAll(WorkItemProperties workItem)
         {
             // A work item without an XmlDoc gets a fresh skeleton document, which needs ObjectKind

@@ -688,15 +688,7 @@ namespace DSS.FileOperationLib
               newWorkItem.OriginalLocation  = deleteOrgPath;
             }
             DSS.DictationXMLLib.DictationXML managedInfoImpl = new DSS.DictationXMLLib.DictationXML(newWorkItem.FilePath, newWorkItem.ObjectKind);
-            managedInfoImpl.Lock();
-            try
-            {
-              managedInfoImpl.SaveAll(newWorkItem);
-            }
-            finally
-            {
-              managedInfoImpl.Unlock();
-            }
+            managedInfoImpl.SaveAllLocked(newWorkItem);
           }
         }
 
@@ -847,15 +839,7 @@ namespace DSS.FileOperationLib
           newWorkItem.VRWorkDoc = string.Empty;
         }
         DSS.DictationXMLLib.DictationXML managedInfoImpl = new DSS.DictationXMLLib.DictationXML(newWorkItem.FilePath, newWorkItem.ObjectKind);
-        managedInfoImpl.Lock();
-        try
-        {
-          managedInfoImpl.SaveAll(newWorkItem);
-        }
-        finally
-        {
-          managedInfoImpl.Unlock();
-        }
+        managedInfoImpl.SaveAllLocked(newWorkItem);
       }
       else
       {
@@ -1301,16 +1285,7 @@ namespace DSS.FileOperationLib
             }
 
             DSS.DictationXMLLib.DictationXML managedInfoImpl = new DSS.DictationXMLLib.DictationXML(destPath, newWorkItem.ObjectKind);
-            bool saveFlag;
-            managedInfoImpl.Lock();
-            try
-            {
-              saveFlag = managedInfoImpl.SaveAll(newWorkItem);
-            }
-            finally
-            {
-              managedInfoImpl.Unlock();
-            }
+            bool saveFlag = managedInfoImpl.SaveAllLocked(newWorkItem);
             if (saveFlag == false)
             {
               if (trashInfo == null)
@@ -1379,15 +1354,7 @@ namespace DSS.FileOperationLib
             if (System.IO.File.Exists(destDmanFilePath))
             {
               DSS.DictationXMLLib.DictationXML managedInfoImpl = new DSS.DictationXMLLib.DictationXML(destPath, newWorkItem.ObjectKind);
-              managedInfoImpl.Lock();
-              try
-              {
-                managedInfoImpl.SaveAll(newWorkItem);
-              }
-              finally
-              {
-                managedInfoImpl.Unlock();
-              }
+              managedInfoImpl.SaveAllLocked(newWorkItem);
             }
           }
         }

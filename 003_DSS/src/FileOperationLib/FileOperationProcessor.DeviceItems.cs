@@ -819,15 +819,7 @@ namespace DSS.FileOperationLib
                         DictationXML dictUtil = new DictationXML(fileInfo.FullName, workItem.ObjectKind);
                         // Lock and Unlock bracket SaveAll, so the management file is written as
                         // one locked operation.
-                        dictUtil.Lock();
-                        try
-                        {
-                            dictUtil.SaveAll(workItem);
-                        }
-                        finally
-                        {
-                            dictUtil.Unlock();
-                        }
+                        dictUtil.SaveAllLocked(workItem);
 
                         // フォルダのXMLファイルに情報を吐き出す
                         if (rwFolderXml)

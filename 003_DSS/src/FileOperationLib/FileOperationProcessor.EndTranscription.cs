@@ -333,15 +333,7 @@ namespace DSS.FileOperationLib
 		    pDestinationItem.DictationProcess = DictationProcess.Finished;
 		    pDestinationItem.DictationStatus = DictationStatus.NotRequired;
 		    var xml = new DictationXMLLib.DictationXML(pDestinationItem.FilePath, pDestinationItem.ObjectKind);
-		    xml.Lock();
-		    try
-		    {
-			    xml.SaveAll(pDestinationItem);
-		    }
-		    finally
-		    {
-			    xml.Unlock();
-		    }
+		    xml.SaveAllLocked(pDestinationItem);
 
 		    lock (documentsFolderManaged.workItemSync)
 		    {

@@ -213,15 +213,7 @@ namespace DSS.FileOperationLib
                         // is already true.
                         DictationXMLLib.DictationXML mXml = new DSS.DictationXMLLib.DictationXML(fileInfo.FullName, workItem.ObjectKind);
 
-                        mXml.Lock();
-                        try
-                        {
-                            mXml.SaveAll(workItem);
-                        }
-                        finally
-                        {
-                            mXml.Unlock();
-                        }
+                        mXml.SaveAllLocked(workItem);
                     }
                 }
                 catch (Exception ex)
@@ -529,15 +521,7 @@ namespace DSS.FileOperationLib
             if (outputManageFile)
             {
                 DSS.DictationXMLLib.DictationXML mXml = new DSS.DictationXMLLib.DictationXML(fileInfo.FullName, workItem.ObjectKind);
-                mXml.Lock();
-                try
-                {
-                    mXml.SaveAll(workItem);
-                }
-                finally
-                {
-                    mXml.Unlock();
-                }
+                mXml.SaveAllLocked(workItem);
             }
             return true;
         }
@@ -826,15 +810,7 @@ namespace DSS.FileOperationLib
             if (outputManageFile)
             {
                 DictationXML mXml = new DictationXML(fileInfo.FullName, workItem.ObjectKind);
-                mXml.Lock();
-                try
-                {
-                    mXml.SaveAll(workItem);
-                }
-                finally
-                {
-                    mXml.Unlock();
-                }
+                mXml.SaveAllLocked(workItem);
             }
 
             return true;

@@ -4423,15 +4423,7 @@ namespace DSS.FileOperationLib
 			if (!File.Exists(manageFileName))
 			{
 				DictationXML manage = new DictationXML(Path2.Combine(outfolder.TargetPath, fileName),dictationRef.ObjectKind);
-				manage.Lock();
-				try
-				{
-					manage.SaveAll(dictationRef);
-				}
-				finally
-				{
-					manage.Unlock();
-				}
+				manage.SaveAllLocked(dictationRef);
 				Log.Logging.Info(className, "ChangeSendReservationInfo", "Manage File Created as " + manageFileName);
 			}
 

@@ -721,15 +721,7 @@ namespace DSS.FileOperationLib.CommandProc
 
                 // material.
                 DictationXML xml = new DictationXML(newItem.FilePath, newItem.ObjectKind);
-                xml.Lock();
-                try
-                {
-                    xml.SaveAll(newItem);
-                }
-                finally
-                {
-                    xml.Unlock();
-                }
+                xml.SaveAllLocked(newItem);
 
                 // Jobnumber set.
                 FileOperationUtilities.SetNewJobNumber(newItem, true, true);

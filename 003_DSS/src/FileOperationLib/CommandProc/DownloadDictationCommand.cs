@@ -1025,15 +1025,7 @@ namespace DSS.FileOperationLib.CommandProc
 			}
 
 			DictationXML dictationXML = new DictationXML(newItem.FilePath, newItem.ObjectKind);
-			dictationXML.Lock();
-			try
-			{
-				dictationXML.SaveAll(newItem);
-			}
-			finally
-			{
-				dictationXML.Unlock();
-			}
+			dictationXML.SaveAllLocked(newItem);
 
 			// 作成者等の情報をコピー
 			if (downloadParam.JobDataEdit == true)
@@ -1073,16 +1065,7 @@ namespace DSS.FileOperationLib.CommandProc
 				}
 
 				DictationXML dictationXML2 = new DictationXML(destFile, newItem.ObjectKind);
-				bool ret;
-				dictationXML2.Lock();
-				try
-				{
-					ret = dictationXML2.SaveAll(newItem);
-				}
-				finally
-				{
-					dictationXML2.Unlock();
-				}
+				bool ret = dictationXML2.SaveAllLocked(newItem);
 
 				if (ret == true)
 				{
@@ -1202,15 +1185,7 @@ namespace DSS.FileOperationLib.CommandProc
 			}
 
 			DictationXML dictationXML = new DictationXML(newItem.FilePath, newItem.ObjectKind);
-			dictationXML.Lock();
-			try
-			{
-				dictationXML.SaveAll(newItem);
-			}
-			finally
-			{
-				dictationXML.Unlock();
-			}
+			dictationXML.SaveAllLocked(newItem);
 
 			// 作成者等の情報をコピー
 			if (downloadParam.JobDataEdit == true)
@@ -1363,16 +1338,7 @@ namespace DSS.FileOperationLib.CommandProc
 					}
 
 					DictationXML dictationXML2 = new DictationXML(destFile, newItem.ObjectKind);
-					bool ret;
-					dictationXML2.Lock();
-					try
-					{
-						ret = dictationXML2.SaveAll(newItem);
-					}
-					finally
-					{
-						dictationXML2.Unlock();
-					}
+					bool ret = dictationXML2.SaveAllLocked(newItem);
 
 					if (ret == true)
 					{

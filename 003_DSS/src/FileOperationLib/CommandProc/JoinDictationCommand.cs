@@ -331,15 +331,7 @@ namespace DSS.FileOperationLib.CommandProc
                                 DictationXML xml = new DictationXML(destDictation.FilePath, destItem.ObjectKind);
                                 // The XML is locked only for the time it takes to save the new
                                 // item's properties.
-                                xml.Lock();
-                                try
-                                {
-                                    xml.SaveAll(destItem);
-                                }
-                                finally
-                                {
-                                    xml.Unlock();
-                                }
+                                xml.SaveAllLocked(destItem);
                                 FileOperationUtilities.SetNewJobNumber(destItem, true, true);
                                 // Voice folder data is copied from the first source recording.
                                 FileOperation.Instance.Processor.CopyVoiceFolderItem(parameter.DictationList[0], destItem, true);

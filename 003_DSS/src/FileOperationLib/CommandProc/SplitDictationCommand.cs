@@ -358,15 +358,7 @@ namespace DSS.FileOperationLib.CommandProc
                                     // the voice folder data of the source. The source itself is
                                     // kept.
                                     DictationXML xml = new DictationXML(destReference.FilePath, destItem.ObjectKind);
-                                    xml.Lock();
-                                    try
-                                    {
-                                        xml.SaveAll(destItem);
-                                    }
-                                    finally
-                                    {
-                                        xml.Unlock();
-                                    }
+                                    xml.SaveAllLocked(destItem);
 
                                     // Jobnumber set.
                                     FileOperationUtilities.SetNewJobNumber(destItem, true, true);
