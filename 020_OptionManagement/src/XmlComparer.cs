@@ -230,7 +230,8 @@ namespace OptionManagement
 
         /// <summary>
         /// Looks up xmlNode in xmlDoc by an XPath built from the element names and the type, id and
-        /// name attributes. Any other attribute does not affect which node is matched.
+        /// name attributes, or the position among same-named siblings that have none of them. Any
+        /// other attribute does not affect which node is matched.
         /// </summary>
         private int CompareNode(XmlNode xmlNode, string strXPath, XmlDocument xmlDoc)
         {
@@ -246,6 +247,27 @@ namespace OptionManagement
                     {
                         strXPath += "[@" + att.Name + "=" + ToXPathLiteral(att.Value) + "]";
                     }
+                }
+            }
+            // Siblings of the same name that none of these attributes tells apart are matched by
+            // their position among them.
+            if (!strXPath.EndsWith("]") && xmlNode.ParentNode != null)
+            {
+                int count = 0, position = 0;
+                foreach (XmlNode sibling in xmlNode.ParentNode.ChildNodes)
+                {
+                    if (sibling.Name == xmlNode.Name)
+                    {
+                        count++;
+                        if (sibling == xmlNode)
+                        {
+                            position = count;
+                        }
+                    }
+                }
+                if (count > 1)
+                {
+                    strXPath += "[" + position + "]";
                 }
             }
 

@@ -548,10 +548,10 @@ namespace DSS.App.TranscriptionModule
                 connectionPlayBack.DemandedShowWindow  += new System.EventHandler(this.connectionPlayBack_DemandedShowWindow);
                 connectionPlayBack.DemandedHideWindow += new System.EventHandler(connectionPlayBack_DemandedHideWindow);
                 connectionPlayBack.DemandedRestoreWindow += new System.EventHandler(connectionPlayBack_DemandedRestoreWindow);
-            }
 
-            // 起動時間短縮対応
-            connectionPlayBack.RequestCloseWindow();
+                // 起動時間短縮対応
+                connectionPlayBack.RequestCloseWindow();
+            }
 
             wkaDataField.ToolsEvent.HotkeyRefresh += new EventOperation.HotkeyRefreshEvent(ShortcutRefreshEvent);
             wkaDataField.ToolsEvent.toolItemRefreshEvent += new ToolsEventOperation.ToolItemEvent(ToolItem_Enable);

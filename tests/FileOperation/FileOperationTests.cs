@@ -52,6 +52,19 @@ namespace DSSSuite.Tests.FileOperation
 			Directory.Delete(root, true);
 		}
 
+		/// <summary>Disposing the progress while its dialog is open closes the dialog without waiting out the 3 s limit.</summary>
+		[Fact]
+		public void Progress_DisposedWhileOpen_ClosesAtOnce()
+		{
+			var progress = new DSS.FileOperationLib.CommandProc.ShowProgress(AsyncCommand.ImportFile);
+			progress.Visible = true;
+			Assert.True(progress.Visible);
+			var watch = System.Diagnostics.Stopwatch.StartNew();
+			progress.Dispose();
+			Assert.InRange(watch.ElapsedMilliseconds, 0, 2000);
+			Assert.False(progress.Visible);
+		}
+
 		[Fact]
 		public void NewFolder_UnderFolderA_IsCreatedAndListedAsSubFolder()
 		{

@@ -83,6 +83,14 @@ namespace DSSSuite.Tests.Mail
 			ftp.Disconnect();
 		}
 
+		/// <summary>With SSL, the implicit port 990 gives implicit FTPS, another port explicit FTPS.</summary>
+		[Fact]
+		public void DefaultProtocolWithSslFollowsThePort()
+		{
+			Assert.Equal(FtpConnect.FtpProtocolTypeFtpS, FtpGuiSupport.GetDefaultFtpProtocol("990", true));
+			Assert.Equal(FtpConnect.FtpProtocolTypeFtpES, FtpGuiSupport.GetDefaultFtpProtocol("21", true));
+		}
+
 		[Theory]
 		[InlineData(MailServers.Host, "wrong")]
 		[InlineData(MailServers.UnknownHost, MailServers.Password)]

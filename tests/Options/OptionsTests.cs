@@ -114,6 +114,16 @@ namespace DSSSuite.Tests.Options
 			Assert.Equal(3u, run.FirstToListProfile());
 		}
 
+		/// <summary>Same-named siblings without type, id or name are compared by position, not each with the first.</summary>
+		[Fact]
+		public void XmlComparer_FindsADifferenceInTheSecondOfTwoLikeSiblings()
+		{
+			XmlDocument repository = new XmlDocument(), profile = new XmlDocument();
+			repository.LoadXml("<Profile><List><Item>a</Item><Item>a</Item></List></Profile>");
+			profile.LoadXml("<Profile><List><Item>a</Item><Item>b</Item></List></Profile>");
+			Assert.NotEqual(0, new XmlComparer().Compare(repository, profile));
+		}
+
 		[Fact]
 		public void DateTimeString_ReadsSecondsWithoutMilliseconds()
 		{

@@ -230,6 +230,19 @@ namespace DSSSuite.Tests.Player
 			Assert.Equal(500 * 16000 * 4 / 1000, BitConverter.ToInt32(b, 40));
 		}
 
+		/// <summary>Without its spoken note, the recording keeps the audio before and after it.</summary>
+		[Fact]
+		public void ConvertingWithoutASpokenNoteKeepsTheAudioAfterIt()
+		{
+			string source = WriteWav("noted.wav", 1000);
+			string dest = Path.Combine(dir, "without-note.wav");
+			using (ConverterDomain converters = new ConverterDomain(dir))
+			{
+				Assert.Equal("SUCCESS", converters.Run.Convert(source, dest, AudioFormat.M080S16, new[] { new DssVerbalComment(200, 400) }));
+			}
+			Assert.Equal(800, WavMs(dest));
+		}
+
 		[Fact]
 		public void SimplePlayerPlaysANotificationSoundAndClosesAfterIt()
 		{
@@ -349,11 +362,17 @@ namespace DSSSuite.Tests.Player
 			}
 		}
 
-		public string Convert(string source, string dest, AudioFormat format)
+		public string Convert(string source, string dest, AudioFormat format, DssVerbalComment[] deleteVerbalComments = null)
 		{
 			using (FormatConverter converter = new FormatConverter())
 			{
-				ResultCode result = converter.Preparation(PlayerTests.Dictation(dest), PlayerTests.Dictation(source), null, format);
+				DictationReference from = PlayerTests.Dictation(source);
+				if (deleteVerbalComments != null)
+				{
+					((WorkItemProperties)from).VerbalComment = new List<DssVerbalComment>(deleteVerbalComments);
+					converter.DeleteVerbalComment = true;
+				}
+				ResultCode result = converter.Preparation(PlayerTests.Dictation(dest), from, null, format);
 				return Name(result == ResultCode.SUCCESS ? converter.Start(true) : result);
 			}
 		}

@@ -218,6 +218,11 @@ namespace DSS.FileOperationLib
             {
                 Logging.Error(className, "ChangeFolderPathProc", string.Empty, ex);
                 commandResult = ResultCode.Failure;
+                // An abort from Cancel ends the work here; the dialog is still closed below.
+                if (ex is ThreadAbortException)
+                {
+                    Thread.ResetAbort();
+                }
             }
 
             if (status == FoCommandStatus.Processing)

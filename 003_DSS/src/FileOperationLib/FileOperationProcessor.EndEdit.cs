@@ -209,6 +209,7 @@ namespace DSS.FileOperationLib
                         if(false == srcFolder.WorkItems.TryGetValue(targetDictationRef.IDString, out targetItem) || targetItem == null)
                         {
                             Log.Logging.Error(CLASSNAME, "EndEditDictation", "Get item:" + Log.Logging.Str(targetDictationRef.IDString));
+                            if(manageFileInfo != null) manageFileInfo.Delete();
                             return ResultCode.Undefined;
                         }
 
@@ -241,7 +242,14 @@ namespace DSS.FileOperationLib
                         cmd.NewName = saveFileName;
                         DSS.DictationLib.WorkItemProperties copiedItem = null;
                         DSS.DictationLib.WorkItemProperties copiedOrigItem = null;
-                        cmd.Execute(false, out copiedItem, out copiedOrigItem);
+                        ResultCode copyResult = cmd.Execute(false, out copiedItem, out copiedOrigItem);
+                        // A failed copy to another folder leaves the item where it was.
+                        if(moveFlag && copyResult != ResultCode.Succeeded)
+                        {
+                            Log.Logging.Error(CLASSNAME, "EndEditDictation", "Copy item:" + Log.Logging.Str(savePathFileName));
+                            if(manageFileInfo != null) manageFileInfo.Delete();
+                            return copyResult;
+                        }
 
                         if(moveFlag)
                         {

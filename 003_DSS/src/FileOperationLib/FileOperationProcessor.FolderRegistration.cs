@@ -662,6 +662,12 @@ namespace DSS.FileOperationLib
                     Logging.Error(CLASSNAME, "DeleteFolder", string.Empty, e);
                     deleteFolder.ResumeWatch();
 
+                    // The subfolders unregistered above are entered again from the folder design.
+                    foreach (FolderManageInfo sub in this.folderDesignFacade.GetSubFolders(this.folderDesignFacade.GetFolder(targetFolderRef.IDString).FolderType))
+                    {
+                        EntryFoldersToPCFolderRoot(sub.FolderType);
+                    }
+
                     //配下フォルダを監視再開
                     SubFoldersFolderWatch(deleteFolder.TargetPath, false);
                     Cursor.Current = preCursor;

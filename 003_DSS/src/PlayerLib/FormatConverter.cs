@@ -208,12 +208,14 @@ namespace DSS.PlayerLib
                             && this.fileInfo[tmpCurrentProcess].SourceDictation.VerbalComment.Count > 0)
                         {
                             // Each pass keeps the audio from the end of the previous spoken note
-                            // to the start of the next one. With notes at 10-20 and 30-40 it adds
-                            // 0-10 and 20-30, so the audio after the last note is not added.
+                            // to the start of the next one. The last pass takes a note at the open
+                            // end (int.MaxValue, as in SelectRange), so the rest of the recording
+                            // is kept. With notes at 10-20 and 30-40 it adds 0-10, 20-30 and 40 to
+                            // the end.
                             uint selStart = 0;
-                            for (int i = 0; i < this.fileInfo[tmpCurrentProcess].SourceDictation.VerbalComment.Count; i++)
+                            for (int i = 0; i <= this.fileInfo[tmpCurrentProcess].SourceDictation.VerbalComment.Count; i++)
                             {
-                                DssVerbalComment vc = this.fileInfo[tmpCurrentProcess].SourceDictation.VerbalComment[i];
+                                DssVerbalComment vc = i < this.fileInfo[tmpCurrentProcess].SourceDictation.VerbalComment.Count ? this.fileInfo[tmpCurrentProcess].SourceDictation.VerbalComment[i] : new DssVerbalComment(int.MaxValue, int.MaxValue);
                                 uint selS = selStart;
                                 uint selE = (uint)vc.StartTime;
                                 if (this.selectRange != null)

@@ -380,7 +380,7 @@ namespace DSS.PlayerLib
 			{
 				// List of the speaker devices
 				string[] enumDevices = new string[0];
-				result = this.GetSpeakerDevices( out enumDevices, DeviceType.All ) ;
+				this.GetSpeakerDevices( out enumDevices, DeviceType.All ) ;
 
 				// search deviceName
 				if( Array.IndexOf( enumDevices, deviceName ) >= 0 )

@@ -454,9 +454,8 @@ namespace DSS.PlayerLib
 			ResultCode eRes = ResultCode.E_FAIL;
 
 			string[] strDevices = new string[0];
-			// If deviceName is not in the list, this lookup result is what gets returned, which is
-			// Success whenever any device exists.
-			eRes = GetSpeakerDevices(out strDevices, DeviceType.All);
+			// If deviceName is not in the list, E_FAIL is returned.
+			GetSpeakerDevices(out strDevices, DeviceType.All);
 
 			if (Array.IndexOf(strDevices, deviceName) >= 0)
 			{

@@ -147,9 +147,16 @@ namespace DSS.WorkflowLib
         {
             int number = 0;
 
-            // The next job number is taken on every call, so each JobNo element in a format uses
-            // up a number.
-            JobNumber.GetNextNumber(out number);
+            // A new name shows the job number that comes next; false reads the current one, so the
+            // same name can be built again. Neither call takes a number.
+            if (newNumber)
+            {
+                JobNumber.GetNextNumber(out number);
+            }
+            else
+            {
+                JobNumber.GetCurrentNumber(out number);
+            }
             return number.ToString();
         }
 

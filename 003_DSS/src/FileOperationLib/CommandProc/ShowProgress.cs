@@ -90,17 +90,17 @@ namespace DSS.FileOperationLib.CommandProc
         // ========================================================================
         public void Dispose()
         {
-            // CallClose takes lockObject itself; Monitor locks are reentrant, so taking it here as
-            // well does not deadlock.
+            // CallClose takes lockObject itself and waits outside it, so that the window thread
+            // can take the lock to dispose the dialog.
+            CallClose();
+
             lock (lockObject)
             {
-                CallClose();
-            }
-
-            if (progressDialog != null)
-            {
-                progressDialog.Dispose();
-                progressDialog = null;
+                if (progressDialog != null)
+                {
+                    progressDialog.Dispose();
+                    progressDialog = null;
+                }
             }
 
             GC.SuppressFinalize(this);

@@ -107,7 +107,8 @@ namespace DSS.FTP
         }
         /// <summary>
         /// Without sslFlag the result is FTP whatever the port. With sslFlag, an exact string match
-        /// of "990" gives FTPES, and any other string, such as "0990" or "21", gives FTPS.
+        /// of "990", the implicit SSL port, gives FTPS, and any other string, such as "0990" or
+        /// "21", gives FTPES.
         /// </summary>
         public static string GetDefaultFtpProtocol(string port, bool sslFlag)
         {
@@ -117,11 +118,11 @@ namespace DSS.FTP
                 {
                     if ( port == cSTANDARDPORTNOFORFTPS)
                     {
-                        protocol = FtpConnect.FtpProtocolTypeFtpES;                        
+                        protocol = FtpConnect.FtpProtocolTypeFtpS;                        
                     }
                     else
                     {
-                        protocol = FtpConnect.FtpProtocolTypeFtpS;
+                        protocol = FtpConnect.FtpProtocolTypeFtpES;
                     }
                 }
             }
