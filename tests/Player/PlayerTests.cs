@@ -261,6 +261,17 @@ namespace DSSSuite.Tests.Player
 			}
 		}
 
+		/// <summary>A speaker that is not connected is refused, and the player keeps its own.</summary>
+		[Fact]
+		public void SetSpeakerDevice_RefusesASpeakerThatIsNotConnected()
+		{
+			OnUiThread();
+			using (DSS.PlayerLib.Player player = new DSS.PlayerLib.Player())
+			{
+				Assert.Equal(ResultCode.SPEAKER_DEVICE_NOT_FOUND, player.SetSpeakerDevice("No such speaker"));
+			}
+		}
+
 		[Fact]
 		public void ReportsTheEnginesErrorForAudioItCannotRead()
 		{
