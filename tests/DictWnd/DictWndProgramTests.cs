@@ -85,6 +85,7 @@ namespace DSSSuite.Tests.DictWnd
 			Set(Pro + @"Dictation Module\Install", "Path", installDir);
 			Set(Pro + @"Transcription Module\Install", "Path", installDir);
 			Set(@"SOFTWARE\Microsoft\Windows\CurrentVersion", "MediaPathUnexpanded", "/usr/share/sounds");
+			Thread.Sleep(1000);  // the registry's timer is scheduled before the domain goes (see UAService IsolatedRegistry.Set)
 		}
 
 		static void Set(string key, string name, object value)

@@ -31,8 +31,7 @@ namespace DSSSuite.Tests.UAService
 		{
 			Directory.CreateDirectory(Root);
 			// The installer's LicenseManager key, pointed at the stand-in.
-			Registry(r => r.Set(LmKey, "Address", "127.0.0.1"));
-			Registry(r => r.Set(LmKey, "Port", LmPort.ToString()));
+			Registry(r => r.Set(LmKey, "Address", "127.0.0.1", "Port", LmPort.ToString()));
 			// The test's own pipe calls look in the same folder as the service's.
 			Environment.SetEnvironmentVariable("NAMED_PIPE_DIR", Path.Combine(Root, "pipes"));
 
@@ -134,7 +133,17 @@ namespace DSSSuite.Tests.UAService
 
 	public class IsolatedRegistry : MarshalByRefObject
 	{
-		public object Set(string key, string name, string value) { using (var k = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(key)) k.SetValue(name, value); return null; }
+		/// <summary>
+		/// Writes name and value pairs. Mono's registry schedules a timer in this domain for each change; a domain unloaded while
+		/// its timer scheduler sorts aborts that thread inside the sort, which takes the whole runner down, so the domain waits first.
+		/// </summary>
+		public object Set(string key, params string[] namesAndValues)
+		{
+			using (var k = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(key))
+				for (int i = 0; i < namesAndValues.Length; i += 2) k.SetValue(namesAndValues[i], namesAndValues[i + 1]);
+			Thread.Sleep(1000);
+			return null;
+		}
 		public object Get(string key, string name) { using (var k = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key)) return k == null ? null : k.GetValue(name); }
 	}
 
@@ -218,7 +227,7 @@ namespace DSSSuite.Tests.UAService
 				object pipe = Activator.CreateInstance(s.GetType("UAService.NamedPipeMethod"), true);
 				Func<string, object[], object> call = (m, a) => pipe.GetType().GetMethod(m).Invoke(pipe, a);
 				call("CreatePipe", new object[] { account });
-				module = new Thread(() => { if ((bool)call("ConnectOpen", new object[0]) && call("Read", new object[0]) != null) call("Write", new object[] { "<ok/>" }); call("Close", new object[0]); });
+				module = new Thread(() => { if ((bool)call("ConnectOpen", new object[0]) && call("Read", new object[0]) != null) call("Write", new object[] { "<ok/>" }); call("Close", new object[0]); }) { IsBackground = true };
 				module.Start();
 			}
 			object timer = Activator.CreateInstance(s.GetType("UAService.DiagnosisTimer"), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { table, queue }, null);

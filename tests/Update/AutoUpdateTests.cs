@@ -109,6 +109,7 @@ namespace DSSSuite.Tests.Update
 			using (var k = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Pro + "Install")) { k.SetValue("InstallMode", 0); k.SetValue("ConfigManagementMode", 0); }
 			using (var k = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Pro + @"Dictation Module\Install")) { k.SetValue("Path", outDir); k.SetValue("Version", "1.0.0.0"); }
 			using (var k = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion")) k.SetValue("MediaPathUnexpanded", "/usr/share/sounds");
+			System.Threading.Thread.Sleep(1000);  // the registry's timer is scheduled before the domain goes (see UAService IsolatedRegistry.Set)
 		}
 	}
 }
