@@ -180,12 +180,12 @@ namespace DSS.FileOperationLib
                 }
                 destFolder.SuspendWatch();
                 ResultCode result;
+                //管理用予約ファイルパス(途中で戻ったときは finally で削除する)
+                System.IO.FileInfo manageFileInfo = null;
                 try
                 {
 
                 result = ResultCode.Succeeded;
-                //管理用予約ファイルパス
-                System.IO.FileInfo manageFileInfo = null;
                 // 移動先フォルダと移動元フォルダが異なる場合
                 if(moveFlag && (deviceFolderFlag == false))
                 {
@@ -209,7 +209,6 @@ namespace DSS.FileOperationLib
                         if(false == srcFolder.WorkItems.TryGetValue(targetDictationRef.IDString, out targetItem) || targetItem == null)
                         {
                             Log.Logging.Error(CLASSNAME, "EndEditDictation", "Get item:" + Log.Logging.Str(targetDictationRef.IDString));
-                            if(manageFileInfo != null) manageFileInfo.Delete();
                             return ResultCode.Undefined;
                         }
 
@@ -247,7 +246,6 @@ namespace DSS.FileOperationLib
                         if(moveFlag && copyResult != ResultCode.Succeeded)
                         {
                             Log.Logging.Error(CLASSNAME, "EndEditDictation", "Copy item:" + Log.Logging.Str(savePathFileName));
-                            if(manageFileInfo != null) manageFileInfo.Delete();
                             return copyResult;
                         }
 
@@ -411,6 +409,10 @@ namespace DSS.FileOperationLib
                 }
                 finally
                 {
+                if(manageFileInfo != null)
+                {
+                    manageFileInfo.Delete();
+                }
                 destFolder.ResumeWatch();
                 if(moveFlag)
                 {
